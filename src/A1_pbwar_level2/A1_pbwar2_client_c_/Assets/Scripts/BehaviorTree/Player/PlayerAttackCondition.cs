@@ -1,0 +1,7 @@
+namespace BehaviorDesigner.Runtime.Tasks
+{
+	[TaskCategory("Combat")]
+	public class PlayerAttackCondition : CreatureAttackCondition
+	{
+	}
+}

@@ -1,0 +1,8 @@
+public abstract class NavMissile : Missile  {
+     
+	protected NavMissile()
+    {
+
+    }
+
+}

@@ -1,0 +1,16 @@
+namespace LitJson
+{
+    public delegate void ExporterFunc<T>(T obj, JsonWriter writer);
+
+    internal delegate void ExporterFunc(object obj, JsonWriter writer);
+
+
+    internal enum Condition
+	{
+		InArray,
+		InObject,
+		NotAProperty,
+		Property,
+		Value
+	}
+}

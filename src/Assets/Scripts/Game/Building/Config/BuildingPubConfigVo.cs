@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BuildingPubConfigVo : BuildingSubConfigVo
+{
+
+    public override void Init()
+    {
+
+    }
+}

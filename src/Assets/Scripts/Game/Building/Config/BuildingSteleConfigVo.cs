@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BuildingSteleConfigVo : BuildingSubConfigVo
+{
+    public int crit_number;
+
+    public override void Init()
+    {
+
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// ExtBuild
+/// </summary>
+public class ExtBuildSendVo : BaseSendVo
+{
+    /// <summary>
+    /// 建筑ID
+    /// </summary>
+    [MessageMember(1)]
+    public int buildingId;
+}

@@ -1,0 +1,7 @@
+public enum AchievePageType {
+    Role = 1,
+    Deity = 2,
+    Fight = 3,
+    City = 4,
+    Accumulation = 5
+}

@@ -1,0 +1,9 @@
+using Badlogic.Trinity.Render;
+using ProtoBuf;
+using TableTool;
+
+public class SubmitContactRespMessageVo : BaseMessageVo
+{
+    [MessageMemberAttribute(1)]
+    public int activityid;   //问卷数据-活动ID
+}

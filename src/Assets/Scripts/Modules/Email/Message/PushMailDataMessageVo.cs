@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PushMailDataMessageVo : BaseMessageVo
+{
+    [MessageMemberAttribute(1)]
+    public EmailMessageVo mail;
+}

@@ -1,0 +1,6 @@
+public enum ETransitionMediatorType {
+	None,
+	black
+	,curtain_open
+	,curtain_close
+}

@@ -1,0 +1,7 @@
+public class GetTechnologyListSendVo : BaseSendVo {
+
+    public GetTechnologyListSendVo()
+    {
+
+    }
+}

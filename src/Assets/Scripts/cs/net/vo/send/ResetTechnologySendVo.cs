@@ -1,0 +1,7 @@
+public class ResetTechnologySendVo : BaseSendVo {
+
+    public ResetTechnologySendVo()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+public class UpgradeTechnologySendVo : BaseSendVo {
+    [MessageMember(1)]
+    public int techType;
+
+    public UpgradeTechnologySendVo()
+    {
+
+    }
+}

@@ -1,0 +1,11 @@
+public class HeartBeatMessageVo : BaseMessageVo
+{
+    /// <summary>
+    /// construct
+    /// </summary>
+    public HeartBeatMessageVo()
+        : base()
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+public class HeartBeatSendVo : BaseSendVo
+{
+    public HeartBeatSendVo()
+        : base()
+    {
+
+    }
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// 游戏服通知网关服，让网关服更新区服信息
+/// </summary> 
+public class GateNotfiyMessageVo : BaseMessageVo
+{
+    /// <summary>
+    /// construct
+    /// </summary>
+    public GateNotfiyMessageVo()
+        : base()
+    {
+
+    }
+}

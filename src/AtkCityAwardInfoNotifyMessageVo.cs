@@ -1,0 +1,5 @@
+public class AtkCityAwardInfoNotifyMessageVo : BaseMessageVo
+{
+	[MessageMember(1)]
+	public AtkCityAwardInfoMessageVo info;
+}

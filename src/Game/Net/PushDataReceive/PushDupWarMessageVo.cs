@@ -1,0 +1,9 @@
+public class PushDupWarMessageVo : BaseMessageVo
+{
+    [MessageMember(1)]
+    public DupWarInfoMessageVo dupwar;
+
+    public PushDupWarMessageVo()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+public class ChangeArmyFlagReqSendVo : BaseSendVo
+{
+    [MessageMemberAttribute(1)]
+    public int flagID;
+
+    public ChangeArmyFlagReqSendVo()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// 开始通商的返回
+/// </summary>
+public class StartTradeRespMessageVo : BaseMessageVo {
+}

@@ -1,0 +1,7 @@
+public class DeadCreatureEvent : CreatureEvent
+{
+    public DeadCreatureEvent(Creature c)
+        : base(c)
+    {
+    }
+}

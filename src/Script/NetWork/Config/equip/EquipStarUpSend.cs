@@ -1,0 +1,5 @@
+public class EquipStarUpSendVo : BaseSendVo
+{
+    [MessageMember(1)]
+    public long id;
+}

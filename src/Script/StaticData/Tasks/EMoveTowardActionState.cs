@@ -1,0 +1,9 @@
+namespace BehaviorDesigner.Runtime.Tasks
+{
+    public enum EMoveTowardActionState
+    {
+        none = 0,
+        purse = 1,
+        back = 2,
+    }
+}

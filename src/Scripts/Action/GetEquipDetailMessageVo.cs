@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+[MessageClassDefindAttribute(20237)]
+public class GetEquipDetailMessageVo : BaseMessageVo
+{
+    /// <summary>
+    /// 详细信息
+    /// </summary>
+    [MessageMemberAttribute(1)]
+    public EquipMessageVo equip;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using ProtoBuf;
+
+[MessageClassDefindAttribute(10253)]
+public class PlayerCampSendVo : BaseSendVo {
+
+	[MessageMemberAttribute(1)]
+	public int camp;
+}

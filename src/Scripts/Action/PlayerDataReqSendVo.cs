@@ -1,0 +1,9 @@
+using ProtoBuf;
+using UnityEngine;
+
+[MessageClassDefindAttribute(10203)]
+public class PlayerDataReqSendVo : BaseSendVo {
+    public PlayerDataReqSendVo() {
+    }
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AideAtkCityAwardAddNotifyMessageVo : BaseMessageVo
+{
+    [MessageMemberAttribute(1)]
+    public GetAtkCityAwardContentRespMessageVo award;
+}

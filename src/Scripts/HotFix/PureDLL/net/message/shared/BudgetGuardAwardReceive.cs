@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+public class BudgetGuardAwardReceive : BaseReceive
+{
+    // Use this for initialization
+    public BudgetGuardAwardReceive()
+    {
+
+    }
+
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+public class RecallNotifyMessageVo : BaseMessageVo
+{
+    [MessageMemberAttribute(2)]
+    public GeneralMessageVo general;
+    [MessageMemberAttribute(3)]
+    public int position;
+    [MessageMemberAttribute(1)]
+    public List<GuardMessageVo> team = new List<GuardMessageVo>();
+
+}

@@ -1,0 +1,17 @@
+using System;
+
+public class ExpFlagMessageVo : BaseMessageVo
+{
+    [MessageMember(1)]
+    public int sceneid; 
+    [MessageMember(2)]
+    public long roleid;
+    [MessageMember(3)]
+    public DateTime createTime;
+    [MessageMember(4)]
+    public DateTime endTime;
+    [MessageMember(5)]
+    public Boolean free;
+    [MessageMember(6)]
+    public int exp;
+}

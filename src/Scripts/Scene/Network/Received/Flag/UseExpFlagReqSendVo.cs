@@ -1,0 +1,5 @@
+public class UseExpFlagReqSendVo : BaseSendVo
+{
+    [MessageMember(1)]
+    public int sceneid;
+}

@@ -1,0 +1,7 @@
+public class UseExpFlagRespMessageVo : BaseMessageVo
+{
+    [MessageMember(1)]
+    public ExpFlagMessageVo flag;
+    [MessageMember(2)]
+    public ResourceMessageVo resource;
+}

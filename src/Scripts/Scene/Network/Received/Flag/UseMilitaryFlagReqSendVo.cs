@@ -1,0 +1,5 @@
+public class UseMilitaryFlagReqSendVo : BaseSendVo
+{
+    [MessageMember(1)]
+    public int sceneid;
+}

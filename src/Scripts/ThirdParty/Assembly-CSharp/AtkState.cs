@@ -1,0 +1,6 @@
+public enum AtkState
+{
+    atkState = 0,
+    defState = 1,
+    sideState = 2,
+}

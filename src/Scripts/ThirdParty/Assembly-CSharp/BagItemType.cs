@@ -1,0 +1,6 @@
+public enum BagItemType
+{
+    None = 0,
+    PropType = 1,
+    MaterialType = 2,
+}

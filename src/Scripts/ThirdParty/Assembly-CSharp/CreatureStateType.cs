@@ -1,0 +1,10 @@
+public enum CreatureStateType
+{
+    none,
+    idle,
+    move,
+    cast,
+    dead,
+    stun,
+    hit,
+}

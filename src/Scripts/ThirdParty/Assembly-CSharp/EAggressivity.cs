@@ -1,0 +1,5 @@
+public enum EAggressivity
+{
+	None,
+	active
+}

@@ -1,0 +1,9 @@
+public enum EArmyType
+{
+    qibing = 1,
+    bubing,
+    gongbing,
+    che,
+    teshu,
+    chengqiang,
+}

@@ -1,0 +1,7 @@
+public enum EBattleResult
+{
+	none,
+	win,
+	lose,
+	timeOut,
+}

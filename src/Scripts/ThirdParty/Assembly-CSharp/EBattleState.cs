@@ -1,0 +1,7 @@
+public enum EBattleState
+{
+	none,
+	wait,
+	battle,
+	watch,
+}

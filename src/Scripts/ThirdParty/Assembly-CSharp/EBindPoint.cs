@@ -1,0 +1,7 @@
+public enum EBindPoint
+{
+	zero,
+	center,
+	head,
+	fire,
+}

@@ -1,0 +1,6 @@
+public enum EBranch
+{
+	cn,
+	korea,
+	gat,
+}

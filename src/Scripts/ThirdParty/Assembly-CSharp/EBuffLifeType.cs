@@ -1,0 +1,7 @@
+public enum EBuffLifeType
+{
+	none,
+	alwas,
+	time,
+	count,
+}

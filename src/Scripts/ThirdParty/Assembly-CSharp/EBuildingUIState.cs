@@ -1,0 +1,9 @@
+public enum EBuildingUIState
+{
+	empty,
+	tip,
+	canBuild,
+	building,
+	buildComplete,
+	upgrading,
+}

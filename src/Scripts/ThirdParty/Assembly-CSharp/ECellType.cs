@@ -1,0 +1,12 @@
+public enum ECellType
+{
+	unavailable,
+	ground,
+	water,
+	forest,
+	wall,
+	wallAttack,
+	wall2,
+	wallAttack2,
+	fireOil,
+}

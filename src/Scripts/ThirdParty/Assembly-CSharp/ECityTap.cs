@@ -1,0 +1,7 @@
+public enum ECityTap {
+	none,
+	KING,
+	FIRST,
+	SECONED,
+	NORMAL
+}

@@ -1,0 +1,4 @@
+public enum ECityWarType{
+    none = 0,
+    CountryWar = 1,
+}

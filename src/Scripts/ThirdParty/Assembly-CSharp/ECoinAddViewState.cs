@@ -1,0 +1,5 @@
+public enum ECoinAddViewState
+{
+	noAppear,
+	appear,
+}

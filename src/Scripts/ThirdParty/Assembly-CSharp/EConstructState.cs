@@ -1,0 +1,7 @@
+public enum EConstructState
+{
+	Empty,
+	Building,
+	BuildComplete,
+	Upgrading,
+}

@@ -1,0 +1,7 @@
+public enum ECreatureInfoType{
+
+	none,
+	soldier,
+	townCityWall,
+	instanceCityWall,
+}

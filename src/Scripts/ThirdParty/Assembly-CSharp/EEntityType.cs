@@ -1,0 +1,6 @@
+public enum EEntityType{
+    npc,
+    monster,
+    collect_item,
+    portal
+}

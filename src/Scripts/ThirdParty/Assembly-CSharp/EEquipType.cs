@@ -1,0 +1,6 @@
+public enum EEquipType {
+	wuqi    = 1,
+	kuijia,
+	zuoqi,
+	shipin,
+}

@@ -1,0 +1,6 @@
+public enum EGeneralState
+{
+	idle,
+	battle,
+    guard,
+}

@@ -1,0 +1,6 @@
+public enum EGroupCamp
+{
+	none,
+	attack,
+	def,
+}

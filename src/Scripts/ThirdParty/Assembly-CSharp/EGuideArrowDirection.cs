@@ -1,0 +1,8 @@
+public enum EGuideArrowDirection
+{
+	finger,
+	top,
+	bottom,
+	left,
+	right,
+}

@@ -1,0 +1,13 @@
+public enum EGuideOptType
+{
+	OnlySave,
+	CreateBattleScene,
+	EnterBattleScene,
+    Dispatch,
+    UseTactics,
+    DrinkWine,
+    Award,
+    RefreshReliefTroops,
+    DefendTroops,
+    FrinedsTroops,
+}

@@ -1,0 +1,7 @@
+public enum EGuideViewType
+{
+	wait,
+	operationGuide,
+	dialogGuide,
+	introduceGuide,
+}

@@ -1,0 +1,10 @@
+public enum EItemType{
+		
+	none,
+	prop,
+    general,
+    equip,
+    gem,
+    monster,
+    townwall,
+}

@@ -1,0 +1,7 @@
+public enum ELanguageType
+{
+	Chinese,
+	English,
+    Korea,
+    Tw,
+}

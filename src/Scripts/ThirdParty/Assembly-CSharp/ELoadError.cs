@@ -1,0 +1,6 @@
+public enum ELoadError
+{
+    ok,
+    err_timeout,
+    err_writefile,
+}

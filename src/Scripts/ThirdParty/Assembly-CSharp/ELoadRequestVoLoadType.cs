@@ -1,0 +1,11 @@
+public enum ELoadRequestVoLoadType{
+	localLoad,
+	updateLoad,
+	update,
+	forceDownloadCsvLoad,
+	forceDownloadCsv,
+	forceDownloadArtLoad,
+	forceDownloadArt,
+    streamLoad,
+    stream,
+}

@@ -1,0 +1,6 @@
+public enum EMarqueeViewState
+{
+	start,
+	complete,
+	disappear,
+}

@@ -1,0 +1,8 @@
+public enum EPress
+{
+	none,
+	Down,
+	Up,
+	uiDown,
+	uiUp,
+}

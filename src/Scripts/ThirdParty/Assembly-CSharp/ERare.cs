@@ -1,0 +1,9 @@
+public enum ERare {
+	none    = 0,
+	bai,
+	lv,
+	lan,
+	zi
+    ,cheng,
+    hong,
+}

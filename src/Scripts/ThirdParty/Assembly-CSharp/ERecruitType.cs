@@ -1,0 +1,5 @@
+public enum ERecruitType
+{
+    tavern      = 1,
+    banquet     = 2,
+}

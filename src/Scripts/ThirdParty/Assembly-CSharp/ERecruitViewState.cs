@@ -1,0 +1,7 @@
+public enum ERecruitViewState
+{
+	start,
+	appear,
+	acquire,
+	complete,
+}

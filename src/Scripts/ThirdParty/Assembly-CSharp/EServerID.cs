@@ -1,0 +1,8 @@
+public enum EServerID
+{
+	NET,
+	NET_SW,
+	LAN,
+	SIM,
+	EDITOR,
+}

@@ -1,0 +1,4 @@
+public enum ESex {
+	male = 0,
+	female = 1,
+}

@@ -1,0 +1,6 @@
+public enum ESkillTargetCamp
+{
+	None,
+	Enemy,		//敌人
+	Friend,		//友方
+}

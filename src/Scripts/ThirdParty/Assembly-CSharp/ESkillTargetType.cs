@@ -1,0 +1,8 @@
+public enum ESkillTargetType
+{
+	None,
+	HandleObject,
+	HandlePosition,
+	HandleSelf,
+    HandleAllFriend,
+}

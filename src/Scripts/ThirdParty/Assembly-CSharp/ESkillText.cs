@@ -1,0 +1,9 @@
+public enum ESkillText {
+	chongfeng = 0,
+	fangwei,
+	fuji,
+	huoshi,
+	jixing,
+	qishe,
+	immune,
+}

@@ -1,0 +1,6 @@
+public enum ESortType
+{
+    none,
+	intDesc,
+	intAsc,
+}

@@ -1,0 +1,5 @@
+public enum ESpeedUpType
+{
+	normal,
+	gold,
+}

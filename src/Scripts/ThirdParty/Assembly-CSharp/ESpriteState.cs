@@ -1,0 +1,6 @@
+public enum ESpriteState
+{
+	normal,
+	dead		= 5,
+	retreat		= 7,
+}

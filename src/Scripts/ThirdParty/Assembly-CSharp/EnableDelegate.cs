@@ -1,0 +1,1 @@
+public delegate void EnableDelegate(CButton source, bool isEnbale);

@@ -1,0 +1,6 @@
+public enum ExpePlayerState
+{
+	NormalState,
+	GrayState,
+	CountDownState,
+}

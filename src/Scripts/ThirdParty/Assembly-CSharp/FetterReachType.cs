@@ -1,0 +1,5 @@
+public enum FetterReachType
+{
+	not,
+	reach,
+}

@@ -1,0 +1,5 @@
+public enum GemUpLevelType
+{
+    One = 0,
+    Ten,
+}

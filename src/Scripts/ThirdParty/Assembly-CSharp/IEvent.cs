@@ -1,0 +1,4 @@
+public interface IEvent
+{
+    string ID { get; set; }
+}

@@ -1,0 +1,7 @@
+public enum ItemBuildState
+{
+    NoBuilding,
+    Building,
+    FinishBuild,
+    Lock,
+}

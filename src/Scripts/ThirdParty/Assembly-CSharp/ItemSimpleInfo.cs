@@ -1,0 +1,4 @@
+public struct ItemSimpleInfo {
+	public int id;
+	public int num;
+}

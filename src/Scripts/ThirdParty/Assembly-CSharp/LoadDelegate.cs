@@ -1,0 +1,4 @@
+using System;
+using UnityEngine;
+
+public delegate void LoadDelegate(string interim, UnityEngine.Object asset);

@@ -1,0 +1,4 @@
+public struct LocalTxtDataInfo {
+	public string channeid;
+	public string isDebug;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public struct PositionAndDelay {
+	public Vector3 position;
+	public float delay;
+}

@@ -1,0 +1,7 @@
+public class PlayerSkillLevelUpSendVo : BaseSendVo
+{
+    /// <summary>
+    /// 技能id
+    /// </summary>
+    public int skillId;
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace TLVCodec
+{
+    public class IntCodec: BaseCodec
+    {
+        public IntCodec () {
+
+        }
+
+        public override object Decode (TLVCodec.Reader reader,Type t) {
+            Int32 n = reader.ReadIntAndDecompression();
+            return n;
+        }
+
+        public override void Encode (object entity, TLVCodec.Writer writer) {
+            writer.WriteIntAndCompress((int)entity);
+        }
+
+        public override Type GetTargetType () {
+            return typeof(int);
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace TLVCodec
+{
+    public class StringCodec: BaseCodec
+    {
+        public StringCodec () {
+
+        }
+
+        public override object Decode (TLVCodec.Reader reader,Type t) {
+            string str = reader.ReadString();
+            return str;
+        }
+
+        public override void Encode (object entity, TLVCodec.Writer writer) {
+            writer.WriteString((string)entity);
+        }
+
+        public override Type GetTargetType () {
+            return typeof(string);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Logic;
+
+public class UpgradeArmyFlagReqSendVo : BaseSendVo
+{
+	[MessageMember(1)]
+	public int flagID;
+}
