@@ -3,7 +3,8 @@
 
 Starts from an empty list, builds, leaves out every src file the compiler reports an error in,
 and builds again until the build passes. An error outside src (a stand-in) stops it.
-Usage: python3 tools/pending.py [--artifacts DIR]
+Usage: python3 tools/pending.py [--artifacts DIR] [--props FILE]
+(--props writes another list, built with -p:PendingProps=FILE, so that several people can work at once)
 """
 import os, re, subprocess, sys
 
@@ -22,6 +23,7 @@ def build(art):
     cmd = ["dotnet", "build", os.path.join(ROOT, "Game.csproj"), "-clp:ErrorsOnly;NoSummary", "-nologo", "-v:q"]
     if art:
         cmd += ["--artifacts-path", art]
+    cmd += ["-p:PendingProps=" + PROPS]
     out = subprocess.run(cmd, stdout=subprocess.PIPE, stderr=subprocess.STDOUT, text=True).stdout
     bad, other = set(), []
     for line in out.splitlines():
@@ -36,7 +38,10 @@ def build(art):
     return out, bad, other
 
 def main():
+    global PROPS
     art = sys.argv[sys.argv.index("--artifacts") + 1] if "--artifacts" in sys.argv else None
+    if "--props" in sys.argv:
+        PROPS = os.path.abspath(sys.argv[sys.argv.index("--props") + 1])
     pending = set()
     write(pending)
     while True:
