@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Google.Protobuf;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 
 public class AtkTaskData : BaseData
 {

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using Google.Protobuf;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using Object = UnityEngine.Object;
 
 public class AtkTownRewardVo

@@ -1,3 +1,5 @@
+using NullSpace;
+using Config;
 public class MvcManager : Singleton<MvcManager>
 {
     private bool IsInit;

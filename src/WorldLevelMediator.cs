@@ -1,8 +1,5 @@
 using System;
 using UnityEngine;
-using Google.Protobuf;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 using Object = UnityEngine.Object;
 public class WorldLevelMediator : BaseMediator
 {

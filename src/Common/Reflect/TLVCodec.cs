@@ -90,7 +90,7 @@ namespace TLVCodec {
 		public override object Decode (Reader reader, Type t)
 		{
 		    int len = reader.ReadIntAndDecompression();
-			return reader.ReadByteByLen(lenValue:len);
+			return reader.ReadByteByLen(len:len);
 		}
 
 		public override void Encode (object entity, Writer writer)

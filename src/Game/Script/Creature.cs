@@ -1,5 +1,4 @@
 using UnityEngine;
-using HedgehogTeam.EasyTouch;
 using BehaviorDesigner.Runtime.Tasks;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 [MessageClassDefindAttribute(20237)]
 public class GetEquipDetailMessageVo : BaseMessageVo

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 [MessageClassDefindAttribute(10238)]
 public class GetEquipDetailSendVo : BaseSendVo {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 [MessageClassDefindAttribute(10234)]
 public class GetGeneralDetailSendVo : BaseSendVo {

@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 [MessageClassDefindAttribute(20252)]
 public class GetRecommendCampMessageVo : BaseMessageVo

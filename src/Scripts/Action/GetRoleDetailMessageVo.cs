@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 [MessageClassDefindAttribute(20233)]
 public class GetRoleDetailMessageVo : BaseMessageVo

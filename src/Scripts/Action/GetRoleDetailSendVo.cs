@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 [MessageClassDefindAttribute(10232)]
 public class GetRoleDetailSendVo : BaseSendVo {

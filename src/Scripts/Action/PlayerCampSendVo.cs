@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 [MessageClassDefindAttribute(10253)]
 public class PlayerCampSendVo : BaseSendVo {

@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 [MessageClassDefindAttribute(10207)]
 public class PlayerEnterSendVo : BaseSendVo

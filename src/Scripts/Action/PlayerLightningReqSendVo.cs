@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 [MessageClassDefindAttribute(11404)]
 public class PlayerLightningReqSendVo : BaseSendVo

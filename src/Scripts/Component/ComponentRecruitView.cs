@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using Research.DataType;
-using SimpleFramework;
 using DG.Tweening;
 
 /// <summary>

@@ -13,6 +13,8 @@ public class MessageMemberAttribute:Attribute
 
 namespace TLVCodec
 {
+// MyFieldInfo stands twice: the copy in src/Common/Reflect/Reflect.cs is built.
+#if MYFIELDINFO_TLV
     public class MyFieldInfo
     {
         public Int32 id;
@@ -33,4 +35,5 @@ namespace TLVCodec
             fieldInfo.SetValue(baseMessageVo, obj);
         }
     }
+#endif
 }

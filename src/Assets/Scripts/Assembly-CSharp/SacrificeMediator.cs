@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Msg;
 using System.Collections.Generic;
 using DG.Tweening;
 

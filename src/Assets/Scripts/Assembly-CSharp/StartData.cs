@@ -1,13 +1,5 @@
 using UnityEngine;
-using OSTEngine;
-using Game.Msg;
-using Mono.Xml;
-using OSTEngine.Net;
 using LANDETOR.Net;
-using LANDETOR.Utility;
-using JsonFx.Json;
-using Zaldara;
-using OSTEngine.Mem;
 
 public class StartData : BaseData
 {

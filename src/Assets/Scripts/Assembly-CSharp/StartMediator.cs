@@ -1,11 +1,6 @@
-using Game.Config;
-using LANDETOR.Utility;
-using OSTEngine;
-using OSTEngine.Mem;
 using UnityEngine;
 using LANDETOR.Net;
 using System.Collections.Generic;
-using Zaldara;
 
 public class StartMediator : BaseMediator
 {

@@ -1,4 +1,3 @@
-using table;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

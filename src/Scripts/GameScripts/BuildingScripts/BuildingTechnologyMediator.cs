@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ConfigData;
-using Data;
-using Essential;
-using UI.ComponentScript;
 using UnityEngine;
 
 

@@ -9,4 +9,5 @@ public enum ESkillType
     Combo,                          //连击
     Channel = 8,                    //玩家蓄力技能
     TeleportationToPos,             //传送到目标点
+    character,                      //PlayerAttackActionMmo: not cast by the AI
 }

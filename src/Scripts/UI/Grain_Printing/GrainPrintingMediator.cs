@@ -1,9 +1,5 @@
 using System;
-using GameStructure;
-using AsmodeusFramework.Scripts.AssetLibrary;
-using AsmodeusFramework.Scripts.Download;
 using UnityEngine;
-using MilitaryAffairs;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using Cross;
 
 public class ChallengeReqSendVo : BaseSendVo
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using LANDETOR.Net;
-using PathologicalGames;
 
 public class LoginMediator : BaseMediator
 {

@@ -1,5 +1,3 @@
-using LANDETOR.RPC;
-using LANDETOR.RPC.Serializable;
 
 public class ServerReq : BaseSendVo {
          [MessageMember(1)]

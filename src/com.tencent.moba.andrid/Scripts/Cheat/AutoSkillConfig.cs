@@ -101,9 +101,9 @@ public class SkillFactory
             return list;
         }
 
-        private Action CreateAction(ActionConfigVo vo, Creature actionOwner)
+        private PerformerAction CreateAction(ActionConfigVo vo, Creature actionOwner)
         {
-            Action action = new DirectCastAction();
+            PerformerAction action = new DirectCastAction();
             action.Init(vo, actionOwner);
             return action;
         }

@@ -1,4 +1,3 @@
-using DormeNix;
 
 /// <summary>
 /// 获取指定类型排行线面信息请求

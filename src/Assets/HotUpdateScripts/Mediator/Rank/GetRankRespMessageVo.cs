@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DormeNix;
 
 /// <summary>
 ///获取指定类型排行榜信息返回

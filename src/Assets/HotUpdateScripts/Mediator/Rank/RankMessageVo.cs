@@ -1,5 +1,4 @@
 using System;
-using DormeNix;
 
 /// <summary>
 /// 排行单个数据结构

@@ -58,7 +58,7 @@ namespace LANDETOR.Net
 						String[] statusArr = status.Split(' ');
 						int statusCode = GameUtil.IntParse(statusArr[1]);
 						if (statusCode != 200) {
-							MediatorManager.Ins.OpenPopUpMediatorOne("netError"+statusCode,Retry,"retry");
+							MediatorManager.Ins.OpenPopUpMediatorOne("netError"+statusCode,Retry,"retry",string.Empty);
 							this.IsWait=false;
 							return;
 						}

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Reflection;
 
-using UnityEngine.UI;
 
 using TLVCodec;
 

@@ -290,7 +290,7 @@ public class ReceiveManager
                 }
 
                 int lenvalue = readerVo.ReadIntAndDecompression();
-                byte[] buff = readerVo.ReadByteByLen(lenValue:lenvalue);
+                byte[] buff = readerVo.ReadByteByLen(len:lenvalue);
 
                 if (!dicFieldInfo.ContainsKey(idField))
                 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.Msg;
 
 public class ComponentStrategicsDetailsView : BaseComponentView
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SendMessage;
 
 public class ActivityData:BaseData
 {

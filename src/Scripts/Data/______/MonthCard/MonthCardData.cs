@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FastBuf;
 
 public class MonthCardData : BaseData {
 	public static MonthCardData Ins { get{ return DataManager.Ins.GetBaseData<MonthCardData>();} }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Assets.Script.Common;
 
 public class CloudMediator : BaseMediator
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Script.Common;
 
 public class ConnectMediator : BaseMediator
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FastBuf;
-using FastDelegate;
 
 public class MonthCardMediator : BaseMediator {
 	private CButton btn_close;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using FastBuf;
 
 public class MonthCardVo {
 	public int monthCardId; // 等于rechargeId;

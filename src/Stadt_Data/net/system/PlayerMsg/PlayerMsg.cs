@@ -1,5 +1,3 @@
-using LANDETOR.RPC;
-using LANDETOR.RPC.Serializable;
 
 public class PlayerCreateSendVo : BaseSendVo
 {

@@ -1,5 +1,3 @@
-using LANDETOR.RPC;
-using LANDETOR.RPC.Serializable;
 using System;
 
 public class RoleMessageVo : BaseMessageVo {

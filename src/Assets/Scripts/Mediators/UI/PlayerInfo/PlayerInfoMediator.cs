@@ -1,13 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using com.game.utils;
 using DG.Tweening;
-using com.game.module.test;
-using Torbedex.Net;
-using com.game.vo;
-using com.game;
-using Client;
 
 public class PlayerInfoMediator : BaseMediator
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Monster;
 using System;
 
 public class ArenaMediator : BaseMediator

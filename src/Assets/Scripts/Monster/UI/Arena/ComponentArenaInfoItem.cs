@@ -1,5 +1,4 @@
 using UnityEngine;
-using Monster;
 
 public class ComponentArenaInfoItem : BaseComponentView
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Game.Msg;
-using OSTEngine;
 
 public class GlobalPropertyMessageVo:BaseMessageVo
 {

@@ -1,4 +1,3 @@
-using Game.Msg;
 using System.Collections.Generic;
 
 public class StrategicsUpgradeMessageVo:BaseMessageVo

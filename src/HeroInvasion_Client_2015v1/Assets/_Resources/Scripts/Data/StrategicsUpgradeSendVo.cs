@@ -1,4 +1,3 @@
-using Game.Msg;
 
 public class StrategicsUpgradeSendVo:BaseSendVo
 {

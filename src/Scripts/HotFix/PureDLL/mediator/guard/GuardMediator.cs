@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using net.vo;
 using M = MessageCode;
 using W = WindowName;
 using L = Language;

@@ -18,7 +18,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 			if (id != 0)
 			{
 				SkillConfigVo vo=ConfigManager.Ins.Get<SkillConfigVo>(id);
-				if (vo.eSkillType == SkillType.character)
+				if (vo.eSkillType == ESkillType.character)
 				{
 					return;
 				}

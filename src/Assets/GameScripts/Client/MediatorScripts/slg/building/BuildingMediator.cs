@@ -1,3 +1,4 @@
+using NullSpace;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Text;

@@ -1,4 +1,3 @@
-using Sdk;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using LuaFramework;
 using UnityEngine;
 
 public class ComponentInsTypeItemView : BaseComponentView

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LuaFramework;
 using UnityEngine;
 
 public class InstanceBattleArrayMediator : BaseMediator

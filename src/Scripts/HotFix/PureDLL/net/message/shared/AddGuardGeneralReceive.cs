@@ -1,4 +1,3 @@
-using ProtoBuf;
 
 public class AddGuardGeneralReceive : BaseReceive
 {

@@ -15,7 +15,7 @@ public enum EActionOverState
     next
 }
 
-public abstract class Action
+public abstract class PerformerAction
 {
     public ActionConfigVo configVo;
     private Creature owner;
@@ -23,7 +23,7 @@ public abstract class Action
     protected bool isHand;
     protected bool isFinish;
     internal float duration;
-    protected Action()
+    protected PerformerAction()
     {
 
     }

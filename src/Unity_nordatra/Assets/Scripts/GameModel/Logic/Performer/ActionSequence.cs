@@ -2,7 +2,7 @@ public class ActionSequence
 {
     private bool isFinished;
 
-    private Action action;
+    private PerformerAction action;
 
     public ActionSequence()
     {
@@ -25,7 +25,7 @@ public class ActionSequence
         return this.action.CanActiveBreak();
     }
 
-    public void AddAction(Action act)
+    public void AddAction(PerformerAction act)
     {
         this.action = act;
     }

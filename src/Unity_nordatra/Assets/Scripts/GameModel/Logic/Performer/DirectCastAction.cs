@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-public class DirectCastAction : Action
+public class DirectCastAction : PerformerAction
 {
     public DirectCastAction() : base()
     {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ZenleVel.PBMessage;
 
 public class InstanceWarConfigVo : BaseConfigVo {
     /// <summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using Object = UnityEngine.Object;
-using SimpleJson;
-using ZenleVel.PBMessage;
 
 public class TestMediator : BaseMediator
 {

@@ -1,3 +1,4 @@
+using NullSpace;
 using System;
 using System.Collections.Generic;
 using System.Text;

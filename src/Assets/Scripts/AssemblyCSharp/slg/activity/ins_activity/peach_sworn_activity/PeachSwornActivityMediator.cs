@@ -1,9 +1,6 @@
 using System;
-using UnityEngine.UI.Extensions;
 using UnityEngine;
 using LitJson;
-using Spine.Unity;
-using Spine;
 using DG.Tweening;
 
 public class PeachSwornActivityMediator : BaseMediator

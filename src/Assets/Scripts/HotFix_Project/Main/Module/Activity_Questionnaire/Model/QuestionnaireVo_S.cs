@@ -1,5 +1,3 @@
-using Badlogic.Trinity.Render;
-using ProtoBuf;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ZenleVel.PBMessage;
 using UnityEngine;
 
 public class ComponentThreeKindomsWarItem : BaseComponentView {

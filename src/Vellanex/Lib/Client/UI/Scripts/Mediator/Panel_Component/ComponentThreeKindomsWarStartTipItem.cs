@@ -1,4 +1,3 @@
-using ZenleVel.PBMessage;
 using System.Collections.Generic;
 using UnityEngine;
 

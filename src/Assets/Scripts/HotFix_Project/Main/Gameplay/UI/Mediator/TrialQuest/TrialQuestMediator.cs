@@ -1,8 +1,4 @@
 using UnityEngine;
-using MornUGUI.Extension;
-using TableTool;
-using Module.Log;
-using UnityEngine.UI;
 
 public class TrialQuestMediator : BaseMediator
 {

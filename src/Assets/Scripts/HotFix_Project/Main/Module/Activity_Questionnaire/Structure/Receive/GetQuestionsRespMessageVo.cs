@@ -1,6 +1,3 @@
-using Badlogic.Trinity.Render;
-using ProtoBuf;
-using TableTool;
 
 public class GetQuestionsRespMessageVo : BaseMessageVo
 {

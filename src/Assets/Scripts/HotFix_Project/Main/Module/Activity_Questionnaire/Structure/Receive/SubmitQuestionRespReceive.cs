@@ -1,5 +1,4 @@
 using UnityEngine;
-using Badlogic.Trinity.Render;
 
 
 public class SubmitQuestionRespReceive : BaseReceive

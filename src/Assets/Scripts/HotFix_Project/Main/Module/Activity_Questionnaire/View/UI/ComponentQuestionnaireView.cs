@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MornUGUI.Extension;
 using System;
 using System.Linq;
-using UnityEngine.UI;
 
 /// <summary>
 /// 功能描述：问卷调查答案选项

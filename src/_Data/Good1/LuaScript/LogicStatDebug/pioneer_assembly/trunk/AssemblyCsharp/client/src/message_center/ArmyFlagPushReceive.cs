@@ -1,4 +1,3 @@
-using Logic;
 using UnityEngine;
 
 public class ArmyFlagPushReceive : BaseReceive
