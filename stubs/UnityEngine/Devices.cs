@@ -1,0 +1,122 @@
+// Stand-in for UnityEngine.Screen, Input, Random, Camera, Ray and Rect: a headless player's screen, mouse, dice and orthographic cameras.
+using System;
+
+namespace UnityEngine
+{
+    // The screen size the host player reports (default 1280 x 720).
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+    }
+
+    // No keyboard or mouse: the mouse stays where the host player puts it (default 0,0) and no button goes down.
+    public static class Input
+    {
+        public static Vector3 mousePosition { get; set; }
+
+        public static bool GetMouseButtonDown(int button) { return false; }
+    }
+
+    public static class Random
+    {
+        static System.Random s_Random = new System.Random();
+
+        // Same sequence for the same seed.
+        public static void InitState(int seed) { s_Random = new System.Random(seed); }
+
+        // An int from min (inclusive) to max (exclusive); min when max <= min.
+        public static int Range(int min, int max)
+        {
+            return max <= min ? min : s_Random.Next(min, max);
+        }
+
+        // A float from min to max, both inclusive.
+        public static float Range(float min, float max)
+        {
+            return min + (float)s_Random.NextDouble() * (max - min);
+        }
+    }
+
+    public struct Ray
+    {
+        Vector3 m_Origin;
+        Vector3 m_Direction;
+
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            m_Origin = origin;
+            m_Direction = direction.normalized;
+        }
+
+        public Vector3 origin { get { return m_Origin; } }
+        public Vector3 direction { get { return m_Direction; } }
+
+        public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
+    }
+
+    public struct Rect
+    {
+        public float x;
+        public float y;
+        public float width;
+        public float height;
+
+        public Rect(Vector2 position, Vector2 size)
+        {
+            x = position.x;
+            y = position.y;
+            width = size.x;
+            height = size.y;
+        }
+    }
+
+    // An orthographic camera over the Screen: orthographicSize is half the view height in world units.
+    public class Camera : Behaviour
+    {
+        float m_OrthographicSize = 5f;
+        Rect m_Rect = new Rect(Vector2.zero, Vector2.one);
+
+        public float orthographicSize
+        {
+            get { return m_OrthographicSize; }
+            set { m_OrthographicSize = value; }
+        }
+
+        public Rect rect
+        {
+            get { return m_Rect; }
+            set { m_Rect = value; }
+        }
+
+        public RenderTexture targetTexture { get; set; }
+
+        float HalfWidth { get { return m_OrthographicSize * Screen.width / Math.Max(1, Screen.height); } }
+
+        // Pixels (0,0 bottom left) to world; z is the distance in front of the camera.
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            Vector3 local = new Vector3(
+                (position.x / Math.Max(1, Screen.width) * 2f - 1f) * HalfWidth,
+                (position.y / Math.Max(1, Screen.height) * 2f - 1f) * m_OrthographicSize,
+                position.z);
+            Transform t = transform;
+            return t.position + t.rotation * local;
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Transform t = transform;
+            Vector3 local = Quaternion.Inverse(t.rotation) * (position - t.position);
+            return new Vector3(
+                (local.x / HalfWidth + 1f) * 0.5f * Screen.width,
+                (local.y / m_OrthographicSize + 1f) * 0.5f * Screen.height,
+                local.z);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.forward);
+        }
+    }
+}
