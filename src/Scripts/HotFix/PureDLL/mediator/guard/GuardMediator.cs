@@ -1,15 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using M = MessageCode;
-using W = WindowName;
 using L = Language;
-using P = PromptId;
-using I = ConfigIntValue;
-using R = Role;
-using O = Op;
-using A = Align;
-using RC = CodeType.ResultCode;
-using TD = TimeDirectionType;
 
 public class GuardMediator : BaseMediator
 {

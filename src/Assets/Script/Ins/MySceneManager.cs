@@ -1,0 +1,39 @@
+/// <summary>
+/// 场景切换 主城/世界在main场景 战斗在battle场景
+/// 通过MySceneAsyncManager异步加载(先进load过渡场景)
+/// </summary>
+public class MySceneManager
+{
+    public static readonly MySceneManager Ins = new MySceneManager();
+
+    public const string SEQUENCE_MAIN = "main";
+    public const string SEQUENCE_BATTLE = "battle";
+
+    private string curSequence = SEQUENCE_MAIN;
+
+    /// <summary>
+    /// 切换到指定场景 已在该场景时不切换
+    /// </summary>
+    public void ChangeSequence(string sceneName)
+    {
+        if (string.IsNullOrEmpty(sceneName) || sceneName == curSequence)
+        {
+            return;
+        }
+        curSequence = sceneName;
+        LogUtil.Log_landetor("ChangeSequence " + sceneName);
+        MySceneAsyncManager.Ins.LoadScene(sceneName, null);
+    }
+
+    /// <summary>
+    /// 进入战场 战场地图数据加载完后切到战斗场景
+    /// </summary>
+    public void CheckChangeSequence(BattlefieldConfigVo vo)
+    {
+        if (vo == null)
+        {
+            return;
+        }
+        ChangeSequence(SEQUENCE_BATTLE);
+    }
+}
