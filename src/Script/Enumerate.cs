@@ -901,6 +901,7 @@ public enum TradeState
     CanTradeState = 1,//可领取状态
     IsTradeState = 2,//正在交易状态
     GrayState = 3,//灰土
+    NotTouch = NoTradeState,//空闲(不显示贸易按钮)
 }
 
 public enum SalaryType //封地俸禄领取状态
@@ -975,6 +976,25 @@ public enum RankTagType
     //杀敌排行
     KillEnemyRankType =39,
 
+    //排行界面各页签 (同上 1~4)
+    Level = MyRankType,
+    Min = MyMilitalyType,
+    General = GeneralMilitalyType,
+    Army = UnifyStateType,
+    //国战排行 (5 攻城战排行, 6 本周荣誉度排行, 7 活动荣誉度排行, 8 近期战报)
+    CityWarOneDayRankType = CountryWarType,
+    CityWarOneCityRankType = CountryWarDayPointType,
+    CityWarTwoCityRankType = CountryWarTotalPointType,
+    ReporterRankType = CountryWarReportType,
+    //不在排行界面刷新的排行
+    RoleHero = 9,
+    RoleLevelNum = 10,
+    RoleMilitary = 11,
+    RoleMinNum = 12,
+    MyArenaRankType = 13,
+    MyWorldArenaRankType = 14,
+    Pass2RankType = 15,
+    Pass3RankType = 16,
 }
 public enum ShowItemViewType
 {
@@ -994,6 +1014,7 @@ public enum SkillStateType
     Attack,//攻击
     Channel,//后摇
     End,//结束
+    idle = Ready,//空闲(未施放)
 }
 [Flags]
 public enum SkillLockFlagType
@@ -1027,6 +1048,7 @@ public enum VipGetRewardState
     HasGetRewardState = 0,//已领取奖励
     CanGetRewardState = 1,//可领取奖励
     NoAchieveState    = 2,//未达成奖励领取条件
+    HadGetRewardState = HasGetRewardState,//已领取奖励
 }
 public enum RealState
 {
@@ -1041,7 +1063,9 @@ public enum RealState
     otherAttackState = 8,
     otherNationAttackState = 9,
     bothBattle = 10,
-    strike = 11
+    strike = 11,
+    world = peaceState,         //和平(无战事)
+    enmeyState = peaceState,    //和平(无战事)
 }
 
 public enum QuestionnaireState
@@ -1050,11 +1074,13 @@ public enum QuestionnaireState
     Start,//问卷开始
     SubmitState,//问卷提交状态
     GetRewardState,  //问卷获得奖励状态
+    UnStart = None,  //问卷未开始(同初始化状态)
 }
 public enum WorldMapState
 {
     NormalState,//自然状态
-    BiefState//开启屯田
+    BiefState,//开启屯田
+    townState = NormalState,//可点击城池(自然状态)
 }
 
 public enum SacrificeItemType

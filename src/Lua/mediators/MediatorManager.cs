@@ -289,7 +289,7 @@ public class MediatorManager
     /// <summary>
     /// 打开一个按钮的跳转界面
     /// </summary>
-    public void OpenPopUpMediatorOne(string content, VoidDelegate sureDelegate)
+    public void OpenPopUpMediatorOne(string content, VoidDelegate sureDelegate = null)
     {
         OpenPopUpMediatorOne(content, sureDelegate, string.Empty, string.Empty);
     }
@@ -472,13 +472,13 @@ public class MediatorManager
         CheckConsumeItemIsEnough(enoughDelegage, itemId, itemCount, checkConsumeState, content, title, null, CloseSacOpenMediatorType.None, null, consumeTipId, isCloseCurWin, cancelDelegate);
     }
 
-    public void OpenPopUpMediatorTwo(string content, VoidDelegate sureDelegate, string strTitle)
+    public void OpenPopUpMediatorTwo(string content, VoidDelegate sureDelegate, string strTitle = "")
     {
         OpenPopUpMediatorTwo(content, sureDelegate, null, Language.GetTextByLanguageId(1), strTitle,
         POPUP_FONT_SIZE, 0, true);
     }
 
-    public void OpenPopUpMediatorTwo(string content, VoidDelegate sureDelegate, VoidDelegate cancelDelegate, string strSure, string strTitle, int fontSize = POPUP_FONT_SIZE, int consumeTipId = 0, bool isCloseCurWin = true)
+    public void OpenPopUpMediatorTwo(string content, VoidDelegate sureDelegate, VoidDelegate cancelDelegate, string strSure, string strTitle = "", int fontSize = POPUP_FONT_SIZE, int consumeTipId = 0, bool isCloseCurWin = true)
     {
         PopUpVo vo = new PopUpVo();
         vo.isTwo = true;
@@ -642,6 +642,11 @@ public class MediatorManager
     internal void OpenTipsMediator(int languageID)
     {
         this.GetBaseMediator<TipMediator>().EnqueueSysText(Language.GetTextByLanguageId(languageID), true, 0.5f, 3.0f);
+    }
+
+    internal void OpenTipsMediator(string str, float lifeTime)
+    {
+        this.GetBaseMediator<TipMediator>().EnqueueSysText(str, true, 0.5f, lifeTime);
     }
 
     internal void OpenTipsMediator(string str, Vector2 vector2)

@@ -330,7 +330,7 @@ public class EquipData : BaseData
     //是否显示可锻造红点
     public bool HasCreateRedPoint()
     {
-        List<int> generalTypeList = GeneralData.Ins.GetTeam();
+        int[] generalTypeList = GeneralData.Ins.GetTeam();
         foreach (int generalType in generalTypeList)
         {
             GeneralVo generalVo = GeneralData.Ins.GetGeneral(generalType);

@@ -109,7 +109,7 @@ public class WorldData : BaseData
     /// </summary>
     /// <param name="cityId"></param>
     /// <param name="isShowArrow">是否显示方向箭头</param>
-    public void SendGetCityInfo(int cityId, bool isShowArrow)
+    public void SendGetCityInfo(int cityId, bool isShowArrow = false)
     {
         GetCityInfoSendVo sendVo = new GetCityInfoSendVo();
         sendVo.cityId = cityId;

@@ -70,7 +70,7 @@ public class AssistantMgr
         }
         else if (assistantID == 206)
         {
-            MilitaryExploitMessageVo mVo = MilitaryExploitsData.Ins.curMeritMessageVoInfo;
+            MeritMessageVo mVo = MilitaryExploitsData.Ins.curMeritMessageVoInfo;
             if (!mVo.canClaimCredit)
             {
                 string warning = string.Empty;

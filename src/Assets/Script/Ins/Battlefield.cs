@@ -411,7 +411,7 @@ public class Battlefield : OneInstanceID
         return list;
     }
 
-    public List<Creature> GetCampListCreatures(Creature creature, bool isSameCamp)
+    public List<Creature> GetCampListCreatures(Creature creature, bool isSameCamp = false)
     {
         List<Creature> list = new List<Creature>();
         foreach (var item in dicId_Creature)

@@ -46,7 +46,7 @@ public class CameraMgr
     {
         Transform camera3d = LoadManager.Ins.LoadResourcesGoIns("prefab/camera3d").transform;
         camera3d.parent = Game.Ins.transform;
-        this.camera3d = camera3d.GetComponent<Camera>();
+        this.camera3d = camera3d.GetComponent<Camera>() ?? camera3d.gameObject.AddComponent<Camera>();
         Camera3d.orthographicSize = cameraSize;
         Camera3d.rect = new Rect(Vector2.zero, new Vector2(UIRootManager.Ins.uiRoot.manualWidth, UIRootManager.Ins.uiRoot.manualHeight));
         offset = new Vector3(0, DISTANCE * sinCameraAngle, -20f * cosCameraAngle);

@@ -112,7 +112,7 @@ public class EffectManager : Singleton<EffectManager>
     }
 
     //创建在指定绑定节点上的视图
-    public void PlayBindEffect(string path, Transform tf, float life, Vector3 vecLook)
+    public void PlayBindEffect(string path, Transform tf, float life = 0f, Vector3 vecLook = default(Vector3))
     {
         if (path == string.Empty)
         {
@@ -162,7 +162,7 @@ public class EffectManager : Singleton<EffectManager>
         return AddUiEffect(path, tfParent, uiWidget, isUp, life, false);
     }
 
-    public GameObject AddUiEffect(string path, Transform tfParent, UIWidget uiWidget, bool isUp, float life, bool isOnce)
+    public GameObject AddUiEffect(string path, Transform tfParent, UIWidget uiWidget, bool isUp = false, float life = 0f, bool isOnce = false)
     {
         if (path == string.Empty || tfParent == null || uiWidget == null)
         {

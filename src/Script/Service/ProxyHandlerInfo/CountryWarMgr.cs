@@ -45,6 +45,11 @@ public class CountryWarMgr {
     /// <param name="sp_country"></param>
     /// <param name="lbl_country"></param>
     /// <param name="uiType">1圆角方，2城中头像，3城中详细页</param>
+    public void SetCountryFlag(int country, CSprite sp_country, CLabel lbl_country, float uiType)
+    {
+        SetCountryFlag(country, sp_country, lbl_country, (int)uiType);
+    }
+
     public void SetCountryFlag(int country, CSprite sp_country, CLabel lbl_country, int uiType)
     {
         string spStr = string.Empty;

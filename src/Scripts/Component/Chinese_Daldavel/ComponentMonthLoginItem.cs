@@ -59,7 +59,7 @@ public class ComponentMonthLoginItem :  BaseComponentView{
 						boxText = Language.AddLineBreak(boxText);
 						MediatorManager.Ins.CheckConsumeItemIsEnough(delegate() {
 							MonthLoginData.Ins.SendMonthLoginReq(curId);
-						}, ItemType.DIAMOND, cost, boxText, Language.GetTextByLanguageId(63));
+						}, Const.ITEM_GOLD, cost, boxText, Language.GetTextByLanguageId(63));
 					}
 				}
 			}

@@ -6,4 +6,5 @@ public enum EBuildingUIState
 	building,
 	buildComplete,
 	upgrading,
+	none = empty,	//空地
 }

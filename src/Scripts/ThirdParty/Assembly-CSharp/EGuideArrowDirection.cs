@@ -5,4 +5,5 @@ public enum EGuideArrowDirection
 	bottom,
 	left,
 	right,
+	center = finger,   //手指(居中)
 }

@@ -7,4 +7,5 @@ public enum ESkillAreaType
     SelfRectangle,                  // 以自身为中心作为起始点, 目标点为中线方向的矩形
     SurroundPositionCircle,         // 包围目标点圆形
     Scatter,                        // 扇形AOE飞行
+    Circle = PositionCircle,        // 位置类型(目标点圆形)
 }

@@ -5,4 +5,5 @@ public enum ESkillTargetType
 	HandlePosition,
 	HandleSelf,
     HandleAllFriend,
+    Around1 = HandleSelf,           // 自身周围(无需判断距离)
 }

@@ -2,4 +2,5 @@ public enum FetterReachType
 {
 	not,
 	reach,
+	inactive = not,	//未激活
 }

@@ -4,6 +4,7 @@ public enum ItemTopType
     /// 基础道具
     /// </summary>
     baseResources                                       = 0,
+    resource                                            = baseResources,
     battlefield_props_def                               = 1,
     battlefield_props_atk                               = 2,
     Strategics                                          = 3,

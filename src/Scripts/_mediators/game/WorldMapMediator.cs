@@ -692,7 +692,7 @@ public class WorldMapMediator : BaseMediator
                                 {
                                     doTownVo.UpdateAffairInfo(null);
                                 }
-                                dicTownId_View[listOwnTown[i].townId].RefreshAffairUI();
+                                dicTownId_View[listOwnTown[i].townId].RefreshAffairUI(null);
                             }
                         }
                     }

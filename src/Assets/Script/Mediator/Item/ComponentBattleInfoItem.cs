@@ -38,7 +38,7 @@ public class ComponentBattleInfoItem : BaseComponentView
         {
             //主角升级，打开世界地图，跳转到可攻打城池位置
             case BattleAddItemType.MainManUpLevel:
-                if (BattleMgr.Ins.curSceneType == PlayerGoType.Map)
+                if (BattleMgr.Ins.curSceneType == ESceneType.none)
                 {
                     if (!MediatorManager.Ins.GetBaseMediator<WorldMapMediator>().IsOpen)
                     {

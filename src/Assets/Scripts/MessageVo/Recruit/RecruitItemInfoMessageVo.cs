@@ -18,7 +18,7 @@ public class RecruitItemInfoMessageVo : BaseMessageVo
 
     }
 
-    public RecruitItemInfoMessageVo(int index, int itemType, int itemId, int itemNum, GeneralMessageVo general)
+    public RecruitItemInfoMessageVo(int index, int itemType, int itemId, int itemNum = 1, GeneralMessageVo general = null)
     {
         this.index = index;
         this.itemType = itemType;

@@ -40,22 +40,22 @@ public class ComponentSelectRewardItem : BaseComponentView
         ComponentItemView itemGo = go_item_pos.AddItem<ComponentItemView>();
         itemGo.ShowItem(id, num, 1, string.Empty, 0);
         int sectionId = id / 1000000;
-        if (sectionId == (int)AssemblyType.EMPTY)
+        if (sectionId == (int)ItemType.Item)
         {
             ItemConfigVo itemConfigVo = ConfigManager.Ins.Get<ItemConfigVo>(id);
             lbl_box_name.Text = itemConfigVo.name;
         }
-        else if (sectionId == (int)AssemblyType.HERO)
+        else if (sectionId == (int)ItemType.General)
         {
             LeaderConfigVo leaderConfigVo = ConfigManager.Ins.Get<LeaderConfigVo>(id);
             lbl_box_name.Text = leaderConfigVo.name;
         }
-        else if (sectionId == (int)AssemblyType.EQUIPMENT)
+        else if (sectionId == (int)ItemType.Equip)
         {
             EquipConfigVo equipConfigVo = ConfigManager.Ins.Get<EquipConfigVo>(id);
             lbl_box_name.Text = equipConfigVo.name;
         }
-        else if (sectionId == (int)AssemblyType.GEM)
+        else if (sectionId == (int)ItemType.Gem)
         {
             GemConfigVo gemConfigVo = ConfigManager.Ins.Get<GemConfigVo>(id);
             lbl_box_name.Text = gemConfigVo.gemname;

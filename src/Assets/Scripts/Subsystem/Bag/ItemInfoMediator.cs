@@ -56,7 +56,7 @@ public class ItemInfoMediator : BaseMediator
             {
                 ShowItem(itemId, itemVo.messageVo.itemNum);
             }
-            else if(itemConfigVo.useType == (int)BagItemType.eQuick)
+            else if(itemConfigVo.useType == (int)BagItemResourceType.RoleType)
             {
                 int num = 0;
                 RoleMessageVo roleMessageVo = RoleData.Ins.GetCurRole();

@@ -222,7 +222,7 @@ public class ComponentBattleItemView : BaseComponentView
 	{
 		if (GuideMgr.Ins.IsGuideComplete())
 		{
-			MediatorManager.Ins.GetBaseMediator<ItemInfoMediator>().OpenUI(this.curItemId, null, 0);
+			MediatorManager.Ins.GetBaseMediator<ItemInfoMediator>().OpenUI(this.curItemId);
         }
     }
 

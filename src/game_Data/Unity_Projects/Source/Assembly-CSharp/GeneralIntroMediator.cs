@@ -215,7 +215,7 @@ public class GeneralIntroMediator : BaseMediator
         spl_general_info.dragOffset = UnityEngine.Vector2.zero;
     }
 
-    public void ShowHandbookGeneralIntro(LeaderConfigVo configVo, bool notRecruit)
+    public void ShowHandbookGeneralIntro(LeaderConfigVo configVo, bool notRecruit = false)
     {
         if (configVo == null)
         {

@@ -82,7 +82,7 @@ public class GeneralTeamChangeMediator : BaseMediator
         {
             GeneralVo tmpVo = tmpList[i];
             //温候难度，武将离开城池不能补阵
-            if (tmpVo.messageVo.state == GeneralState.IDLE)
+            if (tmpVo.messageVo.state == (int)EGeneralState.idle)
             {
                 hasGeneralLeft = true;
 

@@ -224,12 +224,12 @@ public class InteralRefreshMediator : BaseMediator
             LogUtil.Log_chq("整点刷新的事件数据为null");
             return;
         }
-        if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.mine)
+        if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.BigGet)
         {
             lbl_title_name.Text = Language.GetTextByLanguageId(215);
             sp_resouce_icon.SetSpriteName("icon_zw_0002-01");
         }
-        else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.marble)
+        else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.MarbleMining)
         {
             lbl_title_name.Text = Language.GetTextByLanguageId(216);
             sp_resouce_icon.SetSpriteName("icon_zw_0001-01");
@@ -241,12 +241,12 @@ public class InteralRefreshMediator : BaseMediator
         else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.state == 1)
         {
             RefreshBtnProduction((int)GAGatherEventState.callWorker, true);
-            if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.mine)
+            if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.BigGet)
             {
                 lbl_left_number.Text = Language.GetTextByLanguageId(235, InteralRefreshData.Ins.GAGatherResourceCount);
                 lbl_content_tip.Text = Language.GetTextByLanguageId(236);
             }
-            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.marble)
+            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.MarbleMining)
             {
                 lbl_left_number.Text = Language.GetTextByLanguageId(237, InteralRefreshData.Ins.GAGatherResourceCount);
                 lbl_content_tip.Text = Language.GetTextByLanguageId(238);
@@ -258,7 +258,7 @@ public class InteralRefreshMediator : BaseMediator
                 {
                     my_apply_num.Text = apListMessageSort[i].order.ToString();
                     my_apply_num.Color = new Color(1f,1f,1f);
-                    if(apListMessageSort[i].office == (int)OfficeState.cityMange || apListMessageSort[i].office == (int)OfficeState.president)//市政官和总统
+                    if(apListMessageSort[i].office == (int)EOfficialPosition.firstClassMinister || apListMessageSort[i].office == (int)EOfficialPosition.monarch)//市政官和总统
                     {
                         RefreshBtnProduction((int)GAGatherEventState.callWorker,false);
                         my_apply_numTip.SetActive(false);
@@ -288,11 +288,11 @@ public class InteralRefreshMediator : BaseMediator
             {
                 lbl_left_number.Text = Language.GetTextByLanguageId(218);//已采集0次
             }
-            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.mine)
+            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.BigGet)
             {
                 lbl_left_number.Text = Language.GetTextByLanguageId(239, InteralRefreshData.Ins.GAGatherResourceCount);
             }
-            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.marble)
+            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.MarbleMining)
             {
                 lbl_left_number.Text = Language.GetTextByLanguageId(240, InteralRefreshData.Ins.GAGatherResourceCount);
             }
@@ -305,7 +305,7 @@ public class InteralRefreshMediator : BaseMediator
                 {
                     my_apply_num.Text = apListMessageSort[i].order.ToString();
                     my_apply_num.Color = new Color(1f, 1f, 1f);
-                    if (apListMessageSort[i].office == (int)OfficeState.cityMange || apListMessageSort[i].office == (int)OfficeState.president)//市政官和总统
+                    if (apListMessageSort[i].office == (int)EOfficialPosition.firstClassMinister || apListMessageSort[i].office == (int)EOfficialPosition.monarch)//市政官和总统
                     {
                         my_apply_numTip.SetActive(false);
 
@@ -394,13 +394,13 @@ public class InteralRefreshMediator : BaseMediator
         spl_build_items.Reposition(true);
         if (InteralRefreshData.Ins.getGAGatherEventMessageVo != null && InteralRefreshData.Ins.getGAGatherEventMessageVo.state == (int)GAGatherEventState.exec)
         {
-            if (InteralRefreshData.Ins.dicGAGatherApplyInfo.ContainsKey(roleId) && (InteralRefreshData.Ins.dicGAGatherApplyInfo[roleId].office == (int)OfficeState.cityMange|| InteralRefreshData.Ins.dicGAGatherApplyInfo[roleId].office == (int)OfficeState.president))//如果是市政官的话,刷新一下图标
+            if (InteralRefreshData.Ins.dicGAGatherApplyInfo.ContainsKey(roleId) && (InteralRefreshData.Ins.dicGAGatherApplyInfo[roleId].office == (int)EOfficialPosition.firstClassMinister|| InteralRefreshData.Ins.dicGAGatherApplyInfo[roleId].office == (int)EOfficialPosition.monarch))//如果是市政官的话,刷新一下图标
             {
-                if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.mine)
+                if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.BigGet)
                 {
                     MediatorManager.Ins.GetBaseMediator<WorldMapMediator>().RefreshInteralAffairUI(LittleType.BigGet);
                 }
-                else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.marble)
+                else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.MarbleMining)
                 {
                     MediatorManager.Ins.GetBaseMediator<WorldMapMediator>().RefreshInteralAffairUI(LittleType.MarbleMining);
                 }
@@ -432,12 +432,12 @@ public class InteralRefreshMediator : BaseMediator
         if (InteralRefreshData.Ins.getGAGatherEventMessageVo != null && InteralRefreshData.Ins.getGAGatherEventMessageVo.state == (int)GAGatherEventState.exec
             &&InteralRefreshData.Ins.dicGAGatherApplyInfo.ContainsKey(roleId)&&InteralRefreshData.Ins.dicGAGatherApplyInfo[roleId].state == (int)ApprovalState.executeAddRes)
         {
-            if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.mine)
+            if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.BigGet)
             {
                 
                 MediatorManager.Ins.GetBaseMediator<WorldMapMediator>().RefreshInteralAffairUI(LittleType.BigGet);
             }
-            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)GAGatherType.marble)
+            else if (InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType == (int)LittleType.MarbleMining)
             {
                 MediatorManager.Ins.GetBaseMediator<WorldMapMediator>().RefreshInteralAffairUI(LittleType.MarbleMining);
             }

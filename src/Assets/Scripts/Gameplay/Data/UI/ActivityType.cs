@@ -13,7 +13,9 @@ public enum ActivityType {
     SliverTreasury                  = 9,    //白银宝库
     GrassBoatBorrowArrow            = 10,   //草船借箭
     HardWorkingWarBook              = 11,   //勤修战备
+    WarBookActivity                 = 11,   //兵书活动(勤修战备)
     GemShopTroops                   = 12,   //百宝商行
+    ShopActivity                    = 12,   //商店活动(百宝商行)
     SevenCaptureMH                  = 13,   //七擒孟获
     LiveTime                        = 14,   //生存挑战
     LimitTimeExchangeWithDay        = 15,   //限时兑换 按日购买

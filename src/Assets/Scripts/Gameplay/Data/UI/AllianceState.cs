@@ -3,4 +3,5 @@ public enum AllianceState {
     WeiShu = 1, //魏蜀吴
     WeiWu = 2,  //魏吴
     WuShu = 3,  //吴蜀
+    Default = ThreeState,  //没有联盟
 }

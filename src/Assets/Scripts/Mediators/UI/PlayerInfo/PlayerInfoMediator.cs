@@ -831,7 +831,7 @@ public class PlayerInfoMediator : BaseMediator
                 item.RefreshUI(_lastStepVo.id, votes);
                 if (item.type == BattleAddItemType.MainManUpLevel)
                 {
-                    if (BattleMgr.Ins.curSceneType != CurSceneType.Factional)
+                    if (BattleMgr.Ins.curSceneType != ESceneType.none)
                     {
                         item.ControlBtnEnable(false);
                     }

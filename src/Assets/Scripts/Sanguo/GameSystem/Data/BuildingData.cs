@@ -284,7 +284,7 @@ public class BuildingData : BaseData
     public int GetCurSilverCapacity()
     {
         int capacity = Singleton<CurConfigManager>.Ins.SilverCapacity;
-        BuildingVo vo = BuildingData.Ins.GetBuilding((int)EBuildType.Warehouse);
+        BuildingVo vo = BuildingData.Ins.GetBuilding((int)EBuildingType.warehouse_money);
         if (vo != null)
         {
             BuildingWarehouseConfigVo buildingWarehouseConfigVo = ConfigManager.Ins.Get<BuildingWarehouseConfigVo>(vo.level);
@@ -307,7 +307,7 @@ public class BuildingData : BaseData
 
     public bool IsPubBuilt()
     {
-        BuildingVo pubVo = BuildingData.Ins.GetBuilding((int)EBuildType.Pub);
+        BuildingVo pubVo = BuildingData.Ins.GetBuilding((int)EBuildingType.pub);
         if (pubVo != null && pubVo.level > 0 && MediatorManager.Ins.GetBaseMediator<RecruitMediator>().isInit)
         {
             return true;

@@ -937,7 +937,7 @@ public class GuideMgr {
         MediatorManager.Ins.GetBaseMediator<MainMediator>().CheckGuideComplete();
     }
 
-    public void SendGuildOpt(int type, int sceneId, int generalType, int flag = 0) {
+    public void SendGuildOpt(int type, int sceneId, int generalType = 0, int flag = 0) {
         GuideOptSendVo vo = new GuideOptSendVo();
         vo.type = type;
         vo.sceneId = sceneId;

@@ -42,7 +42,7 @@ public class SdkMgr {
             U2A_void(ESdkSendType.Login, customParams);
         } else if (Application.platform == RuntimePlatform.IPhonePlayer) {
             U2I_void(ESdkSendType.Login, customParams);
-        }
+        } else SdkStandIn.Ins.Login(customParams);//没有原生SDK的平台：替身
     }
 
     public void Pay(string customParams) {
@@ -50,10 +50,11 @@ public class SdkMgr {
             U2A_void(ESdkSendType.Pay, customParams);
         } else if (Application.platform == RuntimePlatform.IPhonePlayer) {
             U2I_void(ESdkSendType.Get, customParams);
-        }
+        } else SdkStandIn.Ins.Pay(customParams);//没有原生SDK的平台：替身
     }
 
     public void Exit() {
+        if (Application.platform != RuntimePlatform.Android && Application.platform != RuntimePlatform.IPhonePlayer) { SdkStandIn.Ins.Exit(); return; }//没有原生SDK的平台：替身
         U2A_void(ESdkSendType.Exit);
     }
     

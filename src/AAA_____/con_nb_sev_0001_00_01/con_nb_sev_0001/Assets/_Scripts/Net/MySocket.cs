@@ -103,7 +103,9 @@ namespace LANDETOR.Net
             if (thread != null)
             {
                 if (thread.IsAlive)
-                    thread.Abort();
+                    thread.Interrupt();//.NET 没有 Thread.Abort：线程在下一次 Sleep 时结束
+                if (thread == Thread.CurrentThread)
+                    throw new ThreadInterruptedException();//结束自己：立即结束，同 Abort
             }
         }
 
@@ -125,10 +127,10 @@ namespace LANDETOR.Net
             LogUtil.Log_sys("Connect to Server IP:"+ this + " " + ipAddress + " Port:" + port);
             eSocketState = ESocketState.connectStart;
             timeConnect = Singleton<TimeSystemMgr>.Ins.RealTime;
-            socket.BeginConnect(ipAddress, port, new AsyncCallback(CallBackMethod), socket);
-            threadConnect = new Thread(ThreadConnect);
+            threadConnect = new Thread(() => { try { ThreadConnect(); } catch (ThreadInterruptedException) { } });
             threadConnect.IsBackground = true;
             threadConnect.Start();
+            socket.BeginConnect(ipAddress, port, ar => { try { CallBackMethod(ar); } catch (Exception e) { LogUtil.Log_sys("connect callback: " + e.Message); } }, socket);//在超时线程之后开始：本机连接很快，回调要停的是这条线程；连不上时交给连接超时处理（.NET 下线程池里未捕获的异常会结束进程）
         }
 
         protected virtual void CallBackMethod(IAsyncResult asyncresult)
@@ -179,7 +181,7 @@ namespace LANDETOR.Net
         private void StartReadSendThread()
         {
             StartReceive();
-            threadSend = new Thread(ThreadSend);
+            threadSend = new Thread(() => { try { ThreadSend(); } catch (ThreadInterruptedException) { } });
             threadSend.IsBackground = true;
             threadSend.Start();
         }

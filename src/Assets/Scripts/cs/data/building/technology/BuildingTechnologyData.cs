@@ -872,7 +872,7 @@ public class BuildingTechnologyData:BaseData{
     public bool IsTechUnLock(int type)
     {
 
-        BuildingVo buildingVo = BuildingData.Ins.GetBuilding((int)MainBuildingSubType.Technology);
+        BuildingVo buildingVo = BuildingData.Ins.GetBuilding((int)EBuildingType.military);
         if (buildingVo != null && buildingVo.configVo != null)
         {
             for (int i = 0; i < buildingVo.configVo.technologyList.Count; i++)

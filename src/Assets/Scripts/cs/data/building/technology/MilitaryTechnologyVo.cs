@@ -21,7 +21,7 @@ public class MilitaryTechnologyVo{
     {
         isUnlock = false;
         unlockLevel = 0;
-        BuildingVo buildingVo = BuildingData.Ins.GetBuilding((int)MainBuildingSubType.Technology);
+        BuildingVo buildingVo = BuildingData.Ins.GetBuilding((int)EBuildingType.military);
         if (buildingVo != null && buildingVo.configVo != null)
         {
             for (int i = 0; i < buildingVo.configVo.technologyList.Count; i++)

@@ -1060,7 +1060,7 @@ public class TownComponent : BaseComponentView
             {
                 if (allianceVo.state != 0)
                 {
-                    int[] camps = allianceVo.allianceCamps;
+                    int[] camps = allianceVo.allianceCamps.ToArray();
                     int camp1 = camps[0];
                     int camp2 = camps[1];
                     if (camp == camp1 || camp == camp2)

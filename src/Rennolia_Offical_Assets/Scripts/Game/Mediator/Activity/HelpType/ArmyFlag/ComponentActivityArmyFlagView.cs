@@ -152,7 +152,7 @@ public class ComponentActivityArmyFlagView : BaseComponentView
 								case 28:
 									break;
 								case 29:
-									MediatorManager.Ins.OpenBuilding(0);
+									MediatorManager.Ins.OpenBuilding();
 									break;
 								case 30:
 									if (RoleData.Ins.GetCurRole() != null && RoleData.Ins.GetCurRole().level >= CurConfigManager.Ins.InstanceOpenPlayerLevel)

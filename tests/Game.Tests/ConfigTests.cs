@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+// ConfigManager (CSV table -> config VOs) and Language (language table texts)
+// the game's singletons (ConfigManager.Ins, Game.Ins) are made on first use, not thread-safe: one collection
+[Collection("Singletons")]
+public class ConfigTests
+{
+    static void EnsureGame()
+    {
+        if (Game.Ins == null)
+        {
+            // inactive: no Awake, only the fields the config texts read (curLanguageType = Chinese)
+            var go = new GameObject("game");
+            go.SetActive(false);
+            Game.Ins = go.AddComponent<Game>();
+        }
+    }
+
+    [Fact]
+    public void AddParsesCsvIntoVoFieldsAndCallsInit()
+    {
+        string csv = "\uFEFFid,nameChinese,hp,size,tactics,position_x,position_z,noSuchColumn\r\n"
+            + "5120101,\"Zhang, \"\"Fei\"\"\nthe bold\",300,1.5,2;3,10.5,-4,x\r\n"
+            + "5120102,Guan Yu\r\n"            // short row: the rest keep their defaults
+            + "\r\n"                            // blank line: skipped
+            + "5120103,Bad,abc,2.25\n";        // malformed int: 0, the row still loads
+        ConfigManager.Ins.Add("Npc", csv);
+
+        NpcConfigVo vo = ConfigManager.Ins.Get<NpcConfigVo>(5120101);
+        Assert.Equal("Zhang, \"Fei\"\nthe bold", vo.nameChinese);
+        Assert.Equal(300, vo.hp);
+        Assert.Equal(1.5f, vo.size);
+        Assert.Equal(2f, vo.bodyHeight);                       // column missing: default kept
+        Assert.Equal(new[] { 0, 2, 3 }, vo.listSkill);          // Init ran: skillId + tactics split on ';'
+        Assert.Equal(new Vector3(10.5f, 0f, -4f), vo.position); // private position_x/_z -> position
+
+        NpcConfigVo shortRow = ConfigManager.Ins.Get<NpcConfigVo>(5120102);
+        Assert.Equal("Guan Yu", shortRow.nameChinese);
+        Assert.Equal(0, shortRow.hp);
+        Assert.Equal(string.Empty, shortRow.tactics);
+
+        NpcConfigVo bad = ConfigManager.Ins.Get<NpcConfigVo>(5120103);
+        Assert.Equal(0, bad.hp);
+        Assert.Equal(2.25f, bad.size);
+
+        Assert.Null(ConfigManager.Ins.Get<NpcConfigVo>(42));
+        Assert.Equal(new[] { 5120101, 5120102, 5120103 }, ConfigManager.Ins.GetList<NpcConfigVo>().ConvertAll(v => v.id));
+    }
+
+    [Fact]
+    public void GetListStaysTheSameListWhenTheTableIsReloaded()
+    {
+        var held = ConfigManager.Ins.GetList<MilitaryConfigVo>();
+        ConfigManager.Ins.Add("Military", "id,number\n1,1.5\n");
+        ConfigManager.Ins.Add("Military", "id,number\n2,2\n3,3\n");
+        Assert.Same(held, ConfigManager.Ins.GetList<MilitaryConfigVo>());
+        Assert.Equal(new[] { 2, 3 }, held.ConvertAll(v => v.id));
+        Assert.Null(ConfigManager.Ins.Get<MilitaryConfigVo>(1));
+    }
+
+    [Fact]
+    public void LanguageFillsParametersAndMarksMissingIds()
+    {
+        EnsureGame();
+        ConfigManager.Ins.Add("Language", "id,textChinese,textEnglish\n7,获得{0}个{1},Got {0} {1}\n8,{没有参数}\n");
+        Assert.Equal("获得3个铜币", Language.GetTextByLanguageId(7, 3, "铜币"));
+        Assert.Equal("{没有参数}", Language.GetTextByLanguageId(8));
+        Assert.Equal("#99999", Language.GetTextByLanguageId(99999));
+    }
+
+    [Fact]
+    public void NumbersInChinese()
+    {
+        Assert.Equal("十二", Language.NumChangeToChniese("12"));
+        Assert.Equal("一百零五", Language.NumToChinese(105));
+        Assert.Equal("一万零一十五", Language.NumToChinese(10015));
+    }
+}
