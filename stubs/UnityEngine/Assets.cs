@@ -314,7 +314,13 @@ namespace UnityEngine
             {
                 return null;
             }
-            T blank = (T)Activator.CreateInstance(t, true);
+            T blank = t.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? (T)Activator.CreateInstance(t, true)
+                : (T)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            if (blank.m_InstanceId == 0)
+            {
+                blank.m_InstanceId = Object.NextId();
+            }
             blank.name = n;
             return blank;
         }

@@ -25,6 +25,11 @@ namespace UnityEngine
     {
         Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
+        // A blank material (Resources.Load of a material that has no file).
+        Material() : this(Shader.Find("Standard"))
+        {
+        }
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -59,6 +64,10 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
+        RenderTexture() : this(256, 256, 24, RenderTextureFormat.ARGB32)
+        {
+        }
+
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format)
         {
             this.width = width;

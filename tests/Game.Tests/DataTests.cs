@@ -3,7 +3,7 @@ using Xunit;
 
 // DataManager (data objects made at registration) and GeneralData's rules
 // the game's singletons (ConfigManager.Ins, Game.Ins) are made on first use, not thread-safe: one collection
-[Collection("Singletons")]
+[Collection("Game")]
 public class DataTests
 {
     class FirstData : BaseData

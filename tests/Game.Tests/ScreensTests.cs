@@ -23,7 +23,6 @@ public partial class ScreensTests
                 new GameObject("Game").AddComponent<Game>();
             }
         }
-        PlayerLoop.RethrowExceptions = true;
         ChatData.Ins.Reset();
         MilitaryExploitsData.Ins.Reset();
     }
@@ -98,19 +97,47 @@ public partial class ScreensTests
     {
         return list.Select(vo => vo.messageVo.sendText).ToList();
     }
+
+    // a config row the test needs, unless the loaded tables have that id (ConfigManager.Add adds rows to a table)
+    private static void EnsureConfig<T>(string table, int id, params string[] fieldValues) where T : BaseConfigVo
+    {
+        if (ConfigManager.Ins.Get<T>(id) != null)
+        {
+            return;
+        }
+        string[][] pairs = fieldValues.Select(fv => fv.Split(new[] { '=' }, 2)).ToArray();
+        ConfigManager.Ins.Add(table, "id," + string.Join(",", pairs.Select(pair => pair[0])) + "\n"
+            + id + "," + string.Join(",", pairs.Select(pair => "\"" + pair[1].Replace("\"", "\"\"") + "\"")));
+    }
+
+    // the signed-in player (RoleMessageVo.UpdateInfo reads CurConfig 3221, the arena exp rate by level difference)
+    private static void SignIn(int level = 1)
+    {
+        EnsureConfig<CurConfigConfigVo>("CurConfig", 3221, "parameterChinese=-7|0.5;0|1;2|1.2");
+        RoleData.Ins.UpdateCurRole(new RoleMessageVo { roleid = 1, rolename = "me", camp = 1, level = level });
+    }
     #endregion
 
     [Fact]
-    public void GetChatsReplacesTheChannelsInTimeOrderAndSystemChatsFeedTheMarquee()
+    public void GetChatsAddsTheHistoryOnceInTimeOrderAndOnlyPushedSystemChatsFeedTheMarquee()
     {
-        Receive(600006, new Tlv().Msg(1, Chat((int)EChatType.World, 5, "old", "stale", 0)));
+        Receive(600006, new Tlv().Msg(1, Chat((int)EChatType.World, 5, "old", "pushed", 0)));
         Assert.True(ChatData.Ins.HasRedPoint());
 
-        Receive(600002, new Tlv().List(1,
+        Tlv history = new Tlv().List(1,
             Chat((int)EChatType.World, 1, "a", "second", 10),
-            Chat((int)EChatType.World, 2, "b", "first", 2)));
+            Chat((int)EChatType.World, 2, "b", "first", 2),
+            Chat((int)EChatType.World, 5, "old", "pushed", 0),
+            Chat((int)EChatType.System, 0, "", "old news", 1));
+        List<string> announced = new List<string>();
+        Action<ChatVo> listen = vo => announced.Add(vo.messageVo.sendText);
+        ChatData.Ins.chatEnqueueDelegate += listen;
+        Receive(600002, history);
+        Receive(600002, history);   //asked again (chat socket reconnect): nothing twice
+        ChatData.Ins.chatEnqueueDelegate -= listen;
 
-        Assert.Equal(new[] { "first", "second" }, Texts(ChatData.Ins.GetChatVoList(EChatType.World)));
+        Assert.Equal(new[] { "pushed", "first", "second" }, Texts(ChatData.Ins.GetChatVoList(EChatType.World)));
+        Assert.Equal(new[] { "old news", "first", "second" }, announced);
         //history is not announced on the marquee, a pushed system message is
         Assert.Null(ChatData.Ins.MarqueeDequeue());
         Receive(600006, new Tlv().Msg(1, Chat((int)EChatType.System, 0, "", "city taken", 11)));
@@ -162,6 +189,33 @@ public partial class ScreensTests
     }
 
     [Fact]
+    public void MeritAtTheLevelsCapIsFullAndTheBarOffersItsReward()
+    {
+        SignIn(10);
+        EnsureConfig<MilitaryConfigVo>("Military", 3, "number=1.5");
+        EnsureConfig<PlayersLevelConfigVo>("PlayersLevel", 10, "military=100");
+        int cap = (int)(ConfigManager.Ins.Get<MilitaryConfigVo>(3).number * ConfigManager.Ins.Get<PlayersLevelConfigVo>(10).military);
+        MilitaryExploitsMediator bar = MediatorManager.Ins.GetBaseMediator<MilitaryExploitsMediator>();
+        bar.Open();
+        try
+        {
+            CButton reward = bar.GetCom("(Button)btn_merit_reward") as CButton;
+            Receive(309016, new Tlv().Msg(1, new Tlv().Int(1, 3).Int(2, cap - 1)));
+            Assert.False(MilitaryExploitsData.Ins.IsMilitaryFull());
+            Assert.False(reward.GetActive());
+            Assert.Equal((cap - 1) + "/" + cap, (bar.GetCom("(Label)lbl_merit") as CLabel).Text);
+
+            Receive(308013, new Tlv().Msg(1, new Tlv().Int(2, cap)));
+            Assert.True(MilitaryExploitsData.Ins.IsMilitaryFull());
+            Assert.True(reward.GetActive());
+        }
+        finally
+        {
+            bar.Close();
+        }
+    }
+
+    [Fact]
     public void MilitaryTasksArePushedUpdatedDeletedAndLeaveWhenReceivedOrGivenUp()
     {
         Receive(308008, new Tlv().List(1,
@@ -203,5 +257,85 @@ public partial class ScreensTests
         Assert.NotNull(rewarded);
         Assert.Equal(2, rewarded.achieve);
         Assert.Same(rewarded, AchieveData.Ins.curAchivePointTasks.Single(t => t.taskId == 901));
+    }
+
+    [Fact]
+    public void BattleScreenTakesTheDispatchAndAngerRepliesOfItsScene()
+    {
+        //the battle items' CDs (param4) are read when the item bar opens
+        foreach (int itemId in new[] { 1010101, 1020401, 1020402, 1020403, 1020404, 1020405 })
+        {
+            EnsureConfig<ItemConfigVo>("Item", itemId, "param4=30");
+        }
+        GeneralData.Ins.UpdateTeam(new TeamMessageVo { generalTypes = new[] { 11, 0, 12 } });
+        BattleMediator battle = MediatorManager.Ins.GetBaseMediator<BattleMediator>();
+        battle.Open();
+        try
+        {
+            List<ComponentBattleGeneralView> team = battle.GetCom("(Grid)grid_team").Items.OfType<ComponentBattleGeneralView>().ToList();
+            Assert.Equal(new[] { 11, 0, 12 }, team.Take(3).Select(v => v.generalType).ToArray());
+            //empty slots can't be dispatched
+            Assert.Equal(team.Select(v => v.generalType != 0).ToArray(), team.Select(v => v.btn_battle_army.GetEnable()).ToArray());
+
+            //a dispatched general can't be sent again
+            Receive(301012, new Tlv().Int(1, 11));
+            Assert.False(team[0].btn_battle_army.GetEnable());
+            Assert.True(team[2].btn_battle_army.GetEnable());
+
+            //tactics need the full anger of this scene; another scene's anger is not ours
+            CButton tactics = battle.GetCom("(Button)btn_tactics_1") as CButton;
+            int sceneId = BattleMgr.Ins.curSceneId;
+            Receive(399054, new Tlv().Int(1, sceneId).Int(2, 50).Int(3, 100));
+            Assert.False(tactics.GetEnable());
+            Receive(399054, new Tlv().Int(1, sceneId).Int(2, 100).Int(3, 100));
+            Assert.True(tactics.GetEnable());
+            Receive(399054, new Tlv().Int(1, sceneId + 1).Int(2, 0).Int(3, 100));
+            Assert.True(tactics.GetEnable());
+        }
+        finally
+        {
+            battle.Close();
+        }
+    }
+
+    [Fact]
+    public void ChatUserInfoReplyFillsTheOpenRoleInfoOfThatPlayerOnly()
+    {
+        ChatRoleInfoMediator info = MediatorManager.Ins.GetBaseMediator<ChatRoleInfoMediator>();
+        info.OpenAtPosition(new ChatVo(new ChatMessageVo { chatType = (int)EChatType.World, sendRoleId = 77, sendRoleName = "Liu Bei" }), Vector3.zero);
+        try
+        {
+            CLabel level = info.GetCom("(Label)lbl_role_level") as CLabel;
+            Assert.Equal("Liu Bei", (info.GetCom("(Label)lbl_role_name") as CLabel).Text);
+            Receive(600008, new Tlv().Long(1, 78).Int(2, 12).Int(3, 500));
+            Assert.Equal(string.Empty, level.Text);
+            Receive(600008, new Tlv().Long(1, 77).Int(2, 30).Int(3, 9000));
+            Assert.Equal("30", level.Text);
+            Assert.Equal("9000", (info.GetCom("(Label)lbl_role_fighting") as CLabel).Text);
+        }
+        finally
+        {
+            info.Close();
+        }
+    }
+
+    [Fact]
+    public void RoleDetailReplyOpensTheRoleIntroWithItsGenerals()
+    {
+        RoleIntroMediator intro = MediatorManager.Ins.GetBaseMediator<RoleIntroMediator>();
+        Receive(301028, new Tlv().Msg(1, new Tlv().Long(1, 77).Str(2, "Liu Bei").Int(3, 30).Int(6, (int)ENationCamp.shu)
+            .List(9, new Tlv().Int(1, 11).Int(7, 1200), new Tlv().Int(1, 12).Int(7, 800))));
+        try
+        {
+            Assert.True(intro.IsOpen);
+            Assert.Equal("Liu Bei", (intro.GetCom("(Label)lbl_role_name") as CLabel).Text);
+            Assert.Equal("蜀", (intro.GetCom("(Label)lbl_role_camp") as CLabel).Text);
+            Assert.Equal(new[] { 11, 12 }, intro.GetCom("(ScrollPanel)spl_general").Items.OfType<ComponentRoleIntroGeneralView>().Select(v => v.generalDetailMessageVo.type).ToArray());
+            Assert.Equal("2000", (intro.GetCom("(Label)lbl_fight_point") as CLabel).Text);
+        }
+        finally
+        {
+            intro.Close();
+        }
     }
 }

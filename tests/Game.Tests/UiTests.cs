@@ -13,7 +13,6 @@ public class UiTests
     {
         public readonly List<string> log = new List<string>();
         public CScrollPanel spl_items;
-        public CLabel lbl_item;
 
         public override void LoadWin()
         {
@@ -24,7 +23,6 @@ public class UiTests
         protected override void GetCom()
         {
             spl_items = panel.GetCom("(ScrollPanel)spl_items") as CScrollPanel;
-            lbl_item = panel.GetCom<CLabel>("lbl_item");
         }
 
         protected override void Init()
@@ -213,10 +211,11 @@ public class UiTests
                 item.lbl_item.Text = "item" + i;
                 items.Add(item);
             }
-            //组件的控件在组件自己的节点下, 界面的同名控件是另一个
-            Assert.Same(items[0].go.transform, items[0].lbl_item.tf.parent);
-            Assert.NotSame(items[0].lbl_item.Go, probe.lbl_item.Go);
-            Assert.Same(probe.lbl_item, probe.panel.GetCom("(Label)lbl_item"));
+            //组件的控件在组件自己的节点下; 界面按名字找不到组件里的控件, 同名的是界面自己的另一个
+            Assert.Same(items[0].go.transform, items[0].sp_item.tf.parent);
+            CGameObject windowSprite = probe.panel.GetCom("(Sprite)sp_item");
+            Assert.NotSame(items[0].sp_item.Go, windowSprite.Go);
+            Assert.Same(windowSprite, probe.panel.GetCom<CSprite>("sp_item"));
 
             ComponentManager.Ins.RemoveComponentView(items[1]);
             list.Reposition(true);

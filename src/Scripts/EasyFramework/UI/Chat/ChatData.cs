@@ -40,16 +40,14 @@ public class ChatData : BaseData
 
     #region 聊天
     /// <summary>
-    /// 连上聊天服务器后的全部聊天 (替换已有的)
+    /// 连上聊天服务器后取到的最近聊天: 按发送时间加入各频道, 已有的 (重连或重复取) 不再加入
     /// </summary>
     public void UpdateChats(List<ChatMessageVo> chatList)
     {
-        dicChatType_List.Clear();
-
         List<ChatVo> list = new List<ChatVo>();
         foreach (ChatMessageVo messageVo in chatList)
         {
-            if (messageVo != null && !IsInBlacklist(messageVo.sendRoleId))
+            if (messageVo != null && !IsInBlacklist(messageVo.sendRoleId) && !HasChat(messageVo))
             {
                 list.Add(new ChatVo(messageVo));
             }
@@ -60,6 +58,18 @@ public class ChatData : BaseData
         {
             Enqueue(vo);
         }
+    }
+
+    private bool HasChat(ChatMessageVo messageVo)
+    {
+        List<ChatVo> list;
+        if (!dicChatType_List.TryGetValue(messageVo.chatType, out list))
+        {
+            return false;
+        }
+        return list.Exists(vo => vo.messageVo.sendRoleId == messageVo.sendRoleId
+            && vo.messageVo.sendDateTime == messageVo.sendDateTime
+            && vo.messageVo.sendText == messageVo.sendText);
     }
 
     /// <summary>
