@@ -114,6 +114,7 @@ public partial class ScreensTests
     private static void SignIn(int level = 1)
     {
         EnsureConfig<CurConfigConfigVo>("CurConfig", 3221, "parameterChinese=-7|0.5;0|1;2|1.2");
+        RoleData.Ins.Reset();   // a fresh sign-in, not a level-up of the last test's role
         RoleData.Ins.UpdateCurRole(new RoleMessageVo { roleid = 1, rolename = "me", camp = 1, level = level });
     }
     #endregion

@@ -165,6 +165,11 @@ public class CPanel
                 {
                     goChild.AddComponent<UIWidget>();
                 }
+                //go_anchor_*: the prefab's anchors (the chat items set their UIAnchor)
+                if (goChild.name.StartsWith("go_anchor") && goChild.GetComponent<UIAnchor>() == null)
+                {
+                    goChild.AddComponent<UIAnchor>();
+                }
                 break;
             case "Button":
                 if (goChild.GetComponent<UISprite>() == null)
