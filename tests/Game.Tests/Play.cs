@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// A player in-process, as stubs/Player is one: the stand-in server from a script, Game driven frame by frame,
+// the screens read, clicked and typed into through the NGUI stand-in.
+public static class Play
+{
+    public const float FRAME = 1f / 30f;
+
+    // the repository: above the test's output folder, or else above this source file (an artifacts path elsewhere)
+    public static string RepoRoot([CallerFilePath] string source = null)
+    {
+        foreach (string start in new[] { AppContext.BaseDirectory, Path.GetDirectoryName(source) })
+        {
+            for (string dir = start; dir != null; dir = Path.GetDirectoryName(dir))
+            {
+                if (File.Exists(Path.Combine(dir, "Game.slnx")))
+                {
+                    return dir;
+                }
+            }
+        }
+        throw new DirectoryNotFoundException("the repository (Game.slnx) is not above " + AppContext.BaseDirectory);
+    }
+
+    // a script of stubs/GameServer with the config tables at the repository's config/, and the extra script's
+    // replies, pushes and onConnect messages added to (or put in place of) the file's
+    public static string Script(string file, string extra = null)
+    {
+        string root = RepoRoot();
+        string text = File.ReadAllText(Path.Combine(root, "stubs/GameServer", file))
+            .Replace("file://config/", "file://" + root + "/config/");
+        if (extra == null)
+        {
+            return text;
+        }
+        JsonDocumentOptions options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+        JsonObject script = JsonNode.Parse(text, null, options).AsObject();
+        foreach (KeyValuePair<string, JsonNode> part in JsonNode.Parse(extra, null, options).AsObject())
+        {
+            if (script[part.Key] == null)
+            {
+                script[part.Key] = new JsonObject();
+            }
+            foreach (KeyValuePair<string, JsonNode> entry in part.Value.AsObject())
+            {
+                script[part.Key][entry.Key] = entry.Value == null ? null : entry.Value.DeepClone();
+            }
+        }
+        return script.ToJsonString();
+    }
+
+    // the start screen: the first Game of this process (the player's part sets the paths), or back to the start
+    // screen as the game's re-login does
+    public static void StartGame()
+    {
+        if (Game.Ins == null || MediatorManager.Ins.GetBaseMediator<StartMediator>() == null)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Application.dataPath = Path.Combine(data, "Data");
+            Application.persistentDataPath = Path.Combine(data, "PersistentData");
+            Application.streamingAssetsPath = Path.Combine(RepoRoot(), "stubs/Player/StreamingAssets");
+            new GameObject("Game").AddComponent<Game>();
+        }
+        else
+        {
+            ResInitMgr.Ins.RestartToStart();
+        }
+        Assert.True(Registry.LoadClientRegistrations(), "the server can't read MvcManager's registrations");
+    }
+
+    // the stand-in server with signin-again.json (an account whose role is on the server) and the extra script,
+    // signed in up to the main city
+    public static StandInServer SignIn(string extra = null)
+    {
+        StartGame();
+        StandInServer server = new StandInServer(Script("signin-again.json", extra)).Start();
+        Assert.True(RunUntil(() => Open<StartMediator>() != null), "the start screen did not open");
+        Type("ip", server.LoginAddress);
+        Click("btn_Touch");
+        Assert.True(RunUntil(() => Find("btn_login") != null), "the sign-in screen did not open");
+        Type("input_account", "testuser");
+        Click("btn_login");
+        Assert.True(RunUntil(() => Find("go_enter") != null), "the enter panel did not show");
+        Click("btn_enter");
+        Assert.True(RunUntil(() => Open<MainMediator>() != null), "the main city did not open");
+        return server;
+    }
+
+    // frames of 1/30 s until done, for at most that many seconds on the clock (the server answers on its own threads)
+    public static bool RunUntil(Func<bool> done, float seconds = 15f)
+    {
+        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
+        while (!done())
+        {
+            if (DateTime.UtcNow > end)
+            {
+                return false;
+            }
+            PlayerLoop.Frame(FRAME);
+            Thread.Sleep(5);
+        }
+        return true;
+    }
+
+    public static T Open<T>() where T : BaseMediator
+    {
+        T bm = MediatorManager.Ins.GetBaseMediator<T>();
+        return bm != null && bm.IsOpen ? bm : null;
+    }
+
+    // the widget of that name the code has looked up in an open window (topmost first), with its items
+    public static CGameObject Find(string name)
+    {
+        IList<BaseMediator> open = BaseMediator.OpenList;
+        for (int i = open.Count - 1; i >= 0; i--)
+        {
+            CGameObject com = open[i].panel == null ? null : Find(open[i].panel, name);
+            if (com != null)
+            {
+                return com;
+            }
+        }
+        return null;
+    }
+
+    static CGameObject Find(CPanel panel, string name)
+    {
+        foreach (CGameObject com in panel.Coms)
+        {
+            if (com.Go.name == name && com.Go.activeInHierarchy)
+            {
+                return com;
+            }
+            foreach (BaseComponentView item in com.Items)
+            {
+                CGameObject found = Find(item.panel, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+        }
+        return null;
+    }
+
+    public static void Click(string name)
+    {
+        CGameObject com = Find(name);
+        Assert.True(com != null, name + " is not on the screen");
+        Assert.True(UICamera.Click(com.Go), name + " can't be clicked");
+    }
+
+    public static void Type(string name, string text)
+    {
+        CGameObject com = Find(name);
+        Assert.True(com != null, name + " is not on the screen");
+        Assert.True(UICamera.Type(com.Go, text), name + " can't be typed into");
+    }
+
+    // the texts of every label in the open windows (the widgets, the items, the tips)
+    public static List<string> ShownTexts()
+    {
+        List<string> texts = new List<string>();
+        foreach (BaseMediator bm in BaseMediator.OpenList)
+        {
+            foreach (UILabel label in bm.panel.go.GetComponentsInChildren<UILabel>())
+            {
+                texts.Add(label.text);
+            }
+        }
+        return texts;
+    }
+
+    public static string Text(string name)
+    {
+        CLabel label = Find(name) as CLabel;
+        return label == null ? null : label.Text;
+    }
+}
