@@ -555,6 +555,8 @@ public class MenuMediator : BaseMediator
         btn_m_countrywar.SetClickDelegate(CommonBtnClick);
         btn_m_countrywar.SetClickSound("ui_dianji2");
         btn_m_mask.SetClickDelegate(OnMMaskClick);
+        //the group opens on a group button's click (OnMultiButtonClick): hidden until then, as in the prefab
+        go_multiButtons.SetActive(false);
         #endregion
 
         #region right
@@ -765,6 +767,8 @@ public class MenuMediator : BaseMediator
     public override void Open()
     {
         base.Open();
+        //顶部活动按钮: FirstOpen时菜单尚未打开(isNoOpen), 其中的刷新被跳过
+        menuUpMediatorView.RefreshActivityBtn();
     }
 
     public override void Update(float deltaTime)

@@ -170,6 +170,11 @@ public class CPanel
                 {
                     goChild.AddComponent<UIAnchor>();
                 }
+                //go_*wrapcontent: the prefab's endless list (the country war ranks set its onInitializeItem)
+                if (goChild.name.StartsWith("go_") && goChild.name.EndsWith("wrapcontent") && goChild.GetComponent<UIWrapContent>() == null)
+                {
+                    goChild.AddComponent<UIWrapContent>();
+                }
                 break;
             case "Button":
                 if (goChild.GetComponent<UISprite>() == null)

@@ -833,7 +833,8 @@ public class AssistantMgr
 
     public Vector2 GetGoPos(Transform trans)
     {
-        if (trans.parent.name != "Anchor")
+        //up to the UI's Anchor, or to the UI root where there is none
+        if (trans.parent != null && trans.parent.name != "Anchor")
         {
             return new Vector2(trans.localPosition.x, trans.localPosition.y) + GetGoPos(trans.parent);
         }

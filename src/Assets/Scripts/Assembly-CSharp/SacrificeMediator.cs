@@ -107,6 +107,7 @@ public class SacrificeMediator : BaseMediator
 
 	private void CreateSacrificeItems ()
 	{
+		dicSacrificeView.Clear ();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
 		List<TreasureConfigVo> listConfig = ConfigManager.Ins.GetList<TreasureConfigVo>();
 		if (listConfig != null) {
 			for (int i = 0; i < listConfig.Count; i++) {

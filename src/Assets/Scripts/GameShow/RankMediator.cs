@@ -217,6 +217,7 @@ public class RankMediator :BaseMediator
 
     private void InitCreatItemListUI()
     {
+        dicRankView.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         for(int i=0;i<RankData.Ins.ItemNum;i++)
         {
             var item = spl_items.AddItem<ComponetRankView>();

@@ -89,6 +89,7 @@ public class RechargeMediator : BaseMediator
 
     private void InitItemListUI()
     {
+        dicRechargeItem.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         var dict = ConfigManager.Ins.GetList<RechargeConfigVo>();
         List<RechargeConfigVo> rechargeConfigVos = new List<RechargeConfigVo>();
         if(SysUtil.isIos)

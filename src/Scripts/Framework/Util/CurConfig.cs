@@ -19,11 +19,12 @@ public enum ECurConfigKey
     /// </summary>
     everydayfreshtime = 8601,
     /// <summary>
-    /// 手动刷新事件的花费 次数|金币;次数|金币
+    /// 手动刷新事件的花费 次数|金币;次数|金币 (8602 is the events' refresh time in minutes, 8603 the refresh interval:
+    /// BuildingMediator, MenuMediator, MainCityBuildEventMediator)
     /// </summary>
-    freshcostvalue = 8602,
+    freshcostvalue = 8604,
     /// <summary>
     /// 每天可完成事件的上限
     /// </summary>
-    finisheventmax = 8603,
+    finisheventmax = 8605,
 }

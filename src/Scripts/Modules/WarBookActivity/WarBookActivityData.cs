@@ -35,7 +35,8 @@ public class WarBookActivityData : BaseData
 
     public void UpdateShopActivity(List<TaskMessageVo> taskMessageVoList, ActivityType type)
     {
-        foreach (var t in taskMessageVoList)
+        //a copy: the list can be the activity's own task list (InsideActivityData.UpdateActivityTasks), which each update writes into
+        foreach (var t in taskMessageVoList.ToArray())
         {
             UpdateShopActivity(t, type);
         }

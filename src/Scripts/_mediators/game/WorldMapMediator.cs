@@ -63,6 +63,9 @@ public class WorldMapMediator : BaseMediator
         lbl_weak_name = (CLabel)panel.GetCom("(Label)lbl_weak_name");
         lbl_weak_tip = (CLabel)panel.GetCom("(Label)lbl_weak_tip");
         List<TownConfigVo> list = ConfigManager.Ins.GetList<TownConfigVo>();
+        //a window loaded again (after a re-login's DestoryWin): the towns of the old window go
+        goList.Clear();
+        dicTownId_View.Clear();
         TOWN_NUM = list.Count;
         int[] towns = new int[TOWN_NUM];
         for (int i = 0; i < list.Count; i++)

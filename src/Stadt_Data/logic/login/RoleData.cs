@@ -6,9 +6,9 @@ using LANDETOR.Net;
 /// </summary>
 public class RoleData : BaseData
 {
-    //资源在物品表中的id (BagData.GetBagItemNumber)
-    public const int ITEM_ID_COIN = 1000001;
-    public const int ITEM_ID_GOLD = 1000002;
+    //资源在物品表中的id (ConstLogic.ITEM_GOLD/ITEM_COIN, MediatorManager.CheckConsumeItemIsEnough)
+    public const int ITEM_ID_GOLD = 1000001;
+    public const int ITEM_ID_COIN = 1000002;
     public const int ITEM_ID_FOOD = 1000003;
     public const int ITEM_ID_MARBLE = 1000004;
     public const int ITEM_ID_IRON_ORE = 1000005;

@@ -64,6 +64,8 @@ public class MonthLoginMediator : BaseMediator
         MonthLoginData.Ins.updateAccumulateRewardDelegate += UpdateAccumulateUI;
 
         Game.Ins.CheckAcrossDayDelegate += CheckAcrossDay;
+        //the month's data came with the player's data, before the window: show it (the delegates keep it up to date)
+        InitUI();
     }
 
     private void BtnClickGetAccumulateReward(CButton resource)

@@ -61,6 +61,9 @@ public class GeneralTeamMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
+        //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
+        teamViewList.Clear();
+        checkboxGroup.Clear();
 
         SetFix(122);
 

@@ -520,6 +520,9 @@ public class GeneralInfoMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
+        //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
+        equipViewList.Clear();
+        checkboxGroup.Clear();
         SetFix(124);
         InitDefault();
 

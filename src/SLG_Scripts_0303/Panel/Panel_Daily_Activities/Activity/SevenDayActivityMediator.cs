@@ -77,6 +77,13 @@ public class SevenDayActivityMediator : BaseMediator
         }
 
     }
+
+    public override void Open()
+    {
+        base.Open();
+        //FirstOpen时界面尚未打开(isNoOpen), RefreshCurDayTypeUI被跳过: 打开后按当前天数与页签刷新
+        InitUI();
+    }
     
     public override void Update(float deltaTime)
     {

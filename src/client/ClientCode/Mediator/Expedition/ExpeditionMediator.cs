@@ -136,6 +136,7 @@ public class ExpeditionMediator : BaseMediator
 
     private void InitExpedtionItemsUI()
     {
+        dicExpeditionItem.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         for (int i = 1; i <= 5; i++)
         {
             ComponentExpeditionView item = spl_items.AddItem<ComponentExpeditionView>();

@@ -145,6 +145,7 @@ public class BagMediator : BaseMediator
         List<ItemConfigVo> items = ConfigManager.Ins.GetList<ItemConfigVo>();
         SortUtil.Sort(items);
         spl_item.ClearItem();
+        dicBagItem.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go with the list's
         for (int i = 0; i < items.Count; i++)
         {
             if (items[i].subType != 0)

@@ -71,6 +71,8 @@ public class FiefBuildingMediator : BaseMediator
         InitSelectedFiefItemInfoView();
 
         List<ProductionConfigVo> configVo = ConfigManager.Ins.GetList<ProductionConfigVo>();
+        //a window loaded again (after a re-login's DestoryWin): the old window's items go
+        dicbuildItem.Clear();
         if (configVo != null)
         {
             for (int i = 0; i < configVo.Count; i++)

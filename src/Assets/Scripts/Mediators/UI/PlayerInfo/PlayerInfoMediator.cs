@@ -449,6 +449,8 @@ public class PlayerInfoMediator : BaseMediator
         if (_list != null && _list.Count > 0)
         {
             int maxTypeId = _list[_list.Count - 1].id / 100;
+            //the window is built again after a re-login (DestoryWin): the items of the old one go
+            dicBattleInfoItem.Clear();
             for (int i = 1; i <= maxTypeId; i++)
             {
                 var item = spl_battleInfo_items.AddItem<ComponentBattleInfoItem>();

@@ -90,6 +90,10 @@ public class ArenaMediator : BaseMediator
     {
         GetCom();
         SetFix(117);
+        //a window loaded again (after a re-login's DestoryWin): the old window's chapters and boxes go
+        dicArenaChapterVec.Clear();
+        dicArenaChapterItem.Clear();
+        dicBoxItem.Clear();
         InitArenaChapterVec();
         SetMaskActive(true);
         InitCreateArenaChapterItem();

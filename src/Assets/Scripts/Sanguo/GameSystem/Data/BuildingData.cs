@@ -62,6 +62,7 @@ public class BuildingData : BaseData
     {
         this.dicBuildingId_Vo.Clear();
         updateBuildingDelegate = null;
+        buildingLevelUpDelegate = null;
     }
 
     /// <summary>

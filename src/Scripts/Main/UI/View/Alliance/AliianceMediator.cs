@@ -52,8 +52,8 @@ public class AliianceMediator : BaseMediator
     #endregion
     #region 参数
 
-    //城市总个数
-    private const int TOWN_NUM = 81;
+    //城市总个数 (81, or the Town table's rows when it holds fewer: the world map counts them so too)
+    private int TOWN_NUM { get { return Math.Min(81, ConfigManager.Ins.GetList<TownConfigVo>().Count); } }
 
     //放世界地图上城池的位置点
     private readonly List<CGameObject> goList = new List<CGameObject>();
@@ -118,6 +118,10 @@ public class AliianceMediator : BaseMediator
         btn_world_level = panel.GetCom("(Button)btn_world_level") as CButton;
         lbl_world_level = panel.GetCom("(Label)lbl_world_level") as CLabel;
 
+        //a window loaded again (after a re-login's DestoryWin): the towns of the old window go
+        goList.Clear();
+        dicTownId_View.Clear();
+        dicTownArean_View.Clear();
         int[] townIds = new int[TOWN_NUM];
         List<TownConfigVo> systemList = ConfigManager.Ins.GetList<TownConfigVo>();
         for (int i = 0; i < systemList.Count; i++)

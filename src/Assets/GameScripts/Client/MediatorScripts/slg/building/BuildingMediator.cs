@@ -53,7 +53,8 @@ public class BuildingMediator : BaseMediator
         this.SetMaskActive(false);
 
         List<BuildingConfigVo> buildingConfigVoList = ConfigManager.Ins.GetList<BuildingConfigVo>();
-        //初始化建筑视图
+        //初始化建筑视图 (again after a re-login destroyed the window)
+        this.dicBuildingId_View.Clear();
         for (int i = 0; i < buildingConfigVoList.Count; i++) {
             BuildingConfigVo vo = buildingConfigVoList[i];
             CGameObject cGO = this.panel.GetCom("(GameObject)go_building_" + (i + 1));

@@ -46,6 +46,7 @@ public class InstanceDetailMediator : BaseMediator
 
     private void CreateInstanceItemList()
     {
+        insItemViewList.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         for (int i = 0; i < 4; i++)
         {
             var item = spl_items.AddItem<ComponentInsItemView>();

@@ -1047,7 +1047,9 @@ public class TownComponent : BaseComponentView
             if (this.effect_gz == null)
             {
                 this.effect_gz = EffectManager.Ins.PlayUiEffect("guozhantubiao_01", this.go_showeffect.tf, this.go_showeffect.GetWidget(), 0f, true);
-                this.effect_gz.transform.localPosition = new Vector3(0f, -24f, 0f);
+                //the effect is null when its bundle is missing (EffectManager.LoadResourcesEffect), as HideEffectGZ checks it
+                if (this.effect_gz != null)
+                    this.effect_gz.transform.localPosition = new Vector3(0f, -24f, 0f);
             }
             else
             {
@@ -1164,6 +1166,8 @@ public class TownComponent : BaseComponentView
 
     public void ShowEffGong(bool show)
     {
-        this.eff_gong.SetActive(show);
+        //the effect is null when its bundle is missing (EffectManager.LoadResourcesEffect), as eff_yexi is checked above
+        if (this.eff_gong != null)
+            this.eff_gong.SetActive(show);
     }
 }

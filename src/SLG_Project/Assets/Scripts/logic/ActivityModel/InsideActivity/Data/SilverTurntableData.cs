@@ -50,7 +50,8 @@ public class SilverTurntableData : BaseData {
     }
 
     public void UpdateSilverTurntableActivity(List<TaskMessageVo> taskMessageVoList,ActivityType type) {
-        foreach (TaskMessageVo vo in taskMessageVoList) {
+        //a copy: the list can be the activity's own task list (InsideActivityData.UpdateActivityTasks), which each update writes into
+        foreach (TaskMessageVo vo in taskMessageVoList.ToArray()) {
             UpdateSilverTurntableActivity(vo, type);
         }
     }

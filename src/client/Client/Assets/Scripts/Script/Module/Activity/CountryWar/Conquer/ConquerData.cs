@@ -34,6 +34,8 @@ public class ConquerData : BaseData
         OnUpdateCitys = null;
 
         RefreshRedPoint = null;
+        //the last role's conquest goes with it (the next sign-in's player data brings its own)
+        curConquerMessageVo = null;
     }
     public override void Init()
     {

@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using Xunit;
+using static Play;
+
+// Jobs of helper A: the role, the player's info, the main screen, buildings, building events, technology, gems,
+// strategics; each through the screens a player uses, against the stand-in server.
+[Collection("Game")]
+public class JobsATests
+{
+    // the role of signin-again.json with other values
+    static string Role(int level, long exp = 0, int coin = 5000, int gold = 100, string more = "")
+    {
+        return "{ \"roleid\": 20001, \"rolename\": \"曹操\", \"userid\": 10001, \"level\": " + level + ", \"exp\": " + exp
+            + ", \"serverId\": 1, \"serverIndex\": 1, \"imageId\": 1, \"camp\": 1, \"coin\": " + coin
+            + ", \"gold\": " + gold + ", \"food\": 3000, \"marble\": 200, \"ironOre\": 0, \"grain_capacity\": 10000,"
+            + " \"silver_capacity\": 10000, \"marble_capacity\": 1000, \"createTime\": \"now\", \"vipLevel\": 0,"
+            + " \"step\": 9999999, \"worldLevel\": 1" + more + " }";
+    }
+
+    // the reply to entering the game (PlayerEnterSendVo) with that role and more of the player's data
+    static string Enter(string role, string more = "")
+    {
+        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""sceneId"": 0,
+            ""buildEventInfo"": { ""disposeEventCount"": 0, ""refreshEventCount"": 0, ""startRefreshEventTime"": ""now"",
+                                  ""nextRefreshEventTime"": ""now+1800"", ""manualRefreshEventCount"": 0 },
+            ""role"": " + role + more + " } } ]";
+    }
+
+    // the texts of one label in each item of a list
+    static List<string> ItemTexts(string list, string label)
+    {
+        List<string> texts = new List<string>();
+        foreach (BaseComponentView view in Find(list).Items)
+        {
+            foreach (CGameObject com in view.panel.Coms)
+            {
+                if (com.Go.name == label)
+                {
+                    texts.Add(((CLabel)com).Text);
+                }
+            }
+        }
+        return texts;
+    }
+
+    // a widget on one building of the city (go_building_N is the N-th row of the building table)
+    static CGameObject OnBuilding(int buildingId, string name)
+    {
+        int index = ConfigManager.Ins.GetList<BuildingConfigVo>().FindIndex(vo => vo.id == buildingId);
+        CGameObject slot = Find("go_building_" + (index + 1));
+        Assert.True(slot != null, "no building " + buildingId + " in the city");
+        foreach (BaseComponentView view in slot.Items)
+        {
+            CGameObject com = view.panel.Coms.FirstOrDefault(c => c.Go.name == name && c.Go.activeInHierarchy);
+            if (com != null)
+            {
+                return com;
+            }
+        }
+        return null;
+    }
+
+    // 5: the server pushes the role one level up: the main screen shows the level, the level-up window opens
+    [Fact]
+    public void RoleLevelUpPushShowsTheNewLevelAndTheLevelUpWindow()
+    {
+        string extra = "{ \"pushes\": { \"levelup\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(2, 10, 5500) + " } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Assert.Equal("1", Text("lbl_player_level"));
+            server.Push("levelup");
+            Assert.True(RunUntil(() => Open<RoleUpgradeMediator>() != null), "the level-up window did not open");
+            Assert.Equal("1", Text("lbl_pro_level"));
+            Assert.Equal("2", Text("lbl_cur_level"));
+            Assert.Equal("20", Text("lbl_cur_attack"));
+            Assert.Equal("10", Text("lbl_pro_attack"));
+            Assert.Equal("2", Text("lbl_player_level"));
+            Assert.Equal("100", Text("lbl_item_num"));    // the level's reward, 100 gold
+        }
+    }
+
+    // 6: the portrait opens the player's info: level, exp, the level's bonuses, resources; the power tab lists the ways to raise it
+    [Fact]
+    public void PortraitOpensPlayerInfoWithLevelResourcesAndPowerTab()
+    {
+        using (StandInServer server = SignIn())
+        {
+            Click("btn_player_portrait");
+            Assert.True(RunUntil(() => Open<PlayerInfoMediator>() != null), "the player's info did not open");
+            Assert.Equal("1", Text("lbl_role_level"));
+            Assert.Equal("0/100", Text("lbl_exp_value"));
+            Assert.Equal("10", Text("lbl_add_num"));
+            Assert.Equal("5", Text("lbl_define"));
+            Assert.Equal("5000/10000", Text("lbl_coin_num"));
+            Assert.Equal("黄巾之乱", Text("lbl_arena_levelName"));
+
+            Click("btn_battleAdd");
+            Assert.Contains("主公升级", ShownTexts());
+            Assert.Equal("1/10", Text("lbl_pb_num"));
+        }
+    }
+
+    // 7: on the main screen a role push shows on the resource bar and the HUD; reaching a system's level shows its
+    // opening notice, which a click on the mask dismisses
+    [Fact]
+    public void RolePushUpdatesResourceBarAndReachedSystemShowsOpenNotice()
+    {
+        string extra = "{ \"pushes\": { \"level3\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(3, 50, 8000) + " } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Assert.True(RunUntil(() => Text("lbl_coin_num") == "5000"), "no resource bar");
+            server.Push("level3");
+            Assert.True(RunUntil(() => Open<SystemOpenMediator>() != null), "no system-open notice");
+            Assert.Contains("宝石", ShownTexts());
+            Assert.Contains("镶嵌宝石提升武将属性", ShownTexts());
+            Assert.Equal("8000", Text("lbl_coin_num"));
+            Assert.Equal("3", Text("lbl_player_level"));
+            Assert.Equal("50/600", Text("lbl_player_exp"));
+
+            Assert.True(UICamera.Click(Open<SystemOpenMediator>().maskView.btn_mask.Go), "the mask can't be clicked");
+            Assert.True(RunUntil(() => Open<SystemOpenMediator>() == null), "the notice stayed");
+        }
+    }
+
+    // 8: the menu opens the city; a free lot is built (the server takes the silver), then finished at once for gold
+    [Fact]
+    public void BuildMarketThenSpeedItUpWithGold()
+    {
+        string extra = @"{ ""replies"": {
+            ""303003"": [ { ""protocol"": 303004, ""fields"": { ""resource"": { ""role"": " + Role(1, 0, 4500) + @" },
+                ""building"": { ""buildingid"": 1, ""level"": 0, ""constructState"": 1, ""finishConstructRemainTime"": 60 } } } ],
+            ""303007"": [ { ""protocol"": 303008, ""fields"": { ""resource"": { ""role"": " + Role(1, 0, 4500, 96) + @" },
+                ""building"": { ""buildingid"": 1, ""level"": 1, ""constructState"": 0, ""startProduceTime"": ""now"" } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_building");
+            Assert.True(RunUntil(() => Open<BuildingMediator>() != null), "the city did not open");
+            Assert.Equal("市场", Text("lbl_name"));
+            Assert.Equal("", Text("lbl_lvl"));    // not built: no level, no timer
+            Assert.True(RunUntil(() => Find("pb_time") == null), "a timer on a free lot");
+
+            Click("btn_building");
+            Assert.Equal(1, ((BuildingConstructionSendVo)server.WaitFor(303003).Vo).buildingId);
+            Assert.True(RunUntil(() => Find("btn_accelerate") != null && Find("pb_time") != null), "not building");
+            Assert.StartsWith("00:01:0", Text("lbl_time"));
+            Assert.Equal("4500", Text("lbl_coin_num"));
+
+            // no hammer: 60 s left cost 4 gold, asked first
+            Click("btn_accelerate");
+            Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no confirmation");
+            Assert.Contains(ShownTexts(), t => t.Contains("是否花费") && t.Contains("4元宝"));
+            Click("btn_sure");
+            BuildingConstructSpeedUpSendVo speedUp = (BuildingConstructSpeedUpSendVo)server.WaitFor(303007).Vo;
+            Assert.Equal(1, speedUp.buildingId);
+            Assert.Equal(1, speedUp.speedUpType);
+            Assert.True(RunUntil(() => Text("lbl_lvl") == "01"), "not built");
+            Assert.Null(Find("btn_accelerate"));
+            Assert.Equal("96", Text("lbl_gold_num"));
+        }
+    }
+
+    // 8: without the market's 500 silver the lot is not built: the player is asked to levy silver instead
+    [Fact]
+    public void MarketIsNotBuiltWithoutItsSilver()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(1, 0, 300)) + " } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_building");
+            Assert.True(RunUntil(() => Open<BuildingMediator>() != null), "the city did not open");
+            Click("btn_building");
+            Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no lack of silver");
+            Assert.Contains(ShownTexts(), t => t.Contains("需要500银币，银币不足"));
+            Assert.Null(server.WaitFor(303003, 300));
+        }
+    }
+
+    // 9: a built market with a caravan event: the event button on it finishes the event, the reward comes in
+    [Fact]
+    public void BuildingEventIsFinishedFromTheCityForItsReward()
+    {
+        string market = @"""buildingid"": 1, ""level"": 1, ""constructState"": 0, ""startProduceTime"": ""now"", ""eventId"": 101";
+        string extra = @"{ ""pushes"": { ""event"": [ { ""protocol"": 308032, ""fields"": { ""builds"": [
+                { " + market + @", ""triggerEventTime"": ""now"" } ] } } ] },
+            ""replies"": { ""303013"": [ { ""protocol"": 303014, ""fields"": {
+                ""building"": { " + market + @", ""triggerEventTime"": ""now"", ""isEventDispose"": true, ""eventDisposeTime"": ""now"" },
+                ""buildEventInfo"": { ""disposeEventCount"": 1, ""refreshEventCount"": 0, ""startRefreshEventTime"": ""now"",
+                                      ""nextRefreshEventTime"": ""now+1800"", ""manualRefreshEventCount"": 0 },
+                ""awards"": [ { ""itemId"": 1000002, ""itemNum"": 300 } ],
+                ""resource"": { ""role"": " + Role(1, 0, 5300) + @" } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            server.Push("event");
+            Click("btn_building");
+            Assert.True(RunUntil(() => Open<BuildingMediator>() != null && Find("btn_process_event") != null), "no event on the market");
+
+            Click("btn_process_event");
+            Assert.Equal(1, ((CancelBuildEventSendVo)server.WaitFor(303013).Vo).buildId);
+            Assert.True(RunUntil(() => ShownTexts().Contains("商队留下了银币")), "no event tip");
+            Assert.True(RunUntil(() => Find("btn_process_event") == null), "the event stayed");
+            Assert.Equal("5300", Text("lbl_coin_num"));
+        }
+    }
+
+    // 10: the war office's info leads to the technologies; one is researched with the role's technology points
+    [Fact]
+    public void WarOfficeTechnologyIsResearched()
+    {
+        string extra = @"{ ""pushes"": { ""office"": [ { ""protocol"": 308032, ""fields"": { ""builds"": [
+                { ""buildingid"": 19, ""level"": 1, ""constructState"": 0, ""startProduceTime"": ""now"" } ] } },
+                { ""protocol"": 308001, ""fields"": { ""role"": " + Role(1, 0, 5000, 100, @", ""technologyPoint"": 5") + @" } } ] },
+            ""replies"": { ""319003"": [ { ""protocol"": 319004, ""fields"": { ""techIds"": [ 2001 ],
+                ""resource"": { ""role"": " + Role(1, 0, 5000, 100, @", ""technologyPoint"": 4") + @" } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            server.Push("office");
+            Click("btn_building");
+            Assert.True(RunUntil(() => Open<BuildingMediator>() != null && OnBuilding(19, "lbl_lvl") != null), "no city");
+            Assert.True(RunUntil(() => ((CLabel)OnBuilding(19, "lbl_lvl")).Text == "01"), "the war office is not built");
+            Assert.True(UICamera.Click(OnBuilding(19, "btn_building").Go));
+            Assert.True(RunUntil(() => Open<BuildingInfoMediator>() != null), "no building info");
+            Click("btn_extend");
+            Assert.True(RunUntil(() => Open<BuildingTechnologyMediator>() != null), "no technologies");
+            Assert.Equal("5", Text("lbl_technology_point"));
+            Assert.Equal("演武精进", Text("lbl_technology_name"));
+
+            Click("btn_technology");
+            Assert.True(RunUntil(() => Open<BuildingTechnologyInfoMediator>() != null), "no technology info");
+            Assert.Equal("0/3", Text("lbl_technology_level"));
+            Assert.Equal("竞技场武将经验+5%", Text("lbl_technology_effect_next"));
+            Click("btn_technology_lvlup");
+            Assert.Equal(20, ((UpgradeTechnologySendVo)server.WaitFor(319003).Vo).techType);
+            Assert.True(RunUntil(() => Text("lbl_technology_level") == "1/3"), "not researched");
+            Assert.Equal("竞技场武将经验+10%", Text("lbl_technology_effect_next"));
+            Assert.Equal("4", Text("lbl_technology_point"));
+        }
+    }
+
+    // 11: at the gem level the general menu holds the gems; three rubies are upgraded into a level 2 one
+    [Fact]
+    public void GemsAreUpgradedFromTheGeneralMenu()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(15), @", ""gems"": [ { ""gemid"": 101, ""gemcount"": 7, ""probability"": 100 } ]") + @",
+            ""304003"": [ { ""protocol"": 304004, ""fields"": { ""gem"": { ""gemid"": 101, ""gemcount"": 4, ""probability"": 100 },
+                ""nextlevelGem"": { ""gemid"": 102, ""gemcount"": 1, ""probability"": 100 }, ""failcount"": 0, ""operation"": 0 } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_m_general");
+            Click("btn_gem");
+            Assert.True(RunUntil(() => Open<GemMediator>() != null), "the gems did not open");
+            Assert.Equal(new[] { "7", "0" }, ItemTexts("spl_gems", "lbl_gem_num"));
+            Assert.Equal(new[] { "红宝石", "红宝石" }, ItemTexts("go_before", "lbl_gem_name").Concat(ItemTexts("go_after", "lbl_gem_name")));
+
+            Click("btn_lvlup");
+            UpgradeGemSendVo upgrade = (UpgradeGemSendVo)server.WaitFor(304003).Vo;
+            Assert.Equal(101, upgrade.gemId);
+            Assert.Equal(0, upgrade.operation);
+            Assert.True(RunUntil(() => ItemTexts("spl_gems", "lbl_gem_num").SequenceEqual(new[] { "4", "1" })), "the counts did not change");
+        }
+    }
+
+    // 12: at the strategics level the general menu holds the tactics; a war book raises the common attack tactic
+    [Fact]
+    public void TacticIsRaisedWithAWarBook()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(20), @", ""items"": [ { ""itemid"": 1030101, ""itemNum"": 3 } ]") + @",
+            ""305003"": [ { ""protocol"": 305004, ""fields"": { ""strategics"": { ""type"": 511, ""strategicsId"": 51101, ""progress"": 0 },
+                ""resource"": { ""items"": [ { ""itemid"": 1030101, ""itemNum"": 2 } ] }, ""eventId"": 0, ""strategicsProps"": [] } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_m_general");
+            Click("btn_strategics");
+            Assert.True(RunUntil(() => Open<StrategicsMediator>() != null), "the tactics did not open");
+            Assert.Equal("攻击强化", Text("lbl_strategic_info_name"));
+            Assert.Equal("0/10", Text("lbl_strategics_exp"));
+            Assert.Contains("3/1", Text("lbl_lvlup_cost"));
+
+            Click("btn_lvlup");
+            Assert.Equal(511, ((StrategicsUpgradeSendVo)server.WaitFor(305003).Vo).strategicsType);
+            Assert.True(RunUntil(() => Text("lbl_strategics_exp") == "0/20"), "the tactic did not rise");
+            Assert.Equal("等级1", Text("lbl_strategic_info_desc"));
+            Assert.Contains("+20", Text("lbl_current_attribute"));
+            Assert.Contains("2/1", Text("lbl_lvlup_cost"));
+        }
+    }
+}

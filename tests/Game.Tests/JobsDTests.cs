@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using static Play;
+
+// Jobs of helper D: attack-city voting and tasks, attack-city rewards, interior affairs, fief, trade, activities.
+[Collection("Game")]
+public class JobsDTests
+{
+    // the player's data (301003) with the extra fields of a job, the rest as signin-again.json has it
+    static string PlayerData(string fields)
+    {
+        return "\"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": [], \"activityTasks\": [], " + fields + " } } ]";
+    }
+
+    const string TOWNS = "\"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 }, { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 } ]";
+
+    // the town on the world map, as the world map shows it (each town's widgets have the same names)
+    static TownComponent Town(int cityId)
+    {
+        TownComponent town;
+        WorldMapMediator map = Open<WorldMapMediator>();
+        return map != null && map.dicTownId_View.TryGetValue(cityId, out town) ? town : null;
+    }
+
+    [Fact]
+    public void AttackVoteOnEnemyTownIsSentAndTheCountShows()
+    {
+        string script = "{ \"replies\": { " + PlayerData(TOWNS + ", \"acvis\": [ { \"city\": 201010, \"count\": 0, \"voteCount\": 0 } ]") + @",
+            ""307011"": [ { ""protocol"": 307012, ""fields"": {} },
+                         { ""protocol"": 307008, ""fields"": { ""acvis"": [ { ""city"": 201010, ""count"": 1, ""voteCount"": 1 } ] } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            // the world map: the enemy town with its vote count and the vote button
+            Assert.True(RunUntil(() => Town(201010) != null && Town(201010).go_vote_icon.Go.activeSelf), "no vote button on the enemy town");
+            Assert.Equal("成都", Town(201010).lbl_city_name.Text);
+            Assert.Equal("0", Town(201010).lbl_vote_num.Text);
+            Assert.True(UICamera.Click(Town(201010).btn_vote_icon.Go));
+            Assert.Equal(201010, ((AtkCityTaskVoteSendVo)server.WaitFor(307011).Vo).cityId);
+            // the votes come back: the count shows, and having voted, the button goes
+            Assert.True(RunUntil(() => Town(201010).lbl_vote_num.Text == "1"), "the vote count did not show");
+            Assert.False(Town(201010).go_vote_icon.Go.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TaskListShowsTownsUnderAttackThenTheDefenceList()
+    {
+        string script = "{ \"replies\": { " + PlayerData(@"""citys"": [
+            { ""cityid"": 201011, ""status"": 3, ""camp"": 2, ""atkCamp"": 1, ""towntap"": 3, ""atkPlayers"": 12 },
+            { ""cityid"": 101011, ""status"": 3, ""camp"": 1, ""atkCamp"": 2, ""towntap"": 3, ""defPlayers"": 8 } ]") + " } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Click("btn_task");
+            Assert.True(RunUntil(() => Open<AtkTaskMediator>() != null), "the task list did not open");
+            Assert.Equal("攻城任务", Text("lbl_atk_title"));
+            // our camp attacks 汉中
+            Assert.Equal("汉中", Text("lbl_name"));
+            Assert.Equal("进攻人数：12", Text("lbl_number"));
+            // the defence tab: 宛城 is attacked
+            Click("btn_def");
+            Assert.Equal("宛城", Text("lbl_name"));
+            Assert.Equal("防守人数：8", Text("lbl_number"));
+            // a task takes the player to its town on the map
+            Click("btn_item");
+            Assert.True(RunUntil(() => Open<AtkTaskMediator>() == null), "the task list did not close");
+            Assert.NotNull(Open<WorldMapMediator>());
+        }
+    }
+
+    [Fact]
+    public void TakenTownRewardShowsRankAndIsClaimed()
+    {
+        string script = "{ \"replies\": { " + PlayerData(@"""citys"": [ { ""cityid"": 201011, ""status"": 1, ""camp"": 1, ""towntap"": 3 } ],
+            ""awardInfos"": [ { ""id"": 5001, ""cityId"": 201011, ""createTime"": ""now"" } ]") + @",
+            ""307017"": [ { ""protocol"": 307018, ""fields"": { ""id"": 5001, ""cityId"": 201011, ""rank"": 3, ""csvIds"": [ 101 ] } } ],
+            ""307019"": [ { ""protocol"": 307020, ""fields"": { ""cityId"": 201011, ""rewardId"": 5001, ""items"": [ { ""itemId"": 1000001, ""itemNum"": 500 } ] } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            // the town just taken shows its reward chest
+            Assert.True(RunUntil(() => Town(201011) != null && Town(201011).btn_reward.Go.activeSelf), "no reward on the town");
+            Assert.True(UICamera.Click(Town(201011).btn_reward.Go));
+            Assert.True(RunUntil(() => Open<WorldAtkTownRewardMediator>() != null), "the reward screen did not open");
+            Assert.Equal(5001, ((GetAtkCityAwardContentReqSendVo)server.WaitFor(307017).Vo).awardId);
+            Assert.True(RunUntil(() => Text("lbl_my_rank") == "我的排名：3"), "no rank shown");
+            Assert.Contains("击破城门", ShownTexts());
+            Assert.Contains("500", ShownTexts());
+            // claim: the screen closes, the chest goes from the town
+            Click("btn_get_reward");
+            Assert.Equal(5001, ((ReceiveAtkCityAwardReqSendVo)server.WaitFor(307019).Vo).awardId);
+            Assert.True(RunUntil(() => !Town(201011).btn_reward.Go.activeSelf), "the reward stayed on the town");
+            Assert.Null(Open<WorldAtkTownRewardMediator>());
+        }
+    }
+
+    [Fact]
+    public void AffairEventOnOwnTownIsExecuted()
+    {
+        string script = "{ \"replies\": { " + PlayerData(@"""citys"": [ { ""cityid"": 101011, ""status"": 1, ""camp"": 1, ""towntap"": 3 } ]") + @",
+            ""307041"": [ { ""protocol"": 307042, ""fields"": { ""proInfo"": { ""id"": 1, ""gaId"": 2001, ""startTime"": ""now"", ""cityId"": 101011, ""rewardNumber"": 300 } } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            // an event comes up on the player's own town
+            Assert.True(RunUntil(() => Town(101011) != null && Town(101011).btn_affair_event.Go.activeSelf), "no event on the town");
+            Assert.Equal("商队路过", Town(101011).lbl_affair_name.Text);
+            Assert.True(UICamera.Click(Town(101011).btn_affair_event.Go));
+            Assert.True(RunUntil(() => Open<AffairEventInfoMediator>() != null), "the event screen did not open");
+            Assert.Equal("商队路过", Text("lbl_title_name"));
+            Assert.Equal("护送", Text("lbl_btn_name"));
+            Click("btn_sure");
+            ExecGASendVo exec = (ExecGASendVo)server.WaitFor(307041).Vo;
+            Assert.Equal(2001, exec.gaId);
+            Assert.Equal(101011, exec.cityId);
+            Assert.Equal(300, exec.rewardNumber);
+            // under way: the town counts it down
+            Assert.True(RunUntil(() => Town(101011).pb_affairCountDown_time.Go.activeSelf), "the event did not start on the town");
+            Assert.Null(Open<AffairEventInfoMediator>());
+        }
+    }
+
+    // entering the game (301001) as a level-16 role (the fief opens at 16) whose manor is 宛城, with that much iron ore
+    static string EnterWithManor(int ironOre, string builds = "[]", string items = "[]")
+    {
+        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""sceneId"": 0, ""builds"": " + builds + @", ""items"": " + items + @",
+            ""buildEventInfo"": { ""startRefreshEventTime"": ""now"", ""nextRefreshEventTime"": ""now+1800"" },
+            ""role"": { ""roleid"": 20001, ""rolename"": ""曹操"", ""userid"": 10001, ""level"": 16, ""serverId"": 1, ""serverIndex"": 1,
+                      ""imageId"": 1, ""camp"": 1, ""coin"": 5000, ""gold"": 100, ""food"": 3000, ""marble"": 200, ""ironOre"": " + ironOre + @",
+                      ""grain_capacity"": 10000, ""silver_capacity"": 10000, ""marble_capacity"": 1000, ""manorCityId"": 101011,
+                      ""createTime"": ""now"", ""step"": 9999999, ""worldLevel"": 1 } } } ]";
+    }
+
+    const string MANOR = "\"citys\": [ { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 } ], \"items\": [ { \"productionId\": 1, \"state\": 0 } ]";
+
+    [Fact]
+    public void FiefFarmIsStartedFromTheMenu()
+    {
+        string script = "{ \"replies\": { " + EnterWithManor(100) + ", " + PlayerData(MANOR) + @",
+            ""307027"": [ { ""protocol"": 307028, ""fields"": { ""item"": { ""productionId"": 1, ""startproductime"": 0, ""state"": 1 } } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Click("btn_fief");
+            Assert.True(RunUntil(() => Open<FiefBuildingMediator>() != null), "the fief did not open");
+            Assert.Contains("屯田", ShownTexts());
+            Assert.Equal("开垦", Text("lbl_production"));
+            Click("btn_production");
+            Assert.Equal(1, ((NDConstractSendVo)server.WaitFor(307027).Vo).itemId);
+            // farming: the button now stops it
+            Assert.True(RunUntil(() => Text("lbl_production") == "取消开垦"), "the farm did not start");
+        }
+    }
+
+    [Fact]
+    public void FiefFarmWithoutIronOreCannotBeStarted()
+    {
+        using (StandInServer server = SignIn("{ \"replies\": { " + EnterWithManor(10) + ", " + PlayerData(MANOR) + " } }"))
+        {
+            Click("btn_fief");
+            Assert.True(RunUntil(() => Open<FiefBuildingMediator>() != null), "the fief did not open");
+            // 10 iron ore of the 50 the farm needs: the button is greyed out and a click does nothing
+            Assert.Equal("开垦", Text("lbl_production"));
+            Assert.False(((CButton)Find("btn_production")).GetEnable());
+            Assert.False(UICamera.Click(Find("btn_production").Go));
+            Assert.Null(server.WaitFor(307027, 300));
+        }
+    }
+
+    // the player's guild (building 12), the manor 宛城, and 许昌 that asks for trade
+    static string Trade(int queueSize)
+    {
+        return "{ \"replies\": { " + EnterWithManor(100, "[ { \"buildingid\": 12, \"level\": 1 } ]") + ", "
+            + PlayerData(TOWNS + ", \"tradecitys\": [ 101010 ], \"tradeQueue\": { \"size\": " + queueSize + " }") + @",
+            ""309005"": [ { ""protocol"": 309006, ""fields"": { ""city"": 101010 } } ] } }";
+    }
+
+    [Fact]
+    public void TradeOfferedByTownIsTaken()
+    {
+        using (StandInServer server = SignIn(Trade(0)))
+        {
+            Assert.True(RunUntil(() => Town(101010) != null && Town(101010).btn_bussiness.Go.activeSelf), "no trade on the town");
+            Assert.Equal("可通商", Town(101010).lbl_bussiness_state.Text);
+            Assert.True(UICamera.Click(Town(101010).btn_bussiness.Go));
+            Assert.Equal(101010, ((ReceiveTradeReqSendVo)server.WaitFor(309005).Vo).cityid);
+            Assert.True(RunUntil(() => Town(101010).lbl_bussiness_state.Text == "通商中"), "the caravan did not set out");
+        }
+    }
+
+    [Fact]
+    public void TradeWithAllCaravansOutIsRefused()
+    {
+        using (StandInServer server = SignIn(Trade(1)))
+        {
+            Assert.True(RunUntil(() => Town(101010) != null && Town(101010).btn_bussiness.Go.activeSelf), "no trade on the town");
+            Assert.True(UICamera.Click(Town(101010).btn_bussiness.Go));
+            Assert.True(RunUntil(() => ShownTexts().Contains("商队已满")), "no tip");
+            Assert.Null(server.WaitFor(309005, 300));
+            Assert.Equal("可通商", Town(101010).lbl_bussiness_state.Text);
+        }
+    }
+
+    [Fact]
+    public void ActivityTaskRewardIsClaimed()
+    {
+        string script = "{ \"replies\": { " + PlayerData(@"""activityInfos"": [ { ""id"": 9001, ""actType"": 2, ""uiType"": 1, ""priority"": 1,
+                ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""desID"": ""3001"", ""param1"": """", ""param2"": """", ""nameChinese"": ""累计充值"",
+                ""rewardConfigs"": [ { ""taskId"": 1, ""requirement"": ""100"", ""ids"": [ 1000001 ], ""nums"": [ 500 ] } ] } ]")
+            .Replace("\"activityTasks\": [], ", "\"activityTasks\": [ { \"activityId\": 9001, \"tasks\": [ { \"taskId\": 1, \"progress\": 1 } ] } ], ") + @",
+            ""311005"": [ { ""protocol"": 311006, ""fields"": { ""activityId"": 9001, ""task"": { ""taskId"": 1, ""progress"": 1, ""receiveProgress"": 1 }, ""items"": [] } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Click("btn_005_activity");
+            Assert.True(RunUntil(() => Open<ActivityMediator>() != null), "the activities did not open");
+            Assert.Equal("累计充值", Text("lbl_accumulate_Title"));
+            Assert.Equal("活动期间累计充值可领奖励", Text("lbl_accumulate_tip"));
+            Assert.Equal("累计充值100金币", Text("lbl_tip"));
+            Assert.Equal("领取", Text("lbl_btn_name"));
+            Click("btn_task_state");
+            ReceiveAwardSendVo claim = (ReceiveAwardSendVo)server.WaitFor(311005).Vo;
+            Assert.Equal(9001, claim.activityId);
+            Assert.Equal(1, claim.taskId);
+            Assert.True(RunUntil(() => Text("lbl_btn_name") == "已领取"), "the task was not marked claimed");
+        }
+    }
+
+    // (a level-16 role: the activity's tier 2, levels 11-20 by CurConfig 9002)
+    [Fact]
+    public void ThreeVisitsSpendsAnInvitationOnAVisit()
+    {
+        string act = @"{ ""id"": 1, ""type"": 1, ""level"": ""2"", ""details1"": """", ""details2"": """", ""probability"": """", ""reward"": """", ""number"": """",
+            ""extra_probability"": """", ""extra_id"": """", ""extra_number"": """", ""cost1"": ""10|20"", ""cost2"": """", ""cost3"": """", ""costtips"": """",
+            ""limit"": ""1|3"", ""limit_det"": """", ""nameChinese"": ""三顾茅庐"", ""textChinese"": """" }";
+        string script = "{ \"replies\": { " + EnterWithManor(100, "[]", "[ { \"itemid\": 1070101, \"itemNum\": 2 } ]") + ", "
+            + PlayerData(@"""insActivityInfos"": [ { ""id"": 9101, ""actType"": 6, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""三顾茅庐"", ""acts"": [ " + act + " ] } ]")
+                .Replace("\"activityTasks\": [], ", "\"activityTasks\": [ { \"activityId\": 9101, \"otherData\": \"\", \"tasks\": [ { \"taskId\": 0, \"receiveProgress\": 1 } ] } ], ") + @",
+            ""322000"": [ { ""protocol"": 322001, ""fields"": { ""activityid"": 9101, ""tasks"": [ { ""taskId"": 0, ""receiveProgress"": 1 },
+                { ""taskId"": 1 }, { ""taskId"": 2 }, { ""taskId"": 3 } ] } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Click("btn_008_GrassHouse");
+            Assert.True(RunUntil(() => Open<ThreeVisitGrassHouseMediator>() != null), "the activity did not open");
+            Assert.Equal("三顾茅庐", Text("lbl_title"));
+            Assert.Equal("2", Text("lbl_card_num"));
+            Assert.Equal("2/3", Text("lbl_free_item_num"));
+            Assert.Equal("拜访", Text("lbl_state"));
+            // a visit with an invitation in the bag: the sages come, their gifts wait
+            Click("btn_state");
+            Assert.Equal(9101, ((SgmlXFReqSendVo)server.WaitFor(322000).Vo).activityid);
+            Assert.True(RunUntil(() => Text("lbl_state") == "领取福利"), "the visit did not come back");
+        }
+    }
+}
