@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GameServer;
+using Xunit;
+using static Play;
+
+// Jobs G: battle flags, army flag, Three Kingdoms war, country war, conquest, prestige shop, month card, fief
+// salary, grain printing, assistant, consume-gold confirmation, quests; each through the screens a player uses.
+[Collection("Game")]
+public class JobsGTests
+{
+    // the signed-in role (signin-again.json's) at that level, with more fields and that gold
+    static string Role(int level = 30, string more = "", int gold = 100)
+    {
+        return @"{ ""roleid"": 20001, ""rolename"": ""曹操"", ""userid"": 10001, ""level"": " + level + @", ""camp"": 1, ""coin"": 5000, ""gold"": " + gold + @",
+            ""food"": 3000, ""grain_capacity"": 10000, ""silver_capacity"": 10000, ""createTime"": ""now"", ""step"": 9999999, ""worldLevel"": 20" + more + " }";
+    }
+
+    // the reply to PlayerEnterSendVo: that role, with more fields of PlayerEnterMessageVo
+    static string Enter(string role, string more = "")
+    {
+        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""role"": " + role + @",
+            ""buildEventInfo"": { ""startRefreshEventTime"": ""now"", ""nextRefreshEventTime"": ""now+1800"" }" + more + " } } ]";
+    }
+
+    // signed in while in a Three Kingdoms war scene (reconnect): the battle screen opens; the exp flag button asks
+    // the server to plant the flag in that scene
+    [Fact]
+    public void BattleExpFlagButtonAsksTheServerForTheCurrentScene()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""sceneId"": 701101") + @",
+            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ],
+            ""326001"": [ { ""protocol"": 326002, ""fields"": {
+                ""flag"": { ""sceneid"": 701101, ""roleid"": 20001, ""createTime"": ""now"", ""endTime"": ""now+600"", ""exp"": 10 },
+                ""resource"": { ""role"": " + Role(30, "", 80) + " } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Assert.Equal(701101, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null && Find("btn_exp") != null), "the battle screen did not open");
+            Click("btn_exp");
+            Assert.Equal(701101, ((UseExpFlagReqSendVo)server.WaitFor(326001).Vo).sceneid);
+            Assert.True(RunUntil(() => BattleFlagData.Ins.GetExpFlag(701101) != null), "the flag was not kept");
+            Assert.True(RunUntil(() => RoleData.Ins.GetCurRole().gold == 80), "the flag's cost was not taken");
+        }
+    }
+
+    // the army flag screen from the menu: the state flag (朱雀旗) is open but not carried; applying it asks the server,
+    // and its answer (the role carries it) marks it as the current flag
+    [Fact]
+    public void ArmyFlagScreenAppliesTheOpenFlag()
+    {
+        string extra = "{ \"replies\": { " + Enter(Role(), @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
+            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, @", ""armyFlagId"": 7010100") + " } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_flag");
+            Assert.True(RunUntil(() => Open<FlagMediator>() != null && Find("btn_applyFlag") != null), "the flag screen did not open");
+            Assert.Equal("朱雀旗", Text("lbl_curFlag_name"));
+            Assert.Null(Find("go_curFlag"));
+            Click("btn_applyFlag");
+            Assert.Equal(7010100, ((ChangeArmyFlagReqSendVo)server.WaitFor(329003).Vo).flagID);
+            Assert.True(RunUntil(() => Find("go_curFlag") != null && Find("btn_applyFlag") == null), "the flag is not shown as carried");
+        }
+    }
+
+    // the conquest screen from the menu: the player's state was conquered this round; claiming sends the request and the
+    // answer turns the button into "claimed"
+    [Fact]
+    public void ConquestScreenClaimsTheConquestReward()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role()) + @",
+            ""307067"": [ { ""protocol"": 307068, ""fields"": { ""itemMessageVos"": [] } } ] },
+          ""pushes"": { ""conquer"": [ { ""protocol"": 308045, ""fields"": { ""inning"": 1, ""conquered"": true, ""nextTime"": ""now+3600"",
+            ""oblastid"": 1, ""conquerworld"": false, ""conqueredCitys"": [ 100101 ] } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            server.Push("conquer");
+            Assert.True(RunUntil(() => ConquerData.Ins.curConquerMessageVo != null), "no conquest data");
+            Click("btn_conquer");
+            Assert.True(RunUntil(() => Open<ConquerMediator>() != null && Find("btn_getrewards") != null), "the conquest screen did not open");
+            Assert.Equal("司州已被征服", Text("lbl_congratulate"));
+            Assert.Equal("领取", Text("lbl_getrewards"));
+            Click("btn_getrewards");
+            Assert.NotNull(server.WaitFor(307067));
+            Assert.True(RunUntil(() => Text("lbl_getrewards") == "已领取"), "the reward is not shown as claimed");
+        }
+    }
+
+    // the prestige shop from the country war screen: the player's prestige and the goods show; exchanging asks to confirm,
+    // then sends the good's id
+    [Fact]
+    public void PrestigeShopExchangesAGoodAfterConfirming()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""items"": [ { ""itemid"": 1000009, ""roleid"": 20001, ""itemNum"": 300 } ]") + @",
+            ""327005"": [ { ""protocol"": 327006, ""fields"": { ""storeinfo"": { ""type"": 1, ""nextResetTime"": ""now+3600"" }, ""changedBuyInfos"": [] } } ],
+            ""327003"": [ { ""protocol"": 327004, ""fields"": { ""id"": 1, ""showItemMessageVos"": [], ""buyinfo"": { ""id"": 1, ""buyCount"": 1 } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_m_countrywar");
+            Assert.True(RunUntil(() => Open<CountryWarMediator>() != null && Find("btn_prestige_shop") != null), "the country war screen did not open");
+            Click("btn_prestige_shop");
+            Assert.True(RunUntil(() => Open<PrestigeShopMediator>() != null && Find("btn_self") != null), "the prestige shop did not open");
+            Assert.Equal("300", Text("lbl_cur_prestige"));
+            Assert.Equal("青铜宝箱", Text("lbl_name"));
+            Click("btn_self");
+            Assert.True(RunUntil(() => ShownTexts().Any(t => t.Contains("是否花费100声望兑换1个青铜宝箱?"))), "no confirmation");
+            Assert.Null(server.WaitFor(327003, 100));
+            Click("btn_sure");
+            Assert.Equal(1, ((ExchangeReq)server.WaitFor(327003).Vo).id);
+            Assert.True(RunUntil(() => PrestigeShopData.Ins.GetBuyCount(1) == 1), "the purchase was not counted");
+        }
+    }
+
+    // the month card from the activity bar: a bought card not yet claimed today shows "claim"; claiming sends the card
+    // and the answer shows it claimed
+    [Fact]
+    public void MonthCardClaimsTodaysReward()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role()) + @",
+            ""301003"": [ { ""protocol"": 301004, ""fields"": { ""curTime"": ""now"", ""storeInfos"": [], ""activityTasks"": [],
+                ""activityInfos"": [ { ""id"": 9001, ""actType"": 999, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""活动"" } ],
+                ""monthCards"": [ { ""cardid"": 1, ""days"": 25, ""stats"": 0 } ] } } ],
+            ""330001"": [ { ""protocol"": 330002, ""fields"": { ""card"": { ""cardid"": 1, ""days"": 25, ""stats"": 1 }, ""items"": [] } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_013_MonthCard");
+            Assert.True(RunUntil(() => Open<MonthCardMediator>() != null && Find("btn_goto") != null), "the month card screen did not open");
+            Assert.Equal("月卡", Text("lbl_name"));
+            Assert.Equal("领取", Text("lbl_money_num"));
+            Click("btn_goto");
+            Assert.Equal(1, ((MonthCardRewardReqSendVo)server.WaitFor(330001).Vo).cardId);
+            Assert.True(RunUntil(() => Text("lbl_money_num") == "已领取"), "the card is not shown as claimed");
+        }
+    }
+
+    // the fief salary from the fief screen: yesterday's office (县令) is shown with its salary to claim; claiming sends the
+    // request and the answer shows it claimed
+    [Fact]
+    public void FiefSalaryClaimsTheOfficesSalary()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(30, @", ""manorCityId"": -1")) + @",
+            ""307069"": [ { ""protocol"": 307070, ""fields"": { ""rewards"": [], ""salary"": { ""office"": 1, ""received"": true } } } ] },
+          ""pushes"": { ""salary"": [ { ""protocol"": 399074, ""fields"": { ""office"": 1, ""received"": false } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            server.Push("salary");
+            Assert.True(RunUntil(() => FiefSalaryData.Ins.curSalaryId == 1), "no salary data");
+            Click("btn_fief");
+            Assert.True(RunUntil(() => Open<FiefBuildingMediator>() != null && Find("btn_salary") != null), "the fief screen did not open");
+            Click("btn_salary");
+            Assert.True(RunUntil(() => Open<FiefSalaryMediator>() != null && Find("btn_task_state") != null), "the salary screen did not open");
+            Assert.Equal("当前官职:县令", Text("lbl_lastDay_office"));
+            Assert.Equal("领取", Text("lbl_btn_name"));
+            Click("btn_task_state");
+            Assert.NotNull(server.WaitFor(307069));
+            Assert.True(RunUntil(() => Text("lbl_btn_name") == "已领取"), "the salary is not shown as claimed");
+        }
+    }
+
+    // the assistant's privileges from the menu: the God of Wealth took 许昌 for the player; collecting all sends -1 and
+    // the answer empties the list
+    [Fact]
+    public void AssistantCollectsTheGodOfWealthsSiegeRewards()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""aideInfo"": { ""privilege"": [ 2 ], ""buildSwitch"": [], ""goveAffSwitch"": [],
+                ""atkCityAwards"": [ { ""id"": 5, ""cityId"": 101010, ""rank"": 1, ""csvIds"": [] } ] }") + @",
+            ""332003"": [ { ""protocol"": 332004, ""fields"": { ""awards"": [], ""deleteAwardId"": -1 } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_assistant");
+            Assert.True(RunUntil(() => Open<AssistantMediator>() != null && Find("cb_privilege") != null), "the assistant screen did not open");
+            Click("cb_privilege");
+            Assert.True(RunUntil(() => Find("btn_all_get") != null), "the siege rewards are not shown");
+            Assert.Equal("许昌", Text("lbl_name"));
+            Click("btn_all_get");
+            Assert.Equal(-1, ((ReceiveAideAtkCityAwardReqSendVo)server.WaitFor(332003).Vo).awardId);
+            Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && !ShownTexts().Contains("许昌")), "the rewards are still listed");
+        }
+    }
+
+    // grain printing from the menu, the level-up tab: the player's print (5 of 攻击纹印·一) is selected with the next level
+    // shown; levelling up sends the print and the count
+    [Fact]
+    public void GrainPrintingLevelsUpThePlayersPrint()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 } ]") + " } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_grainPrint");
+            Assert.True(RunUntil(() => Open<GrainPrintingMediator>() != null && Find("cb_level_up") != null), "the grain printing screen did not open");
+            Click("cb_level_up");
+            Assert.True(RunUntil(() => Find("btn_level_up") != null), "the level-up part is not shown");
+            Assert.Equal("攻击纹印·一", Text("lbl_current_name"));
+            Assert.Equal("攻击纹印·二", Text("lbl_next_name"));
+            Click("btn_level_up");
+            GrainPrintingUpgradeSendVo up = (GrainPrintingUpgradeSendVo)server.WaitFor(333001).Vo;
+            Assert.Equal(110101, up.grainPrintingId);
+            Assert.Equal(1, up.count);
+        }
+    }
+
+    // the Three Kingdoms war from the instance screen: with tiger tallies in the bag its tile opens the war screen on the
+    // first campaign (讨伐董卓); its first level (虎牢关) is open, and challenging it enters its battle
+    [Fact]
+    public void ThreeKingdomsWarFirstLevelIsChallengedFromTheInstanceScreen()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + @",
+            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_instance");
+            Assert.True(RunUntil(() => Open<InstanceMediator>() != null), "the instance screen did not open");
+            Assert.True(UICamera.Click(Open<InstanceMediator>().dicInsTypeItem[GameConst.InstanceType_ThreeKindomsWar].btn_Bg.Go));
+            Assert.True(RunUntil(() => Open<ThreeKindomsWarMediator>() != null && Find("btn_enter") != null), "the war screen did not open");
+            Assert.Equal("十八路诸侯会盟讨董", Text("lbl_tip"));
+            Click("btn_enter");
+            Assert.True(RunUntil(() => Open<ThreeKindomsLevelMediator>() != null && Find("btn_icon") != null), "the campaign's levels did not open");
+            Assert.True(RunUntil(() => ShownTexts().Contains("虎牢关")), "the first level is not shown");
+            Click("btn_icon");
+            Assert.True(RunUntil(() => Open<ThreeKindomsLevelInfoMediator>() != null && Find("btn_sure") != null), "the level did not open");
+            Click("btn_sure");
+            Assert.Equal(701101, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null), "the level's battle did not open");
+        }
+    }
+
+    // the country war screen from the menu, its siege ranking tab: asks for this week's camp ranking and shows each
+    // camp's monarch and wins
+    [Fact]
+    public void CountryWarRankingShowsTheCampsMonarchsAndWins()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role()) + @",
+            ""318003"": [ { ""protocol"": 318004, ""fields"": { ""type"": 5, ""ranklist"": [
+                { ""rank"": 0, ""camp"": 1, ""name"": ""曹操"", ""contrywarWinCount"": 7 },
+                { ""rank"": 1, ""camp"": 3, ""name"": ""孙权"", ""contrywarWinCount"": 4 } ] } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_m_countrywar");
+            Assert.True(RunUntil(() => Open<CountryWarMediator>() != null && Find("cb_war_rank") != null), "the country war screen did not open");
+            Click("cb_war_rank");
+            Assert.Equal(5, ((GetRankReqSendVo)server.WaitFor(318003).Vo).type);
+            Assert.True(RunUntil(() => ShownTexts().Contains("孙权") && ShownTexts().Contains("曹操")), "the monarchs are not shown");
+            Assert.Contains("7", ShownTexts());
+        }
+    }
+
+    // spending gold asks first (buying a tiger tally on the war screen); with "confirm spending" unticked in the system
+    // settings the next purchase goes straight to the server
+    [Fact]
+    public void GoldSpendingAsksToConfirmUnlessTheSettingIsOff()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + " } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            try
+            {
+                Click("btn_instance");
+                Assert.True(RunUntil(() => Open<InstanceMediator>() != null), "the instance screen did not open");
+                Assert.True(UICamera.Click(Open<InstanceMediator>().dicInsTypeItem[GameConst.InstanceType_ThreeKindomsWar].btn_Bg.Go));
+                Assert.True(RunUntil(() => Find("btn_marble_add") != null), "the war screen did not open");
+                Click("btn_marble_add");
+                Assert.True(RunUntil(() => ShownTexts().Any(t => t.Contains("是否花费10元宝购买1个虎符?"))), "no confirmation");
+                Assert.Null(server.WaitFor(327001, 100));
+                Click("btn_sure");
+                Assert.Equal(1080101, ((BuyReqSendVo)server.WaitFor(327001).Vo).id);
+                Click("btn_canel");     // the confirmation stays for more purchases until closed
+                Assert.True(RunUntil(() => Open<PopUpMediator>() == null), "the confirmation did not close");
+
+                Click("btn_player_portrait");
+                Assert.True(RunUntil(() => Find("btn_systemSet") != null), "the player info did not open");
+                Click("btn_systemSet");
+                Assert.True(RunUntil(() => Find("cb_otherConsume") != null), "the settings are not shown");
+                Click("cb_otherConsume");
+                Assert.True(LocalDataMgr.Ins.GetOtherConsumeMute());
+                Click("btn_close");
+                Assert.True(RunUntil(() => Open<PlayerInfoMediator>() == null), "the player info did not close");
+                Click("btn_marble_add");
+                Assert.True(RunUntil(() => server.Received.Count(r => r.Protocol == 327001) == 2), "the second purchase was not sent");
+                Assert.Null(Open<PopUpMediator>());
+            }
+            finally
+            {
+                LocalDataMgr.Ins.SetOtherConsumeMute(false);
+            }
+        }
+    }
+
+    // back in a country war battle (许昌 under the country war, reconnect): cheering asks the server for this scene,
+    // and the answer's cool-down greys the cheer button out
+    [Fact]
+    public void CountryWarCheerIsSentAndCoolsDown()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""sceneId"": 101010") + @",
+            ""301003"": [ { ""protocol"": 301004, ""fields"": { ""curTime"": ""now"", ""storeInfos"": [], ""monthCards"": [], ""activityTasks"": [],
+                ""citys"": [ { ""cityid"": 101010, ""status"": 5, ""camp"": 1, ""towntap"": 1 } ] } } ],
+            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 101010 } } ],
+            ""301035"": [ { ""protocol"": 301036, ""fields"": { ""sceneid"": 101010, ""cdlefttime"": 60, ""addtiontype"": 1, ""addtion"": 0.1 } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null && Find("btn_cheer") != null), "the country war battle did not open");
+            Assert.True(((CButton)Find("btn_cheer")).GetEnable());
+            Click("btn_cheer");
+            Assert.Equal(101010, ((CheerReqSendVo)server.WaitFor(301035).Vo).sceneid);
+            Assert.True(RunUntil(() => !((CButton)Find("btn_cheer")).GetEnable() && Find("lbl_cheer_cd") != null), "the cheer did not cool down");
+        }
+    }
+}
