@@ -6,7 +6,7 @@ using Xunit;
 // stacking MediatorManager does through SetDepthOffset, WindowLayoutMgr's exclusion groups, a click through the
 // NGUI stand-in reaching a mediator's delegate, the per-frame tick, and component views added to containers.
 [Collection("Game")]
-public class UiTests
+public class UiTests : System.IDisposable
 {
     // A window that records what the framework calls on it.
     public class UiProbeMediator : BaseMediator
@@ -72,6 +72,11 @@ public class UiTests
         MediatorManager.Ins.AddBaseMediator<UiProbeOtherMediator>();
         MediatorManager.Ins.AddBaseMediator<UiGroupAMediator>();
         MediatorManager.Ins.AddBaseMediator<UiGroupBMediator>();
+    }
+
+    public void Dispose()
+    {
+        PlayerLoop.RethrowExceptions = false;   // the other tests' frames log a script's exception, as Unity does
     }
 
     private static T Get<T>() where T : BaseMediator
