@@ -10,25 +10,6 @@ using static Play;
 [Collection("Game")]
 public class JobsATests
 {
-    // the role of signin-again.json with other values
-    static string Role(int level, long exp = 0, int coin = 5000, int gold = 100, string more = "")
-    {
-        return "{ \"roleid\": 20001, \"rolename\": \"曹操\", \"userid\": 10001, \"level\": " + level + ", \"exp\": " + exp
-            + ", \"serverId\": 1, \"serverIndex\": 1, \"imageId\": 1, \"camp\": 1, \"coin\": " + coin
-            + ", \"gold\": " + gold + ", \"food\": 3000, \"marble\": 200, \"ironOre\": 0, \"grain_capacity\": 10000,"
-            + " \"silver_capacity\": 10000, \"marble_capacity\": 1000, \"createTime\": \"now\", \"vipLevel\": 0,"
-            + " \"step\": 9999999, \"worldLevel\": 1" + more + " }";
-    }
-
-    // the reply to entering the game (PlayerEnterSendVo) with that role and more of the player's data
-    static string Enter(string role, string more = "")
-    {
-        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""sceneId"": 0,
-            ""buildEventInfo"": { ""disposeEventCount"": 0, ""refreshEventCount"": 0, ""startRefreshEventTime"": ""now"",
-                                  ""nextRefreshEventTime"": ""now+1800"", ""manualRefreshEventCount"": 0 },
-            ""role"": " + role + more + " } } ]";
-    }
-
     // the texts of one label in each item of a list
     static List<string> ItemTexts(string list, string label)
     {
@@ -67,7 +48,7 @@ public class JobsATests
     [Fact]
     public void RoleLevelUpPushShowsTheNewLevelAndTheLevelUpWindow()
     {
-        string extra = "{ \"pushes\": { \"levelup\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(2, 10, 5500) + " } } ] } }";
+        string extra = "{ \"pushes\": { \"levelup\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(2, exp: 10, coin: 5500) + " } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Assert.Equal("1", Text("lbl_player_level"));
@@ -108,7 +89,7 @@ public class JobsATests
     [Fact]
     public void RolePushUpdatesResourceBarAndReachedSystemShowsOpenNotice()
     {
-        string extra = "{ \"pushes\": { \"level3\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(3, 50, 8000) + " } } ] } }";
+        string extra = "{ \"pushes\": { \"level3\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(3, exp: 50, coin: 8000) + " } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Assert.True(RunUntil(() => Text("lbl_coin_num") == "5000"), "no resource bar");
@@ -130,9 +111,9 @@ public class JobsATests
     public void BuildMarketThenSpeedItUpWithGold()
     {
         string extra = @"{ ""replies"": {
-            ""303003"": [ { ""protocol"": 303004, ""fields"": { ""resource"": { ""role"": " + Role(1, 0, 4500) + @" },
+            ""303003"": [ { ""protocol"": 303004, ""fields"": { ""resource"": { ""role"": " + Role(1, coin: 4500) + @" },
                 ""building"": { ""buildingid"": 1, ""level"": 0, ""constructState"": 1, ""finishConstructRemainTime"": 60 } } } ],
-            ""303007"": [ { ""protocol"": 303008, ""fields"": { ""resource"": { ""role"": " + Role(1, 0, 4500, 96) + @" },
+            ""303007"": [ { ""protocol"": 303008, ""fields"": { ""resource"": { ""role"": " + Role(1, 96, coin: 4500) + @" },
                 ""building"": { ""buildingid"": 1, ""level"": 1, ""constructState"": 0, ""startProduceTime"": ""now"" } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
@@ -166,7 +147,7 @@ public class JobsATests
     [Fact]
     public void MarketIsNotBuiltWithoutItsSilver()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(1, 0, 300)) + " } }";
+        string extra = @"{ ""replies"": { " + Enter(Role(1, coin: 300)) + " } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_building");
@@ -190,7 +171,7 @@ public class JobsATests
                 ""buildEventInfo"": { ""disposeEventCount"": 1, ""refreshEventCount"": 0, ""startRefreshEventTime"": ""now"",
                                       ""nextRefreshEventTime"": ""now+1800"", ""manualRefreshEventCount"": 0 },
                 ""awards"": [ { ""itemId"": 1000002, ""itemNum"": 300 } ],
-                ""resource"": { ""role"": " + Role(1, 0, 5300) + @" } } } ] } }";
+                ""resource"": { ""role"": " + Role(1, coin: 5300) + @" } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             server.Push("event");
@@ -211,9 +192,9 @@ public class JobsATests
     {
         string extra = @"{ ""pushes"": { ""office"": [ { ""protocol"": 308032, ""fields"": { ""builds"": [
                 { ""buildingid"": 19, ""level"": 1, ""constructState"": 0, ""startProduceTime"": ""now"" } ] } },
-                { ""protocol"": 308001, ""fields"": { ""role"": " + Role(1, 0, 5000, 100, @", ""technologyPoint"": 5") + @" } } ] },
+                { ""protocol"": 308001, ""fields"": { ""role"": " + Role(1, more: @", ""technologyPoint"": 5") + @" } } ] },
             ""replies"": { ""319003"": [ { ""protocol"": 319004, ""fields"": { ""techIds"": [ 2001 ],
-                ""resource"": { ""role"": " + Role(1, 0, 5000, 100, @", ""technologyPoint"": 4") + @" } } } ] } }";
+                ""resource"": { ""role"": " + Role(1, more: @", ""technologyPoint"": 4") + @" } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             server.Push("office");

@@ -8,23 +8,12 @@ using static Play;
 public class JobsCTests
 {
     // a level 30 role in a world of level 20 (the garrison opens at 25 and 20)
-    const string ROLE = "{ \"roleid\": 20001, \"rolename\": \"曹操\", \"userid\": 10001, \"level\": 30, \"exp\": 0, \"serverId\": 1, \"serverIndex\": 1,"
-        + " \"imageId\": 1, \"camp\": 1, \"coin\": 5000, \"gold\": 100, \"food\": 3000, \"marble\": 200, \"ironOre\": 0,"
-        + " \"grain_capacity\": 10000, \"silver_capacity\": 10000, \"marble_capacity\": 1000,"
-        + " \"createTime\": \"now\", \"vipLevel\": 0, \"step\": 9999999, \"worldLevel\": 20 }";
+    static readonly string ROLE = Role(30, worldLevel: 20);
 
     // 关羽 (type 21101, Leader.ab 2110100), owned, in no team
     const string GUANYU = "{ \"type\": 21101, \"leaderId\": 2110100, \"roleid\": 20001, \"loyal\": 0, \"grantState\": 0, \"strongRate\": 0.5,"
         + " \"hp\": 1000, \"attack\": 200, \"defense\": 100, \"commander\": 50, \"courage\": 10, \"maxLoyal\": 100,"
         + " \"equipArr\": [0, 0, 0, 0], \"state\": 0, \"isExist\": true }";
-
-    // the enter reply (PlayerEnterSendVo 301001) with that role and more fields
-    static string Enter(string more)
-    {
-        return "\"301001\": [ { \"protocol\": 301002, \"fields\": { \"curTime\": \"now\", \"sceneId\": 0,"
-            + " \"buildEventInfo\": { \"disposeEventCount\": 0, \"refreshEventCount\": 0, \"startRefreshEventTime\": \"now\","
-            + " \"nextRefreshEventTime\": \"now+1800\", \"manualRefreshEventCount\": 0 }, \"role\": " + ROLE + more + " } } ]";
-    }
 
     // the bag: a chest the server pushed is on the props page; "use" opens one, the reward floats up, the count drops
     [Fact]
@@ -96,7 +85,7 @@ public class JobsCTests
     [Fact]
     public void GarrisonSendsAGeneralToAnEmptyPostAndShowsHimGuarding()
     {
-        string script = "{ \"replies\": { " + Enter(", \"generals\": [" + GUANYU + "], \"guardInfos\": []") + ","
+        string script = "{ \"replies\": { " + Enter(ROLE, ", \"generals\": [" + GUANYU + "], \"guardInfos\": []") + ","
             + " \"307057\": [ { \"protocol\": 307058, \"fields\": { \"role\": " + ROLE + ","
             + " \"team\": [ { \"index\": 0, \"generalType\": 21101, \"startGuardTime\": \"now\", \"guardTimeDuration\": 7200 } ] } } ] } }";
         using (StandInServer server = SignIn(script))
@@ -122,7 +111,7 @@ public class JobsCTests
     [Fact]
     public void GarrisonWithoutEnoughGrainIsRefused()
     {
-        string script = "{ \"replies\": { " + Enter(", \"generals\": [" + GUANYU + "], \"guardInfos\": []").Replace("\"food\": 3000", "\"food\": 100") + " } }";
+        string script = "{ \"replies\": { " + Enter(ROLE, ", \"generals\": [" + GUANYU + "], \"guardInfos\": []").Replace("\"food\": 3000", "\"food\": 100") + " } }";
         using (StandInServer server = SignIn(script))
         {
             Assert.True(RunUntil(() => Find("btn_guard") != null), "no garrison button");
@@ -176,9 +165,8 @@ public class JobsCTests
     public void ExpeditionRivalShowsHisDetailsAndHisGeneral()
     {
         string guanyu = "\"type\": 21101, \"leaderId\": 2110100, \"attack\": 260, \"defense\": 130, \"commander\": 55, \"courage\": 12, \"fightPoint\": 4200, \"hp\": 1500";
-        string script = "{ \"replies\": { " + Enter("") + ","
-            + " \"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": [], \"activityTasks\": [],"
-            + " \"ei\": { \"canexpedcount\": 1, \"maxProgress\": 100, \"state\": 0, \"refreshTime\": \"now\", \"stateChangeTime\": \"now\" } } } ],"
+        string script = "{ \"replies\": { " + Enter(ROLE) + ", "
+            + PlayerData("\"ei\": { \"canexpedcount\": 1, \"maxProgress\": 100, \"state\": 0, \"refreshTime\": \"now\", \"stateChangeTime\": \"now\" }") + ","
             + " \"315001\": [ { \"protocol\": 315002, \"fields\": { \"players\": [ { \"name\": \"刘备\", \"level\": 28, \"fp\": 4200, \"roleid\": 20002, \"serverid\": 1, \"camp\": 2 } ] } } ],"
             + " \"301027\": [ { \"protocol\": 301028, \"fields\": { \"detail\": { \"roleid\": 20002, \"rolename\": \"刘备\", \"level\": 28, \"vipLevel\": 2,"
             + " \"imageId\": 2, \"camp\": 2, \"generalDetail\": [ { " + guanyu + " } ] } } } ],"
@@ -211,10 +199,9 @@ public class JobsCTests
     [Fact]
     public void ClickingATownOnTheWorldMapShowsItsInformation()
     {
-        string script = "{ \"replies\": {"
-            + " \"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": [], \"activityTasks\": [],"
-            + " \"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 }, { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 },"
-            + " { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 }, { \"cityid\": 201011, \"status\": 1, \"camp\": 2, \"towntap\": 3 } ] } } ],"
+        string script = "{ \"replies\": { " + PlayerData("\"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 },"
+            + " { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 }, { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 },"
+            + " { \"cityid\": 201011, \"status\": 1, \"camp\": 2, \"towntap\": 3 } ]") + ","
             + " \"307035\": [ { \"protocol\": 307036, \"fields\": { \"cityInfo\": { \"cityid\": 201010, \"castellanRolename\": \"刘备\", \"pepole\": 35,"
             + " \"hp\": 8000, \"maxhp\": 10000, \"canEnter\": true } } } ] } }";
         using (StandInServer server = SignIn(script))
@@ -234,10 +221,9 @@ public class JobsCTests
     [Fact]
     public void AllianceShowsTheAlliedCampsAndTheWorldLevel()
     {
-        string script = "{ \"replies\": {"
-            + " \"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": [], \"activityTasks\": [],"
-            + " \"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 }, { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 },"
-            + " { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 }, { \"cityid\": 201011, \"status\": 1, \"camp\": 2, \"towntap\": 3 } ] } } ],"
+        string script = "{ \"replies\": { " + PlayerData("\"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 },"
+            + " { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 }, { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 },"
+            + " { \"cityid\": 201011, \"status\": 1, \"camp\": 2, \"towntap\": 3 } ]") + ","
             + " \"307005\": [ { \"protocol\": 307006, \"fields\": { \"state\": 1, \"allianceCamps\": [1, 2] } } ] } }";
         using (StandInServer server = SignIn(script))
         {

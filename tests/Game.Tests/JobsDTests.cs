@@ -9,12 +9,6 @@ using static Play;
 [Collection("Game")]
 public class JobsDTests
 {
-    // the player's data (301003) with the extra fields of a job, the rest as signin-again.json has it
-    static string PlayerData(string fields)
-    {
-        return "\"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": [], \"activityTasks\": [], " + fields + " } } ]";
-    }
-
     const string TOWNS = "\"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 }, { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 } ]";
 
     // the town on the world map, as the world map shows it (each town's widgets have the same names)
@@ -123,12 +117,7 @@ public class JobsDTests
     // entering the game (301001) as a level-16 role (the fief opens at 16) whose manor is 宛城, with that much iron ore
     static string EnterWithManor(int ironOre, string builds = "[]", string items = "[]")
     {
-        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""sceneId"": 0, ""builds"": " + builds + @", ""items"": " + items + @",
-            ""buildEventInfo"": { ""startRefreshEventTime"": ""now"", ""nextRefreshEventTime"": ""now+1800"" },
-            ""role"": { ""roleid"": 20001, ""rolename"": ""曹操"", ""userid"": 10001, ""level"": 16, ""serverId"": 1, ""serverIndex"": 1,
-                      ""imageId"": 1, ""camp"": 1, ""coin"": 5000, ""gold"": 100, ""food"": 3000, ""marble"": 200, ""ironOre"": " + ironOre + @",
-                      ""grain_capacity"": 10000, ""silver_capacity"": 10000, ""marble_capacity"": 1000, ""manorCityId"": 101011,
-                      ""createTime"": ""now"", ""step"": 9999999, ""worldLevel"": 1 } } } ]";
+        return Enter(Role(16, more: ", \"manorCityId\": 101011", ironOre: ironOre), ", \"builds\": " + builds + ", \"items\": " + items);
     }
 
     const string MANOR = "\"citys\": [ { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 } ], \"items\": [ { \"productionId\": 1, \"state\": 0 } ]";
@@ -205,8 +194,8 @@ public class JobsDTests
     {
         string script = "{ \"replies\": { " + PlayerData(@"""activityInfos"": [ { ""id"": 9001, ""actType"": 2, ""uiType"": 1, ""priority"": 1,
                 ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""desID"": ""3001"", ""param1"": """", ""param2"": """", ""nameChinese"": ""累计充值"",
-                ""rewardConfigs"": [ { ""taskId"": 1, ""requirement"": ""100"", ""ids"": [ 1000001 ], ""nums"": [ 500 ] } ] } ]")
-            .Replace("\"activityTasks\": [], ", "\"activityTasks\": [ { \"activityId\": 9001, \"tasks\": [ { \"taskId\": 1, \"progress\": 1 } ] } ], ") + @",
+                ""rewardConfigs"": [ { ""taskId"": 1, ""requirement"": ""100"", ""ids"": [ 1000001 ], ""nums"": [ 500 ] } ] } ]",
+                @"[ { ""activityId"": 9001, ""tasks"": [ { ""taskId"": 1, ""progress"": 1 } ] } ]") + @",
             ""311005"": [ { ""protocol"": 311006, ""fields"": { ""activityId"": 9001, ""task"": { ""taskId"": 1, ""progress"": 1, ""receiveProgress"": 1 }, ""items"": [] } } ] } }";
         using (StandInServer server = SignIn(script))
         {
@@ -232,8 +221,8 @@ public class JobsDTests
             ""extra_probability"": """", ""extra_id"": """", ""extra_number"": """", ""cost1"": ""10|20"", ""cost2"": """", ""cost3"": """", ""costtips"": """",
             ""limit"": ""1|3"", ""limit_det"": """", ""nameChinese"": ""三顾茅庐"", ""textChinese"": """" }";
         string script = "{ \"replies\": { " + EnterWithManor(100, "[]", "[ { \"itemid\": 1070101, \"itemNum\": 2 } ]") + ", "
-            + PlayerData(@"""insActivityInfos"": [ { ""id"": 9101, ""actType"": 6, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""三顾茅庐"", ""acts"": [ " + act + " ] } ]")
-                .Replace("\"activityTasks\": [], ", "\"activityTasks\": [ { \"activityId\": 9101, \"otherData\": \"\", \"tasks\": [ { \"taskId\": 0, \"receiveProgress\": 1 } ] } ], ") + @",
+            + PlayerData(@"""insActivityInfos"": [ { ""id"": 9101, ""actType"": 6, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""三顾茅庐"", ""acts"": [ " + act + " ] } ]",
+                @"[ { ""activityId"": 9101, ""otherData"": """", ""tasks"": [ { ""taskId"": 0, ""receiveProgress"": 1 } ] } ]") + @",
             ""322000"": [ { ""protocol"": 322001, ""fields"": { ""activityid"": 9101, ""tasks"": [ { ""taskId"": 0, ""receiveProgress"": 1 },
                 { ""taskId"": 1 }, { ""taskId"": 2 }, { ""taskId"": 3 } ] } } ] } }";
         using (StandInServer server = SignIn(script))

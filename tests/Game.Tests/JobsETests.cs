@@ -9,11 +9,10 @@ using static Play;
 [Collection("Game")]
 public class JobsETests
 {
-    // the player's data (301004) with these inside (server) activities, their tasks, and more fields
-    static string PlayerData(string insActivityInfos, string activityTasks, string more = "")
+    // the player's data (301004) with these inside (server) activities and their tasks
+    static string InsData(string insActivityInfos, string activityTasks)
     {
-        return "\"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": [], "
-            + "\"insActivityInfos\": [" + insActivityInfos + "], \"activityTasks\": [" + activityTasks + "]" + more + " } } ]";
+        return PlayerData("\"insActivityInfos\": [" + insActivityInfos + "]", "[" + activityTasks + "]");
     }
 
     [Fact]
@@ -24,7 +23,7 @@ public class JobsETests
         string tasks = "{ \"activityId\": 7001, \"tasks\": [ { \"taskId\": 0 }, { \"taskId\": 1 }, { \"taskId\": 2 }, { \"taskId\": 3 } ] }";
         string buy = "\"324000\": [ { \"protocol\": 324001, \"fields\": { \"activityid\": 7001, \"task\": { \"taskId\": 1, \"progress\": 1 },"
             + " \"resource\": { \"items\": [ { \"itemid\": 1070102, \"roleid\": 20001, \"itemNum\": 1 } ] } } } ]";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(act, tasks) + ", " + buy + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, tasks) + ", " + buy + " } }"))
         {
             Click("btn_009_PeachSworn");
             Assert.True(RunUntil(() => Open<PeachSwornActivityMediator>() != null), "the peach-garden screen did not open");
@@ -55,7 +54,7 @@ public class JobsETests
         string act = "{ \"id\": 3401, \"actType\": 34, \"startTime\": \"now\", \"stopTime\": \"now+604800\", \"nameChinese\": \"七天乐\","
             + " \"acts\": [ { \"id\": 3411, \"level\": \"1\", \"details1\": \"1\", \"details2\": \"5|1|0\", \"reward\": \"1000001\", \"number\": \"10\", \"limit\": \"\", \"limit_det\": \"\" } ] }";
         string tasks = "{ \"activityId\": 3401, \"otherData\": \"1\", \"tasks\": [ { \"taskId\": 341101, \"progress\": 1, \"receiveProgress\": 0 } ] }";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(act, tasks) + ", " + Claimed(3401, 341101) + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, tasks) + ", " + Claimed(3401, 341101) + " } }"))
         {
             Click("btn_010_SevenDay");
             Assert.True(RunUntil(() => Open<SevenDayActivityMediator>() != null), "the seven-day screen did not open");
@@ -80,7 +79,7 @@ public class JobsETests
         string tasks = "{ \"activityId\": 9001, \"tasks\": [ { \"taskId\": 0 } ] }";
         string spin = "\"311005\": [ { \"protocol\": 311006, \"fields\": { \"activityId\": 9001,"
             + " \"task\": { \"taskId\": 1, \"progress\": 1, \"receiveProgress\": 0, \"achieve\": 2 }, \"resource\": { }, \"items\": [] } } ]";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(act, tasks) + ", " + spin + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, tasks) + ", " + spin + " } }"))
         {
             Click("btn_011_SilverTurntable");
             Assert.True(RunUntil(() => Open<SilverTurntableMediator>() != null), "the turntable did not open");
@@ -99,7 +98,7 @@ public class JobsETests
     // the player's data (301004) with these global (DBO) activities and their tasks
     static string DboData(string activityInfos, string activityTasks)
     {
-        return PlayerData("", activityTasks, ", \"activityInfos\": [" + activityInfos + "]");
+        return PlayerData("\"activityInfos\": [" + activityInfos + "]", "[" + activityTasks + "]");
     }
 
     [Fact]
@@ -135,7 +134,7 @@ public class JobsETests
         string tasks = "{ \"activityId\": 1201, \"tasks\": [ { \"taskId\": 1, \"progress\": 0, \"receiveProgress\": 0 } ] }";
         string bought = "\"311005\": [ { \"protocol\": 311006, \"fields\": { \"activityId\": 1201,"
             + " \"task\": { \"taskId\": 1, \"progress\": 0, \"receiveProgress\": 1 }, \"resource\": { }, \"items\": [] } } ]";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(ShopAct(1201, 12, "百宝商行"), tasks) + ", " + bought + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(ShopAct(1201, 12, "百宝商行"), tasks) + ", " + bought + " } }"))
         {
             Click("btn_006_GemTroops");
             Assert.True(RunUntil(() => Open<ShopActivityMediator>() != null), "the shop activity did not open");
@@ -161,7 +160,7 @@ public class JobsETests
         string tasks = "{ \"activityId\": 1101, \"tasks\": [ { \"taskId\": 1, \"progress\": 1, \"receiveProgress\": 0 } ] }";
         string claimed = "\"311005\": [ { \"protocol\": 311006, \"fields\": { \"activityId\": 1101,"
             + " \"task\": { \"taskId\": 1, \"progress\": 0, \"receiveProgress\": 1 }, \"resource\": { }, \"items\": [] } } ]";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(ShopAct(1101, 11, "勤修战备"), tasks) + ", " + claimed + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(ShopAct(1101, 11, "勤修战备"), tasks) + ", " + claimed + " } }"))
         {
             Click("btn_007_HardWorkWarBook");
             Assert.True(RunUntil(() => Open<WarBookActivityMediator>() != null), "the war-book activity did not open");
@@ -185,7 +184,7 @@ public class JobsETests
             + " \"acts\": [ { \"id\": 3501, \"help\": 3, \"level\": \"1\", \"details1\": \"1\", \"details2\": \"3\", \"reward\": \"\", \"number\": \"\","
             + " \"limit\": \"\", \"limit_det\": \"\" } ] }";
         string tasks = "{ \"activityId\": 3502, \"otherData\": \"1\", \"tasks\": [ { \"taskId\": 350101, \"progress\": 1, \"receiveProgress\": 0 } ] }";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(act, tasks) + ", " + Claimed(3502, 350101) + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, tasks) + ", " + Claimed(3502, 350101) + " } }"))
         {
             Click("btn_012_ArmyFlag");
             Assert.True(RunUntil(() => Open<ArmyFlagActivityMediator>() != null), "the army-flag activity did not open");
@@ -227,10 +226,10 @@ public class JobsETests
     public void MonthlyLoginSignsTodayAndMarksItSigned()
     {
         // nothing signed this month yet; the month's days (Signmonthly) give gold, 10 a day of the month
-        string month = ", \"monthLoginmesssVo\": { \"hadSignDayList\": [], \"dayReSignTimes\": 0, \"acSignRewardIndex\": -1 }";
+        string month = "\"monthLoginmesssVo\": { \"hadSignDayList\": [], \"dayReSignTimes\": 0, \"acSignRewardIndex\": -1 }";
         int today = DateTime.Now.Month * 100 + DateTime.Now.Day;
         string signed = "\"311009\": [ { \"protocol\": 311010, \"fields\": { \"dayOfMonth\": " + today + ", \"resource\": { }, \"items\": [], \"resign\": 0 } } ]";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData("", "", month) + ", " + signed + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(month) + ", " + signed + " } }"))
         {
             Click("btn_015_MonthLogin");
             Assert.True(RunUntil(() => Open<MonthLoginMediator>() != null), "the monthly sign-in did not open");
@@ -251,10 +250,7 @@ public class JobsETests
     {
         // a gift-code activity (type 23, ui type 5) among the activities; the code gives 100 silver
         string act = "{ \"id\": 2301, \"actType\": 23, \"uiType\": 5, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"nameChinese\": \"礼包码\", \"desID\": \"\" }";
-        string redeemed = "\"323000\": [ { \"protocol\": 323001, \"fields\": { \"resource\": { \"role\": { \"roleid\": 20001, \"rolename\": \"曹操\","
-            + " \"userid\": 10001, \"level\": 1, \"serverId\": 1, \"serverIndex\": 1, \"imageId\": 1, \"camp\": 1, \"coin\": 5100, \"gold\": 100, \"food\": 3000,"
-            + " \"marble\": 200, \"grain_capacity\": 10000, \"silver_capacity\": 10000, \"marble_capacity\": 1000, \"createTime\": \"now\", \"step\": 9999999,"
-            + " \"worldLevel\": 1 } }, \"items\": [] } } ]";
+        string redeemed = "\"323000\": [ { \"protocol\": 323001, \"fields\": { \"resource\": { \"role\": " + Role(1, coin: 5100) + " }, \"items\": [] } } ]";
         using (StandInServer server = SignIn("{ \"replies\": { " + DboData(act, "") + ", " + redeemed + " } }"))
         {
             Click("btn_005_activity");

@@ -25,29 +25,6 @@ public class JobsFTests : IDisposable
             output.WriteLine(line);
     }
 
-    // the player's data at sign-in, with these fields added
-    static string PlayerData(string fields)
-    {
-        return @"""301003"": [ { ""protocol"": 301004, ""fields"": { ""curTime"": ""now"", ""storeInfos"": [], ""monthCards"": [], ""activityTasks"": []"
-            + (fields.Length > 0 ? ", " + fields : "") + " } } ]";
-    }
-
-    // the role of signin-again.json at that level, with that gold and VIP level
-    static string Role(int level, int gold = 100, int vipLevel = 0)
-    {
-        return @"{ ""roleid"": 20001, ""rolename"": ""曹操"", ""userid"": 10001, ""level"": " + level + @", ""exp"": 0, ""serverId"": 1, ""serverIndex"": 1,
-            ""imageId"": 1, ""camp"": 1, ""coin"": 5000, ""gold"": " + gold + @", ""food"": 3000, ""marble"": 200,
-            ""grain_capacity"": 10000, ""silver_capacity"": 10000, ""marble_capacity"": 1000,
-            ""createTime"": ""now"", ""vipLevel"": " + vipLevel + @", ""step"": 9999999, ""worldLevel"": 1 }";
-    }
-
-    // entering the game as that role
-    static string Enter(string role, string items = "[]")
-    {
-        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""sceneId"": 0, ""items"": " + items + @",
-            ""buildEventInfo"": { ""startRefreshEventTime"": ""now"", ""nextRefreshEventTime"": ""now+1800"" }, ""role"": " + role + " } } ]";
-    }
-
     [Fact]
     public void VitalityShowsTheDaysPointsAndAReachedBoxIsClaimed()
     {
@@ -210,7 +187,7 @@ public class JobsFTests : IDisposable
     public void RenameCardFromTheBagChangesTheLordsName()
     {
         string renamed = Role(12).Replace("曹操", "曹孟德");
-        string extra = "{ \"replies\": { " + Enter(Role(12), @"[ { ""itemid"": 1090101, ""roleid"": 20001, ""itemNum"": 1 } ]") + @",
+        string extra = "{ \"replies\": { " + Enter(Role(12), @", ""items"": [ { ""itemid"": 1090101, ""roleid"": 20001, ""itemNum"": 1 } ]") + @",
             ""301037"": [ { ""protocol"": 301038, ""fields"": { ""role"": " + renamed + @",
                 ""resource"": { ""items"": [ { ""itemid"": 1090101, ""roleid"": 20001, ""itemNum"": 0 } ] } } } ] } }";
         using (StandInServer server = SignIn(extra))
@@ -254,7 +231,7 @@ public class JobsFTests : IDisposable
     [Fact]
     public void VipScreenShowsTheVip1GiftPackAndClaimsItOnce()
     {
-        string extra = "{ \"replies\": { " + Enter(Role(12, 100, 1)) + @",
+        string extra = "{ \"replies\": { " + Enter(Role(12, vipLevel: 1)) + @",
             ""325000"": [ { ""protocol"": 325001, ""fields"": { ""hadReceiveId"": [] } } ],
             ""325002"": [ { ""protocol"": 325003, ""fields"": { ""vipId"": 1,
                 ""resource"": { ""items"": [ { ""itemid"": 1090101, ""roleid"": 20001, ""itemNum"": 1 } ] } } } ] } }";

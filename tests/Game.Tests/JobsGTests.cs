@@ -10,30 +10,19 @@ using static Play;
 [Collection("Game")]
 public class JobsGTests
 {
-    // the signed-in role (signin-again.json's) at that level, with more fields and that gold
-    static string Role(int level = 30, string more = "", int gold = 100)
-    {
-        return @"{ ""roleid"": 20001, ""rolename"": ""曹操"", ""userid"": 10001, ""level"": " + level + @", ""camp"": 1, ""coin"": 5000, ""gold"": " + gold + @",
-            ""food"": 3000, ""grain_capacity"": 10000, ""silver_capacity"": 10000, ""createTime"": ""now"", ""step"": 9999999, ""worldLevel"": 20" + more + " }";
-    }
-
-    // the reply to PlayerEnterSendVo: that role, with more fields of PlayerEnterMessageVo
-    static string Enter(string role, string more = "")
-    {
-        return @"""301001"": [ { ""protocol"": 301002, ""fields"": { ""curTime"": ""now"", ""role"": " + role + @",
-            ""buildEventInfo"": { ""startRefreshEventTime"": ""now"", ""nextRefreshEventTime"": ""now+1800"" }" + more + " } } ]";
-    }
+    // the signed-in role (signin-again.json's) at level 30 in a world of level 20
+    static readonly string ROLE = Role(30, worldLevel: 20);
 
     // signed in while in a Three Kingdoms war scene (reconnect): the battle screen opens; the exp flag button asks
     // the server to plant the flag in that scene
     [Fact]
     public void BattleExpFlagButtonAsksTheServerForTheCurrentScene()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""sceneId"": 701101") + @",
+        string extra = @"{ ""replies"": { " + Enter(ROLE, sceneId: 701101) + @",
             ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ],
             ""326001"": [ { ""protocol"": 326002, ""fields"": {
                 ""flag"": { ""sceneid"": 701101, ""roleid"": 20001, ""createTime"": ""now"", ""endTime"": ""now+600"", ""exp"": 10 },
-                ""resource"": { ""role"": " + Role(30, "", 80) + " } } } ] } }";
+                ""resource"": { ""role"": " + Role(30, 80, worldLevel: 20) + " } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Assert.Equal(701101, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
@@ -50,8 +39,8 @@ public class JobsGTests
     [Fact]
     public void ArmyFlagScreenAppliesTheOpenFlag()
     {
-        string extra = "{ \"replies\": { " + Enter(Role(), @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
-            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, @", ""armyFlagId"": 7010100") + " } } ] } }";
+        string extra = "{ \"replies\": { " + Enter(ROLE, @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
+            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, more: @", ""armyFlagId"": 7010100", worldLevel: 20) + " } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_flag");
@@ -69,7 +58,7 @@ public class JobsGTests
     [Fact]
     public void ConquestScreenClaimsTheConquestReward()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role()) + @",
+        string extra = @"{ ""replies"": { " + Enter(ROLE) + @",
             ""307067"": [ { ""protocol"": 307068, ""fields"": { ""itemMessageVos"": [] } } ] },
           ""pushes"": { ""conquer"": [ { ""protocol"": 308045, ""fields"": { ""inning"": 1, ""conquered"": true, ""nextTime"": ""now+3600"",
             ""oblastid"": 1, ""conquerworld"": false, ""conqueredCitys"": [ 100101 ] } } ] } }";
@@ -92,7 +81,7 @@ public class JobsGTests
     [Fact]
     public void PrestigeShopExchangesAGoodAfterConfirming()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""items"": [ { ""itemid"": 1000009, ""roleid"": 20001, ""itemNum"": 300 } ]") + @",
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""items"": [ { ""itemid"": 1000009, ""roleid"": 20001, ""itemNum"": 300 } ]") + @",
             ""327005"": [ { ""protocol"": 327006, ""fields"": { ""storeinfo"": { ""type"": 1, ""nextResetTime"": ""now+3600"" }, ""changedBuyInfos"": [] } } ],
             ""327003"": [ { ""protocol"": 327004, ""fields"": { ""id"": 1, ""showItemMessageVos"": [], ""buyinfo"": { ""id"": 1, ""buyCount"": 1 } } } ] } }";
         using (StandInServer server = SignIn(extra))
@@ -117,10 +106,9 @@ public class JobsGTests
     [Fact]
     public void MonthCardClaimsTodaysReward()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role()) + @",
-            ""301003"": [ { ""protocol"": 301004, ""fields"": { ""curTime"": ""now"", ""storeInfos"": [], ""activityTasks"": [],
-                ""activityInfos"": [ { ""id"": 9001, ""actType"": 999, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""活动"" } ],
-                ""monthCards"": [ { ""cardid"": 1, ""days"": 25, ""stats"": 0 } ] } } ],
+        string extra = @"{ ""replies"": { " + Enter(ROLE) + ", "
+            + PlayerData(@"""activityInfos"": [ { ""id"": 9001, ""actType"": 999, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""活动"" } ]",
+                monthCards: @"[ { ""cardid"": 1, ""days"": 25, ""stats"": 0 } ]") + @",
             ""330001"": [ { ""protocol"": 330002, ""fields"": { ""card"": { ""cardid"": 1, ""days"": 25, ""stats"": 1 }, ""items"": [] } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
@@ -139,7 +127,7 @@ public class JobsGTests
     [Fact]
     public void FiefSalaryClaimsTheOfficesSalary()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(30, @", ""manorCityId"": -1")) + @",
+        string extra = @"{ ""replies"": { " + Enter(Role(30, more: @", ""manorCityId"": -1", worldLevel: 20)) + @",
             ""307069"": [ { ""protocol"": 307070, ""fields"": { ""rewards"": [], ""salary"": { ""office"": 1, ""received"": true } } } ] },
           ""pushes"": { ""salary"": [ { ""protocol"": 399074, ""fields"": { ""office"": 1, ""received"": false } } ] } }";
         using (StandInServer server = SignIn(extra))
@@ -163,7 +151,7 @@ public class JobsGTests
     [Fact]
     public void AssistantCollectsTheGodOfWealthsSiegeRewards()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""aideInfo"": { ""privilege"": [ 2 ], ""buildSwitch"": [], ""goveAffSwitch"": [],
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""aideInfo"": { ""privilege"": [ 2 ], ""buildSwitch"": [], ""goveAffSwitch"": [],
                 ""atkCityAwards"": [ { ""id"": 5, ""cityId"": 101010, ""rank"": 1, ""csvIds"": [] } ] }") + @",
             ""332003"": [ { ""protocol"": 332004, ""fields"": { ""awards"": [], ""deleteAwardId"": -1 } } ] } }";
         using (StandInServer server = SignIn(extra))
@@ -184,7 +172,7 @@ public class JobsGTests
     [Fact]
     public void GrainPrintingLevelsUpThePlayersPrint()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 } ]") + " } }";
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 } ]") + " } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_grainPrint");
@@ -205,7 +193,7 @@ public class JobsGTests
     [Fact]
     public void ThreeKingdomsWarFirstLevelIsChallengedFromTheInstanceScreen()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + @",
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + @",
             ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
@@ -230,7 +218,7 @@ public class JobsGTests
     [Fact]
     public void CountryWarRankingShowsTheCampsMonarchsAndWins()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role()) + @",
+        string extra = @"{ ""replies"": { " + Enter(ROLE) + @",
             ""318003"": [ { ""protocol"": 318004, ""fields"": { ""type"": 5, ""ranklist"": [
                 { ""rank"": 0, ""camp"": 1, ""name"": ""曹操"", ""contrywarWinCount"": 7 },
                 { ""rank"": 1, ""camp"": 3, ""name"": ""孙权"", ""contrywarWinCount"": 4 } ] } } ] } }";
@@ -250,7 +238,7 @@ public class JobsGTests
     [Fact]
     public void GoldSpendingAsksToConfirmUnlessTheSettingIsOff()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + " } }";
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + " } }";
         using (StandInServer server = SignIn(extra))
         {
             try
@@ -291,9 +279,8 @@ public class JobsGTests
     [Fact]
     public void CountryWarCheerIsSentAndCoolsDown()
     {
-        string extra = @"{ ""replies"": { " + Enter(Role(), @", ""sceneId"": 101010") + @",
-            ""301003"": [ { ""protocol"": 301004, ""fields"": { ""curTime"": ""now"", ""storeInfos"": [], ""monthCards"": [], ""activityTasks"": [],
-                ""citys"": [ { ""cityid"": 101010, ""status"": 5, ""camp"": 1, ""towntap"": 1 } ] } } ],
+        string extra = @"{ ""replies"": { " + Enter(ROLE, sceneId: 101010) + ", "
+            + PlayerData(@"""citys"": [ { ""cityid"": 101010, ""status"": 5, ""camp"": 1, ""towntap"": 1 } ]") + @",
             ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 101010 } } ],
             ""301035"": [ { ""protocol"": 301036, ""fields"": { ""sceneid"": 101010, ""cdlefttime"": 60, ""addtiontype"": 1, ""addtion"": 0.1 } } ] } }";
         using (StandInServer server = SignIn(extra))

@@ -77,6 +77,35 @@ public static class Play
         Assert.True(Registry.LoadClientRegistrations(), "the server can't read MvcManager's registrations");
     }
 
+    // the role of signin-again.json with other values; more adds fields (", \"name\": value")
+    public static string Role(int level = 1, int gold = 100, string more = "", long exp = 0, int coin = 5000, int vipLevel = 0,
+        int worldLevel = 1, int ironOre = 0)
+    {
+        return "{ \"roleid\": 20001, \"rolename\": \"曹操\", \"userid\": 10001, \"level\": " + level + ", \"exp\": " + exp
+            + ", \"serverId\": 1, \"serverIndex\": 1, \"imageId\": 1, \"camp\": 1, \"coin\": " + coin + ", \"gold\": " + gold
+            + ", \"food\": 3000, \"marble\": 200, \"ironOre\": " + ironOre + ", \"grain_capacity\": 10000, \"silver_capacity\": 10000,"
+            + " \"marble_capacity\": 1000, \"createTime\": \"now\", \"vipLevel\": " + vipLevel + ", \"step\": 9999999,"
+            + " \"worldLevel\": " + worldLevel + more + " }";
+    }
+
+    // the reply to entering the game (PlayerEnterSendVo 301001): that role in that scene, more adds fields of
+    // PlayerEnterMessageVo (", \"name\": value")
+    public static string Enter(string role, string more = "", int sceneId = 0)
+    {
+        return "\"301001\": [ { \"protocol\": 301002, \"fields\": { \"curTime\": \"now\", \"sceneId\": " + sceneId + ","
+            + " \"buildEventInfo\": { \"disposeEventCount\": 0, \"refreshEventCount\": 0, \"startRefreshEventTime\": \"now\","
+            + " \"nextRefreshEventTime\": \"now+1800\", \"manualRefreshEventCount\": 0 },"
+            + " \"role\": " + role + more + " } } ]";
+    }
+
+    // the reply to the player's data (PlayerDataReqSendVo 301003) as signin-again.json has it, with those activity
+    // tasks and month cards and these fields added ("\"name\": value, ...")
+    public static string PlayerData(string fields = "", string activityTasks = "[]", string monthCards = "[]")
+    {
+        return "\"301003\": [ { \"protocol\": 301004, \"fields\": { \"curTime\": \"now\", \"storeInfos\": [], \"monthCards\": " + monthCards
+            + ", \"activityTasks\": " + activityTasks + (fields.Length > 0 ? ", " + fields : "") + " } } ]";
+    }
+
     // the stand-in server with signin-again.json (an account whose role is on the server) and the extra script,
     // signed in up to the main city
     public static StandInServer SignIn(string extra = null)
