@@ -30,7 +30,8 @@ public class UICamera : MonoBehaviour
         public GameObject last;
     }
 
-    // The camera that sees the UI (set by whoever creates one; headless there may be none).
+    // The camera that sees the UI (set by whoever creates one; headless there may be none until an event is sent:
+    // as in NGUI, an event comes through a camera, so a touch gives an orthographic one over the Screen if none is set).
     public static Camera currentCamera;
 
     // The touch whose event is being sent.
@@ -125,6 +126,10 @@ public class UICamera : MonoBehaviour
 
     private static MouseOrTouch BeginTouch(GameObject go)
     {
+        if (currentCamera == null)
+        {
+            currentCamera = new GameObject("UICamera").AddComponent<Camera>();
+        }
         MouseOrTouch touch = new MouseOrTouch();
         touch.current = go;
         touch.last = go;
