@@ -220,6 +220,11 @@ public class StrategicsMediator : BaseMediator
 
         Dictionary<int, BaseStrategicView> _dicStrategicView = new Dictionary<int, BaseStrategicView>();
         Dictionary<int, BaseStrategicView> _dicCommanderView = new Dictionary<int, BaseStrategicView>();
+        //a window loaded again (after a re-login's DestoryWin): the old window's views and checkboxes go
+        strategicsView.Clear();
+        dicStrategicsType_OldUnlock.Clear();
+        strategicsCheckboxGroup.Clear();
+        tabCheckboxGroup.Clear();
 
         //兵法树
         InitStrategics(ref _dicStrategicView);

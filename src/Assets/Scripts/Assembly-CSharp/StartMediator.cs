@@ -25,6 +25,7 @@ public class StartMediator : BaseMediator
 	protected override void Init ()
 	{
 		SetFix(0);
+		dic.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's buttons go
 		for (int i=0; i<4 ;i++) {
 			CButton server = panel.GetCom ("(Button)server" + (i + 1)) as CButton;
 			dic.Add(server,(EServerID)(i));

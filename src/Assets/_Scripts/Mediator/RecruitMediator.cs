@@ -107,6 +107,7 @@ public class RecruitMediator : BaseMediator
         InitDefaultLabel();
         btn_close.SetClickDelegate(Close);
         btn_help.SetClickDelegate(HelpBtnClick);
+        tabCheckboxList.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
         cb_tavern.SetGroup(tabCheckboxList);
         cb_tavern.SetStateChange(TabStateChange);
         cb_banquet.SetGroup(tabCheckboxList);
@@ -167,6 +168,7 @@ public class RecruitMediator : BaseMediator
     private void CreateAndInitViewItem()
     {
         grid_tavern.ClearItem();
+        recruitCheckboxList.Clear();
 
         for (int i = 0; i < RECRUIT_COUNT; i++)
         {

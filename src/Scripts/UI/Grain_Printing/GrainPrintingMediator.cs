@@ -159,6 +159,7 @@ public class GrainPrintingMediator : BaseMediator
     protected override void Init()
     {
         slotList.Clear();
+        tabCheckBoxGroup.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
         GetCom();
         SetFix(72);
         InitDefaultLabel();
@@ -724,6 +725,7 @@ public class GrainPrintingMediator : BaseMediator
     private void CreateWheelDiscItem()
 	{
         wheelDiscItemDic.Clear();
+        lunPanCheckBoxGroup.Clear();
         for (int i = 1; i <= 4; i++)
         {
             var componentSetItem = this.scrollView_lunpan_tree.AddItem<ComponentSetItem>();

@@ -96,6 +96,9 @@ public class HandbookMediator : BaseMediator
         SetMaskActive(false);
         InitDefault();
 
+        //a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
+        tabCheckboxList.Clear();
+        typeCheckboxList.Clear();
         cb_handbook.SetGroup(tabCheckboxList);
         cb_handbook.SetStateChange(TabStateChange);
         cb_award.SetGroup(tabCheckboxList);

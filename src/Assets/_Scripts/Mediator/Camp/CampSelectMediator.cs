@@ -60,6 +60,7 @@ public class CampSelectMediator : BaseMediator
         GetCom();
         SetFix(75);
         InitDefault();
+        campCheckboxGroup.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
         cb_wei.SetGroup(campCheckboxGroup);
         cb_wei.SetStateChange(CampStateChange);
         cb_shu.SetGroup(campCheckboxGroup);

@@ -137,6 +137,10 @@ public class AchieveMediator : BaseMediator
 
 
         InitDefault();
+        //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
+        checkboxGroup.Clear();
+        itemsList.Clear();
+        pointList.Clear();
         cb_role.SetGroup(checkboxGroup);
         cb_role.SetStateChange(CheckboxStateChange);
         cb_deity.SetGroup(checkboxGroup);

@@ -47,6 +47,7 @@ public class SignMediator : BaseMediator
         btn_close.SetClickDelegate(Close);
         btn_recharge.SetClickDelegate(BtnClickRecharge);
         btn_vip.SetClickDelegate(BtnClickVIP);
+        dicSignView.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         InitSignActivityTaskList();
 
         lbl_logInDay.Text = Language.GetTextByLanguageId(1076);

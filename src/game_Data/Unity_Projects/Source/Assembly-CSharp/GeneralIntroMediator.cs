@@ -133,6 +133,7 @@ public class GeneralIntroMediator : BaseMediator
 
         btn_close.SetClickDelegate(OnClose);
 
+        checkGroup.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
         cb_info.SetGroup(checkGroup);
         cb_info.SetStateChange(OnCheckboxStateChange);
 

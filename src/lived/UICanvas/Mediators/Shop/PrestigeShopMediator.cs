@@ -55,6 +55,8 @@ public class PrestigeShopMediator : BaseMediator
 
 		InitDefault();
 
+		checkboxGroup.Clear();
+		itemList.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
 		cb_resource.SetGroup(checkboxGroup);
 		cb_resource.SetStateChange(CheckboxStateChange);
 		cb_item.SetGroup(checkboxGroup);

@@ -52,6 +52,7 @@ public class GeneralGemInMediator : BaseMediator
     protected override void FirstOpen()
     {
         dicGemId_View.Clear();
+        gemCheckboxGroup.Clear();
         GemData.Ins.updateGemDelegate += UpdateGemInfo;
         spl_general_gem.ClearItem();
         var gemList = ConfigManager.Ins.GetList<GemConfigVo>();

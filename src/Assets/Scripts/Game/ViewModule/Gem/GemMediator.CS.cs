@@ -101,6 +101,7 @@ public class GemMediator : BaseMediator
     protected override void FirstOpen()
 	{
         dicGemId_View.Clear();
+        gemCheckboxGroup.Clear();
         failIndexList.Clear();
 		this.currentSelectGemId = 0;
 		this.curLvUpResultIndex = 0;

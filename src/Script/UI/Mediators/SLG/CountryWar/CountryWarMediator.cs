@@ -165,6 +165,10 @@ public class CountryWarMediator : BaseMediator
         GetCom();
         SetFix(105);
         InitDefault();
+        //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
+        checkboxGroup.Clear();
+        pointRankGrop.Clear();
+        warOrderList.Clear();
         cb_order.SetGroup(checkboxGroup);
         cb_order.SetStateChange(CheckboxStateChange);
         cb_war_rank.SetGroup(checkboxGroup);

@@ -183,6 +183,16 @@ public class AssistantMediator : BaseMediator
 	{
 		this.GetCom();
 		SetFix(61);
+		//a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
+		leftItems.Clear();
+		rightItems.Clear();
+		privilegeLeftItems.Clear();
+		funItems.Clear();
+		checkboxGroup.Clear();
+		guideboxGroup.Clear();
+		privilegeboxGroup.Clear();
+		buildingboxGroup.Clear();
+		affairboxGroup.Clear();
 
 		assistantConfigInfo = ConfigManager.Ins.GetList<AssistantConfigVo>();
 

@@ -92,6 +92,7 @@ public class GuardGeneralMediator : BaseMediator
         starArr[1] = sp_general_star_02;
         starArr[2] = sp_general_star_03;
 
+        durationCheckboxList.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
         cb_duration_1.SetGroup(durationCheckboxList);
         cb_duration_1.SetStateChange(DurationStateChange);
         cb_duration_2.SetGroup(durationCheckboxList);

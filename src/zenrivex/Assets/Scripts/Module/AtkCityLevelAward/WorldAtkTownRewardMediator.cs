@@ -40,6 +40,8 @@ public class WorldAtkTownRewardMediator : BaseMediator
         btn_close.SetClickDelegate(Close);
         btn_info.SetClickDelegate(Btn_ClickInfo);
         btn_get_reward.SetClickDelegate(Btn_ClickReward);
+        viewList.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
+        dicRewardItemView.Clear();
         CreateRewardItemListInit();
         lbl_title.Text = Language.GetTextByLanguageId(1004);
         lbl_txt.Text = Language.GetTextByLanguageId(24);

@@ -48,6 +48,7 @@ public class InstanceBattleArrayMediator : BaseMediator
         btn_set.SetClickDelegate(SetBtnClick);
         btn_sure.SetClickDelegate(SureBtnClick);
 
+        dicComponentInsGeneralItem.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         CreateInsGeneralItemList();
 
         lbl_sure.Text = Language.GetTextByLanguageId(1100);

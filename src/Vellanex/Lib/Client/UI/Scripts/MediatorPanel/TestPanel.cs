@@ -120,6 +120,10 @@ public class TestMediator : BaseMediator
 
         btn_close.SetClickDelegate(Close);
 
+        //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
+        campCheckboxGroup.Clear();
+        typeCheckboxList.Clear();
+        dicGeneralType_View.Clear();
         cb_shu.SetGroup(campCheckboxGroup);
         cb_shu.SetStateChange(CampStateChange);
         cb_wei.SetGroup(campCheckboxGroup);

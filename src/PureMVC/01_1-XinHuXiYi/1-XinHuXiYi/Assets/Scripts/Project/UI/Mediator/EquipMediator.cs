@@ -244,6 +244,10 @@ public class EquipMediator : BaseMediator
 		starArr[3] = sp_equip_star_04;
 		starArr[4] = sp_equip_star_05;
 
+		//a window loaded again (after a re-login's DestoryWin): the old window's checkboxes go
+		functionCheckboxList.Clear();
+		equipTypeCheckboxList.Clear();
+		hammerCheckboxList.Clear();
 		cb_create.SetGroup(functionCheckboxList);
 		cb_create.SetStateChange(FunctionStateChange);
 		cb_create.SetOnClick(ClickCheckbox);
