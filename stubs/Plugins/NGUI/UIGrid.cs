@@ -4,20 +4,10 @@ using UnityEngine;
 
 // Lays its (active) children out in fixed cellWidth x cellHeight cells, maxPerLine to a line (0: one line),
 // lines running right-then-down (Horizontal) or down-then-right (Vertical), the block placed by pivot.
-public class UIGrid : MonoBehaviour
+// What UIGrid and UITable share: lay the children out on Start, and again the frame after repositionNow is set.
+public abstract class UILayoutContainer : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
     public bool hideInactive = true;
-    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
 
     private bool mReposition;
 
@@ -48,19 +38,42 @@ public class UIGrid : MonoBehaviour
         }
     }
 
-    public virtual void Reposition()
+    public abstract void Reposition();
+
+    // The children to lay out, in order (the active ones, unless hideInactive is off); clears repositionNow.
+    protected List<Transform> ChildrenToLayOut()
     {
         mReposition = false;
         List<Transform> list = new List<Transform>();
-        Transform myTrans = transform;
-        for (int i = 0; i < myTrans.childCount; ++i)
+        for (int i = 0; i < transform.childCount; ++i)
         {
-            Transform t = myTrans.GetChild(i);
+            Transform t = transform.GetChild(i);
             if (!hideInactive || t.gameObject.activeSelf)
             {
                 list.Add(t);
             }
         }
+        return list;
+    }
+}
+
+public class UIGrid : UILayoutContainer
+{
+    public enum Arrangement
+    {
+        Horizontal,
+        Vertical,
+    }
+
+    public Arrangement arrangement = Arrangement.Horizontal;
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public int maxPerLine;
+    public UIWidget.Pivot pivot = UIWidget.Pivot.TopLeft;
+
+    public override void Reposition()
+    {
+        List<Transform> list = ChildrenToLayOut();
 
         int x = 0;
         int y = 0;
@@ -112,52 +125,14 @@ public class UIGrid : MonoBehaviour
 
 // Lays its (active) children out in a table, columns to a row (0: one row), each column as wide and each row
 // as high as its largest child widget, padding between cells, starting at the top-left and going down.
-public class UITable : MonoBehaviour
+public class UITable : UILayoutContainer
 {
     public int columns;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
 
-    private bool mReposition;
-
-    public bool repositionNow
+    public override void Reposition()
     {
-        get { return mReposition; }
-        set
-        {
-            mReposition = value;
-            if (value)
-            {
-                enabled = true;
-            }
-        }
-    }
-
-    protected virtual void Start()
-    {
-        Reposition();
-    }
-
-    protected virtual void Update()
-    {
-        if (mReposition)
-        {
-            Reposition();
-        }
-    }
-
-    public virtual void Reposition()
-    {
-        mReposition = false;
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf)
-            {
-                list.Add(t);
-            }
-        }
+        List<Transform> list = ChildrenToLayOut();
         int cols = columns > 0 ? columns : Mathf.Max(1, list.Count);
         int rows = (list.Count + cols - 1) / cols;
         float[] colWidth = new float[cols];
