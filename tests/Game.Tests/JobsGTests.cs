@@ -234,7 +234,7 @@ public class JobsGTests
     }
 
     // spending gold asks first (buying a tiger tally on the war screen); with "confirm spending" unticked in the system
-    // settings the next purchase goes straight to the server
+    // settings (unticking it asks first) the next purchase goes straight to the server
     [Fact]
     public void GoldSpendingAsksToConfirmUnlessTheSettingIsOff()
     {
@@ -260,6 +260,8 @@ public class JobsGTests
                 Click("btn_systemSet");
                 Assert.True(RunUntil(() => Find("cb_otherConsume") != null), "the settings are not shown");
                 Click("cb_otherConsume");
+                Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "turning the confirmation off is not asked");
+                Click("btn_sure");
                 Assert.True(LocalDataMgr.Ins.GetOtherConsumeMute());
                 Click("btn_close");
                 Assert.True(RunUntil(() => Open<PlayerInfoMediator>() == null), "the player info did not close");
