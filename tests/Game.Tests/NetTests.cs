@@ -192,7 +192,8 @@ public class NetTests
     [Fact]
     public void Receive_RetNotZero_ShowsTheErrorTip_AndSkipsProcessDataSuccess()
     {
-        ConfigManager.Ins.Add("ErrorCode", "id,clientChinese\n7,背包已满");
+        // the shipped ErrorCode table, as the update server serves it
+        ConfigManager.Ins.Add("ErrorCode", System.IO.File.ReadAllText(System.IO.Path.Combine(Play.RepoRoot(), "config/windows/cfg1/config/ErrorCode.ab")));
         var receive = new NetRecordingReceive();
 
         receive.ProcessData(Received(ServerFrame(ALL_KINDS, @"{ ""ret"": 7, ""curTime"": ""2026-01-02T03:04:05Z"" }")));
@@ -200,7 +201,7 @@ public class NetTests
         Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5, DateTimeKind.Utc), Game.Ins.serverTime.ToUniversalTime());
         var queue = (IEnumerable)typeof(TipMediator).GetField("textQueue", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
             .GetValue(MediatorManager.Ins.GetBaseMediator<TipMediator>());
-        Assert.Contains("背包已满", queue.Cast<TipTextVo>().Select(v => v.text));
+        Assert.Contains("背包已满，请先清理背包", queue.Cast<TipTextVo>().Select(v => v.text));
 
         receive.ProcessData(Received(ServerFrame(UNKNOWN, "{}")));  // not decodable: nothing to process
         Assert.Empty(receive.got);
