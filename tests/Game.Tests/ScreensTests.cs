@@ -263,11 +263,7 @@ public partial class ScreensTests
     [Fact]
     public void BattleScreenTakesTheDispatchAndAngerRepliesOfItsScene()
     {
-        //the battle items' CDs (param4) are read when the item bar opens
-        foreach (int itemId in new[] { 1010101, 1020401, 1020402, 1020403, 1020404, 1020405 })
-        {
-            EnsureConfig<ItemConfigVo>("Item", itemId, "param4=30");
-        }
+        //the battle items' CDs (param4, shipped Item rows) are read when the item bar opens
         GeneralData.Ins.UpdateTeam(new TeamMessageVo { generalTypes = new[] { 11, 0, 12 } });
         BattleMediator battle = MediatorManager.Ins.GetBaseMediator<BattleMediator>();
         battle.Open();

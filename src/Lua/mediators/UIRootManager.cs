@@ -44,5 +44,10 @@ public class UIRootManager
         mPanelHud = new GameObject(PANEL_HUD);
         mPanelHud.AddComponent<UIPanel>();
         UITool.AddChild(mPanelHud, goRoot);
+
+        //界面相机: 战场3D坐标转换成界面坐标(HUD 小地图)用
+        GameObject goCamera = new GameObject("Camera");
+        UITool.AddChild(goCamera, goRoot);
+        CameraMgr.Ins.InitCameraUI(goCamera.AddComponent<Camera>());
     }
 }

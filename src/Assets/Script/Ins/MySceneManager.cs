@@ -14,7 +14,7 @@ public class MySceneManager
     /// <summary>
     /// 切换到指定场景 已在该场景时不切换
     /// </summary>
-    public void ChangeSequence(string sceneName)
+    public void ChangeSequence(string sceneName, MySceneAsyncManager.LoadSceneDelegate onSceneLoad = null)
     {
         if (string.IsNullOrEmpty(sceneName) || sceneName == curSequence)
         {
@@ -22,11 +22,11 @@ public class MySceneManager
         }
         curSequence = sceneName;
         LogUtil.Log_landetor("ChangeSequence " + sceneName);
-        MySceneAsyncManager.Ins.LoadScene(sceneName, null);
+        MySceneAsyncManager.Ins.LoadScene(sceneName, onSceneLoad);
     }
 
     /// <summary>
-    /// 进入战场 战场地图数据加载完后切到战斗场景
+    /// 进入战场 战场地图数据加载完后切到战斗场景 战斗场景里铺上战场地表
     /// </summary>
     public void CheckChangeSequence(BattlefieldConfigVo vo)
     {
@@ -34,6 +34,19 @@ public class MySceneManager
         {
             return;
         }
-        ChangeSequence(SEQUENCE_BATTLE);
+        if (curSequence == SEQUENCE_BATTLE)
+        {
+            MapManager.Ins.CreateFightGround();
+            return;
+        }
+        bool isGround = false;
+        ChangeSequence(SEQUENCE_BATTLE, progress =>
+        {
+            if (progress >= 1f && !isGround)
+            {
+                isGround = true;
+                MapManager.Ins.CreateFightGround();
+            }
+        });
     }
 }
