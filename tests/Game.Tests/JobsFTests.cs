@@ -95,7 +95,8 @@ public class JobsFTests : IDisposable
     [Fact]
     public void InstanceListShowsTheChallengesLeftAndALevelEntersItsScene()
     {
-        string extra = "{ \"replies\": { " + Enter(Role(12)) + ", " + PlayerData(@"""dups"": [ { ""dupType"": 3, ""count"": 1 }, { ""dupType"": 7 } ]") + " } }";
+        string extra = "{ \"replies\": { " + Enter(Role(12)) + ", " + PlayerData(@"""dups"": [ { ""dupType"": 3, ""count"": 1 }, { ""dupType"": 7 } ]")
+            + ", \"301005\": [ { \"protocol\": 301006, \"fields\": { \"sceneId\": 431002 } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_instance");
@@ -109,6 +110,10 @@ public class JobsFTests : IDisposable
             Click("btn_Bg");
             PlayerEnterSceneReqSendVo enter = (PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo;
             Assert.Equal(431002, enter.sceneId);
+            // the level's battlefield (Instance.ab) with its cells
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null && Open<ProgressMediator>() == null), "the level's battlefield did not open");
+            Assert.Equal(ConfigManager.Ins.Get<InstanceConfigVo>(431002).battleFieldId, MapManager.Ins.CurrentBattlefieldConfigVo.id);
+            Assert.Equal(MapManager.Ins.CurrentBattlefieldConfigVo.resId, MapManager.Ins.currentMapJsonData.mapId);
         }
     }
 

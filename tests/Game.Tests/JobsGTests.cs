@@ -189,12 +189,15 @@ public class JobsGTests
     }
 
     // the Three Kingdoms war from the instance screen: with tiger tallies in the bag its tile opens the war screen on the
-    // first campaign (讨伐董卓); its first level (虎牢关) is open, and challenging it enters its battle
+    // first campaign (讨伐董卓); its first level (虎牢关) is open, and challenging it enters its battle, whose opening
+    // dialogue tells the server the level may start (308019); a win shows the level's rewards
     [Fact]
     public void ThreeKingdomsWarFirstLevelIsChallengedFromTheInstanceScreen()
     {
         string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""items"": [ { ""itemid"": 1080101, ""roleid"": 20001, ""itemNum"": 3 } ]") + @",
-            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ] } }";
+            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ] },
+            ""pushes"": { ""win"": [ { ""protocol"": 308024, ""fields"": { ""sceneId"": 701101, ""isWin"": true, ""dupinfo"": { ""dupType"": 8 },
+                ""rewards"": [ { ""itemId"": 1000002, ""itemNum"": 600 } ], ""extraRewards"": [ { ""itemId"": 1060001, ""itemNum"": 1 } ] } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_instance");
@@ -204,12 +207,19 @@ public class JobsGTests
             Assert.Equal("十八路诸侯会盟讨董", Text("lbl_tip"));
             Click("btn_enter");
             Assert.True(RunUntil(() => Open<ThreeKindomsLevelMediator>() != null && Find("btn_icon") != null), "the campaign's levels did not open");
-            Assert.True(RunUntil(() => ShownTexts().Contains("虎牢关")), "the first level is not shown");
+            Assert.True(RunUntil(() => ShownTexts().Contains("虎牢关") && ShownTexts().Contains("长安")), "the chapter's levels are not shown");
             Click("btn_icon");
             Assert.True(RunUntil(() => Open<ThreeKindomsLevelInfoMediator>() != null && Find("btn_sure") != null), "the level did not open");
             Click("btn_sure");
             Assert.Equal(701101, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
-            Assert.True(RunUntil(() => Open<BattleMediator>() != null), "the level's battle did not open");
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null && Find("btn_dialog_next") != null), "the level's battle did not open");
+            Assert.Equal("随我出战！", Text("lbl_dialog_content"));
+            Click("btn_dialog_next");
+            Click("btn_dialog_next");
+            Assert.NotNull(server.WaitFor(308019));
+            server.Push("win");
+            Assert.True(RunUntil(() => Open<InstanceBattleResultMediator>() != null), "the win did not open the result");
+            Assert.Equal(new[] { "1", "600" }, Find("spl_items").Items.OfType<ComponentItemView>().Select(v => v.lbl_item_num.Text));
         }
     }
 

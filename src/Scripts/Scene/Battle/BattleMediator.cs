@@ -204,6 +204,7 @@ public class BattleMediator : BaseMediator
         UpdateAutoDispatch();
         FightRoleAnger(BattleMgr.Ins.curSceneId, 0, 0);
         ShowUIByBattleType();
+        RefreshThreeKindomsWarStartTip(BattleMgr.Ins.curSceneType == ESceneType.threeKindomsWar);
         GuideStepProcess();
     }
 
