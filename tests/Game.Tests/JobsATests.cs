@@ -10,23 +10,6 @@ using static Play;
 [Collection("Game")]
 public class JobsATests
 {
-    // the texts of one label in each item of a list
-    static List<string> ItemTexts(string list, string label)
-    {
-        List<string> texts = new List<string>();
-        foreach (BaseComponentView view in Find(list).Items)
-        {
-            foreach (CGameObject com in view.panel.Coms)
-            {
-                if (com.Go.name == label)
-                {
-                    texts.Add(((CLabel)com).Text);
-                }
-            }
-        }
-        return texts;
-    }
-
     // a widget on one building of the city (go_building_N is the N-th row of the building table)
     static CGameObject OnBuilding(int buildingId, string name)
     {

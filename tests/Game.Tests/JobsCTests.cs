@@ -128,6 +128,31 @@ public class JobsCTests
         }
     }
 
+    // the garrison's awards by the general's quality (Guard.ab): 关羽 (purple) 2.5 hours in, 张飞 (orange) 4.5 hours in
+    [Fact]
+    public void GarrisonAwardsGrowWithTheGeneralsQualityAndTime()
+    {
+        string zhangFei = GUANYU.Replace("21101", "21102").Replace("2110100", "2110200");
+        string guards = ", \"guardInfos\": [ { \"index\": 0, \"generalType\": 21101, \"startGuardTime\": \"now-9000\", \"guardTimeDuration\": 14400 },"
+            + " { \"index\": 1, \"generalType\": 21102, \"startGuardTime\": \"now-16200\", \"guardTimeDuration\": 28800 } ]";
+        using (StandInServer server = SignIn("{ \"replies\": { " + Enter(ROLE, ", \"generals\": [" + GUANYU + ", " + zhangFei + "]" + guards) + " } }"))
+        {
+            Assert.True(RunUntil(() => Find("btn_guard") != null), "no garrison button");
+            Click("btn_guard");
+            Assert.True(RunUntil(() => Open<GuardMediator>() != null && Item("grid_guard", 1, "btn_general_award").Go.activeInHierarchy), "no awards to show");
+            Assert.True(UICamera.Click(Item("grid_guard", 0, "btn_general_award").Go));
+            Assert.True(RunUntil(() => Open<GuardAwardMediator>() != null), "关羽's awards did not open");
+            Assert.Equal("25", ItemTexts("spl_award", "lbl_item_num")[1]);    // the lord's exp, then merit: 10 an hour
+            Assert.Equal(new[] { "1" }, ItemTexts("spl_award_probably", "lbl_item_num"));    // a chest after 2 hours
+            Click("btn_close");
+
+            Assert.True(UICamera.Click(Item("grid_guard", 1, "btn_general_award").Go));
+            Assert.True(RunUntil(() => Open<GuardAwardMediator>() != null), "张飞's awards did not open");
+            Assert.Equal("54", ItemTexts("spl_award", "lbl_item_num")[1]);    // 12 an hour
+            Assert.Equal(new[] { "2", "5" }, ItemTexts("spl_award_probably", "lbl_item_num"));    // two chests and 5 iron after 4 hours
+        }
+    }
+
     // the mail: a pushed mail is listed; reading it marks it read, taking its attachment floats the gold up
     [Fact]
     public void MailIsReadAndItsAttachmentTaken()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -213,5 +214,33 @@ public static class Play
     {
         CLabel label = Find(name) as CLabel;
         return label == null ? null : label.Text;
+    }
+
+    // a widget of the container's item (a list's row), or null
+    public static CGameObject Item(string container, int index, string name)
+    {
+        CGameObject list = Find(container);
+        if (list == null || list.Items.Count <= index)
+        {
+            return null;
+        }
+        return list.Items[index].panel.Coms.FirstOrDefault(c => c.Go.name == name);
+    }
+
+    // the texts of one label in each item of a list
+    public static List<string> ItemTexts(string list, string label)
+    {
+        List<string> texts = new List<string>();
+        foreach (BaseComponentView view in Find(list).Items)
+        {
+            foreach (CGameObject com in view.panel.Coms)
+            {
+                if (com.Go.name == label)
+                {
+                    texts.Add(((CLabel)com).Text);
+                }
+            }
+        }
+        return texts;
     }
 }
