@@ -27,22 +27,30 @@ public class JobsATests
         return null;
     }
 
-    // 5: the server pushes the role one level up: the main screen shows the level, the level-up window opens
+    // 5: the server pushes the role up one level at a time from 1 to 6: each time the main screen shows the level and
+    // the next level's exp, and the level-up window the old and new bonuses and the level's reward (gold, and silver at 5)
     [Fact]
-    public void RoleLevelUpPushShowsTheNewLevelAndTheLevelUpWindow()
+    public void RoleLevelUpPushesShowTheNewLevelAndTheLevelUpWindowEachTime()
     {
-        string extra = "{ \"pushes\": { \"levelup\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(2, exp: 10, coin: 5500) + " } } ] } }";
-        using (StandInServer server = SignIn(extra))
+        string pushes = string.Join(", ", Enumerable.Range(2, 5).Select(level =>
+            "\"level" + level + "\": [ { \"protocol\": 308001, \"fields\": { \"role\": " + Role(level, exp: 10) + " } } ]"));
+        using (StandInServer server = SignIn("{ \"pushes\": { " + pushes + " } }"))
         {
             Assert.Equal("1", Text("lbl_player_level"));
-            server.Push("levelup");
-            Assert.True(RunUntil(() => Open<RoleUpgradeMediator>() != null), "the level-up window did not open");
-            Assert.Equal("1", Text("lbl_pro_level"));
-            Assert.Equal("2", Text("lbl_cur_level"));
-            Assert.Equal("20", Text("lbl_cur_attack"));
-            Assert.Equal("10", Text("lbl_pro_attack"));
-            Assert.Equal("2", Text("lbl_player_level"));
-            Assert.Equal("100", Text("lbl_item_num"));    // the level's reward, 100 gold
+            for (int level = 2; level <= 6; level++)
+            {
+                server.Push("level" + level);
+                Assert.True(RunUntil(() => Open<RoleUpgradeMediator>() != null), "the level-up window did not open at " + level);
+                Assert.Equal((level - 1).ToString(), Text("lbl_pro_level"));
+                Assert.Equal(level.ToString(), Text("lbl_cur_level"));
+                Assert.Equal((10 * (level - 1)).ToString(), Text("lbl_pro_attack"));
+                Assert.Equal((10 * level).ToString(), Text("lbl_cur_attack"));
+                Assert.Equal(level == 5 ? new[] { "400", "5000" } : new[] { (100 * (level - 1)).ToString() }, ItemTexts("spl_items", "lbl_item_num"));
+                Assert.Equal(level.ToString(), Text("lbl_player_level"));
+                Assert.Equal("10/" + 50 * level * (level + 1), Text("lbl_player_exp"));
+                Assert.True(UICamera.Click(Open<RoleUpgradeMediator>().maskView.btn_mask.Go));
+                Assert.True(RunUntil(() => Open<RoleUpgradeMediator>() == null), "the level-up window stayed");
+            }
         }
     }
 

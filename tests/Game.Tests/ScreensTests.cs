@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using TLVCodec;
 using UnityEngine;
@@ -12,6 +13,7 @@ using Xunit;
 public partial class ScreensTests
 {
     private static readonly object gate = new object();
+    private static bool tablesLoaded;
 
     public ScreensTests()
     {
@@ -21,6 +23,15 @@ public partial class ScreensTests
             if (Game.Ins == null)
             {
                 new GameObject("Game").AddComponent<Game>();
+            }
+            //the shipped tables, as a sign-in loads them
+            if (!tablesLoaded)
+            {
+                foreach (string file in Directory.GetFiles(Path.Combine(Play.RepoRoot(), "config/windows/cfg1/config"), "*.ab"))
+                {
+                    ConfigManager.Ins.Add(Path.GetFileNameWithoutExtension(file), File.ReadAllText(file));
+                }
+                tablesLoaded = true;
             }
         }
         ChatData.Ins.Reset();
@@ -113,7 +124,6 @@ public partial class ScreensTests
     // the signed-in player (RoleMessageVo.UpdateInfo reads CurConfig 3221, the arena exp rate by level difference)
     private static void SignIn(int level = 1)
     {
-        EnsureConfig<CurConfigConfigVo>("CurConfig", 3221, "parameterChinese=-7|0.5;0|1;2|1.2");
         RoleData.Ins.Reset();   // a fresh sign-in, not a level-up of the last test's role
         RoleData.Ins.UpdateCurRole(new RoleMessageVo { roleid = 1, rolename = "me", camp = 1, level = level });
     }
@@ -193,8 +203,6 @@ public partial class ScreensTests
     public void MeritAtTheLevelsCapIsFullAndTheBarOffersItsReward()
     {
         SignIn(10);
-        EnsureConfig<MilitaryConfigVo>("Military", 3, "number=1.5");
-        EnsureConfig<PlayersLevelConfigVo>("PlayersLevel", 10, "military=100");
         int cap = (int)(ConfigManager.Ins.Get<MilitaryConfigVo>(3).number * ConfigManager.Ins.Get<PlayersLevelConfigVo>(10).military);
         MilitaryExploitsMediator bar = MediatorManager.Ins.GetBaseMediator<MilitaryExploitsMediator>();
         bar.Open();
