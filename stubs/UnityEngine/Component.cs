@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: parts of a GameObject; MonoBehaviours get Unity's messages from PlayerLoop.
 using System.Collections;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -28,7 +30,8 @@ namespace UnityEngine
             }
         }
 
-        public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponent<T>() { return m_GameObject.GetComponent<T>(Assembly.GetCallingAssembly()); }
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 

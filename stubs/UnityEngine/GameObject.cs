@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.GameObject: a named node holding a Transform and components, with active state.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -74,8 +76,18 @@ namespace UnityEngine
             PlayerLoop.SyncTree(this);
         }
 
-        // Any component (no constraint on T): the first one that is a T, or default.
+        // Not Unity's: who makes blank stand-ins for a prefab's nodes (the game's CPanel) answers for a part one of them
+        // lacks, told which assembly asks (the stand-ins' own look-ups are not the game's); null: there is none.
+        public static Func<GameObject, Type, Assembly, Component> missingPart;
+
+        // Any component (no constraint on T): the first one that is a T, or else missingPart's answer, or default.
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public T GetComponent<T>()
+        {
+            return GetComponent<T>(Assembly.GetCallingAssembly());
+        }
+
+        internal T GetComponent<T>(Assembly asker)
         {
             for (int i = 0; i < m_Components.Count; i++)
             {
@@ -85,7 +97,8 @@ namespace UnityEngine
                     return (T)(object)c;
                 }
             }
-            return default(T);
+            Component part = missingPart == null ? null : missingPart(this, typeof(T), asker);
+            return part is T ? (T)(object)part : default(T);
         }
 
         public T GetComponentInChildren<T>()
@@ -131,13 +144,18 @@ namespace UnityEngine
         // Adds a new component of type T (any Component type, no constraint), with Awake/OnEnable if active.
         public T AddComponent<T>()
         {
-            if (!typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T).IsAbstract)
+            return (T)(object)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            if (!typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract)
             {
-                throw new ArgumentException("AddComponent: " + typeof(T).FullName + " is not a component type that can be added.");
+                throw new ArgumentException("AddComponent: " + componentType.FullName + " is not a component type that can be added.");
             }
-            Component c = (Component)Activator.CreateInstance(typeof(T), true);
+            Component c = (Component)Activator.CreateInstance(componentType, true);
             PlayerLoop.Attach(c, this);
-            return (T)(object)c;
+            return c;
         }
 
         // Calls the method of that name on every MonoBehaviour of this object (with the argument if it takes one).

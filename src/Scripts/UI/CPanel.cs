@@ -11,8 +11,19 @@ public class CPanel
     //所有界面/组件的根节点, 查找节点时不进入别的界面或组件
     private static readonly HashSet<GameObject> setRoot = new HashSet<GameObject>();
 
+    //这里创建的空节点代替预制体的节点: 代码用GetComponent向它取的部件, 预制体上本来就有, 取时补上
+    //(替身自己的查找不算: 只对本程序集的调用)
+    private static readonly HashSet<GameObject> setPlaceholder = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
+
     private readonly Dictionary<string, CGameObject> dicCom = new Dictionary<string, CGameObject>();
     private readonly List<CGameObject> listCom = new List<CGameObject>();
+
+    static CPanel()
+    {
+        GameObject.missingPart = (goPart, type, asker) =>
+            asker == typeof(CPanel).Assembly && setPlaceholder.Contains(goPart) && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+                ? goPart.AddComponent(type) : null;
+    }
 
     public CPanel(GameObject go)
     {
@@ -56,6 +67,7 @@ public class CPanel
         {
             goChild = new GameObject(goName);
             UITool.AddChild(goChild.transform, go.transform);
+            setPlaceholder.Add(goChild);
         }
         else
         {
@@ -86,6 +98,7 @@ public class CPanel
         setRoot.Remove(go);
         foreach (CGameObject com in listCom)
         {
+            setPlaceholder.Remove(com.Go);
             foreach (BaseComponentView item in com.Items)
             {
                 if (item.panel != null)
@@ -164,16 +177,6 @@ public class CPanel
                 if (goChild.GetComponent<UIWidget>() == null)
                 {
                     goChild.AddComponent<UIWidget>();
-                }
-                //go_anchor_*: the prefab's anchors (the chat items set their UIAnchor)
-                if (goChild.name.StartsWith("go_anchor") && goChild.GetComponent<UIAnchor>() == null)
-                {
-                    goChild.AddComponent<UIAnchor>();
-                }
-                //go_*wrapcontent: the prefab's endless list (the country war ranks set its onInitializeItem)
-                if (goChild.name.StartsWith("go_") && goChild.name.EndsWith("wrapcontent") && goChild.GetComponent<UIWrapContent>() == null)
-                {
-                    goChild.AddComponent<UIWrapContent>();
                 }
                 break;
             case "Button":

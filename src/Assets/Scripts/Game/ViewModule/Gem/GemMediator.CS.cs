@@ -70,14 +70,6 @@ public class GemMediator : BaseMediator
 		this.btn_lvlup = panel.GetCom("(Button)btn_lvlup") as CButton;
 		this.lbl_lvlup = panel.GetCom("(Label)lbl_lvlup") as CLabel;
 		this.go_max_level = panel.GetCom("(GameObject)go_max_level");
-		//the prefab's go_success_rate and go_max_level are labels themselves (InitDefaultLabel sets their text)
-		foreach (CGameObject titled in new[] { go_success_rate, go_max_level })
-		{
-			if (titled.Go.GetComponent<UILabel>() == null)
-			{
-				titled.Go.AddComponent<UILabel>();
-			}
-		}
 	}
 
 	protected override void Init()
