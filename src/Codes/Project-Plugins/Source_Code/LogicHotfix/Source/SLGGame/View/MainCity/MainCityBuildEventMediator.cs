@@ -175,6 +175,7 @@ public class MainCityBuildEventMediator : BaseMediator
     {
 		GetCom();
         SetFix(143);
+        InitDefaultLabel();
         btn_refresh_now.SetClickDelegate(RefreshNow);
         btn_close.SetClickDelegate(Close);
 	}
