@@ -159,6 +159,33 @@ public class JobsATests
         }
     }
 
+    // 8: a market at level 2 unlocks its first slot (the extend button sends 303016); with the silver over the store's
+    // capacity its harvest is refused with a tip, while the farm's goes to the server
+    [Fact]
+    public void BuildingSlotIsUnlockedAndAHarvestOverCapacityIsRefused()
+    {
+        string market = @"""buildingid"": 1, ""level"": 2, ""constructState"": 0, ""startProduceTime"": ""now-3600"", ""productSpeed"": 10, ""productUpperLimit"": 2000";
+        string farm = @"""buildingid"": 5, ""level"": 1, ""constructState"": 0, ""startProduceTime"": ""now-3600"", ""productSpeed"": 10, ""productUpperLimit"": 1000";
+        string extra = @"{ ""replies"": { " + Enter(Role(5, coin: 12000), @", ""builds"": [ { " + market + " }, { " + farm + @" } ]") + @",
+            ""303016"": [ { ""protocol"": 303017, ""fields"": { ""build"": { " + market + @", ""extLevel"": 1 } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_building");
+            Assert.True(RunUntil(() => Open<BuildingMediator>() != null && OnBuilding(1, "btn_product") != null), "no harvest on the market");
+            Assert.True(UICamera.Click(OnBuilding(1, "btn_product").Go));
+            Assert.True(RunUntil(() => ShownTexts().Contains("银币已超出仓库容量，请先提升银币仓库容量")), "no tip");
+            Assert.True(UICamera.Click(OnBuilding(5, "btn_product").Go));
+            Assert.Equal(5, ((HarvestProductsSendVo)server.WaitFor(303011).Vo).buildId);
+            Assert.Equal(1, server.Received.Count(r => r.Protocol == 303011));
+
+            Assert.Equal("icon_zc_0008_01", OnBuilding(1, "btn_fast_function").Go.GetComponent<UISprite>().spriteName);    // extend
+            Assert.True(UICamera.Click(OnBuilding(1, "btn_fast_function").Go));
+            Assert.Equal(1, ((ExtBuildSendVo)server.WaitFor(303016).Vo).buildingId);
+            Assert.True(RunUntil(() => BuildingData.Ins.GetBuilding(1).extLevel == 1), "the slot was not unlocked");
+            Assert.Equal("icon_zc_0007_01", OnBuilding(1, "btn_fast_function").Go.GetComponent<UISprite>().spriteName);    // level up
+        }
+    }
+
     // 9: a built market with a caravan event: the event button on it finishes the event, the reward comes in
     [Fact]
     public void BuildingEventIsFinishedFromTheCityForItsReward()
@@ -186,7 +213,27 @@ public class JobsATests
         }
     }
 
-    // 10: the war office's info leads to the technologies; one is researched with the role's technology points
+    // 9: from level 15 the menu holds the city events: the screen shows its title and the market's event; refreshing
+    // (the farm has no event yet) asks to spend the gold the refresh costs, then asks the server
+    [Fact]
+    public void CityEventScreenShowsItsTitleAndRefreshesForGold()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(15), @", ""builds"": [ { ""buildingid"": 1, ""level"": 1, ""constructState"": 0,
+            ""startProduceTime"": ""now"", ""eventId"": 102, ""triggerEventTime"": ""now"" }, { ""buildingid"": 5, ""level"": 1 } ]") + " } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_city_event");
+            Assert.True(RunUntil(() => Open<MainCityBuildEventMediator>() != null), "the city events did not open");
+            Assert.Equal("主城事件", Text("lbl_title_name"));
+            Assert.Equal("市场走水需尽快扑救", Text("lbl_event_desc"));
+            Click("btn_refresh_now");
+            Assert.True(RunUntil(() => ShownTexts().Any(t => t.Contains("是否花费10元宝立即刷新主城事件"))), "no confirmation");
+            Click("btn_sure");
+            Assert.IsType<RefreshBuildEventReq>(server.WaitFor(303018).Vo);
+        }
+    }
+
+    // 10: the war office's info leads to its technologies; one is researched with the role's technology points, and a reset asks first
     [Fact]
     public void WarOfficeTechnologyIsResearched()
     {
@@ -207,6 +254,7 @@ public class JobsATests
             Assert.True(RunUntil(() => Open<BuildingTechnologyMediator>() != null), "no technologies");
             Assert.Equal("5", Text("lbl_technology_point"));
             Assert.Equal("演武精进", Text("lbl_technology_name"));
+            Assert.Equal(9, Find("spl_technology").Items.Count);
 
             Click("btn_technology");
             Assert.True(RunUntil(() => Open<BuildingTechnologyInfoMediator>() != null), "no technology info");
@@ -217,6 +265,13 @@ public class JobsATests
             Assert.True(RunUntil(() => Text("lbl_technology_level") == "1/3"), "not researched");
             Assert.Equal("竞技场武将经验+10%", Text("lbl_technology_effect_next"));
             Assert.Equal("4", Text("lbl_technology_point"));
+
+            // resetting asks first
+            Click("btn_close");
+            Click("btn_technology_reset");
+            Assert.True(RunUntil(() => ShownTexts().Any(t => t.Contains("重置将返还全部科技点"))), "no confirmation");
+            Click("btn_sure");
+            Assert.IsType<ResetTechnologySendVo>(server.WaitFor(319005).Vo);
         }
     }
 

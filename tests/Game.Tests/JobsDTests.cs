@@ -114,10 +114,31 @@ public class JobsDTests
         }
     }
 
-    // entering the game (301001) as a level-16 role (the fief opens at 16) whose manor is 宛城, with that much iron ore
+    // the hourly gather (大收获) calls up workers: the world map's button counts down the calling and opens the gather
+    // screen, which asks for the applicants and shows the player's place
+    [Fact]
+    public void AffairGatherOpensFromTheWorldMapWithTheApplicants()
+    {
+        string script = @"{ ""replies"": {
+            ""307043"": [ { ""protocol"": 307044, ""fields"": { ""state"": 1, ""gatherType"": 10, ""stateChangedTime"": ""now"" } } ],
+            ""307045"": [ { ""protocol"": 307046, ""fields"": { ""resourceCount"": 5, ""infos"": [
+                { ""roleId"": 20001, ""order"": 2, ""office"": 6, ""name"": ""曹操"" }, { ""roleId"": 20002, ""order"": 1, ""office"": 1, ""name"": ""刘备"" } ] } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Assert.True(RunUntil(() => Find("btn_integer_refresh") != null && Text("lbl_refresh_name") == "大收获"), "no gather on the world map");
+            Click("btn_integer_refresh");
+            Assert.True(RunUntil(() => Open<InteralRefreshMediator>() != null && Text("my_apply_num") == "2"), "the gather screen did not show the place");
+            Assert.NotNull(server.WaitFor(307045));
+            Assert.Equal("大收获", Text("lbl_title_name"));
+            Assert.Equal("剩余粮草5份", Text("lbl_left_number"));
+            Assert.Equal("刘备", Text("lbl_role_name"));
+        }
+    }
+
+    // entering the game (301001) as a level-16 civilian (the fief opens at 16) whose manor is 宛城, with that much iron ore
     static string EnterWithManor(int ironOre, string builds = "[]", string items = "[]")
     {
-        return Enter(Role(16, more: ", \"manorCityId\": 101011", ironOre: ironOre), ", \"builds\": " + builds + ", \"items\": " + items);
+        return Enter(Role(16, more: ", \"manorCityId\": 101011, \"officialPosition\": 6", ironOre: ironOre), ", \"builds\": " + builds + ", \"items\": " + items);
     }
 
     const string MANOR = "\"citys\": [ { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 } ], \"items\": [ { \"productionId\": 1, \"state\": 0 } ]";
@@ -131,6 +152,8 @@ public class JobsDTests
         {
             Click("btn_fief");
             Assert.True(RunUntil(() => Open<FiefBuildingMediator>() != null), "the fief did not open");
+            Assert.NotNull(server.WaitFor(307065));    // the guards are refreshed
+            Assert.Equal("720/小时", Text("lbl_out_perhour"));    // a civilian's office income counts
             Assert.Contains("屯田", ShownTexts());
             Assert.Equal("开垦", Text("lbl_production"));
             Click("btn_production");

@@ -188,6 +188,30 @@ public class JobsGTests
         }
     }
 
+    // grain printing from the menu, the set tab: the weapon disc's empty slot opens the window to set a print, a locked
+    // slot past the disc's limit tells what opens it, and "fill all" asks the server to fill the disc
+    [Fact]
+    public void GrainPrintSlotsOpenTheSetWindowOrTellWhyTheyAreLocked()
+    {
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 } ],
+            ""wheelDiscs"": [ { ""wheelDiscType"": 1, ""grainPrintsId"": [ 110101, 0, 0, -1, -1 ], ""limit"": 3 } ]") + " } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_grainPrint");
+            Assert.True(RunUntil(() => Open<GrainPrintingMediator>() != null && Find("scrollView_slot") != null), "the grain printing screen did not open");
+            IList<BaseComponentView> slots = Find("scrollView_slot").Items;
+            Assert.False(((ComponentSlotItem)slots[2]).set_grainprint_sprite.Go.activeSelf);    // the third slot is empty too
+            Assert.True(UICamera.Click(((ComponentSlotItem)slots[1]).sprite_item_bg.Go));
+            Assert.True(RunUntil(() => Open<ReplaceGrainPrintMediator>() != null), "the set window did not open");
+            Click("btn_close");
+            Assert.True(UICamera.Click(((ComponentSlotItem)slots[3]).lock_sprite.Go));
+            Assert.True(RunUntil(() => ShownTexts().Contains("需要紫色品质的武器才能解锁此孔位")), "no tip for the locked slot");
+            Click("btn_set_onekey");
+            GrainPrintingOperateAllSendVo fill = (GrainPrintingOperateAllSendVo)server.WaitFor(333003).Vo;
+            Assert.Equal((3, 1), (fill.operateType, fill.lunPanType));
+        }
+    }
+
     // the Three Kingdoms war from the instance screen: with tiger tallies in the bag its tile opens the war screen on the
     // first campaign (讨伐董卓); its first level (虎牢关) is open, and challenging it enters its battle
     [Fact]
@@ -259,7 +283,9 @@ public class JobsGTests
                 Assert.True(RunUntil(() => Find("btn_systemSet") != null), "the player info did not open");
                 Click("btn_systemSet");
                 Assert.True(RunUntil(() => Find("cb_otherConsume") != null), "the settings are not shown");
-                Click("cb_otherConsume");
+                Click("cb_otherConsume");    // switched off after a confirmation
+                Assert.True(RunUntil(() => ShownTexts().Any(t => t.Contains("关闭后花费元宝将不再确认"))), "no confirmation");
+                Click("btn_sure");
                 Assert.True(LocalDataMgr.Ins.GetOtherConsumeMute());
                 Click("btn_close");
                 Assert.True(RunUntil(() => Open<PlayerInfoMediator>() == null), "the player info did not close");

@@ -144,6 +144,12 @@ public partial class ScreensTests
         Receive(600006, new Tlv().Msg(1, Chat((int)EChatType.System, 0, "", "city taken", 11)));
         Assert.Equal("city taken", ChatData.Ins.MarqueeDequeue().messageVo.sendText);
         Assert.Null(ChatData.Ins.MarqueeDequeue());
+        //the marquee keeps the last five waiting (CurConfig 3106)
+        for (int i = 1; i <= 7; i++)
+        {
+            Receive(600006, new Tlv().Msg(1, Chat((int)EChatType.System, 0, "", "news " + i, 11 + i)));
+        }
+        Assert.Equal("news 3", ChatData.Ins.MarqueeDequeue().messageVo.sendText);
     }
 
     [Fact]

@@ -54,6 +54,7 @@ public class StartTests
             Assert.Equal(10001, create.userid);
 
             Assert.True(RunUntil(() => Open<CampSelectMediator>() != null), "the camp screen did not open");
+            Assert.Equal("200", Text("lbl_camp_award_num"));    // the recommended camp's reward: 200 silver
             Click("cb_wei");
             Click("btn_select");
             Assert.Equal(1, ((PlayerCampSendVo)server.WaitFor(301017).Vo).camp);
