@@ -149,14 +149,10 @@ public class ComponentGeneralTeamView : BaseComponentView
         this.starArr[2] = this.sp_general_star_03;
 		this.dropContainer = this.go.GetComponent<UIDragDropContainer>();
 		this.dragItem = this.btn_general_team.Go.GetComponent<GeneralUIDragDropItem>();
-		//the item prefab's drag parts: the slot is a drop container, its button the dragged item
+		//the item prefab's drop container: the slot (its root) is one
 		if (this.dropContainer == null)
 		{
 			this.dropContainer = this.go.AddComponent<UIDragDropContainer>();
-		}
-		if (this.dragItem == null)
-		{
-			this.dragItem = this.btn_general_team.Go.AddComponent<GeneralUIDragDropItem>();
 		}
 		this.btn_general_team.SetEnableDelegate(null);
         this.btn_general_loyal.SetClickDelegate(new ClickDelegate(this.LoyalBtnClick));

@@ -29,15 +29,6 @@ public class ComponentBoxView : BaseComponentView
     public override void Init(CPanel panel)
     {
         base.Init(panel);
-        //the item prefab's parts: the reward tip is a panel of its own, the box icon swings (a rotation tween)
-        if (go_reward_panel.tf.GetComponent<UIPanel>() == null)
-        {
-            go_reward_panel.Go.AddComponent<UIPanel>();
-        }
-        if (sp_box_icon.tf.GetComponent<TweenRotation>() == null)
-        {
-            sp_box_icon.Go.AddComponent<TweenRotation>().enabled = false;
-        }
         Singleton<EffectManager>.Ins.PlayUiEffect("baoxiangkelinqu", go_box_arrivate.tf, sp_box_icon.GetWidget(), 0, false);
         go_reward_panel.tf.GetComponent<UIPanel>().depth = 149;
     }

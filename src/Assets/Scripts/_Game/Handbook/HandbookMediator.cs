@@ -320,11 +320,6 @@ public class HandbookMediator : BaseMediator
     void CreateDefaultItem()
     {
         multiWrapContent = wrapContent.Go.GetComponent<MultiWarpContent>();
-        //the prefab's wrap content: the list node carries it
-        if (multiWrapContent == null)
-        {
-            multiWrapContent = wrapContent.Go.AddComponent<MultiWarpContent>();
-        }
         multiWrapContent.onInitializeItem = OnItemUpdate; // OnItemUpdate是方法名
         handbookViewList.Clear();
         for (int i = 0; i < defaultNum; i++)

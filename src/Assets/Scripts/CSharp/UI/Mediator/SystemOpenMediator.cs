@@ -22,12 +22,7 @@ public class SystemOpenMediator : BaseMediator
         lbl_name = panel.GetCom("(Label)lbl_name") as CLabel;
         lbl_describe = panel.GetCom("(Label)lbl_describe") as CLabel;
         spl_preview_list = panel.GetCom("(ScrollPanel)spl_preview_list") as CScrollPanel;
-        //组件 (the prefab's icon carries a position and a scale tween, both off)
-        if (sp_icon.Go.GetComponent<TweenPosition>() == null)
-        {
-            sp_icon.Go.AddComponent<TweenPosition>().enabled = false;
-            sp_icon.Go.AddComponent<TweenScale>().enabled = false;
-        }
+        //组件
         tweenPos = sp_icon.Go.GetComponent<TweenPosition>();
         tweenScale = sp_icon.Go.GetComponent<TweenScale>();
     }

@@ -55,11 +55,6 @@ public class ComponetSacrificeView:BaseComponentView
     private void InitDefaultLabel()
     {
         label_tip.Text = Language.GetTextByLanguageId(1502);
-        //the item prefab's parts: go_left_time is a label ("left today") holding the count
-        if (go_left_time.Go.GetComponent<UILabel>() == null)
-        {
-            go_left_time.Go.AddComponent<UILabel>();
-        }
         go_left_time.Go.GetComponent<UILabel>().text = Language.GetTextByLanguageId(121);
     }
 	

@@ -100,15 +100,6 @@ public class ComponentSelectedFlagDetailsView : BaseComponentView
 		this.lbl_accumulate_tip.Text = Language.GetTextByLanguageId(0x5F3);
 		this.lbl_level_tip.Text = Language.GetTextByLanguageId(0x5F4);
 		this.label_addUpLevel.Text = Language.GetTextByLanguageId(0x1F6);
-		//the prefab's parts: go_next_attribute and go_strength_tip are labels
-		if (this.go_next_attribute.Go.GetComponent<UILabel>() == null)
-		{
-			this.go_next_attribute.Go.AddComponent<UILabel>();
-		}
-		if (this.go_strength_tip.Go.GetComponent<UILabel>() == null)
-		{
-			this.go_strength_tip.Go.AddComponent<UILabel>();
-		}
 		this.go_next_attribute.Go.GetComponent<UILabel>().text = Language.GetTextByLanguageId(0x2A2);
 		this.go_strength_tip.Go.GetComponent<UILabel>().text = Language.GetTextByLanguageId(0x5F5);
 	}
