@@ -103,7 +103,8 @@ public class LocalDataMgr
     /// </summary>
     public bool GetAdvertisementMute()
     {
-        return GetBool(KEY_ADVERTISEMENT_MUTE);
+        //未保存过时弹出 (广告的勾选框勾上前一直弹出)
+        return PlayerPrefs.GetString(KEY_ADVERTISEMENT_MUTE) != "0";
     }
 
     public void SetAdvertisementMute(bool isMute)

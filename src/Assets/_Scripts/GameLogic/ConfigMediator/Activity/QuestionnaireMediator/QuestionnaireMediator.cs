@@ -302,7 +302,7 @@ public class QuestionnaireMediator : BaseMediator
                     string phone = this.input_phone.Text;
                     string qq = this.input_QQ.Text;
                     string suggest = this.input_mail.Text;
-                    QuestionnaireData.Ins.SendSubmitContactReq(curQuestionnaireVo2.activityid, equipment, phone, qq, suggest);
+                    QuestionnaireData.Ins.SendSubmitContactReq(curQuestionnaireVo2.activityid, suggest, phone, qq, equipment);
                 }
                 else
                 {
