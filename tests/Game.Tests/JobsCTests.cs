@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using GameServer;
 using Xunit;
 using static Play;
@@ -15,16 +17,20 @@ public class JobsCTests
         + " \"hp\": 1000, \"attack\": 200, \"defense\": 100, \"commander\": 50, \"courage\": 10, \"maxLoyal\": 100,"
         + " \"equipArr\": [0, 0, 0, 0], \"state\": 0, \"isExist\": true }";
 
+    // the server pushes those chests ("push chest"); opening one leaves one less and gives that award
+    static string Chests(int itemId, int count, int awardId, int awardNum)
+    {
+        return "{ \"pushes\": { \"chest\": [ { \"protocol\": 308011, \"fields\": { \"resource\": { \"items\": [ { \"itemid\": " + itemId
+            + ", \"roleid\": 20001, \"itemNum\": " + count + " } ] } } } ] }, \"replies\": { \"317001\": [ { \"protocol\": 317002, \"fields\": {"
+            + " \"resource\": { \"items\": [ { \"itemid\": " + itemId + ", \"roleid\": 20001, \"itemNum\": " + (count - 1) + " } ] },"
+            + " \"awards\": [ { \"itemId\": " + awardId + ", \"itemNum\": " + awardNum + " } ] } } ] } }";
+    }
+
     // the bag: a chest the server pushed is on the props page; "use" opens one, the reward floats up, the count drops
     [Fact]
     public void BagShowsAChestAndUsingItOpensOneForItsReward()
     {
-        string script = @"{
-          ""pushes"": { ""chest"": [ { ""protocol"": 308011, ""fields"": { ""resource"": { ""items"": [ { ""itemid"": 1060001, ""roleid"": 20001, ""itemNum"": 2 } ] } } } ] },
-          ""replies"": { ""317001"": [ { ""protocol"": 317002, ""fields"": {
-              ""resource"": { ""items"": [ { ""itemid"": 1060001, ""roleid"": 20001, ""itemNum"": 1 } ] },
-              ""awards"": [ { ""itemId"": 1000001, ""itemNum"": 500 } ] } } ] } }";
-        using (StandInServer server = SignIn(script))
+        using (StandInServer server = SignIn(Chests(1060001, 2, 1000001, 500)))
         {
             server.Push("chest");
             Assert.True(RunUntil(() => ItemData.Ins.GetItem(1060001) != null), "the chest did not arrive");
@@ -41,6 +47,28 @@ public class JobsCTests
             Assert.Equal(1, open.num);
             Assert.True(RunUntil(() => ShownTexts().Contains("金币 + 500")), "no reward tip");
             Assert.Equal("1", Text("lbl_item_num"));
+        }
+    }
+
+    // a chest of choice (自选宝箱, type 6 subType 3): "use" lists its rewards; the third one picked, "OK" opens it for that one
+    [Fact]
+    public void ChestOfChoiceOpensForThePickedReward()
+    {
+        using (StandInServer server = SignIn(Chests(1060101, 1, 1000003, 5000)))
+        {
+            server.Push("chest");
+            Assert.True(RunUntil(() => ItemData.Ins.GetItem(1060101) != null), "the chest did not arrive");
+            Click("btn_backpack");
+            Assert.True(RunUntil(() => Open<BagMediator>() != null && Text("lbl_item_name") == "自选宝箱"), "the chest is not in the bag");
+            Click("btn_use");
+            Assert.True(RunUntil(() => Open<BagSelectBoxRewardMediator>() != null), "the rewards to pick from did not open");
+            IList<BaseComponentView> rewards = Find("spl_item").Items;
+            Assert.Equal(new[] { "金币", "银两", "粮草", "兵书" }, rewards.Select(r => r.panel.GetCom<CLabel>("(Label)lbl_box_name").Text));
+            Assert.True(UICamera.Click(rewards[2].panel.GetCom("(Button)btn_select").Go));
+            Click("btn_sure");
+            OpenTreasureChestsReqSendVo open = (OpenTreasureChestsReqSendVo)server.WaitFor(317001).Vo;
+            Assert.Equal((1060101, 2), (open.id, open.num));
+            Assert.True(RunUntil(() => Open<BagSelectBoxRewardMediator>() == null), "the rewards did not close");
         }
     }
 

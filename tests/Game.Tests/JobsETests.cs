@@ -145,6 +145,7 @@ public class JobsETests
 
             Click("btn_buy");
             Assert.True(RunUntil(() => Find("btn_sure") != null), "no gold confirmation");
+            Assert.Contains("是否花费20元宝购买？", Text("lbl_content"));
             Click("btn_sure");
             ReceiveAwardSendVo req = (ReceiveAwardSendVo)server.WaitFor(311005).Vo;
             Assert.Equal(1201, req.activityId);
@@ -176,15 +177,22 @@ public class JobsETests
         }
     }
 
+    // the army-flag activity whose tab 1 (act 3501) is of that kind (help: 2 unlocked with gold, 3 by a recharge), with
+    // that task 350101
+    static string ArmyFlag(int help, string task)
+    {
+        string act = "{ \"id\": 3502, \"actType\": 35, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"nameChinese\": \"军团战旗\","
+            + " \"acts\": [ { \"id\": 3501, \"help\": " + help + ", \"level\": \"1\", \"details1\": \"1\", \"details2\": \"3\", \"reward\": \"\","
+            + " \"number\": \"\", \"limit\": \"\", \"limit_det\": \"\" } ] }";
+        string tasks = "{ \"activityId\": 3502, \"otherData\": \"1\", \"tasks\": [ " + task + " ] }";
+        return "{ \"replies\": { " + InsData(act, tasks) + ", " + Claimed(3502, 350101) + " } }";
+    }
+
     [Fact]
     public void ArmyFlagActivityClaimsTheFlagOfAReachedRechargeTab()
     {
-        // tab 1 (act 3501) is a recharge tab (help 3) whose task 350101 is reached, not yet claimed
-        string act = "{ \"id\": 3502, \"actType\": 35, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"nameChinese\": \"军团战旗\","
-            + " \"acts\": [ { \"id\": 3501, \"help\": 3, \"level\": \"1\", \"details1\": \"1\", \"details2\": \"3\", \"reward\": \"\", \"number\": \"\","
-            + " \"limit\": \"\", \"limit_det\": \"\" } ] }";
-        string tasks = "{ \"activityId\": 3502, \"otherData\": \"1\", \"tasks\": [ { \"taskId\": 350101, \"progress\": 1, \"receiveProgress\": 0 } ] }";
-        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, tasks) + ", " + Claimed(3502, 350101) + " } }"))
+        // a recharge tab whose task is reached, not yet claimed
+        using (StandInServer server = SignIn(ArmyFlag(3, "{ \"taskId\": 350101, \"progress\": 1, \"receiveProgress\": 0 }")))
         {
             Click("btn_012_ArmyFlag");
             Assert.True(RunUntil(() => Open<ArmyFlagActivityMediator>() != null), "the army-flag activity did not open");
@@ -197,6 +205,58 @@ public class JobsETests
             Assert.Equal(3502, req.activityId);
             Assert.Equal(350101, req.taskId);
             Assert.True(RunUntil(() => Text("lbl_get") == Language.GetTextByLanguageId(26)), "the flag is not shown claimed");
+        }
+    }
+
+    [Fact]
+    public void ArmyFlagUnlockCostingMoreGoldThanThePlayerHasOffersTheRecharge()
+    {
+        // unlocking the tab costs 500 gold (the task's otherData), the role has 100
+        string task = "{ \"taskId\": 350101, \"progress\": 0, \"receiveProgress\": 0, \"otherData\": \"1;500\" }";
+        using (StandInServer server = SignIn(ArmyFlag(2, task)))
+        {
+            Click("btn_012_ArmyFlag");
+            Assert.True(RunUntil(() => Open<ArmyFlagActivityMediator>() != null), "the army-flag activity did not open");
+            Click("btn_get");
+            Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no tip for too little gold");
+            Assert.Contains("需要500元宝，元宝不足", Text("lbl_content"));
+            Click("btn_sure");
+            Assert.True(RunUntil(() => Open<RechargeMediator>() != null), "the recharge screen did not open");
+            Assert.Null(server.WaitFor(311005, 200));
+        }
+    }
+
+    [Fact]
+    public void AdBannerOpensAfterEachSignInUntilItsBoxIsTicked()
+    {
+        // an advertisement activity (type 41) with one banner, shown from 1970 to 2033
+        string ad = "{ \"id\": 4101, \"actType\": 41, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"nameChinese\": \"精彩活动\","
+            + " \"acts\": [ { \"id\": 1, \"level\": \"1\", \"nameChinese\": \"桃园结义\", \"textChinese\": \"bg_ad_1;0\", \"details1\": \"0\","
+            + " \"details2\": \"2000000000\", \"limit\": \"\", \"limit_det\": \"\" } ] }";
+        string script = "{ \"replies\": { " + InsData(ad, "{ \"activityId\": 4101, \"tasks\": [] }") + " } }";
+        try
+        {
+            foreach (bool tick in new[] { false, true })
+            {
+                using (SignIn(script))
+                {
+                    Assert.True(RunUntil(() => Open<AdvertisementMediator>() != null), "the banner did not open");
+                    Assert.Contains("桃园结义", ShownTexts());
+                    if (tick)
+                    {
+                        Click("cb_tip");
+                    }
+                }
+            }
+            using (SignIn(script))
+            {
+                RunUntil(() => false, 1f);
+                Assert.Null(Open<AdvertisementMediator>());
+            }
+        }
+        finally
+        {
+            LocalDataMgr.Ins.SetAdvertisementMute(true);
         }
     }
 
@@ -246,6 +306,28 @@ public class JobsETests
     }
 
     [Fact]
+    public void ThreeDaysSignedClaimTheFirstAccumulatedRewardAndShowTheNext()
+    {
+        // days 1-3 of this month signed: the first accumulated reward (SignAccumulate 0, 3 days) is ready, the next needs 7
+        int month = DateTime.Now.Month * 100;
+        string signed = "\"monthLoginmesssVo\": { \"hadSignDayList\": [" + (month + 1) + ", " + (month + 2) + ", " + (month + 3) + "],"
+            + " \"dayReSignTimes\": 0, \"acSignRewardIndex\": 0 }";
+        string claimed = "\"311011\": [ { \"protocol\": 311012, \"fields\": { \"awardId\": 1, \"resource\": { }, \"items\": [] } } ]";
+        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(signed) + ", " + claimed + " } }"))
+        {
+            Click("btn_015_MonthLogin");
+            Assert.True(RunUntil(() => Open<MonthLoginMediator>() != null), "the monthly sign-in did not open");
+            Assert.Equal("[2AF00F]3[-][FDC500]/3[-]", Text("lbl_progress"));
+            Assert.Equal("50", Find("spl_accumulate_reward").Items[0].panel.GetCom<CLabel>("(Label)lbl_item_num").Text);
+            Click("btn_get_reward");
+            Assert.Equal(0, ((ReceiveAccSignAwardReqSendVo)server.WaitFor(311011).Vo).awardId);
+            Assert.True(RunUntil(() => Text("lbl_progress") == "[FDC500]3/7[-]"), "the next reward is not shown");
+            Assert.Equal("100", Find("spl_accumulate_reward").Items[0].panel.GetCom<CLabel>("(Label)lbl_item_num").Text);
+            Assert.Null(Find("btn_get_reward"));
+        }
+    }
+
+    [Fact]
     public void GiftCodeIsSentFromTheActivitiesAndItsSilverIsAdded()
     {
         // a gift-code activity (type 23, ui type 5) among the activities; the code gives 100 silver
@@ -286,19 +368,29 @@ public class JobsETests
     }
 
     [Fact]
-    public void QuestionnaireSubmittedAsksForTheContactThenOffersTheReward()
+    public void QuestionnaireIsAnsweredThenTheContactIsSentAndTheRewardOffered()
     {
-        // the questionnaire (type 25) is answered and submitted (receiveProgress 1): the contact form is next
-        string act = "{ \"id\": 2501, \"actType\": 25, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"desID\": \"\", \"param1\": \"1\","
+        // the questionnaire (type 25) from question 1 (param1), not started (receiveProgress 0); its texts are ActivityDescribe 3007
+        string act = "{ \"id\": 2501, \"actType\": 25, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"desID\": \"3007\", \"param1\": \"1\","
             + " \"rewardConfigs\": [ { \"taskId\": 1, \"ids\": [1000001], \"nums\": [20] } ] }";
-        string tasks = "{ \"activityId\": 2501, \"otherData\": \"\", \"tasks\": [ { \"taskId\": 1, \"progress\": 1, \"receiveProgress\": 1 } ] }";
-        string replies = "\"328001\": [ { \"protocol\": 328002, \"fields\": { \"activityid\": 2501, \"answer\": \"\" } } ],"
+        string tasks = "{ \"activityId\": 2501, \"otherData\": \"\", \"tasks\": [ { \"taskId\": 1, \"progress\": 0, \"receiveProgress\": 0 } ] }";
+        string replies = "\"328003\": [ { \"protocol\": 328004, \"fields\": { \"activityid\": 2501 } } ],"
             + " \"328005\": [ { \"protocol\": 328006, \"fields\": { \"activityid\": 2501 } } ]";
         using (StandInServer server = SignIn("{ \"replies\": { " + DboData(act, tasks) + ", " + replies + " } }"))
         {
             Click("btn_questionnaire");
             Assert.True(RunUntil(() => Open<QuestionnaireMediator>() != null), "the questionnaire did not open");
-            Assert.Equal(2501, ((GetQuestionsReqSendVo)server.WaitFor(328001).Vo).activityid);
+            Assert.Equal("完成问卷调查即可领取奖励", Text("lbl_startEnd_tip"));
+            Click("btn_state");
+            // each question's first answer, then on: 1 -> 2 -> 3, whose answers end it
+            foreach (string question in new[] { "1.您玩三国题材的游戏多久了？", "2.您最喜欢哪些玩法？（最多选三项）", "3.您会向朋友推荐本游戏吗？" })
+            {
+                Assert.Equal(question, Text("lbl_do_exercise_title"));
+                Click("btn_select");
+                Click("btn_right");
+            }
+            string answers = ((SubmitQuestionReqSendVo)server.WaitFor(328003).Vo).question;
+            Assert.Contains("{\"quid\":3,\"answer\":[1],\"other\":null,\"pro\":2,\"next\":0}", answers);
             Assert.True(RunUntil(() => Find("go_contact_way") != null && Find("go_Start_End") == null), "no contact form");
 
             Type("input_contact_content", "iPhone");
@@ -307,9 +399,7 @@ public class JobsETests
             Type("input_mail", "a@b.c");
             Click("btn_right");
             SubmitContactReqSendVo contact = (SubmitContactReqSendVo)server.WaitFor(328005).Vo;
-            Assert.Equal(2501, contact.activityid);
-            Assert.Equal("13800000000", contact.phone);
-            Assert.Equal("10001", contact.qq);
+            Assert.Equal((2501, "iPhone", "13800000000", "10001", "a@b.c"), (contact.activityid, contact.equipment, contact.phone, contact.qq, contact.suggest));
 
             Assert.True(RunUntil(() => Find("go_contact_way") == null && Find("go_Start_End") != null), "the reward is not offered");
             Click("btn_state");

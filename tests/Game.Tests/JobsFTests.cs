@@ -29,7 +29,7 @@ public class JobsFTests : IDisposable
     public void VitalityShowsTheDaysPointsAndAReachedBoxIsClaimed()
     {
         string extra = "{ \"replies\": { " + Enter(Role(12)) + ", " + PlayerData(@"""vitalNum"": 30,
-                ""vitaltasks"": [ { ""taskId"": 1, ""progress"": 2 } ],
+                ""vitaltasks"": [ { ""taskId"": 1, ""progress"": 2 }, { ""taskId"": 4, ""progress"": 3 } ],
                 ""vitalNumtasks"": [ { ""taskId"": 1, ""progress"": 1, ""receiveProgress"": 0 } ]") + @",
             ""312003"": [ { ""protocol"": 312004, ""fields"": { ""task"": { ""taskId"": 1, ""progress"": 1, ""receiveProgress"": 1 },
                 ""resource"": { ""role"": " + Role(12, 150) + " } } } ] } }";
@@ -40,6 +40,8 @@ public class JobsFTests : IDisposable
             Assert.Equal("30", Text("lbl_vitality_value"));
             Assert.Equal("强化装备", Text("lbl_task_name"));
             Assert.Equal("2/5", Text("lbl_task_progress_value"));
+            Assert.Contains("武将出征", ShownTexts());    // done (3 of 3): listed after those to do
+            Assert.Contains("3/3", ShownTexts());
             Assert.Equal("20", Text("lbl_box_num"));
             Assert.Null(Find("sp_getReward_icon"));
             Click("btn_box_icon");
@@ -229,12 +231,13 @@ public class JobsFTests : IDisposable
     }
 
     [Fact]
-    public void VipScreenShowsTheVip1GiftPackAndClaimsItOnce()
+    public void VipScreenShowsTheVip2GiftPackAndClaimsItOnce()
     {
-        string extra = "{ \"replies\": { " + Enter(Role(12, vipLevel: 1)) + @",
-            ""325000"": [ { ""protocol"": 325001, ""fields"": { ""hadReceiveId"": [] } } ],
-            ""325002"": [ { ""protocol"": 325003, ""fields"": { ""vipId"": 1,
-                ""resource"": { ""items"": [ { ""itemid"": 1090101, ""roleid"": 20001, ""itemNum"": 1 } ] } } } ] } }";
+        // VIP2, VIP1's pack claimed before
+        string extra = "{ \"replies\": { " + Enter(Role(12, vipLevel: 2)) + @",
+            ""325000"": [ { ""protocol"": 325001, ""fields"": { ""hadReceiveId"": [1] } } ],
+            ""325002"": [ { ""protocol"": 325003, ""fields"": { ""vipId"": 2,
+                ""resource"": { ""items"": [ { ""itemid"": 1060001, ""roleid"": 20001, ""itemNum"": 2 } ] } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_001_pay");
@@ -242,13 +245,17 @@ public class JobsFTests : IDisposable
             Click("btn_privilege");
             Assert.True(RunUntil(() => Open<VipMediator>() != null && Text("lbl_btn_getReward") == "领取"), "the VIP gift pack is not shown");
             Assert.NotNull(server.WaitFor(325000));
-            Assert.Equal("VIP1", Text("lbl_vip_level"));
-            Assert.True(((CButton)Find("btn_getReward")).GetEnable(), "VIP1's pack can't be claimed");
+            Assert.Equal("VIP2", Text("lbl_vip_level"));
+            Assert.Equal(new[] { "100", "2" }, Find("spl_reward_item").Items.Select(i => i.panel.GetCom<CLabel>("(Label)lbl_item_num").Text));
+            Assert.True(((CButton)Find("btn_getReward")).GetEnable(), "VIP2's pack can't be claimed");
             Click("btn_getReward");
-            Assert.Equal(1, ((ReceiveVipGiftReqSendVo)server.WaitFor(325002).Vo).vipLevel);
+            Assert.Equal(2, ((ReceiveVipGiftReqSendVo)server.WaitFor(325002).Vo).vipLevel);
             Assert.True(RunUntil(() => Text("lbl_btn_getReward") == "已领取"), "the pack is not shown claimed");
             Assert.False(((CButton)Find("btn_getReward")).GetEnable());
-            Assert.Equal(1, ItemData.Ins.GetItem(1090101).messageVo.itemNum);
+            Assert.Equal(2, ItemData.Ins.GetItem(1060001).messageVo.itemNum);
+            Click("btn_pro_vip");
+            Assert.Equal("VIP1" + Language.GetTextByLanguageId(187), Text("lbl_right_vip_name"));
+            Assert.Equal("已领取", Text("lbl_btn_getReward"));
         }
     }
 

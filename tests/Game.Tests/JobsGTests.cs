@@ -116,6 +116,7 @@ public class JobsGTests
             Assert.True(RunUntil(() => Open<MonthCardMediator>() != null && Find("btn_goto") != null), "the month card screen did not open");
             Assert.Equal("月卡", Text("lbl_name"));
             Assert.Equal("领取", Text("lbl_money_num"));
+            Assert.Contains("98" + Language.GetTextByLanguageId(175), ShownTexts());    // the lifetime card, not bought: its price (Recharge 132)
             Click("btn_goto");
             Assert.Equal(1, ((MonthCardRewardReqSendVo)server.WaitFor(330001).Vo).cardId);
             Assert.True(RunUntil(() => Text("lbl_money_num") == "已领取"), "the card is not shown as claimed");

@@ -83,9 +83,9 @@ public class JobsHTests
         }
     }
 
-    // 67: the achievement button opens the achievements; a reached one is claimed and then shows as got
+    // 67: the achievement button opens the achievements; a reached one is claimed and the next of its kind shows
     [Fact]
-    public void ReachedAchievementIsClaimedAndShowsAsGot()
+    public void ReachedAchievementIsClaimedAndTheNextOfItsKindShows()
     {
         string extra = "{ \"replies\": { " + PlayerData("\"achiveTasks\": [ { \"taskId\": 1, \"progress\": 10, \"receiveProgress\": 0 } ], \"achivePointTasks\": []") + ","
             + " \"331001\": [ { \"protocol\": 331002, \"fields\": { \"type\": 1, \"task\": { \"taskId\": 1, \"progress\": 10, \"receiveProgress\": 1 } } } ] } }";
@@ -99,8 +99,9 @@ public class JobsHTests
             Click("btn_getrewards");
             ReciveAchiveRewardReq sent = server.WaitFor(331001).Vo as ReciveAchiveRewardReq;
             Assert.Equal((1, 1), (sent.type, sent.taskID));
-            Assert.True(RunUntil(() => Find("go_got_rewards") != null), "the achievement is not shown as got");
-            Assert.Null(Find("btn_getrewards"));
+            Assert.True(RunUntil(() => Text("lbl_name") == "招贤纳士"), "the next achievement is not shown");
+            Assert.Equal(("10", "[fdc500]10[-][bebeb7]/20[-]"), (Text("lbl_num"), Text("lbl_progress")));
+            Assert.Null(Find("go_got_rewards"));
         }
     }
 }
