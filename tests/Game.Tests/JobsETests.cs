@@ -145,7 +145,7 @@ public class JobsETests
 
             Click("btn_buy");
             Assert.True(RunUntil(() => Find("btn_sure") != null), "no gold confirmation");
-            Assert.Contains("是否花费20元宝购买？", Text("lbl_content"));
+            Assert.Contains("是否花费20元宝购买宝石？", Text("lbl_content"));
             Click("btn_sure");
             ReceiveAwardSendVo req = (ReceiveAwardSendVo)server.WaitFor(311005).Vo;
             Assert.Equal(1201, req.activityId);
