@@ -195,23 +195,22 @@ public class JobsCTests
         }
     }
 
-    // the world map: clicking a town asks for its information and shows the town's window
+    // the world map (the sign-in's towns): each capital counts its camp's towns; clicking a town asks for its
+    // information and shows the town's window with its region
     [Fact]
     public void ClickingATownOnTheWorldMapShowsItsInformation()
     {
-        string script = "{ \"replies\": { " + PlayerData("\"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 },"
-            + " { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 }, { \"cityid\": 101011, \"status\": 1, \"camp\": 1, \"towntap\": 3 },"
-            + " { \"cityid\": 201011, \"status\": 1, \"camp\": 2, \"towntap\": 3 } ]") + ","
-            + " \"307035\": [ { \"protocol\": 307036, \"fields\": { \"cityInfo\": { \"cityid\": 201010, \"castellanRolename\": \"刘备\", \"pepole\": 35,"
-            + " \"hp\": 8000, \"maxhp\": 10000, \"canEnter\": true } } } ] } }";
+        string script = "{ \"replies\": { \"307035\": [ { \"protocol\": 307036, \"fields\": { \"cityInfo\": { \"cityid\": 201010,"
+            + " \"castellanRolename\": \"刘备\", \"pepole\": 35, \"hp\": 8000, \"maxhp\": 10000, \"canEnter\": true } } } ] } }";
         using (StandInServer server = SignIn(script))
         {
             TownComponent town = null;
             Assert.True(RunUntil(() => Open<WorldMapMediator>() != null && Open<WorldMapMediator>().dicTownId_View.TryGetValue(201010, out town)), "no 成都 on the map");
+            Assert.True(RunUntil(() => Open<WorldMapMediator>().dicTownId_View[301010].lbl_town_own_num.Text == "吴国城池：3"), "建业 does not count its towns");
             Assert.True(UICamera.Click(town.btn_twon_icon.Go));
             Assert.Equal(201010, ((GetCityInfoSendVo)server.WaitFor(307035).Vo).cityId);
             Assert.True(RunUntil(() => Open<WorldTownInfoMediator>() != null), "the town's window did not open");
-            Assert.StartsWith("成都", Text("lbl_city_name_title"));
+            Assert.Equal("成都·益州", Text("lbl_city_name_title"));
             Assert.Equal("太守：刘备", Text("lbl_name_txt"));
             Assert.Equal("人数：35", Text("lbl_people_num"));
         }

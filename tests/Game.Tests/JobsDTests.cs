@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -44,15 +45,16 @@ public class JobsDTests
     {
         string script = "{ \"replies\": { " + PlayerData(@"""citys"": [
             { ""cityid"": 201011, ""status"": 3, ""camp"": 2, ""atkCamp"": 1, ""towntap"": 3, ""atkPlayers"": 12 },
+            { ""cityid"": 301011, ""status"": 3, ""camp"": 3, ""atkCamp"": 1, ""towntap"": 3, ""atkPlayers"": 7 },
             { ""cityid"": 101011, ""status"": 3, ""camp"": 1, ""atkCamp"": 2, ""towntap"": 3, ""defPlayers"": 8 } ]") + " } }";
         using (StandInServer server = SignIn(script))
         {
             Click("btn_task");
             Assert.True(RunUntil(() => Open<AtkTaskMediator>() != null), "the task list did not open");
             Assert.Equal("攻城任务", Text("lbl_atk_title"));
-            // our camp attacks 汉中
-            Assert.Equal("汉中", Text("lbl_name"));
-            Assert.Equal("进攻人数：12", Text("lbl_number"));
+            // our camp attacks 柴桑 and 汉中, the fewer attackers first
+            Assert.Equal(new[] { "柴桑", "汉中" }, Find("spl_item").Items.Select(item => ((ComponentTaskText)item).lbl_name.Text));
+            Assert.Equal("进攻人数：7", Text("lbl_number"));
             // the defence tab: 宛城 is attacked
             Click("btn_def");
             Assert.Equal("宛城", Text("lbl_name"));

@@ -163,7 +163,7 @@ public class JobsGTests
             Assert.Equal("许昌", Text("lbl_name"));
             Click("btn_all_get");
             Assert.Equal(-1, ((ReceiveAideAtkCityAwardReqSendVo)server.WaitFor(332003).Vo).awardId);
-            Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && !ShownTexts().Contains("许昌")), "the rewards are still listed");
+            Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && Find("spl_privilege_atkReward").Items.Count == 0), "the rewards are still listed");
         }
     }
 
