@@ -176,10 +176,34 @@ public class JobsFTests : IDisposable
             Assert.True(RunUntil(() => Open<ExpeditionMediator>() != null && ShownTexts().Any(t => t.Contains("孙权"))), "the targets are not shown");
             Assert.NotNull(server.WaitFor(315001));
             Assert.Equal("3000", Text("lbl_battle_num"));
+            // no win yet (Expedition.ab row 0): the troop limit, and the rival's rewards (war books, silver)
+            Assert.Equal(("30", "1", "500"), (Text("lbl_inBattleDownNum"), Text("lbl_reward1"), Text("lbl_reward2")));
             Click("btn_challenge");
             ChallengeReqSendVo challenge = (ChallengeReqSendVo)server.WaitFor(315003).Vo;
             Assert.Equal(30001, challenge.playerid);
             Assert.Equal(1, challenge.serverid);
+        }
+    }
+
+    // challenged on an expedition with 2 wins, the player refuses: asked first with the progress it costs (Expedition.ab
+    // row 2), the retreat goes to the server and the challenge closes
+    [Fact]
+    public void RefusingAChallengeAsksThenRetreats()
+    {
+        string ei = @"""canexpedcount"": 1, ""maxProgress"": 100, ""victorycount"": 2, ""refreshTime"": ""now"", ""stateChangeTime"": ""now""";
+        string extra = @"{ ""pushes"": { ""challenged"": [ { ""protocol"": 308022, ""fields"": { ""ei"": { ""state"": 2, " + ei + @" },
+                ""defier"": { ""name"": ""刘备"", ""level"": 12, ""fp"": 3400, ""winCount"": 2, ""roleid"": 20002, ""serverid"": 1 } } } ] },
+            ""replies"": { ""315007"": [ { ""protocol"": 315008, ""fields"": { ""ei"": { ""state"": 0, " + ei + " } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            server.Push("challenged");
+            Assert.True(RunUntil(() => Open<ExpeditionAcceptMediator>() != null), "the challenge did not show");
+            Click("btn_refuse");
+            Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "the refusal was not asked");
+            Assert.Contains("拒绝挑战将减少20点远征进度", Text("lbl_content"));
+            Click("btn_sure");
+            Assert.IsType<RetreatReqSendVo>(server.WaitFor(315007).Vo);
+            Assert.True(RunUntil(() => Open<ExpeditionAcceptMediator>() == null), "the challenge stayed open");
         }
     }
 
