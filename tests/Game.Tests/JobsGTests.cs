@@ -35,12 +35,13 @@ public class JobsGTests
     }
 
     // the army flag screen from the menu: the state flag (朱雀旗) is open but not carried; applying it asks the server,
-    // and its answer (the role carries it) marks it as the current flag
+    // and its answer (the role carries it) marks it as the current flag; its next level and the silver it costs show,
+    // and with 50 silver the upgrade is refused without asking the server
     [Fact]
-    public void ArmyFlagScreenAppliesTheOpenFlag()
+    public void ArmyFlagScreenAppliesTheOpenFlagAndRefusesAnUpgradeShortOfSilver()
     {
-        string extra = "{ \"replies\": { " + Enter(ROLE, @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
-            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, more: @", ""armyFlagId"": 7010100", worldLevel: 20) + " } } ] } }";
+        string extra = "{ \"replies\": { " + Enter(Role(30, coin: 50, worldLevel: 20), @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
+            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, more: @", ""armyFlagId"": 7010100", coin: 50, worldLevel: 20) + " } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_flag");
@@ -50,6 +51,12 @@ public class JobsGTests
             Click("btn_applyFlag");
             Assert.Equal(7010100, ((ChangeArmyFlagReqSendVo)server.WaitFor(329003).Vo).flagID);
             Assert.True(RunUntil(() => Find("go_curFlag") != null && Find("btn_applyFlag") == null), "the flag is not shown as carried");
+
+            Assert.Equal(("+10", "+15", "100"), (Text("lbl_curAttact_num"), Text("lbl_nextAttact_num"), Text("lbl_item_num")));
+            Click("btn_strength");
+            Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no lack of silver");
+            Assert.Contains("需要100银币", Text("lbl_content"));
+            Assert.DoesNotContain(server.Received, request => request.Protocol == 329001);
         }
     }
 
