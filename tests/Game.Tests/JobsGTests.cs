@@ -153,21 +153,29 @@ public class JobsGTests
         }
     }
 
-    // the assistant's privileges from the menu: the God of Wealth took 许昌 for the player; collecting all sends -1 and
-    // the answer empties the list
+    // the assistant: the God of Wealth took 许昌 for the player, then 汉中 (a push: the bubble tells it); in the
+    // privileges, collecting all sends -1 and the answer empties the list
     [Fact]
     public void AssistantCollectsTheGodOfWealthsSiegeRewards()
     {
         string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""aideInfo"": { ""privilege"": [ 2 ], ""buildSwitch"": [], ""goveAffSwitch"": [],
                 ""atkCityAwards"": [ { ""id"": 5, ""cityId"": 101010, ""rank"": 1, ""csvIds"": [] } ] }") + @",
-            ""332003"": [ { ""protocol"": 332004, ""fields"": { ""awards"": [], ""deleteAwardId"": -1 } } ] } }";
+            ""332003"": [ { ""protocol"": 332004, ""fields"": { ""awards"": [], ""deleteAwardId"": -1 } } ] },
+          ""pushes"": { ""aide"": [ { ""protocol"": 308048, ""fields"": { ""award"": { ""id"": 6, ""cityId"": 201011, ""rank"": 2, ""csvIds"": [] } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
+            // the bubble shows after the greeting, if one shows, and stays a while
+            server.Push("aide");
+            const string TIP = "财神爷替主公攻下了汉中，攻城奖励已存入特权";
+            Assert.True(RunUntil(() => Text("lbl_tips") == TIP), "the bubble did not show");
+            float shown = UnityEngine.Time.time;
+            Assert.True(RunUntil(() => Text("lbl_tips") != TIP || UnityEngine.Time.time > shown + 1));
+            Assert.Equal(TIP, Text("lbl_tips"));   // still there a second later
             Click("btn_assistant");
             Assert.True(RunUntil(() => Open<AssistantMediator>() != null && Find("cb_privilege") != null), "the assistant screen did not open");
             Click("cb_privilege");
             Assert.True(RunUntil(() => Find("btn_all_get") != null), "the siege rewards are not shown");
-            Assert.Equal("许昌", Text("lbl_name"));
+            Assert.Equal(("许昌", 2), (Text("lbl_name"), Find("spl_privilege_atkReward").Items.Count));
             Click("btn_all_get");
             Assert.Equal(-1, ((ReceiveAideAtkCityAwardReqSendVo)server.WaitFor(332003).Vo).awardId);
             Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && Find("spl_privilege_atkReward").Items.Count == 0), "the rewards are still listed");
