@@ -14,7 +14,8 @@ using static Play;
 public class JobsITests
 {
     // the server names a newer table version (cfg2, where the flag table's 朱雀旗 is renamed): HashManager sees the
-    // table's md5 differ, downloads it before the tables are loaded, and the game reads the new row
+    // table's md5 differ, downloads it under the update screen (0 of 1 tables) before the tables are loaded, and the
+    // game reads the new row
     [Fact]
     public void NewerTableVersionOnTheServerIsDownloadedAndRead()
     {
@@ -40,8 +41,11 @@ public class JobsITests
         {
             Assert.Equal("朱雀旗", ConfigManager.Ins.Get<FlagConfigVo>(7010100).nameChinese);
         }
-        using (StandInServer server = SignIn(extra))
+        using (StandInServer server = Touch(extra))
         {
+            Assert.True(RunUntil(() => Open<ResUpdateMediator>() != null), "the update screen did not open");
+            Assert.Equal("0/1", Text("lbl_progress"));
+            Assert.True(RunUntil(() => Open<ResUpdateMediator>() == null && Find("btn_login") != null), "the sign-in screen did not follow the update");
             string local = File.ReadAllText(BundleManager.Ins.pathPersistent + HashManager.VER_CSV);
             Assert.Contains("config/Flag," + Convert.ToHexString(MD5.HashData(data)).ToLowerInvariant(), local);
             Assert.Equal("朱雀新旗", ConfigManager.Ins.Get<FlagConfigVo>(7010100).nameChinese);
@@ -84,12 +88,8 @@ public class JobsITests
             ""vo"": { ""id"": 1, ""resVersion"": 1, ""minCodeVersion"": 2, ""codeVersion"": 2, ""resUrl"": ""file://config/"",
                 ""assetUrl"": ""1"", ""status"": 0, ""tips1"": """", ""tips2"": ""新版本2.0"", ""apkUrl"": ""http://example.com/game.apk"",
                 ""payUrl"": """", ""check"": false } } } ] } }";
-        StartGame();
-        using (StandInServer server = new StandInServer(Script("signin-again.json", extra)).Start())
+        using (StandInServer server = Touch(extra))
         {
-            Assert.True(RunUntil(() => Open<StartMediator>() != null), "the start screen did not open");
-            Type("ip", server.LoginAddress);
-            Click("btn_Touch");
             Assert.True(RunUntil(() => Open<SysPopUpMediator>() != null), "no pop-up");
             Assert.Contains("当前版本过低，请更新到最新版本。新版本2.0", Text("lbl_content"));
             Assert.Equal("更新", Text("lbl_ok"));

@@ -106,15 +106,23 @@ public static class Play
             + ", \"activityTasks\": " + activityTasks + (fields.Length > 0 ? ", " + fields : "") + " } } ]";
     }
 
-    // the stand-in server with signin-again.json (an account whose role is on the server) and the extra script,
-    // signed in up to the main city
-    public static StandInServer SignIn(string extra = null)
+    // the stand-in server with signin-again.json and the extra script, its address typed into the start screen and
+    // btn_Touch clicked (the client connects to the login server and checks its version and tables)
+    public static StandInServer Touch(string extra = null)
     {
         StartGame();
         StandInServer server = new StandInServer(Script("signin-again.json", extra)).Start();
         Assert.True(RunUntil(() => Open<StartMediator>() != null), "the start screen did not open");
         Type("ip", server.LoginAddress);
         Click("btn_Touch");
+        return server;
+    }
+
+    // the stand-in server with signin-again.json (an account whose role is on the server) and the extra script,
+    // signed in up to the main city
+    public static StandInServer SignIn(string extra = null)
+    {
+        StandInServer server = Touch(extra);
         Assert.True(RunUntil(() => Find("btn_login") != null), "the sign-in screen did not open");
         Type("input_account", "testuser");
         Click("btn_login");

@@ -108,6 +108,7 @@ public class HashManager
             Singleton<MemPoolManager>.Ins.InitFontAndAtlas();
             yield break;
         }
+        MediatorManager.Ins.GetBaseMediator<ResUpdateMediator>().ShowProgress(0, updateCsvList.list.Count);
         foreach (string name in updateCsvList.list)
         {
             BundleManager.Ins.ForceUpdateCsv(name, LoadDelegateCsv);
@@ -116,7 +117,9 @@ public class HashManager
 
     private void LoadDelegateCsv(string interim, UnityEngine.Object asset)
     {
-        if (--updateCsvLeft == 0)
+        updateCsvLeft--;
+        MediatorManager.Ins.GetBaseMediator<ResUpdateMediator>().ShowProgress(updateCsvList.list.Count - updateCsvLeft, updateCsvList.list.Count);
+        if (updateCsvLeft == 0)
         {
             SaveLocal(VER_CSV, dicLocalCsv);
             updateCsvList = new FileListVo();
