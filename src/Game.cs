@@ -89,6 +89,8 @@ public class Game : MonoBehaviour
     void Start()
     {
         MediatorManager.Ins.GetBaseMediator<LaunchMediator>().Open();
+        //屏幕日志 F1显示它的调试按钮
+        MediatorManager.Ins.GetBaseMediator<FgMediator>().Open();
     }
 
     void Update()
@@ -105,6 +107,12 @@ public class Game : MonoBehaviour
         }
         Singleton<DisplayManager>.Ins.Update(deltaTime);
         CheckAcrossDay();
+        if (Input.GetKeyDown(KeyCode.F1))
+        {
+            //重新登录销毁了界面时再打开
+            MediatorManager.Ins.GetBaseMediator<FgMediator>().Open();
+            MediatorManager.Ins.GetBaseMediator<FgMediator>().ShowF1();
+        }
     }
 
     private void InitDisplay()

@@ -15,6 +15,7 @@
 //     click NAME [N]        click the widget NAME (a button, a checkbox...) in the topmost open window that has an active
 //                           one; N picks the N-th widget of that name as "show" lists them (1 = first)
 //     type NAME TEXT        type TEXT into the input NAME (replacing its text)
+//     key KEY               press the key KEY (a KeyCode: F1) and run one frame, in which it is down
 //     run N                 run N frames of 1/30 s, paced in real time (network replies come in meanwhile)
 //     quit
 using System;
@@ -32,7 +33,7 @@ namespace Player
         const float FRAME = 1f / 30f;
         // frames run before the first prompt: the launch screen fades in (2 s), then the start screen opens
         const int START_FRAMES = 100;
-        const string HELP = "commands: show [WINDOW] | click NAME [N] | type NAME TEXT | run N | quit";
+        const string HELP = "commands: show [WINDOW] | click NAME [N] | type NAME TEXT | key KEY | run N | quit";
 
         public static int Main(string[] args)
         {
@@ -78,6 +79,16 @@ namespace Player
                             goto default;
                         }
                         Console.WriteLine(Screen.Type(words[1], words.Length == 3 ? words[2] : string.Empty));
+                        break;
+                    case "key":
+                        KeyCode key;
+                        if (words.Length != 2 || !Enum.TryParse(words[1], out key))
+                        {
+                            goto default;
+                        }
+                        Input.PressKey(key);
+                        Run(1);
+                        Console.WriteLine("pressed " + key);
                         break;
                     case "run":
                         if (words.Length != 2 || !int.TryParse(words[1], out n) || n < 0)

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Screen, Input, Random, Camera, Ray and Rect: a headless player's screen, mouse, dice and orthographic cameras.
+// Stand-in for UnityEngine.Screen, Input, KeyCode, Random, Camera, Ray and Rect: a headless player's screen, mouse, keys, dice and
+// orthographic cameras.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,12 +12,33 @@ namespace UnityEngine
         public static int height { get; set; } = 720;
     }
 
-    // No keyboard or mouse: the mouse stays where the host player puts it (default 0,0) and no button goes down.
+    // The keys the game asks for.
+    public enum KeyCode
+    {
+        F1 = 282,
+    }
+
+    // No mouse: the mouse stays where the host player puts it (default 0,0) and no button goes down. A key goes down
+    // when the host presses it (PressKey between frames): GetKeyDown is true for it during the next frame only.
     public static class Input
     {
+        static readonly Dictionary<KeyCode, int> s_DownFrame = new Dictionary<KeyCode, int>();
+
         public static Vector3 mousePosition { get; set; }
 
         public static bool GetMouseButtonDown(int button) { return false; }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            int frame;
+            return s_DownFrame.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+
+        // The host's part: the key goes down in the next frame.
+        public static void PressKey(KeyCode key)
+        {
+            s_DownFrame[key] = Time.frameCount + 1;
+        }
     }
 
     public static class Random

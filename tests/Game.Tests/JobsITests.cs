@@ -54,6 +54,22 @@ public class JobsITests
         Directory.Delete(root, true);
     }
 
+    // the debug overlay: F1 shows its button, which shows the last log lines; unticking the log box leaves the errors
+    [Fact]
+    public void F1ShowsTheDebugButtonWhoseOverlayShowsTheLastLogs()
+    {
+        using (StandInServer server = SignIn())
+        {
+            Assert.Null(Find("btn_debug"));
+            UnityEngine.Input.PressKey(UnityEngine.KeyCode.F1);
+            Assert.True(RunUntil(() => Find("btn_debug") != null), "F1 did not show the debug button");
+            Click("btn_debug");
+            Assert.Contains("[landetor] ", Text("lbl_content"));
+            Click("cb_log");
+            Assert.DoesNotContain("[landetor] ", Text("lbl_content"));
+        }
+    }
+
     // the login server is not there yet: the system pop-up tells the player and offers 重试; once the server is up,
     // clicking it connects again and the sign-in screen opens
     [Fact]
