@@ -35,7 +35,8 @@ public class JobsHTests
         }
     }
 
-    // 25: a chat line's portrait opens the player's info; "blacklist" sends the request; the blacklist screen lists him
+    // 25: a chat line's portrait opens the player's info; "blacklist" sends the request and his line goes; the blacklist
+    // screen lists him
     [Fact]
     public void ChatLinePortraitAddsThePlayerToTheBlacklistAndTheBlacklistShowsHim()
     {
@@ -57,6 +58,7 @@ public class JobsHTests
             Click("btn_blacklist");
             Assert.Equal(77L, (server.WaitFor(314003).Vo as BlackListAddSendVo).roleId);
             Assert.True(RunUntil(() => Open<ChatRoleInfoMediator>() == null && ChatData.Ins.IsInBlacklist(77)), "the reply was not taken");
+            Assert.Empty(Find("spl_chat").Items);   // his line leaves the open channel at once
             Click("btn_blacklist");
             Assert.True(RunUntil(() => Open<ChatBlacklistMediator>() != null), "the blacklist did not open");
             Assert.NotNull(server.WaitFor(314001));

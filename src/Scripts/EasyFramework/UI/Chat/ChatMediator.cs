@@ -156,7 +156,7 @@ public class ChatMediator : BaseMediator
         }
     }
 
-    private void RefreshChatList()
+    public void RefreshChatList()
     {
         spl_chat.ClearItem();
         listHeight = 0f;

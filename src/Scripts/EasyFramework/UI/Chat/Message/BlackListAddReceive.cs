@@ -11,5 +11,10 @@ public class BlackListAddReceive : BaseReceive
 
         ChatData.Ins.AddBlacklist(blackListAddMessageVo.blacklist);
         MediatorManager.Ins.GetBaseMediator<ChatBlacklistMediator>().RefreshBlacklist();
+        //打开中的聊天频道去掉他的发言
+        if (MediatorManager.Ins.GetBaseMediator<ChatMediator>().IsOpen)
+        {
+            MediatorManager.Ins.GetBaseMediator<ChatMediator>().RefreshChatList();
+        }
     }
 }
