@@ -64,9 +64,9 @@ public class JobsITests
             UnityEngine.Input.PressKey(UnityEngine.KeyCode.F1);
             Assert.True(RunUntil(() => Find("btn_debug") != null), "F1 did not show the debug button");
             Click("btn_debug");
-            Assert.Contains("[landetor] ", Text("lbl_content"));
+            Assert.Contains(Text("lbl_content").Split('\n'), line => line.StartsWith("["));   // a log line: "[channel] ..."
             Click("cb_log");
-            Assert.DoesNotContain("[landetor] ", Text("lbl_content"));
+            Assert.DoesNotContain(Text("lbl_content").Split('\n'), line => line.StartsWith("["));
         }
     }
 
