@@ -200,7 +200,7 @@ public class JobsATests
             server.Push("office");
             Click("btn_building");
             Assert.True(RunUntil(() => Open<BuildingMediator>() != null && OnBuilding(19, "lbl_lvl") != null), "no city");
-            Assert.True(RunUntil(() => ((CLabel)OnBuilding(19, "lbl_lvl")).Text == "01"), "the war office is not built");
+            Assert.True(RunUntil(() => ((CLabel)OnBuilding(19, "lbl_lvl")).Text == "01" && RoleData.Ins.GetCurRole().technologyPoint == 5), "the war office is not built");
             Assert.True(UICamera.Click(OnBuilding(19, "btn_building").Go));
             Assert.True(RunUntil(() => Open<BuildingInfoMediator>() != null), "no building info");
             Click("btn_extend");
