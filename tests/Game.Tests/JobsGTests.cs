@@ -35,12 +35,13 @@ public class JobsGTests
     }
 
     // the army flag screen from the menu: the state flag (朱雀旗) is open but not carried; applying it asks the server,
-    // and its answer (the role carries it) marks it as the current flag
+    // and its answer (the role carries it) marks it as the current flag; its next level and the silver it costs show,
+    // and with 50 silver the upgrade is refused without asking the server
     [Fact]
-    public void ArmyFlagScreenAppliesTheOpenFlag()
+    public void ArmyFlagScreenAppliesTheOpenFlagAndRefusesAnUpgradeShortOfSilver()
     {
-        string extra = "{ \"replies\": { " + Enter(ROLE, @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
-            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, more: @", ""armyFlagId"": 7010100", worldLevel: 20) + " } } ] } }";
+        string extra = "{ \"replies\": { " + Enter(Role(30, coin: 50, worldLevel: 20), @", ""armyFlagVo"": [ { ""flagConfigId"": 7010100 } ]") + @",
+            ""329003"": [ { ""protocol"": 329004, ""fields"": { ""role"": " + Role(30, more: @", ""armyFlagId"": 7010100", coin: 50, worldLevel: 20) + " } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_flag");
@@ -50,6 +51,12 @@ public class JobsGTests
             Click("btn_applyFlag");
             Assert.Equal(7010100, ((ChangeArmyFlagReqSendVo)server.WaitFor(329003).Vo).flagID);
             Assert.True(RunUntil(() => Find("go_curFlag") != null && Find("btn_applyFlag") == null), "the flag is not shown as carried");
+
+            Assert.Equal(("+10", "+15", "100"), (Text("lbl_curAttact_num"), Text("lbl_nextAttact_num"), Text("lbl_item_num")));
+            Click("btn_strength");
+            Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no lack of silver");
+            Assert.Contains("需要100银币", Text("lbl_content"));
+            Assert.DoesNotContain(server.Received, request => request.Protocol == 329001);
         }
     }
 
@@ -147,24 +154,32 @@ public class JobsGTests
         }
     }
 
-    // the assistant's privileges from the menu: the God of Wealth took 许昌 for the player; collecting all sends -1 and
-    // the answer empties the list
+    // the assistant: the God of Wealth took 许昌 for the player, then 汉中 (a push: the bubble tells it); in the
+    // privileges, collecting all sends -1 and the answer empties the list
     [Fact]
     public void AssistantCollectsTheGodOfWealthsSiegeRewards()
     {
         string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""aideInfo"": { ""privilege"": [ 2 ], ""buildSwitch"": [], ""goveAffSwitch"": [],
                 ""atkCityAwards"": [ { ""id"": 5, ""cityId"": 101010, ""rank"": 1, ""csvIds"": [] } ] }") + @",
-            ""332003"": [ { ""protocol"": 332004, ""fields"": { ""awards"": [], ""deleteAwardId"": -1 } } ] } }";
+            ""332003"": [ { ""protocol"": 332004, ""fields"": { ""awards"": [], ""deleteAwardId"": -1 } } ] },
+          ""pushes"": { ""aide"": [ { ""protocol"": 308048, ""fields"": { ""award"": { ""id"": 6, ""cityId"": 201011, ""rank"": 2, ""csvIds"": [] } } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
+            // the bubble shows after the greeting, if one shows, and stays a while
+            server.Push("aide");
+            const string TIP = "财神爷替主公攻下了汉中，攻城奖励已存入特权";
+            Assert.True(RunUntil(() => Text("lbl_tips") == TIP), "the bubble did not show");
+            float shown = UnityEngine.Time.time;
+            Assert.True(RunUntil(() => Text("lbl_tips") != TIP || UnityEngine.Time.time > shown + 1));
+            Assert.Equal(TIP, Text("lbl_tips"));   // still there a second later
             Click("btn_assistant");
             Assert.True(RunUntil(() => Open<AssistantMediator>() != null && Find("cb_privilege") != null), "the assistant screen did not open");
             Click("cb_privilege");
             Assert.True(RunUntil(() => Find("btn_all_get") != null), "the siege rewards are not shown");
-            Assert.Equal("许昌", Text("lbl_name"));
+            Assert.Equal(("许昌", 2), (Text("lbl_name"), Find("spl_privilege_atkReward").Items.Count));
             Click("btn_all_get");
             Assert.Equal(-1, ((ReceiveAideAtkCityAwardReqSendVo)server.WaitFor(332003).Vo).awardId);
-            Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && !ShownTexts().Contains("许昌")), "the rewards are still listed");
+            Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && Find("spl_privilege_atkReward").Items.Count == 0), "the rewards are still listed");
         }
     }
 
