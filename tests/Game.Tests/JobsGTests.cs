@@ -167,7 +167,7 @@ public class JobsGTests
         {
             // the bubble shows after the greeting, if one shows, and stays a while
             server.Push("aide");
-            const string TIP = "财神爷替主公攻下了汉中，攻城奖励已存入特权";
+            const string TIP = "小助手已领取汉中的攻城奖励";
             Assert.True(RunUntil(() => Text("lbl_tips") == TIP), "the bubble did not show");
             float shown = UnityEngine.Time.time;
             Assert.True(RunUntil(() => Text("lbl_tips") != TIP || UnityEngine.Time.time > shown + 1));
