@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 //界面基类: 每个界面一个子类, 由MvcManager注册时创建一次(new T())
-//第一次Open()时同步加载: LoadWin() -> LoadWinPrefab(path) -> 界面和遮罩 -> Init() -> 字体(按语言) -> FirstOpen()
+//第一次Open()时同步加载: LoadWin() -> LoadWinPrefab(path) -> 界面和遮罩 -> Init() -> 字体(按语言), 标记打开后 -> FirstOpen()
 //之后每次Open(): 显示 -> MediatorManager.OpenWin -> UpdateWin(); Close(): 隐藏 -> MediatorManager.CloseWin
 public class BaseMediator
 {
@@ -22,6 +22,8 @@ public class BaseMediator
 
     private bool mIsInit;
     private bool mIsOpen;
+    //加载后还没有执行FirstOpen
+    private bool mIsFirstOpen;
     private int mDepthOffset;
     //SetFix设置的层次(eMediatorDepth)
     private int fixDepth = -1;
@@ -119,6 +121,11 @@ public class BaseMediator
             panel.go.SetActive(true);
             listOpen.Add(this);
             MediatorManager.Ins.OpenWin(this);
+        }
+        if (mIsFirstOpen)
+        {
+            mIsFirstOpen = false;
+            FirstOpen();
         }
         UpdateWin();
     }
@@ -289,7 +296,7 @@ public class BaseMediator
                 InitFontSettingEnglish();
             }
         }
-        FirstOpen();
+        mIsFirstOpen = true;
 
         //打开前不显示
         if (!mIsOpen)
