@@ -15,6 +15,8 @@
 //     click NAME [N]        click the widget NAME (a button, a checkbox...) in the topmost open window that has an active
 //                           one; N picks the N-th widget of that name as "show" lists them (1 = first)
 //     type NAME TEXT        type TEXT into the input NAME (replacing its text)
+//     mouse X Y             put the mouse at pixel X,Y of the 1280 x 720 screen (0,0 bottom left) for the clicks that
+//                           read where it is (btn_battlefield: the point picked on the battlefield)
 //     run N                 run N frames of 1/30 s, paced in real time (network replies come in meanwhile)
 //     quit
 using System;
@@ -32,7 +34,7 @@ namespace Player
         const float FRAME = 1f / 30f;
         // frames run before the first prompt: the launch screen fades in (2 s), then the start screen opens
         const int START_FRAMES = 100;
-        const string HELP = "commands: show [WINDOW] | click NAME [N] | type NAME TEXT | run N | quit";
+        const string HELP = "commands: show [WINDOW] | click NAME [N] | type NAME TEXT | mouse X Y | run N | quit";
 
         public static int Main(string[] args)
         {
@@ -78,6 +80,15 @@ namespace Player
                             goto default;
                         }
                         Console.WriteLine(Screen.Type(words[1], words.Length == 3 ? words[2] : string.Empty));
+                        break;
+                    case "mouse":
+                        float x, y;
+                        if (words.Length != 3 || !float.TryParse(words[1], out x) || !float.TryParse(words[2], out y))
+                        {
+                            goto default;
+                        }
+                        Input.mousePosition = new Vector3(x, y, 0f);
+                        Console.WriteLine("mouse at " + x + "," + y);
                         break;
                     case "run":
                         if (words.Length != 2 || !int.TryParse(words[1], out n) || n < 0)

@@ -50,6 +50,11 @@ public class BattleMediator : BaseMediator
     private CLabel lbl_max_num;
     private CButton btn_exp;
     private CButton btn_mil;
+    private CGameObject go_exp_flag;
+    private CLabel lbl_exp_flag_time;
+    private CGameObject go_mil_flag;
+    private CLabel lbl_mil_flag_time;
+    private CButton btn_battlefield;
     private CGameObject go_wall_huds;
     private CGameObject go_atk_wall_huds;
     private CGameObject go_def_wall_huds;
@@ -81,6 +86,7 @@ public class BattleMediator : BaseMediator
     private List<int> dispatchedGeneralList = new List<int>();
     private CButton[] tacticsBtnArr = new CButton[TACTICS_COUNT];
     private Dictionary<ComponentHudView, CGameObject> dicHud_Parent = new Dictionary<ComponentHudView, CGameObject>();
+    private Dictionary<long, ComponentFlagSpriteView> dicRoleId_FlagSprite = new Dictionary<long, ComponentFlagSpriteView>();
 
     private class ShowItemVo
     {
@@ -99,6 +105,8 @@ public class BattleMediator : BaseMediator
     private float lightEffectTime = 0f;
     private DateTime monsterRefreshEndTime = DateTime.MinValue;
     private DateTime monsterTacticsEndTime = DateTime.MinValue;
+    private DateTime expFlagEndTime = DateTime.MinValue;
+    private DateTime milFlagEndTime = DateTime.MinValue;
     private Vector2 viewSize;
 
     public override void LoadWin()
@@ -131,6 +139,11 @@ public class BattleMediator : BaseMediator
         lbl_max_num = panel.GetCom("(Label)lbl_max_num") as CLabel;
         btn_exp = panel.GetCom("(Button)btn_exp") as CButton;
         btn_mil = panel.GetCom("(Button)btn_mil") as CButton;
+        go_exp_flag = panel.GetCom("(GameObject)go_exp_flag");
+        lbl_exp_flag_time = panel.GetCom("(Label)lbl_exp_flag_time") as CLabel;
+        go_mil_flag = panel.GetCom("(GameObject)go_mil_flag");
+        lbl_mil_flag_time = panel.GetCom("(Label)lbl_mil_flag_time") as CLabel;
+        btn_battlefield = panel.GetCom("(Button)btn_battlefield") as CButton;
         go_wall_huds = panel.GetCom("(GameObject)go_wall_huds");
         go_atk_wall_huds = panel.GetCom("(GameObject)go_atk_wall_huds");
         go_def_wall_huds = panel.GetCom("(GameObject)go_def_wall_huds");
@@ -183,6 +196,7 @@ public class BattleMediator : BaseMediator
         btn_helper.SetClickDelegate(HelperBtnClick);
         btn_exp.SetClickDelegate(ExpBtnClick);
         btn_mil.SetClickDelegate(MilBtnClick);
+        btn_battlefield.SetClickDelegate(BattlefieldBtnClick);
 
         viewSize.x = UIRootManager.Ins.uiRoot.manualWidth;
         viewSize.y = UIRootManager.Ins.uiRoot.manualHeight;
@@ -205,6 +219,23 @@ public class BattleMediator : BaseMediator
         FightRoleAnger(BattleMgr.Ins.curSceneId, 0, 0);
         ShowUIByBattleType();
         GuideStepProcess();
+
+        BattleFlagData.Ins.updateExpFlagDelegate -= UpdateExpFlag;
+        BattleFlagData.Ins.updateExpFlagDelegate += UpdateExpFlag;
+        BattleFlagData.Ins.updateMilitalyFlagDelegate -= UpdateMilitalyFlag;
+        BattleFlagData.Ins.updateMilitalyFlagDelegate += UpdateMilitalyFlag;
+        BattleFlagData.Ins.updateBattleMilitalyFlagDelegate -= UpdateBattleMilitalyFlag;
+        BattleFlagData.Ins.updateBattleMilitalyFlagDelegate += UpdateBattleMilitalyFlag;
+        UpdateExpFlag(BattleMgr.Ins.curSceneId);
+        UpdateMilitalyFlag(BattleMgr.Ins.curSceneId);
+    }
+
+    public override void Close(CButton source = null)
+    {
+        BattleFlagData.Ins.updateExpFlagDelegate -= UpdateExpFlag;
+        BattleFlagData.Ins.updateMilitalyFlagDelegate -= UpdateMilitalyFlag;
+        BattleFlagData.Ins.updateBattleMilitalyFlagDelegate -= UpdateBattleMilitalyFlag;
+        base.Close(source);
     }
 
     private void ResetState()
@@ -267,6 +298,8 @@ public class BattleMediator : BaseMediator
         }
         UpdateEndTime(go_monster_refresh, lbl_monster_refresh_time, monsterRefreshEndTime);
         UpdateEndTime(go_monster_tactics, lbl_monster_tactics_time, monsterTacticsEndTime);
+        UpdateEndTime(go_exp_flag, lbl_exp_flag_time, expFlagEndTime);
+        UpdateEndTime(go_mil_flag, lbl_mil_flag_time, milFlagEndTime);
     }
 
     private void UpdateEndTime(CGameObject go, CLabel lbl, DateTime endTime)
@@ -330,6 +363,7 @@ public class BattleMediator : BaseMediator
     public void ExitBattle()
     {
         dicHud_Parent.Clear();
+        dicRoleId_FlagSprite.Clear();
         dicShowItem_Parent.Clear();
         showItemViewList.Clear();
         if (isInit)
@@ -579,6 +613,100 @@ public class BattleMediator : BaseMediator
     }
     #endregion
 
+    #region 战旗
+    /// <summary>
+    /// 本战场使用中的经验旗与剩余时间
+    /// </summary>
+    private void UpdateExpFlag(int sceneId)
+    {
+        if (!isInit || sceneId != BattleMgr.Ins.curSceneId)
+        {
+            return;
+        }
+        ExpFlagMessageVo vo = BattleFlagData.Ins.GetExpFlag(sceneId);
+        expFlagEndTime = vo == null ? DateTime.MinValue : vo.endTime;
+        go_exp_flag.SetActive(expFlagEndTime > Game.Ins.serverTime);
+    }
+
+    /// <summary>
+    /// 本战场自己使用中的军旗与剩余时间
+    /// </summary>
+    private void UpdateMilitalyFlag(int sceneId)
+    {
+        RoleMessageVo role = RoleData.Ins.GetCurRole();
+        if (!isInit || sceneId != BattleMgr.Ins.curSceneId || role == null)
+        {
+            return;
+        }
+        MilitiaryFlagMessageVo vo = BattleFlagData.Ins.GetMilitiaryFlag(sceneId, role.roleid);
+        milFlagEndTime = vo == null ? DateTime.MinValue : vo.endTime;
+        go_mil_flag.SetActive(milFlagEndTime > Game.Ins.serverTime);
+    }
+
+    /// <summary>
+    /// 战场上玩家的军旗: 1撤下 2插上(插在玩家的位置旗处, 小地图上同时显示)
+    /// </summary>
+    private void UpdateBattleMilitalyFlag(int sceneId, long roleId, int type)
+    {
+        if (!isInit || sceneId != BattleMgr.Ins.curSceneId)
+        {
+            return;
+        }
+        BattleMilitaryFlag flag = Battlefield.Ins.GetBattleMilitaryFlagByRoleId(roleId);
+        if (flag != null)
+        {
+            Battlefield.Ins.ClearPositionPlayerFlagByRoleId(flag);
+        }
+        ComponentFlagSpriteView view;
+        if (dicRoleId_FlagSprite.TryGetValue(roleId, out view))
+        {
+            go_small_map.RemoveItem(view);
+            dicRoleId_FlagSprite.Remove(roleId);
+        }
+        MilitiaryFlagMessageVo vo = BattleFlagData.Ins.GetMilitiaryFlag(sceneId, roleId);
+        PositionPlayerFlag positionFlag = Battlefield.Ins.GetPositionPlayerFlagByRoleId(roleId);
+        if (type == 2 && vo != null && positionFlag != null)
+        {
+            CreateMilitaryFlag(vo, positionFlag);
+        }
+    }
+
+    private void CreateMilitaryFlag(MilitiaryFlagMessageVo vo, PositionPlayerFlag positionFlag)
+    {
+        EFlagType resName = EFlagType.military_enemy;
+        string spriteName = "icon_zd_0013_02";
+        if (RoleData.Ins.GetCurRole() != null && RoleData.Ins.GetCurRole().roleid == vo.roleid)
+        {
+            resName = EFlagType.military_self;
+            spriteName = "icon_zd_0013_01";
+        }
+        else if (BattleMgr.Ins.IsSameBattleCamp(BattleData.Ins.GetPlayerBattleCamp(), positionFlag.fightRoleMessageVo.eGroupCamp))
+        {
+            resName = EFlagType.military_friend;
+            spriteName = "icon_zd_0013_01";
+        }
+        GameObject go = LoadManager.Ins.GetInstanceFlag(resName.ToString());
+        if (go == null)
+        {
+            LogUtil.LogError_sys("加载旗子模型资源失败---找不到 res : " + resName);
+            go = Singleton<MemPoolManager>.Ins.GetDefaultModel();
+        }
+        BattleMilitaryFlag entity = new BattleMilitaryFlag();
+        entity.Init(go, vo);
+        UITool.AddChild(go.transform, Battlefield.Ins.tfPositionFlag);
+        entity.Transform.position = positionFlag.Transform.position;
+        entity.Rotation = Quaternion.Euler(Const.DEFAULT_BATTLE_ENTITY_ROTATION);
+        Battlefield.Ins.AddEntity(entity);
+
+        ComponentFlagSpriteView view = CreateFlagSprite();
+        view.sp_flag_sprite.SetSpriteName(spriteName);
+        view.go_monster_refresh.SetActive(false);
+        Vector2 localPos = Singleton<MapManager>.Ins.Change3DTo2D(entity.Position) * Singleton<MapManager>.Ins.smallMapScale;
+        view.go.transform.localPosition = new Vector3(localPos.x, -localPos.y, 0f);
+        dicRoleId_FlagSprite[vo.roleid] = view;
+    }
+    #endregion
+
     #region 战斗结果
     /// <summary>
     /// 城战结束: 城池归己方阵营即胜利
@@ -694,9 +822,26 @@ public class BattleMediator : BaseMediator
         }
         Vector2 pos = Singleton<MapManager>.Ins.ChangePointTo2D(new Point(x, y));
         Vector2 mapOffset = Singleton<MapManager>.Ins.CalcMapOffset(viewSize);
-        go_light_effect.Position = new Vector2(pos.x - mapOffset.x, pos.y + mapOffset.y);
+        go_light_effect.Position = new Vector2(pos.x - mapOffset.x, mapOffset.y - pos.y);
         go_light_effect.SetActive(true);
         lightEffectTime = EFFECT_SHOW_TIME;
+    }
+
+    /// <summary>
+    /// 闪电战: 使用闪电道具后点击战场, 屏幕坐标(左下角原点) -> 场景地图2D坐标 -> 格子
+    /// </summary>
+    private void BattlefieldBtnClick(CButton source)
+    {
+        if (!BattleData.Ins.IsLightingState)
+        {
+            return;
+        }
+        Vector2 mapOffset = Singleton<MapManager>.Ins.CalcMapOffset(viewSize);
+        Vector3 mouse = Input.mousePosition;
+        Vector2 pos = new Vector2(mapOffset.x + mouse.x * viewSize.x / Screen.width, mapOffset.y + (Screen.height - mouse.y) * viewSize.y / Screen.height);
+        Point point = Singleton<MapManager>.Ins.Change2DToPoint(pos);
+        BattleData.Ins.SendPlayerLightningReq(point.x, point.y);
+        BattleData.Ins.IsLightingState = false;
     }
 
     public void SetBoomEffectShow()

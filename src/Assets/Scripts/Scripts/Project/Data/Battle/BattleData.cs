@@ -384,6 +384,15 @@ public class BattleData : BaseData
         NetManager.Ins.SendSocket(messageVo);
     }
 
+    //闪电战: 战场上选中的落点
+    public void SendPlayerLightningReq(int x, int y)
+    {
+        PlayerLightningReqSendVo messageVo = new PlayerLightningReqSendVo();
+        messageVo.x = x;
+        messageVo.y = y;
+        NetManager.Ins.SendSocket(messageVo);
+    }
+
     //使用所需点券
     public int GetConsumeNumByItemID(int itemId)
     {
