@@ -14,7 +14,7 @@ public class JobsGTests
     static readonly string ROLE = Role(30, worldLevel: 20);
 
     // signed in while in a Three Kingdoms war scene (reconnect): the battle screen opens; the exp flag button asks
-    // the server to plant the flag in that scene
+    // the server to plant the flag in that scene, the screen shows it with its time until the server's push ends it
     [Fact]
     public void BattleExpFlagButtonAsksTheServerForTheCurrentScene()
     {
@@ -22,15 +22,19 @@ public class JobsGTests
             ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ],
             ""326001"": [ { ""protocol"": 326002, ""fields"": {
                 ""flag"": { ""sceneid"": 701101, ""roleid"": 20001, ""createTime"": ""now"", ""endTime"": ""now+600"", ""exp"": 10 },
-                ""resource"": { ""role"": " + Role(30, 80, worldLevel: 20) + " } } } ] } }";
+                ""resource"": { ""role"": " + Role(30, 80, worldLevel: 20) + @" } } } ] },
+            ""pushes"": { ""end"": [ { ""protocol"": 399068, ""fields"": { ""operate"": 1, ""sceneid"": 701101 } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Assert.Equal(701101, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
             Assert.True(RunUntil(() => Open<BattleMediator>() != null && Find("btn_exp") != null), "the battle screen did not open");
             Click("btn_exp");
             Assert.Equal(701101, ((UseExpFlagReqSendVo)server.WaitFor(326001).Vo).sceneid);
-            Assert.True(RunUntil(() => BattleFlagData.Ins.GetExpFlag(701101) != null), "the flag was not kept");
+            Assert.True(RunUntil(() => Find("go_exp_flag") != null), "the flag is not shown");
+            Assert.Matches("^(09:5.|10:00)$", Text("lbl_exp_flag_time"));
             Assert.True(RunUntil(() => RoleData.Ins.GetCurRole().gold == 80), "the flag's cost was not taken");
+            server.Push("end");
+            Assert.True(RunUntil(() => Find("go_exp_flag") == null), "the ended flag is still shown");
         }
     }
 

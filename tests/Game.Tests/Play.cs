@@ -67,7 +67,7 @@ public static class Play
             string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Application.dataPath = Path.Combine(data, "Data");
             Application.persistentDataPath = Path.Combine(data, "PersistentData");
-            Application.streamingAssetsPath = Path.Combine(RepoRoot(), "stubs/Player/StreamingAssets");
+            Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
             new GameObject("Game").AddComponent<Game>();
         }
         else

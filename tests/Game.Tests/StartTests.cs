@@ -84,6 +84,27 @@ public class StartTests
         }
     }
 
+    // sim mode (the start screen's 模拟模式): no server, the packaged tables load, and the sign-in screen's sim branch
+    // enters battlefield 1 and closes itself
+    [Fact]
+    public void SimModeEntersBattlefieldOneWithTheSignInClosed()
+    {
+        StartGame();
+        try
+        {
+            Assert.True(RunUntil(() => Open<StartMediator>() != null), "the start screen did not open");
+            Click("server4");
+            Click("btn_Touch");
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null), "the battle did not open");
+            Assert.Null(Open<LoginMediator>());
+        }
+        finally
+        {
+            Game.Ins.eServerID = EServerID.EDITOR;
+            Game.Ins.SetSim(false);
+        }
+    }
+
     [Fact]
     public void ServerTimeRunsOnFromTheLastMessageAndMidnightCallsTheDayDelegateOnce()
     {

@@ -261,6 +261,8 @@ public class BattleMediator : BaseMediator
         go_sy.SetActive(false);
         btn_defender_spe.SetActive(false);
         go_three_kindoms_tip.SetActive(false);
+        go_exp_flag.SetActive(false);
+        go_mil_flag.SetActive(false);
     }
 
     public override void Update(float deltaTime)
