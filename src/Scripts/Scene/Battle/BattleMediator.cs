@@ -646,7 +646,7 @@ public class BattleMediator : BaseMediator
     }
 
     /// <summary>
-    /// 战场上玩家的军旗: 1撤下 2插上(插在玩家的位置旗处, 小地图上同时显示)
+    /// 战场上玩家的军旗: 1撤下 2插上(依次插在城池空着的军旗点上, 小地图上同时显示)
     /// </summary>
     private void UpdateBattleMilitalyFlag(int sceneId, long roleId, int type)
     {
@@ -666,23 +666,32 @@ public class BattleMediator : BaseMediator
             dicRoleId_FlagSprite.Remove(roleId);
         }
         MilitiaryFlagMessageVo vo = BattleFlagData.Ins.GetMilitiaryFlag(sceneId, roleId);
-        PositionPlayerFlag positionFlag = Battlefield.Ins.GetPositionPlayerFlagByRoleId(roleId);
-        if (type == 2 && vo != null && positionFlag != null)
+        TownConfigVo townConfigVo = ConfigManager.Ins.Get<TownConfigVo>(sceneId);
+        if (type != 2 || vo == null || townConfigVo == null)
         {
-            CreateMilitaryFlag(vo, positionFlag);
+            return;
+        }
+        for (int i = 0; i < townConfigVo.militaryPointList.Count; i++)
+        {
+            if (Battlefield.Ins.GetBattleMilitaryFlagByIndex(i) == null)
+            {
+                CreateMilitaryFlag(vo, i, townConfigVo.militaryPointList[i]);
+                break;
+            }
         }
     }
 
-    private void CreateMilitaryFlag(MilitiaryFlagMessageVo vo, PositionPlayerFlag positionFlag)
+    private void CreateMilitaryFlag(MilitiaryFlagMessageVo vo, int index, Point point)
     {
         EFlagType resName = EFlagType.military_enemy;
         string spriteName = "icon_zd_0013_02";
+        FightRoleMessageVo fightRole = BattleData.Ins.GetCurSceneFightRole(vo.roleid);
         if (RoleData.Ins.GetCurRole() != null && RoleData.Ins.GetCurRole().roleid == vo.roleid)
         {
             resName = EFlagType.military_self;
             spriteName = "icon_zd_0013_01";
         }
-        else if (BattleMgr.Ins.IsSameBattleCamp(BattleData.Ins.GetPlayerBattleCamp(), positionFlag.fightRoleMessageVo.eGroupCamp))
+        else if (fightRole != null && BattleMgr.Ins.IsSameBattleCamp(BattleData.Ins.GetPlayerBattleCamp(), fightRole.eGroupCamp))
         {
             resName = EFlagType.military_friend;
             spriteName = "icon_zd_0013_01";
@@ -695,8 +704,9 @@ public class BattleMediator : BaseMediator
         }
         BattleMilitaryFlag entity = new BattleMilitaryFlag();
         entity.Init(go, vo);
+        entity.index = index;
         UITool.AddChild(go.transform, Battlefield.Ins.tfPositionFlag);
-        entity.Transform.position = positionFlag.Transform.position;
+        entity.Transform.position = Singleton<MapManager>.Ins.ChangePointTo3D(point);
         entity.Rotation = Quaternion.Euler(Const.DEFAULT_BATTLE_ENTITY_ROTATION);
         Battlefield.Ins.AddEntity(entity);
 
