@@ -38,6 +38,31 @@ public class JobsGTests
         }
     }
 
+    // back in a town battle (许昌, reconnect) with a blitz order: the order, then a click on the battlefield sends the
+    // cell under the mouse (the screen's centre) once; the answer shows the strike
+    [Fact]
+    public void BlitzOrderThenABattlefieldClickSendsThePointOnce()
+    {
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""items"": [ { ""itemid"": 1010201, ""itemNum"": 1 } ]", 101010) + ", "
+            + PlayerData(@"""citys"": [ { ""cityid"": 101010, ""camp"": 1, ""towntap"": 1 } ]") + @",
+            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 101010 } },
+                { ""protocol"": 399001, ""fields"": { ""sceneId"": 101010, ""isFirst"": true } } ],
+            ""301023"": [ { ""protocol"": 301024, ""fields"": { ""x"": 25, ""y"": 25, ""scenceid"": 101010 } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Assert.True(RunUntil(() => Text("lbl_battle_item_name") == "闪电令"), "the blitz order is not in the item bar");
+            UnityEngine.Input.mousePosition = new UnityEngine.Vector3(640, 360, 0);
+            Click("btn_battlefield");
+            Click("btn_battle_item");
+            Click("btn_battlefield");
+            PlayerLightningReqSendVo strike = (PlayerLightningReqSendVo)server.WaitFor(301023).Vo;
+            Assert.Equal(new[] { 25, 25 }, new[] { strike.x, strike.y });
+            Assert.True(RunUntil(() => Find("go_light_effect") != null), "the strike is not shown");
+            Click("btn_battlefield");
+            Assert.False(RunUntil(() => server.Received.Count(r => r.Protocol == 301023) > 1, 0.5f), "a click without the order struck");
+        }
+    }
+
     // the army flag screen from the menu: the state flag (朱雀旗) is open but not carried; applying it asks the server,
     // and its answer (the role carries it) marks it as the current flag
     [Fact]

@@ -58,16 +58,21 @@ public static class Play
         return script.ToJsonString();
     }
 
-    // the start screen: the first Game of this process (the player's part sets the paths), or back to the start
-    // screen as the game's re-login does
+    // the player's part sets the paths before any test makes a Game (BundleManager keeps them from its first use)
+    [ModuleInitializer]
+    internal static void SetPaths()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Application.dataPath = Path.Combine(data, "Data");
+        Application.persistentDataPath = Path.Combine(data, "PersistentData");
+        Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+    }
+
+    // the start screen: the first Game of this process, or back to the start screen as the game's re-login does
     public static void StartGame()
     {
         if (Game.Ins == null || MediatorManager.Ins.GetBaseMediator<StartMediator>() == null)
         {
-            string data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-            Application.dataPath = Path.Combine(data, "Data");
-            Application.persistentDataPath = Path.Combine(data, "PersistentData");
-            Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
             new GameObject("Game").AddComponent<Game>();
         }
         else

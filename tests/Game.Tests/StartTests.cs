@@ -97,6 +97,7 @@ public class StartTests
             Click("btn_Touch");
             Assert.True(RunUntil(() => Open<BattleMediator>() != null), "the battle did not open");
             Assert.Null(Open<LoginMediator>());
+            Assert.Equal(1, Singleton<MapManager>.Ins.CurrentBattlefieldConfigVo.id);
         }
         finally
         {
