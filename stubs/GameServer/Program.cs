@@ -16,7 +16,8 @@
 // The script (JSON; // comments and trailing commas allowed) says what the server sends:
 // {
 //   "replies": {                      for each request protocol the client sends: the messages to send back, in order
-//     "100003": [ MESSAGE, ... ]
+//     "100003": [ MESSAGE, ... ],
+//     "320001@1001020": [ MESSAGE, ... ]    a request carrying that guide step (its "step" field): these instead
 //   },
 //   "onConnect": {                    sent as soon as a client connects to that socket ("login", "game" or "chat")
 //     "game": [ MESSAGE, ... ]

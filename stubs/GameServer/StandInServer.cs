@@ -198,7 +198,9 @@ namespace GameServer
             }
 
             JsonElement replies, messages;
-            if (script.RootElement.TryGetProperty("replies", out replies) && replies.TryGetProperty(r.Protocol.ToString(), out messages))
+            // a request carrying a guide step (BaseSendVo.step) is answered by "PROTOCOL@STEP" when the script has it
+            if (script.RootElement.TryGetProperty("replies", out replies) && ((r.Vo != null && r.Vo.step != 0
+                && replies.TryGetProperty(r.Protocol + "@" + r.Vo.step, out messages)) || replies.TryGetProperty(r.Protocol.ToString(), out messages)))
             {
                 foreach (JsonElement m in messages.EnumerateArray())
                     c.Send(m);
