@@ -363,7 +363,8 @@ public class BattleMediator : BaseMediator
         }
         grid_team.ClearItem();
         teamViewList.Clear();
-        int[] team = GeneralData.Ins.GetTeam();
+        //引导战斗: 空位补上引导配置的武将
+        int[] team = GuideMgr.Ins.GetGuideGeneralTeam(GeneralData.Ins.GetTeam());
         if (team != null)
         {
             foreach (int generalType in team)
