@@ -257,22 +257,31 @@ public class JobsFTests : IDisposable
         }
     }
 
+    // 58: a new role (step 0, signin-newrole.json) plays the guide's opening: the story lines, the first guide battle
+    // entered once its step (1001020) is saved, with the guide's general in the team, 关羽's line, the reward (1001050,
+    // answered with the role at that step) and the clouds that carry the player into the main city, where the guide goes on
     [Fact]
-    public void NewbieGuideResumesAtTheSavedDialogAndItsLastStepCompletesTheGuide()
+    public void NewbieGuideTakesANewRoleThroughItsFirstBattleIntoTheMainCity()
     {
-        string extra = "{ \"replies\": { " + Enter(Role(12).Replace("9999999", "1010000")) + @",
-            ""320001"": [] } }";
-        using (StandInServer server = SignIn(extra))
+        using (StandInServer server = EnterGame("signin-newrole.json"))
         {
-            Assert.True(RunUntil(() => Open<GuideMediator>() != null), "the guide did not resume");
-            Assert.Equal("荀彧", Text("lbl_dialog_role_name"));
-            Assert.Equal("主公，天下大势已明，请出城征战吧！", Text("lbl_dialog_content"));
-            Assert.Equal(0, ((GuideOptSendVo)server.WaitFor(320001).Vo).type);    // the step saved
-            Assert.False(GuideMgr.Ins.IsGuideComplete());
+            Assert.True(RunUntil(() => Find("input_name") != null), "the create-role screen did not open");
+            Type("input_name", "曹操");
+            Click("btn_create");
+
+            Assert.True(RunUntil(() => ShownTexts().Contains("主公起兵，匡扶汉室")), "the story lines did not show");
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null && Text("lbl_dialog_role_name") == "关羽", 30), "the first battle did not open");
+            GuideOptSendVo enter = (GuideOptSendVo)server.WaitFor(320001).Vo;
+            Assert.Equal(new[] { 1, 480000, 1001020 }, new[] { enter.type, enter.sceneId, enter.step });
+            Assert.Equal(21101, Open<BattleMediator>().GetCom("(Grid)grid_team").Items.OfType<ComponentBattleGeneralView>().First().generalType);
             Click("btn_dialog_next");
-            Assert.True(RunUntil(() => Open<GuideMediator>() == null), "the guide did not close");
-            Assert.True(GuideMgr.Ins.IsGuideComplete());
-            Assert.NotNull(Find("btn_switch_top"));    // the top menu, hidden during the guide
+            Assert.True(RunUntil(() => Open<InstanceBattleResultMediator>() != null), "the battle's reward did not show");
+            Click("btn_sure");
+            Assert.True(RunUntil(() => Open<BuildingMediator>() != null && Text("lbl_dialog_role_name") == "荀彧"), "the main city did not open");
+            Assert.Contains(server.Received, r => r.Vo is GuideOptSendVo opt && opt.type == 6 && opt.step == 1001050);
+            Assert.NotNull(Open<MainMediator>());
+            Assert.Null(Open<BattleMediator>());
+            Assert.Equal(2, RoleData.Ins.GetCurRole().level);
         }
     }
 }

@@ -110,8 +110,16 @@ public static class Play
     // signed in up to the main city
     public static StandInServer SignIn(string extra = null)
     {
+        StandInServer server = EnterGame("signin-again.json", extra);
+        Assert.True(RunUntil(() => Open<MainMediator>() != null), "the main city did not open");
+        return server;
+    }
+
+    // the stand-in server with that script and the extra script, signed in up to the enter panel's click
+    public static StandInServer EnterGame(string file, string extra = null)
+    {
         StartGame();
-        StandInServer server = new StandInServer(Script("signin-again.json", extra)).Start();
+        StandInServer server = new StandInServer(Script(file, extra)).Start();
         Assert.True(RunUntil(() => Open<StartMediator>() != null), "the start screen did not open");
         Type("ip", server.LoginAddress);
         Click("btn_Touch");
@@ -120,7 +128,6 @@ public static class Play
         Click("btn_login");
         Assert.True(RunUntil(() => Find("go_enter") != null), "the enter panel did not show");
         Click("btn_enter");
-        Assert.True(RunUntil(() => Open<MainMediator>() != null), "the main city did not open");
         return server;
     }
 
