@@ -112,17 +112,9 @@ public static class Play
             + ", \"activityTasks\": " + activityTasks + (fields.Length > 0 ? ", " + fields : "") + " } } ]";
     }
 
-    // the stand-in server with signin-again.json and the extra script, its address typed into the start screen and
-    // btn_Touch clicked (the client connects to the login server and checks its version and tables)
-    public static StandInServer Touch(string extra = null)
-    {
-        StandInServer server = EnterGame("signin-again.json", extra);
-        Assert.True(RunUntil(() => Open<MainMediator>() != null), "the main city did not open");
-        return server;
-    }
-
-    // the stand-in server with that script and the extra script, signed in up to the enter panel's click
-    public static StandInServer EnterGame(string file, string extra = null)
+    // the stand-in server with that script (signin-again.json) and the extra script, its address typed into the start
+    // screen and btn_Touch clicked (the client connects to the login server and checks its version and tables)
+    public static StandInServer Touch(string extra = null, string file = "signin-again.json")
     {
         StartGame();
         StandInServer server = new StandInServer(Script(file, extra)).Start();
@@ -132,16 +124,24 @@ public static class Play
         return server;
     }
 
-    // the stand-in server with signin-again.json (an account whose role is on the server) and the extra script,
-    // signed in up to the main city
-    public static StandInServer SignIn(string extra = null)
+    // the stand-in server with that script and the extra script, signed in up to the enter panel's click
+    public static StandInServer EnterGame(string file, string extra = null)
     {
-        StandInServer server = Touch(extra);
+        StandInServer server = Touch(extra, file);
         Assert.True(RunUntil(() => Find("btn_login") != null), "the sign-in screen did not open");
         Type("input_account", "testuser");
         Click("btn_login");
         Assert.True(RunUntil(() => Find("go_enter") != null), "the enter panel did not show");
         Click("btn_enter");
+        return server;
+    }
+
+    // the stand-in server with signin-again.json (an account whose role is on the server) and the extra script,
+    // signed in up to the main city
+    public static StandInServer SignIn(string extra = null)
+    {
+        StandInServer server = EnterGame("signin-again.json", extra);
+        Assert.True(RunUntil(() => Open<MainMediator>() != null), "the main city did not open");
         return server;
     }
 
