@@ -13,28 +13,37 @@ public class JobsGTests
     // the signed-in role (signin-again.json's) at level 30 in a world of level 20
     static readonly string ROLE = Role(30, worldLevel: 20);
 
-    // signed in while in a Three Kingdoms war scene (reconnect): the battle screen opens; the exp flag button asks
-    // the server to plant the flag in that scene, the screen shows it with its time until the server's push ends it
+    // signed in while in a town battle (许昌, reconnect): the battle screen opens; the exp flag button asks the server to
+    // plant the flag in that scene, the screen shows it with its time until the server's push ends it; another role's
+    // military flag pushed stands on the town's military point and the small map until its end push
     [Fact]
     public void BattleExpFlagButtonAsksTheServerForTheCurrentScene()
     {
-        string extra = @"{ ""replies"": { " + Enter(ROLE, sceneId: 701101) + @",
-            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 701101 } } ],
+        string flag = @"{ ""protocol"": 308036, ""fields"": { ""miliflags"": [ { ""sceneid"": 101010, ""roleid"": 20002, ""endTime"": ""now+600"", ""operate"": ";
+        string extra = @"{ ""replies"": { " + Enter(ROLE, sceneId: 101010) + ", " + PlayerData(@"""citys"": [ { ""cityid"": 101010, ""camp"": 1, ""towntap"": 1 } ]") + @",
+            ""301005"": [ { ""protocol"": 301006, ""fields"": { ""sceneId"": 101010 } }, { ""protocol"": 399001, ""fields"": { ""sceneId"": 101010, ""isFirst"": true } } ],
             ""326001"": [ { ""protocol"": 326002, ""fields"": {
-                ""flag"": { ""sceneid"": 701101, ""roleid"": 20001, ""createTime"": ""now"", ""endTime"": ""now+600"", ""exp"": 10 },
+                ""flag"": { ""sceneid"": 101010, ""roleid"": 20001, ""createTime"": ""now"", ""endTime"": ""now+600"", ""exp"": 10 },
                 ""resource"": { ""role"": " + Role(30, 80, worldLevel: 20) + @" } } } ] },
-            ""pushes"": { ""end"": [ { ""protocol"": 399068, ""fields"": { ""operate"": 1, ""sceneid"": 701101 } } ] } }";
+            ""pushes"": { ""end"": [ { ""protocol"": 399068, ""fields"": { ""operate"": 1, ""sceneid"": 101010 } } ],
+                ""flag"": [ " + flag + @"0 } ] } } ], ""flag end"": [ " + flag + @"1 } ] } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
-            Assert.Equal(701101, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
-            Assert.True(RunUntil(() => Open<BattleMediator>() != null && Find("btn_exp") != null), "the battle screen did not open");
+            Assert.Equal(101010, ((PlayerEnterSceneReqSendVo)server.WaitFor(301005).Vo).sceneId);
+            Assert.True(RunUntil(() => Open<BattleMediator>() != null && BattleMgr.Ins.isLoadBattleSceneComplete), "the battle screen did not open");
             Click("btn_exp");
-            Assert.Equal(701101, ((UseExpFlagReqSendVo)server.WaitFor(326001).Vo).sceneid);
+            Assert.Equal(101010, ((UseExpFlagReqSendVo)server.WaitFor(326001).Vo).sceneid);
             Assert.True(RunUntil(() => Find("go_exp_flag") != null), "the flag is not shown");
             Assert.Matches("^(09:5.|10:00)$", Text("lbl_exp_flag_time"));
             Assert.True(RunUntil(() => RoleData.Ins.GetCurRole().gold == 80), "the flag's cost was not taken");
             server.Push("end");
             Assert.True(RunUntil(() => Find("go_exp_flag") == null), "the ended flag is still shown");
+
+            int flags = Find("go_small_map").Items.Count;
+            server.Push("flag");
+            Assert.True(RunUntil(() => Find("go_small_map").Items.Count == flags + 1), "the role's flag is not on the small map");
+            server.Push("flag end");
+            Assert.True(RunUntil(() => Find("go_small_map").Items.Count == flags), "the ended role's flag is still on the small map");
         }
     }
 
@@ -56,7 +65,7 @@ public class JobsGTests
             Click("btn_battle_item");
             Click("btn_battlefield");
             PlayerLightningReqSendVo strike = (PlayerLightningReqSendVo)server.WaitFor(301023).Vo;
-            Assert.Equal(new[] { 25, 25 }, new[] { strike.x, strike.y });
+            Assert.Equal(new[] { 38, 12 }, new[] { strike.x, strike.y });    // 许昌's first defence point (34_8) in focus
             Assert.True(RunUntil(() => Find("go_light_effect") != null), "the strike is not shown");
             Click("btn_battlefield");
             Assert.False(RunUntil(() => server.Received.Count(r => r.Protocol == 301023) > 1, 0.5f), "a click without the order struck");
