@@ -97,14 +97,14 @@ public class JobsGTests
         string extra = @"{ ""replies"": { " + Enter(ROLE) + @",
             ""307067"": [ { ""protocol"": 307068, ""fields"": { ""itemMessageVos"": [] } } ] },
           ""pushes"": { ""conquer"": [ { ""protocol"": 308045, ""fields"": { ""inning"": 1, ""conquered"": true, ""nextTime"": ""now+3600"",
-            ""oblastid"": 1, ""conquerworld"": false, ""conqueredCitys"": [ 100101 ] } } ] } }";
+            ""oblastid"": 11, ""conquerworld"": false, ""conqueredCitys"": [ 201010 ] } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             server.Push("conquer");
             Assert.True(RunUntil(() => ConquerData.Ins.curConquerMessageVo != null), "no conquest data");
             Click("btn_conquer");
             Assert.True(RunUntil(() => Open<ConquerMediator>() != null && Find("btn_getrewards") != null), "the conquest screen did not open");
-            Assert.Equal("司州已被征服", Text("lbl_congratulate"));
+            Assert.Equal("益州已被征服", Text("lbl_congratulate"));
             Assert.Equal("领取", Text("lbl_getrewards"));
             Click("btn_getrewards");
             Assert.NotNull(server.WaitFor(307067));
