@@ -206,6 +206,7 @@ public class JobsGTests
             Click("cb_privilege");
             Assert.True(RunUntil(() => Find("btn_all_get") != null), "the siege rewards are not shown");
             Assert.Equal(("许昌", 2), (Text("lbl_name"), Find("spl_privilege_atkReward").Items.Count));
+            Assert.EndsWith("2[-]/10", Text("lbl_atkReward_tip"));    // two of the ten it keeps
             Click("btn_all_get");
             Assert.Equal(-1, ((ReceiveAideAtkCityAwardReqSendVo)server.WaitFor(332003).Vo).awardId);
             Assert.True(RunUntil(() => PrivilegeAssistantData.Ins.GetAtkTownRewardList().Count == 0 && Find("spl_privilege_atkReward").Items.Count == 0), "the rewards are still listed");
@@ -258,8 +259,8 @@ public class JobsGTests
     }
 
     // the Three Kingdoms war from the instance screen: with tiger tallies in the bag its tile opens the war screen on the
-    // first campaign (讨伐董卓); its first level (虎牢关) is open, and challenging it enters its battle, whose opening
-    // dialogue tells the server the level may start (308019); a win shows the level's rewards
+    // first campaign (讨伐董卓); its first level (虎牢关) is open, the tallies shown against their cap, and challenging it
+    // enters its battle, whose opening dialogue tells the server the level may start (308019); a win shows the level's rewards
     [Fact]
     public void ThreeKingdomsWarFirstLevelIsChallengedFromTheInstanceScreen()
     {
@@ -277,6 +278,7 @@ public class JobsGTests
             Click("btn_enter");
             Assert.True(RunUntil(() => Open<ThreeKindomsLevelMediator>() != null && Find("btn_icon") != null), "the campaign's levels did not open");
             Assert.True(RunUntil(() => ShownTexts().Contains("虎牢关") && ShownTexts().Contains("长安")), "the chapter's levels are not shown");
+            Assert.Equal(("3/10", "1"), (Text("lbl_tiger_number"), Text("lbl_tiger_consumeNum")));   // tallies of the cap, one a fight
             Click("btn_icon");
             Assert.True(RunUntil(() => Open<ThreeKindomsLevelInfoMediator>() != null && Find("btn_sure") != null), "the level did not open");
             Click("btn_sure");
@@ -305,6 +307,7 @@ public class JobsGTests
         {
             Click("btn_m_countrywar");
             Assert.True(RunUntil(() => Open<CountryWarMediator>() != null && Find("cb_war_rank") != null), "the country war screen did not open");
+            Assert.Equal("每天20:00-21:00", Text("lbl_open_time"));
             Click("cb_war_rank");
             Assert.Equal(5, ((GetRankReqSendVo)server.WaitFor(318003).Vo).type);
             Assert.True(RunUntil(() => ShownTexts().Contains("孙权") && ShownTexts().Contains("曹操")), "the monarchs are not shown");
@@ -367,6 +370,7 @@ public class JobsGTests
         using (StandInServer server = SignIn(extra))
         {
             Assert.True(RunUntil(() => Open<BattleMediator>() != null && Find("btn_cheer") != null), "the country war battle did not open");
+            Assert.Equal("map_country", MapManager.Ins.currentMapJsonData.mapId);    // the country war's field
             Assert.True(((CButton)Find("btn_cheer")).GetEnable());
             Click("btn_cheer");
             Assert.Equal(101010, ((CheerReqSendVo)server.WaitFor(301035).Vo).sceneid);
