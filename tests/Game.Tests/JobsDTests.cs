@@ -156,6 +156,7 @@ public class JobsDTests
             Assert.True(RunUntil(() => Open<FiefBuildingMediator>() != null), "the fief did not open");
             Assert.NotNull(server.WaitFor(307065));    // the guards are refreshed
             Assert.Equal("720/小时", Text("lbl_out_perhour"));    // a civilian's office income counts
+            Assert.Equal("100/1000", Text("lbl_time"));    // the iron ore against its cap
             Assert.Contains("屯田", ShownTexts());
             Assert.Equal("开垦", Text("lbl_production"));
             Click("btn_production");
