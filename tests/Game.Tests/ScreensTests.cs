@@ -109,18 +109,6 @@ public partial class ScreensTests
         return list.Select(vo => vo.messageVo.sendText).ToList();
     }
 
-    // a config row the test needs, unless the loaded tables have that id (ConfigManager.Add adds rows to a table)
-    private static void EnsureConfig<T>(string table, int id, params string[] fieldValues) where T : BaseConfigVo
-    {
-        if (ConfigManager.Ins.Get<T>(id) != null)
-        {
-            return;
-        }
-        string[][] pairs = fieldValues.Select(fv => fv.Split(new[] { '=' }, 2)).ToArray();
-        ConfigManager.Ins.Add(table, "id," + string.Join(",", pairs.Select(pair => pair[0])) + "\n"
-            + id + "," + string.Join(",", pairs.Select(pair => "\"" + pair[1].Replace("\"", "\"\"") + "\"")));
-    }
-
     // the signed-in player (RoleMessageVo.UpdateInfo reads CurConfig 3221, the arena exp rate by level difference)
     private static void SignIn(int level = 1)
     {
