@@ -315,4 +315,21 @@ public class JobsFTests : IDisposable
             Assert.Equal(2, RoleData.Ins.GetCurRole().level);
         }
     }
+    // 58, its end: a role that has opened the merit (1013340) claims it (1013360), and the guide's last save carries 9999999
+    [Fact]
+    public void NewbieGuideEndsWithTheMeritClaimSavingItsLastStep()
+    {
+        string extra = "{ \"replies\": { " + Enter(Role(12).Replace("9999999", "1013340")) + @",
+            ""309015"": [ { ""protocol"": 309016, ""fields"": { ""merit"": { ""meritLevel"": 1, ""levelMerirt"": 100, ""canClaimCredit"": true } } } ],
+            ""309021"": [ { ""protocol"": 309022, ""fields"": { ""merit"": { ""meritLevel"": 1, ""levelMerirt"": 100, ""canClaimCredit"": false } } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_military");
+            Assert.True(RunUntil(() => Find("btn_claim_credit") != null), "the merit did not open");
+            Click("btn_claim_credit");
+            Assert.True(RunUntil(() => server.Received.Any(r => r.Vo is GuideOptSendVo opt && opt.type == 0 && opt.step == 9999999)), "the last save did not carry 9999999");
+            Assert.True(GuideMgr.Ins.IsGuideComplete());
+            Assert.Null(Open<GuideMediator>());
+        }
+    }
 }
