@@ -145,7 +145,7 @@ public class JobsATests
             Assert.True(RunUntil(() => Open<BuildingMediator>() != null), "the city did not open");
             Click("btn_building");
             Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no lack of silver");
-            Assert.Contains(ShownTexts(), t => t.Contains("需要500银币，银币不足"));
+            Assert.Contains(ShownTexts(), t => t.Contains("需要500银两，银两不足"));
             Assert.Null(server.WaitFor(303003, 300));
         }
     }
@@ -198,7 +198,7 @@ public class JobsATests
 
             Click("btn_process_event");
             Assert.Equal(1, ((CancelBuildEventSendVo)server.WaitFor(303013).Vo).buildId);
-            Assert.True(RunUntil(() => ShownTexts().Contains("商队留下了银币")), "no event tip");
+            Assert.True(RunUntil(() => ShownTexts().Contains("商队留下了银两")), "no event tip");
             Assert.True(RunUntil(() => Find("btn_process_event") == null), "the event stayed");
             Assert.Equal("5300", Text("lbl_coin_num"));
         }

@@ -38,14 +38,14 @@ public class JobsCTests
             Click("btn_backpack");
             Assert.True(RunUntil(() => Open<BagMediator>() != null), "the bag did not open");
             Assert.Equal("青铜宝箱", Text("lbl_item_name"));
-            Assert.Equal("打开可获得金币", Text("lbl_item_tip"));
+            Assert.Equal("打开可获得元宝", Text("lbl_item_tip"));
             Assert.Equal("2", Text("lbl_item_num"));
 
             Click("btn_use");
             OpenTreasureChestsReqSendVo open = (OpenTreasureChestsReqSendVo)server.WaitFor(317001).Vo;
             Assert.Equal(1060001, open.id);
             Assert.Equal(1, open.num);
-            Assert.True(RunUntil(() => ShownTexts().Contains("金币 + 500")), "no reward tip");
+            Assert.True(RunUntil(() => ShownTexts().Contains("元宝 + 500")), "no reward tip");
             Assert.Equal("1", Text("lbl_item_num"));
         }
     }
@@ -63,7 +63,7 @@ public class JobsCTests
             Click("btn_use");
             Assert.True(RunUntil(() => Open<BagSelectBoxRewardMediator>() != null), "the rewards to pick from did not open");
             IList<BaseComponentView> rewards = Find("spl_item").Items;
-            Assert.Equal(new[] { "金币", "银两", "粮草", "兵书" }, rewards.Select(r => r.panel.GetCom<CLabel>("(Label)lbl_box_name").Text));
+            Assert.Equal(new[] { "元宝", "银两", "粮草", "兵书" }, rewards.Select(r => r.panel.GetCom<CLabel>("(Label)lbl_box_name").Text));
             Assert.True(UICamera.Click(rewards[2].panel.GetCom("(Button)btn_select").Go));
             Click("btn_sure");
             OpenTreasureChestsReqSendVo open = (OpenTreasureChestsReqSendVo)server.WaitFor(317001).Vo;
@@ -170,7 +170,8 @@ public class JobsCTests
             Assert.True(RunUntil(() => Open<GuardMediator>() != null && Item("grid_guard", 1, "btn_general_award").Go.activeInHierarchy), "no awards to show");
             Assert.True(UICamera.Click(Item("grid_guard", 0, "btn_general_award").Go));
             Assert.True(RunUntil(() => Open<GuardAwardMediator>() != null), "关羽's awards did not open");
-            Assert.Equal("25", ItemTexts("spl_award", "lbl_item_num")[1]);    // the lord's exp, then merit: 10 an hour
+            Assert.NotEqual("0", ItemTexts("spl_award", "lbl_item_num")[0]);    // the lord's exp at the role's rate (100%)
+            Assert.Equal("25", ItemTexts("spl_award", "lbl_item_num")[1]);    // then merit: 10 an hour
             Assert.Equal(new[] { "1" }, ItemTexts("spl_award_probably", "lbl_item_num"));    // a chest after 2 hours
             Click("btn_close");
 
@@ -208,7 +209,7 @@ public class JobsCTests
             ReceiveEmailsSendVo take = (ReceiveEmailsSendVo)server.WaitFor(310005).Vo;
             Assert.Equal(1, take.type);
             Assert.Equal(9001, take.emailId);
-            Assert.True(RunUntil(() => ShownTexts().Contains("金币 + 200")), "no tip for the gold");
+            Assert.True(RunUntil(() => ShownTexts().Contains("元宝 + 200")), "no tip for the gold");
             Assert.Null(Find("btn_info_get"));
         }
     }

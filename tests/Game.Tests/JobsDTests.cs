@@ -229,7 +229,7 @@ public class JobsDTests
             Assert.True(RunUntil(() => Open<ActivityMediator>() != null), "the activities did not open");
             Assert.Equal("累计充值", Text("lbl_accumulate_Title"));
             Assert.Equal("活动期间累计充值可领奖励", Text("lbl_accumulate_tip"));
-            Assert.Equal("累计充值100金币", Text("lbl_tip"));
+            Assert.Equal("累计充值100元宝", Text("lbl_tip"));
             Assert.Equal("领取", Text("lbl_btn_name"));
             Click("btn_task_state");
             ReceiveAwardSendVo claim = (ReceiveAwardSendVo)server.WaitFor(311005).Vo;

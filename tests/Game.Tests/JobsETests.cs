@@ -357,7 +357,7 @@ public class JobsETests
         {
             Click("btn_014_FaceBook");
             Assert.True(RunUntil(() => Open<FaceBookMediator>() != null), "the Facebook screen did not open");
-            Assert.Equal("分享到Facebook即可获得50金币", Text("lbl_title"));
+            Assert.Equal("分享到Facebook即可获得50元宝", Text("lbl_title"));
 
             Click("btn_share");
             ReceiveAwardSendVo req = (ReceiveAwardSendVo)server.WaitFor(311005).Vo;

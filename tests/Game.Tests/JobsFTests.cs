@@ -66,7 +66,7 @@ public class JobsFTests : IDisposable
             Assert.Equal("4", Text("lbl_left_time"));
             Click("btn_Bg");
             Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no confirmation");
-            Assert.Contains("花费10元宝征收银两？", Text("lbl_content"));
+            Assert.Contains("花费10元宝征收？", Text("lbl_content"));
             Assert.Null(server.WaitFor(313003, 200));
             Click("btn_sure");
             Assert.Equal(1, ((StartSacrificeSendVo)server.WaitFor(313003).Vo).type);
@@ -325,7 +325,7 @@ public class JobsFTests : IDisposable
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_military");
-            Assert.True(RunUntil(() => Find("btn_claim_credit") != null), "the merit did not open");
+            Assert.True(RunUntil(() => Find("btn_claim_credit") != null && Find("btn_claim_credit").Go.GetComponent<UIButton>().isEnabled), "the merit is not claimable");
             Click("btn_claim_credit");
             Assert.True(RunUntil(() => server.Received.Any(r => r.Vo is GuideOptSendVo opt && opt.type == 0 && opt.step == 9999999)), "the last save did not carry 9999999");
             Assert.True(GuideMgr.Ins.IsGuideComplete());

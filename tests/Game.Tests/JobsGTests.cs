@@ -93,7 +93,7 @@ public class JobsGTests
             Assert.Equal(("+10", "+15", "100"), (Text("lbl_curAttact_num"), Text("lbl_nextAttact_num"), Text("lbl_item_num")));
             Click("btn_strength");
             Assert.True(RunUntil(() => Open<PopUpMediator>() != null), "no lack of silver");
-            Assert.Contains("需要100银币", Text("lbl_content"));
+            Assert.Contains("需要100银两", Text("lbl_content"));
             Assert.DoesNotContain(server.Received, request => request.Protocol == 329001);
         }
     }

@@ -97,11 +97,11 @@ public class JobsHTests
             Assert.True(RunUntil(() => Find("btn_achieve") != null), "the city has no achievement button");
             Click("btn_achieve");
             Assert.True(RunUntil(() => Open<AchieveMediator>() != null), "the achievements did not open");
-            Assert.Equal(("招兵买马", "5"), (Text("lbl_name"), Text("lbl_num")));
+            Assert.Equal(("初出茅庐", "5"), (Text("lbl_name"), Text("lbl_num")));
             Click("btn_getrewards");
             ReciveAchiveRewardReq sent = server.WaitFor(331001).Vo as ReciveAchiveRewardReq;
             Assert.Equal((1, 1), (sent.type, sent.taskID));
-            Assert.True(RunUntil(() => Text("lbl_name") == "招贤纳士"), "the next achievement is not shown");
+            Assert.True(RunUntil(() => Text("lbl_name") == "过关斩将"), "the next achievement is not shown");
             Assert.Equal(("10", "[fdc500]10[-][bebeb7]/20[-]"), (Text("lbl_num"), Text("lbl_progress")));
             Assert.Null(Find("go_got_rewards"));
         }

@@ -91,7 +91,7 @@ public static class Play
             + ", \"serverId\": 1, \"serverIndex\": 1, \"imageId\": 1, \"camp\": 1, \"coin\": " + coin + ", \"gold\": " + gold
             + ", \"food\": 3000, \"marble\": 200, \"ironOre\": " + ironOre + ", \"grain_capacity\": 10000, \"silver_capacity\": 10000,"
             + " \"marble_capacity\": 1000, \"createTime\": \"now\", \"vipLevel\": " + vipLevel + ", \"step\": 9999999,"
-            + " \"worldLevel\": " + worldLevel + more + " }";
+            + " \"worldLevel\": " + worldLevel + ", \"expTotalRate\": 100" + more + " }";
     }
 
     // the reply to entering the game (PlayerEnterSendVo 301001): that role in that scene, more adds fields of
