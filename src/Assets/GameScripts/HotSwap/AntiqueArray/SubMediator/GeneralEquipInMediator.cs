@@ -30,6 +30,7 @@ public class GeneralEquipInMediator : BaseMediator
     {
         GetCom();
         SetFix(129);
+        lbl_d_title.Text = Language.GetTextByLanguageId(737);
         btn_close.SetClickDelegate(Close);
     }
 

@@ -70,6 +70,7 @@ public class ComponentGeneralEquipInView : BaseComponentView
 		starArr[2] = sp_equip_star_03;
 		starArr[3] = sp_equip_star_04;
 		starArr[4] = sp_equip_star_05;
+		InitDefault();
 	}
 
 	private void InitDefault()
