@@ -75,6 +75,21 @@ public class JobsATests
         }
     }
 
+    // 6: the power tab lists each way to raise it, at a level-30 role's step: its level against the next ten, the team's count
+    [Fact]
+    public void PowerTabListsEachKindAtTheRolesStep()
+    {
+        using (StandInServer server = SignIn("{ \"replies\": { " + Enter(Role(30)) + " } }"))
+        {
+            Click("btn_player_portrait");
+            Assert.True(RunUntil(() => Open<PlayerInfoMediator>() != null), "the player's info did not open");
+            Click("btn_battleAdd");
+            Assert.Equal(new[] { "主公升级", "武将招募", "武将上阵", "宝石镶嵌", "装备打造", "装备强化", "武将忠诚", "战法提升" },
+                ItemTexts("spl_battleInfo_items", "lbl_player_name"));
+            Assert.Equal(new[] { "30/40", "0/3", "0/3", "0/3", "0/3", "0/3", "0/3", "0/4" }, ItemTexts("spl_battleInfo_items", "lbl_pb_num"));
+        }
+    }
+
     // 7: on the main screen a role push shows on the resource bar and the HUD; reaching a system's level shows its
     // opening notice, which a click on the mask dismisses
     [Fact]
@@ -311,6 +326,32 @@ public class JobsATests
             Assert.Equal("等级1", Text("lbl_strategic_info_desc"));
             Assert.Contains("+20", Text("lbl_current_attribute"));
             Assert.Contains("2/1", Text("lbl_lvlup_cost"));
+        }
+    }
+
+    // 12: a second tactic, the cavalry's first, shows its next level's bonus and rises to it
+    [Fact]
+    public void CavalryTacticShowsItsNextBonusAndRises()
+    {
+        string extra = @"{ ""replies"": { " + Enter(Role(20), @", ""items"": [ { ""itemid"": 1030101, ""itemNum"": 3 } ]") + @",
+            ""305003"": [ { ""protocol"": 305004, ""fields"": { ""strategics"": { ""type"": 121, ""strategicsId"": 12101, ""progress"": 0 },
+                ""resource"": { ""items"": [ { ""itemid"": 1030101, ""itemNum"": 2 } ] }, ""eventId"": 0, ""strategicsProps"": [] } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_m_general");
+            Click("btn_strategics");
+            Assert.True(RunUntil(() => Open<StrategicsMediator>() != null), "the tactics did not open");
+            Click("cb_cavalry");
+            Assert.True(RunUntil(() => Text("lbl_strategic_info_name") == "骑兵战法121"), "the cavalry tactic is not shown");
+            Assert.Contains("骑兵下马威：", Text("lbl_next_attribute"));
+            Assert.Contains("+5%", Text("lbl_next_attribute"));
+
+            Click("btn_lvlup");
+            Assert.Equal(121, ((StrategicsUpgradeSendVo)server.WaitFor(305003).Vo).strategicsType);
+            Assert.True(RunUntil(() => Text("lbl_strategic_info_desc") == "等级1"), "the tactic did not rise");
+            Assert.Equal("0/20", Text("lbl_strategics_exp"));
+            Assert.Contains("+5%", Text("lbl_current_attribute"));
+            Assert.Contains("+10%", Text("lbl_next_attribute"));
         }
     }
 }
