@@ -21,7 +21,7 @@ public class JobsFTests : IDisposable
     {
         Console.SetOut(stdout);
         Console.SetError(stderr);
-        foreach (string line in log.ToString().Split('\n').Where(l => (l.Contains("Error") || l.Contains("Exception") || l.StartsWith("   at ")) && !l.Contains("Unable to open archive") && !l.Contains("StrategicsConfigVo")).Take(100))
+        foreach (string line in log.ToString().Split('\n').Where(l => (l.Contains("Error") || l.Contains("Exception") || l.StartsWith("   at ")) && !l.Contains("Unable to open archive")).Take(100))
             output.WriteLine(line);
     }
 
