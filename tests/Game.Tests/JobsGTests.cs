@@ -222,6 +222,34 @@ public class JobsGTests
         }
     }
 
+    // the assistant's guide tab lists its groups and the first group's guides; the first guide's pointer leads through
+    // the generals menu to the team tab and its closing dialog
+    [Fact]
+    public void AssistantGuideLeadsThroughItsSteps()
+    {
+        using (StandInServer server = SignIn(@"{ ""replies"": { " + Enter(ROLE) + " } }"))
+        {
+            Click("btn_assistant");
+            Assert.True(RunUntil(() => Open<AssistantMediator>() != null && Find("cb_guide") != null), "the assistant screen did not open");
+            Click("cb_guide");
+            Assert.Equal(new[] { "武将", "内政", "征战" }, ItemTexts("spl_guide_left", "lbl_left_name"));
+            Assert.Equal("武将上阵", Text("lbl_right_title"));
+            Click("btn_right");
+            Assert.True(RunUntil(() => Open<AssistantGuideMediator>() != null), "the guide did not show");
+            Assert.Equal("点击武将菜单", Text("lbl_function_finger_explain"));
+            Click("btn_m_general");
+            Assert.Equal("点击武将", Text("lbl_function_finger_explain"));
+            Click("btn_general");
+            Assert.True(RunUntil(() => Open<GeneralTeamMediator>() != null), "the generals did not open");
+            Assert.Equal("点击队伍页签", Text("lbl_function_finger_explain"));
+            Click("cb_team");
+            Assert.Equal("在队伍中拖动武将即可上阵出战", Text("lbl_dialog_content"));
+            Click("btn_dialog_next");
+            Assert.Null(Find("go_dialog"));
+            Assert.Null(AssistantMgr.Ins.curConfigVo);
+        }
+    }
+
     // grain printing from the menu, the level-up tab: the player's print (5 of 攻击纹印·一) is selected with the next level
     // shown; levelling up sends the print and the count
     [Fact]
