@@ -6,7 +6,7 @@
 //     dotnet run --project stubs/Player [-- DATAFOLDER]        DATAFOLDER defaults to ./PlayerData
 // DATAFOLDER/Data is Application.dataPath, DATAFOLDER/PersistentData persistentDataPath (PlayerPrefs); the downloaded
 // config tables go to DATAFOLDER/persistent/ (BundleManager's desktop-player path). streamingAssetsPath is the package's
-// StreamingAssets beside this program (stubs/Player/StreamingAssets: the start screen's background, a blank).
+// StreamingAssets beside this program, copied from the game's StreamingAssets/ (battle maps, blank textures) and config/.
 //
 // Commands (one a line):
 //     show [WINDOW]         the open windows, bottom to top, and each object in them: kind, name, text / sprite /
