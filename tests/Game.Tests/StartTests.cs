@@ -86,7 +86,8 @@ public class StartTests
     }
 
     // sim mode (the start screen's 模拟模式): no server, the packaged tables load, and the sign-in screen's sim branch
-    // enters battlefield 1 and closes itself
+    // enters battlefield 1 and closes itself; the battle opens the general panel (TestMediator), and a general's click
+    // puts it on the field for the camp chosen (魏: the defending player at 14,9). One test: sim mode is entered once a run
     [Fact]
     public void SimModeEntersBattlefieldOneWithTheSignInClosed()
     {
@@ -99,6 +100,17 @@ public class StartTests
             Assert.True(RunUntil(() => Open<BattleMediator>() != null), "the battle did not open");
             Assert.Null(Open<LoginMediator>());
             Assert.Equal(1, Singleton<MapManager>.Ins.CurrentBattlefieldConfigVo.id);
+
+            Assert.NotNull(Open<TestMediator>());
+            Assert.Equal("周泰", Text("lbl_general_name"));
+            Click("cb_wei");
+            Click("btn_general");
+            Creature general = Assert.Single(Battlefield.Ins.GetListCreature());
+            Assert.Equal("周泰", general.creatureConfigVo.name);
+            Assert.Equal(EBattleCamp.player_def, general.eBattleCamp);
+            Assert.Equal(EGroupCamp.def, general.eGroupCamp);
+            Assert.InRange(general.bornPoint.x, 14 - 3, 14 + 3);
+            Assert.InRange(general.bornPoint.y, 9 - 3, 9 + 3);
         }
         finally
         {

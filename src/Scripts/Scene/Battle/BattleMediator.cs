@@ -229,6 +229,12 @@ public class BattleMediator : BaseMediator
         BattleFlagData.Ins.updateBattleMilitalyFlagDelegate += UpdateBattleMilitalyFlag;
         UpdateExpFlag(BattleMgr.Ins.curSceneId);
         UpdateMilitalyFlag(BattleMgr.Ins.curSceneId);
+
+        //模拟模式: 无服务器, 战场上的武将由测试面板放出
+        if (Game.Ins.isSim)
+        {
+            MediatorManager.Ins.GetBaseMediator<TestMediator>().Open();
+        }
     }
 
     public override void Close(CButton source = null)
