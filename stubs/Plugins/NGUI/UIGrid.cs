@@ -216,18 +216,18 @@ public class UIWrapContent : MonoBehaviour
         WrapContent();
     }
 
-    // Finds the panel and scroll view above; false if there are none.
+    // Finds the panel and scroll view above; false if there is no panel. With no scroll view (nothing scrolls the
+    // content) the children are still laid out and reported from the start, and never wrapped.
     protected bool CacheScrollView()
     {
         mTrans = transform;
         mPanel = NGUITools.FindInParents<UIPanel>(gameObject);
         mScroll = mPanel != null ? mPanel.GetComponent<UIScrollView>() : null;
-        if (mScroll == null)
+        if (mScroll != null)
         {
-            return false;
+            mHorizontal = mScroll.movement == UIScrollView.Movement.Horizontal;
         }
-        mHorizontal = mScroll.movement == UIScrollView.Movement.Horizontal;
-        return true;
+        return mPanel != null;
     }
 
     // Takes the children in order and lays them out from the start.
@@ -263,7 +263,7 @@ public class UIWrapContent : MonoBehaviour
     // Moves the children that scrolled out of one end of the panel to the other end.
     public virtual void WrapContent()
     {
-        if (mPanel == null || mTrans == null)
+        if (mScroll == null || mTrans == null)
         {
             return;
         }
