@@ -243,12 +243,14 @@ public class JobsGTests
         }
     }
 
-    // grain printing from the menu, the set tab: the weapon disc's empty slot opens the window to set a print, a locked
-    // slot past the disc's limit tells what opens it, and "fill all" asks the server to fill the disc
+    // grain printing from the menu, the set tab: the weapon disc's empty slot opens the window to set a print, which lists
+    // the player's prints with their counts and sets the one picked; a locked slot past the disc's limit tells what opens
+    // it, and "fill all" asks the server to fill the disc
     [Fact]
     public void GrainPrintSlotsOpenTheSetWindowOrTellWhyTheyAreLocked()
     {
-        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 } ],
+        string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 },
+            { ""grainPrintingId"": 120101, ""grainPrintingCount"": 3 } ],
             ""wheelDiscs"": [ { ""wheelDiscType"": 1, ""grainPrintsId"": [ 110101, 0, 0, -1, -1 ], ""limit"": 3 } ]") + " } }";
         using (StandInServer server = SignIn(extra))
         {
@@ -258,11 +260,18 @@ public class JobsGTests
             Assert.False(((ComponentSlotItem)slots[2]).set_grainprint_sprite.Go.activeSelf);    // the third slot is empty too
             Assert.True(UICamera.Click(((ComponentSlotItem)slots[1]).sprite_item_bg.Go));
             Assert.True(RunUntil(() => Open<ReplaceGrainPrintMediator>() != null), "the set window did not open");
-            Click("btn_close");
+            UnityEngine.PlayerLoop.Frame(FRAME);    // the list starts: it lays its rows out again
+            List<ComponentSetGrainPrintView> rows = Find("wrap_grain_print").Items.OfType<ComponentSetGrainPrintView>().Where(v => v.go.activeSelf).ToList();
+            Assert.Equal(new[] { "攻击纹印·一 5", "防御纹印·一 3" }, rows.Select(v => v.lbl_name.Text + " " + v.lbl_num.Text));
+            Assert.True(UICamera.Click(rows[1].set_grian_print.Go));
+            GrainPrintingOperateAllSendVo set = (GrainPrintingOperateAllSendVo)server.WaitFor(333003).Vo;
+            Assert.Equal((1, 1, 120101, 2), (set.operateType, set.lunPanType, set.grainPrintsId, set.slotId));
+            Assert.True(RunUntil(() => Open<ReplaceGrainPrintMediator>() == null), "the set window stayed open");
             Assert.True(UICamera.Click(((ComponentSlotItem)slots[3]).lock_sprite.Go));
             Assert.True(RunUntil(() => ShownTexts().Contains("需要紫色品质的武器才能解锁该纹印槽")), "no tip for the locked slot");
             Click("btn_set_onekey");
-            GrainPrintingOperateAllSendVo fill = (GrainPrintingOperateAllSendVo)server.WaitFor(333003).Vo;
+            Assert.True(RunUntil(() => server.Received.Count(r => r.Protocol == 333003) == 2), "fill all sent nothing");
+            GrainPrintingOperateAllSendVo fill = (GrainPrintingOperateAllSendVo)server.Received.Last(r => r.Protocol == 333003).Vo;
             Assert.Equal((3, 1), (fill.operateType, fill.lunPanType));
         }
     }
@@ -304,14 +313,17 @@ public class JobsGTests
     }
 
     // the country war screen from the menu, its siege ranking tab: asks for this week's camp ranking and shows each
-    // camp's monarch and wins
+    // camp's monarch and wins; the honour ranking tab lists the players the server sends
     [Fact]
     public void CountryWarRankingShowsTheCampsMonarchsAndWins()
     {
         string extra = @"{ ""replies"": { " + Enter(ROLE) + @",
             ""318003"": [ { ""protocol"": 318004, ""fields"": { ""type"": 5, ""ranklist"": [
                 { ""rank"": 0, ""camp"": 1, ""name"": ""曹操"", ""contrywarWinCount"": 7 },
-                { ""rank"": 1, ""camp"": 3, ""name"": ""孙权"", ""contrywarWinCount"": 4 } ] } } ] } }";
+                { ""rank"": 1, ""camp"": 3, ""name"": ""孙权"", ""contrywarWinCount"": 4 } ] } } ] },
+            ""pushes"": { ""honour"": [ { ""protocol"": 318004, ""fields"": { ""type"": 6, ""ranklist"": [
+                { ""rank"": 0, ""camp"": 2, ""name"": ""刘备"", ""contrywarDayIntegral"": 90 },
+                { ""rank"": 1, ""camp"": 1, ""name"": ""夏侯惇"", ""contrywarDayIntegral"": 60 } ] } } ] } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_m_countrywar");
@@ -321,6 +333,10 @@ public class JobsGTests
             Assert.Equal(5, ((GetRankReqSendVo)server.WaitFor(318003).Vo).type);
             Assert.True(RunUntil(() => ShownTexts().Contains("孙权") && ShownTexts().Contains("曹操")), "the monarchs are not shown");
             Assert.Contains("7", ShownTexts());
+            Click("cb_point_rank");
+            server.Push("honour");
+            Assert.True(RunUntil(() => ((CLabel)Item("go_uiwrapcontent", 1, "lbl_name")).Text == "夏侯惇"), "the honour ranking is empty");
+            Assert.Equal(("刘备", "90"), (((CLabel)Item("go_uiwrapcontent", 0, "lbl_name")).Text, ((CLabel)Item("go_uiwrapcontent", 0, "lbl_point")).Text));
         }
     }
 
