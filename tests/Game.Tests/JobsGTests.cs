@@ -260,6 +260,7 @@ public class JobsGTests
         {
             Click("btn_grainPrint");
             Assert.True(RunUntil(() => Open<GrainPrintingMediator>() != null && Find("cb_level_up") != null), "the grain printing screen did not open");
+            Assert.Equal(("一键卸下", "一键镶嵌"), (Text("lbl_install_onekey"), Text("lbl_set_onekey")));    // UnInstallOneKey, SetOneKey
             Click("cb_level_up");
             Assert.True(RunUntil(() => Find("btn_level_up") != null), "the level-up part is not shown");
             Assert.Equal("攻击纹印·一", Text("lbl_current_name"));
