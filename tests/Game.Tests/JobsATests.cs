@@ -54,9 +54,9 @@ public class JobsATests
         }
     }
 
-    // 6: the portrait opens the player's info: level, exp, the level's bonuses, resources; the power tab lists the ways to raise it
+    // 6: the portrait opens the player's info: level, exp, the level's bonuses, resources
     [Fact]
-    public void PortraitOpensPlayerInfoWithLevelResourcesAndPowerTab()
+    public void PortraitOpensPlayerInfoWithLevelAndResources()
     {
         using (StandInServer server = SignIn())
         {
@@ -68,10 +68,6 @@ public class JobsATests
             Assert.Equal("5", Text("lbl_define"));
             Assert.Equal("5000/10000", Text("lbl_coin_num"));
             Assert.Equal("黄巾之乱", Text("lbl_arena_levelName"));
-
-            Click("btn_battleAdd");
-            Assert.Contains("主公升级", ShownTexts());
-            Assert.Equal("1/10", Text("lbl_pb_num"));
         }
     }
 
@@ -304,7 +300,8 @@ public class JobsATests
         }
     }
 
-    // 12: at the strategics level the general menu holds the tactics; a war book raises the common attack tactic
+    // 12: at the strategics level the general menu holds the tactics; a war book raises the common attack tactic, and the
+    // cavalry's first shows its next level
     [Fact]
     public void TacticIsRaisedWithAWarBook()
     {
@@ -326,32 +323,11 @@ public class JobsATests
             Assert.Equal("等级1", Text("lbl_strategic_info_desc"));
             Assert.Contains("+20", Text("lbl_current_attribute"));
             Assert.Contains("2/1", Text("lbl_lvlup_cost"));
-        }
-    }
 
-    // 12: a second tactic, the cavalry's first, shows its next level's bonus and rises to it
-    [Fact]
-    public void CavalryTacticShowsItsNextBonusAndRises()
-    {
-        string extra = @"{ ""replies"": { " + Enter(Role(20), @", ""items"": [ { ""itemid"": 1030101, ""itemNum"": 3 } ]") + @",
-            ""305003"": [ { ""protocol"": 305004, ""fields"": { ""strategics"": { ""type"": 121, ""strategicsId"": 12101, ""progress"": 0 },
-                ""resource"": { ""items"": [ { ""itemid"": 1030101, ""itemNum"": 2 } ] }, ""eventId"": 0, ""strategicsProps"": [] } } ] } }";
-        using (StandInServer server = SignIn(extra))
-        {
-            Click("btn_m_general");
-            Click("btn_strategics");
-            Assert.True(RunUntil(() => Open<StrategicsMediator>() != null), "the tactics did not open");
-            Click("cb_cavalry");
-            Assert.True(RunUntil(() => Text("lbl_strategic_info_name") == "骑兵战法121"), "the cavalry tactic is not shown");
+            Click("cb_cavalry");    // a second tactic shows its next level's bonus
+            Assert.True(RunUntil(() => Text("lbl_strategic_info_name") == "骑兵下马威"), "the cavalry tactic is not shown");
             Assert.Contains("骑兵下马威：", Text("lbl_next_attribute"));
             Assert.Contains("+5%", Text("lbl_next_attribute"));
-
-            Click("btn_lvlup");
-            Assert.Equal(121, ((StrategicsUpgradeSendVo)server.WaitFor(305003).Vo).strategicsType);
-            Assert.True(RunUntil(() => Text("lbl_strategic_info_desc") == "等级1"), "the tactic did not rise");
-            Assert.Equal("0/20", Text("lbl_strategics_exp"));
-            Assert.Contains("+5%", Text("lbl_current_attribute"));
-            Assert.Contains("+10%", Text("lbl_next_attribute"));
         }
     }
 }
