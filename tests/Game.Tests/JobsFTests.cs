@@ -325,7 +325,7 @@ public class JobsFTests : IDisposable
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_military");
-            Assert.True(RunUntil(() => Find("btn_claim_credit") != null && Find("btn_claim_credit").Go.GetComponent<UIButton>().isEnabled), "the merit is not claimable");
+            Assert.True(RunUntil(() => Find("btn_claim_credit")?.Go.GetComponent<UIButton>().isEnabled == true), "the merit is not claimable");
             Click("btn_claim_credit");
             Assert.True(RunUntil(() => server.Received.Any(r => r.Vo is GuideOptSendVo opt && opt.type == 0 && opt.step == 9999999)), "the last save did not carry 9999999");
             Assert.True(GuideMgr.Ins.IsGuideComplete());
