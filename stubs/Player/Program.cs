@@ -6,7 +6,8 @@
 //     dotnet run --project stubs/Player [-- DATAFOLDER]        DATAFOLDER defaults to ./PlayerData
 // DATAFOLDER/Data is Application.dataPath, DATAFOLDER/PersistentData persistentDataPath (PlayerPrefs); the downloaded
 // config tables go to DATAFOLDER/persistent/ (BundleManager's desktop-player path). streamingAssetsPath is the package's
-// StreamingAssets beside this program, copied from the game's StreamingAssets/ (battle maps, blank textures) and config/.
+// StreamingAssets beside this program, copied from the game's StreamingAssets/ (battle maps, blank textures) and config/;
+// Resources.path its Resources beside this program, copied from the game's Resources/ (the behaviour trees).
 //
 // Commands (one a line):
 //     show [WINDOW]         the open windows, bottom to top, and each object in them: kind, name, text / sprite /
@@ -44,6 +45,7 @@ namespace Player
             Application.dataPath = Path.Combine(data, "Data");
             Application.persistentDataPath = Path.Combine(data, "PersistentData");
             Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+            Resources.path = Path.Combine(AppContext.BaseDirectory, "Resources");
             Directory.CreateDirectory(Application.persistentDataPath);
 
             GameObject go = new GameObject("Game");

@@ -48,6 +48,11 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
+        // An asset of this type that Resources finds saved as a text file gets the file's text here (Unity reads its
+        // serialized fields).
+        protected internal virtual void FromText(string text)
+        {
+        }
     }
 
     // A finished (or, for a scene, waiting-for-activation) load. Yield it from a coroutine to wait until isDone.
@@ -226,7 +231,8 @@ namespace UnityEngine
         }
 
         // TextAsset: the file <path>/<name>(.txt/.csv/.bytes/.json/.xml), or null. GameObject (no prefabs exist):
-        // a blank template named after the path's last part. Any other asset type: a blank one of that type.
+        // a blank template named after the path's last part. Any other asset type: a blank one of that type; a
+        // ScriptableObject with a file at the path reads the file's text.
         // The same object is returned for the same path and type, as Unity does.
         public static T Load<T>(string assetPath) where T : Object
         {
@@ -250,6 +256,11 @@ namespace UnityEngine
             else
             {
                 result = Blank<T>(assetPath);
+                string file = result is ScriptableObject ? FindFile(assetPath) : null;
+                if (file != null)
+                {
+                    ((ScriptableObject)(Object)result).FromText(TextAsset.FromFile(file).text);
+                }
             }
             if (result != null)
             {

@@ -67,6 +67,7 @@ public static class Play
         Application.dataPath = Path.Combine(data, "Data");
         Application.persistentDataPath = Path.Combine(data, "PersistentData");
         Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        Resources.path = Path.Combine(AppContext.BaseDirectory, "Resources");
     }
 
     // the start screen: the first Game of this process, or back to the start screen as the game's re-login does

@@ -1,9 +1,11 @@
 // Stand-in for the Behavior Designer runtime (BehaviorDesigner.Runtime, .Tasks): task base classes, and a BehaviorTree component that runs the tasks of its ExternalBehavior each frame while enabled.
 //
 // The task graph: an ExternalBehavior (in Unity a serialized asset) holds branches, each an ordered list of task
-// types, built with ExternalBehavior.AddBranch(typeof(ACondition), typeof(AnAction), ...). A tree given an
-// ExternalBehavior makes its own instance of every task (each task's public fields that name another task type
-// are wired to the tree's task of that type, as the editor links them) and, while enabled, runs them each frame:
+// types, built with ExternalBehavior.AddBranch(typeof(ACondition), typeof(AnAction), ...) or read by Resources.Load
+// from a text file: a line a branch, its task types' names (BehaviorDesigner.Runtime.Tasks) in order; # begins a
+// comment. A tree given an ExternalBehavior makes its own instance of every task (each task's public fields that name
+// another task type are wired to the task of that type in its own branch, else the tree's first, as the editor links
+// them) and, while enabled, runs them each frame:
 // the root tries the branches in order (a selector); a branch runs its tasks in order (a sequence): OnStart when a
 // task is entered, then OnUpdate; Failure ends the branch and the next is tried, Success goes on to the next task,
 // Running resumes that task (OnUpdate only) next frame. When the root finishes it starts again next frame.
@@ -66,9 +68,34 @@ namespace BehaviorDesigner.Runtime.Tasks
 namespace BehaviorDesigner.Runtime
 {
     // A task graph (see the top of this file).
-    public class ExternalBehavior : UnityEngine.Object
+    public class ExternalBehavior : ScriptableObject
     {
         internal readonly List<Type[]> branches = new List<Type[]>();
+
+        protected override void FromText(string text)
+        {
+            foreach (string line in text.Split('\n'))
+            {
+                string[] names = line.Split('#')[0].Split(new[] { ' ', '\t', '\r' }, StringSplitOptions.RemoveEmptyEntries);
+                if (names.Length == 0)
+                {
+                    continue;
+                }
+                Type[] types = new Type[names.Length];
+                for (int i = 0; i < names.Length; i++)
+                {
+                    foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    {
+                        types[i] = types[i] ?? a.GetType("BehaviorDesigner.Runtime.Tasks." + names[i]);
+                    }
+                    if (types[i] == null)
+                    {
+                        throw new ArgumentException(names[i] + " is not a task type");
+                    }
+                }
+                AddBranch(types);
+            }
+        }
 
         // Adds a branch: its tasks, run in order.
         public ExternalBehavior AddBranch(params Type[] taskTypes)
@@ -127,14 +154,17 @@ namespace BehaviorDesigner.Runtime
                     }
                     mBranches.Add(branch);
                 }
-                foreach (Task task in all)
+                foreach (Task[] branch in mBranches)
                 {
-                    Wire(task, all);
+                    foreach (Task task in branch)
+                    {
+                        Wire(task, branch, all);
+                    }
                 }
             }
         }
 
-        private static void Wire(Task task, List<Task> all)
+        private static void Wire(Task task, Task[] branch, List<Task> all)
         {
             foreach (FieldInfo f in task.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
@@ -142,14 +172,9 @@ namespace BehaviorDesigner.Runtime
                 {
                     continue;
                 }
-                foreach (Task other in all)
-                {
-                    if (other != task && f.FieldType.IsInstanceOfType(other))
-                    {
-                        f.SetValue(task, other);
-                        break;
-                    }
-                }
+                Task link = Array.Find(branch, other => other != task && f.FieldType.IsInstanceOfType(other))
+                    ?? all.Find(other => other != task && f.FieldType.IsInstanceOfType(other));
+                f.SetValue(task, link);
             }
         }
 

@@ -155,6 +155,7 @@ public class Battlefield : OneInstanceID
     {
         if (Game.Ins.isSim)
         {
+            Singleton<RefreshManager>.Ins.RefreshWallSim(6000001, EBattleCamp.wall, EGroupCamp.def);
         }
 
     }

@@ -23,6 +23,8 @@ public class RefreshManager : Singleton<RefreshManager>
     {
         Creature c = CreateWall(id, eBattleCamp, Battlefield.Ins.GetInstanceID());
         c.eGroupCamp = eGroupCamp;
+        ((CityWall)c).InitGroup();
+        BattleMgr.Ins.InitWall((CityWall)c);
     }
 
     public void RefreshCreature(SpriteMessageVo vo)

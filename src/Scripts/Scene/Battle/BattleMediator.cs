@@ -233,6 +233,7 @@ public class BattleMediator : BaseMediator
         //模拟模式: 无服务器, 战场上的武将由测试面板放出
         if (Game.Ins.isSim)
         {
+            Battlefield.Ins.InitWallSim();
             MediatorManager.Ins.GetBaseMediator<TestMediator>().Open();
         }
     }

@@ -160,7 +160,6 @@ public class Attack
             }
         }
         vo.damage = damage;
-        vo.damage = 2;
     }
 
     internal void Init(Creature creatureFire, SkillConfigVo skillConfigVo)
