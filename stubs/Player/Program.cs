@@ -13,7 +13,8 @@
 //                           value, and [hidden] when it is not active in the hierarchy; WINDOW: only the windows whose
 //                           name contains it (show Main: MainMediator)
 //     click NAME [N]        click the widget NAME (a button, a checkbox...) in the topmost open window that has an active
-//                           one; N picks the N-th widget of that name as "show" lists them (1 = first)
+//                           one: one frame runs with the mouse button down, then the click (NGUI's, on its release);
+//                           N picks the N-th widget of that name as "show" lists them (1 = first)
 //     type NAME TEXT        type TEXT into the input NAME (replacing its text)
 //     key KEY               press the key KEY (a KeyCode: F1) and run one frame, in which it is down
 //     mouse X Y             put the mouse at pixel X,Y of the 1280 x 720 screen (0,0 bottom left) for the clicks that
@@ -118,7 +119,7 @@ namespace Player
         }
 
         // n frames of FRAME seconds, each taking at least that long on the clock
-        static void Run(int n)
+        internal static void Run(int n)
         {
             Stopwatch clock = Stopwatch.StartNew();
             for (int i = 1; i <= n && !Application.isQuitting; i++)

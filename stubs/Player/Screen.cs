@@ -1,6 +1,6 @@
 // Stand-in for the player's screen and mouse: reads the open windows (BaseMediator.OpenList, bottom to top) and every
-// object in each window (the widgets its code looked up, the items and tips added to it), and clicks or types through
-// NGUI's UICamera.
+// object in each window (the widgets its code looked up, the items and tips added to it), and clicks (one frame with the
+// mouse button down, then NGUI's click) or types through NGUI's UICamera.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -48,6 +48,8 @@ namespace Player
             {
                 return "no " + name + " on the screen";
             }
+            Input.PressMouseButton(0);
+            Program.Run(1);
             return UICamera.Click(go) ? "clicked " + name : name + " can't be clicked (hidden or disabled)";
         }
 

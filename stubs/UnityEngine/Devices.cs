@@ -18,15 +18,21 @@ namespace UnityEngine
         F1 = 282,
     }
 
-    // No mouse: the mouse stays where the host player puts it (default 0,0) and no button goes down. A key goes down
-    // when the host presses it (PressKey between frames): GetKeyDown is true for it during the next frame only.
+    // The mouse stays where the host player puts it (default 0,0). A key or a mouse button goes down when the host
+    // presses it (PressKey, PressMouseButton between frames): GetKeyDown / GetMouseButtonDown is true for it during the
+    // next frame only. A host click runs that one frame with the button down, then NGUI's click (as on its release).
     public static class Input
     {
         static readonly Dictionary<KeyCode, int> s_DownFrame = new Dictionary<KeyCode, int>();
+        static readonly Dictionary<int, int> s_ButtonDownFrame = new Dictionary<int, int>();
 
         public static Vector3 mousePosition { get; set; }
 
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button)
+        {
+            int frame;
+            return s_ButtonDownFrame.TryGetValue(button, out frame) && frame == Time.frameCount;
+        }
 
         public static bool GetKeyDown(KeyCode key)
         {
@@ -38,6 +44,12 @@ namespace UnityEngine
         public static void PressKey(KeyCode key)
         {
             s_DownFrame[key] = Time.frameCount + 1;
+        }
+
+        // The host's part: the mouse button (0 left) goes down in the next frame.
+        public static void PressMouseButton(int button)
+        {
+            s_ButtonDownFrame[button] = Time.frameCount + 1;
         }
     }
 

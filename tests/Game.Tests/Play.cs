@@ -202,10 +202,13 @@ public static class Play
         return null;
     }
 
+    // as the player clicks: a frame with the mouse button down, then NGUI's click
     public static void Click(string name)
     {
         CGameObject com = Find(name);
         Assert.True(com != null, name + " is not on the screen");
+        Input.PressMouseButton(0);
+        PlayerLoop.Frame(FRAME);
         Assert.True(UICamera.Click(com.Go), name + " can't be clicked");
     }
 
