@@ -223,7 +223,8 @@ public class JobsGTests
     }
 
     // the assistant's guide tab lists its groups and the first group's guides; the first guide's pointer leads through
-    // the generals menu to the team tab and its closing dialog
+    // the generals menu to the team tab and its closing dialog; the taps on its steps leave its window open, one tap
+    // after its end closes it
     [Fact]
     public void AssistantGuideLeadsThroughItsSteps()
     {
@@ -238,15 +239,22 @@ public class JobsGTests
             Assert.True(RunUntil(() => Open<AssistantGuideMediator>() != null), "the guide did not show");
             Assert.Equal("点击武将菜单", Text("lbl_function_finger_explain"));
             Click("btn_m_general");
+            Wait(0.2f);    // the window checks a tap 0.1 s after it: a player taps the next step later
             Assert.Equal("点击武将", Text("lbl_function_finger_explain"));
             Click("btn_general");
+            Wait(0.2f);
             Assert.True(RunUntil(() => Open<GeneralTeamMediator>() != null), "the generals did not open");
             Assert.Equal("点击队伍页签", Text("lbl_function_finger_explain"));
             Click("cb_team");
+            Wait(0.2f);
             Assert.Equal("在队伍中拖动武将即可上阵出战", Text("lbl_dialog_content"));
             Click("btn_dialog_next");
             Assert.Null(Find("go_dialog"));
             Assert.Null(AssistantMgr.Ins.curConfigVo);
+            Wait(0.2f);
+            Assert.NotNull(Open<AssistantGuideMediator>());
+            Click("cb_general");
+            Assert.True(RunUntil(() => Open<AssistantGuideMediator>() == null), "the tap after the guide's end left its window open");
         }
     }
 

@@ -161,6 +161,13 @@ public static class Play
         return true;
     }
 
+    // frames of 1/30 s for that much game time: a player's pause between two taps
+    public static void Wait(float seconds)
+    {
+        float end = Time.time + seconds;
+        RunUntil(() => Time.time > end);
+    }
+
     public static T Open<T>() where T : BaseMediator
     {
         T bm = MediatorManager.Ins.GetBaseMediator<T>();
