@@ -162,6 +162,13 @@ public static class Play
         return true;
     }
 
+    // frames of 1/30 s for that much game time: a player's pause between two taps
+    public static void Wait(float seconds)
+    {
+        float end = Time.time + seconds;
+        RunUntil(() => Time.time > end);
+    }
+
     public static T Open<T>() where T : BaseMediator
     {
         T bm = MediatorManager.Ins.GetBaseMediator<T>();
@@ -203,10 +210,13 @@ public static class Play
         return null;
     }
 
+    // as the player clicks: a frame with the mouse button down, then NGUI's click
     public static void Click(string name)
     {
         CGameObject com = Find(name);
         Assert.True(com != null, name + " is not on the screen");
+        Input.PressMouseButton(0);
+        PlayerLoop.Frame(FRAME);
         Assert.True(UICamera.Click(com.Go), name + " can't be clicked");
     }
 
