@@ -308,12 +308,13 @@ public class JobsETests
     [Fact]
     public void ThreeDaysSignedClaimTheFirstAccumulatedRewardAndShowTheNext()
     {
-        // days 1-3 of this month signed: the first accumulated reward (SignAccumulate 0, 3 days) is ready, the next needs 7
+        // days 1-3 of this month signed: the first accumulated reward (SignAccumulate 0, 3 days) is ready, the next needs 7;
+        // the next one's gold, tapped, tells what the role holds (80)
         int month = DateTime.Now.Month * 100;
         string signed = "\"monthLoginmesssVo\": { \"hadSignDayList\": [" + (month + 1) + ", " + (month + 2) + ", " + (month + 3) + "],"
             + " \"dayReSignTimes\": 0, \"acSignRewardIndex\": 0 }";
         string claimed = "\"311011\": [ { \"protocol\": 311012, \"fields\": { \"awardId\": 1, \"resource\": { }, \"items\": [] } } ]";
-        using (StandInServer server = SignIn("{ \"replies\": { " + PlayerData(signed) + ", " + claimed + " } }"))
+        using (StandInServer server = SignIn("{ \"replies\": { " + Enter(Role(gold: 80)) + ", " + PlayerData(signed) + ", " + claimed + " } }"))
         {
             Click("btn_015_MonthLogin");
             Assert.True(RunUntil(() => Open<MonthLoginMediator>() != null), "the monthly sign-in did not open");
@@ -324,6 +325,9 @@ public class JobsETests
             Assert.True(RunUntil(() => Text("lbl_progress") == "[FDC500]3/7[-]"), "the next reward is not shown");
             Assert.Equal("100", Find("spl_accumulate_reward").Items[0].panel.GetCom<CLabel>("(Label)lbl_item_num").Text);
             Assert.Null(Find("btn_get_reward"));
+            Assert.True(UICamera.Click(Find("spl_accumulate_reward").Items[0].panel.GetCom("(Button)btn_item_border").Go));
+            Assert.True(RunUntil(() => Open<ItemInfoMediator>() != null), "the gold's tip did not open");
+            Assert.Equal(("元宝", "80"), (Text("lbl_item_name"), Text("lbl_item_num")));
         }
     }
 

@@ -149,7 +149,7 @@ public class BagData : BaseData
                 {
                     if (role != null)
                     {
-                        num = role.gold;
+                        num = role.coin;
                     }
                 }
                 else if (itemId == 1000003) //粮食

@@ -467,7 +467,7 @@ public class ComponentSelectedFlagDetailsView : BaseComponentView
 		if (itemConfigVo != null)
 		{
 			int num = 0;
-			if (itemConfigVo.useType == 0)
+			if (itemConfigVo.useType != (int)BagItemResourceType.NormalType)
 			{
 				int itemNum = (int)ItemManager.Ins.GetItemNum(itemId);
 				num = ((itemId != 0xF4242) ? itemNum : number);
