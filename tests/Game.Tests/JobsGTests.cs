@@ -273,14 +273,15 @@ public class JobsGTests
     }
 
     // grain printing from the menu, the set tab: the weapon disc's empty slot opens the window to set a print, which lists
-    // the player's prints with their counts and sets the one picked; a locked slot past the disc's limit tells what opens
-    // it, and "fill all" asks the server to fill the disc
+    // the player's prints with their counts and sets the one picked; a locked slot tells what opens it: the fourth, within
+    // the disc's limit, the lord's level (CurConfig 8303: 40), the fifth, past it, the weapon's quality; and "fill all" asks
+    // the server to fill the disc
     [Fact]
     public void GrainPrintSlotsOpenTheSetWindowOrTellWhyTheyAreLocked()
     {
         string extra = @"{ ""replies"": { " + Enter(ROLE, @", ""grainPrintings"": [ { ""grainPrintingId"": 110101, ""grainPrintingCount"": 5 },
             { ""grainPrintingId"": 120101, ""grainPrintingCount"": 3 } ],
-            ""wheelDiscs"": [ { ""wheelDiscType"": 1, ""grainPrintsId"": [ 110101, 0, 0, -1, -1 ], ""limit"": 3 } ]") + " } }";
+            ""wheelDiscs"": [ { ""wheelDiscType"": 1, ""grainPrintsId"": [ 110101, 0, 0, -1, -1 ], ""limit"": 4 } ]") + " } }";
         using (StandInServer server = SignIn(extra))
         {
             Click("btn_grainPrint");
@@ -296,8 +297,11 @@ public class JobsGTests
             GrainPrintingOperateAllSendVo set = (GrainPrintingOperateAllSendVo)server.WaitFor(333003).Vo;
             Assert.Equal((1, 1, 120101, 2), (set.operateType, set.lunPanType, set.grainPrintsId, set.slotId));
             Assert.True(RunUntil(() => Open<ReplaceGrainPrintMediator>() == null), "the set window stayed open");
+            Assert.Equal("40级", ((ComponentSlotItem)slots[3]).lbl_num.Text);
             Assert.True(UICamera.Click(((ComponentSlotItem)slots[3]).lock_sprite.Go));
-            Assert.True(RunUntil(() => ShownTexts().Contains("需要紫色品质的武器才能解锁该纹印槽")), "no tip for the locked slot");
+            Assert.True(RunUntil(() => ShownTexts().Contains("主公40级解锁该纹印槽")), "no lord level tip for the locked slot");
+            Assert.True(UICamera.Click(((ComponentSlotItem)slots[4]).lock_sprite.Go));
+            Assert.True(RunUntil(() => ShownTexts().Contains("需要橙色品质的武器才能解锁该纹印槽")), "no quality tip for the slot past the limit");
             Click("btn_set_onekey");
             Assert.True(RunUntil(() => server.Received.Count(r => r.Protocol == 333003) == 2), "fill all sent nothing");
             GrainPrintingOperateAllSendVo fill = (GrainPrintingOperateAllSendVo)server.Received.Last(r => r.Protocol == 333003).Vo;
