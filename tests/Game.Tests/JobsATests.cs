@@ -300,8 +300,9 @@ public class JobsATests
         }
     }
 
-    // 12: at the strategics level the general menu holds the tactics; a war book raises the common attack tactic, and the
-    // cavalry's first shows its next level
+    // 12: at the strategics level the general menu holds the tactics; a war book raises the common attack tactic; the
+    // common 运筹帷幄, 要地设伏 and 全军助威 each show a bonus of their own, not another tactic's (StrategicsData's names
+    // for the kinds), and the cavalry's first shows its next level
     [Fact]
     public void TacticIsRaisedWithAWarBook()
     {
@@ -323,6 +324,13 @@ public class JobsATests
             Assert.Equal("等级1", Text("lbl_strategic_info_desc"));
             Assert.Contains("+20", Text("lbl_current_attribute"));
             Assert.Contains("2/1", Text("lbl_lvlup_cost"));
+
+            foreach ((string tactic, string name, string bonus) in new[] { ("531", "运筹帷幄", "城防+5"), ("541", "要地设伏", "防守+20"), ("542", "全军助威", "攻击+20") })
+            {
+                Assert.True(UICamera.Click(Item("go_strategics_" + tactic, 0, "cb_strategics").Go));
+                Assert.True(RunUntil(() => Text("lbl_strategic_info_name") == name), name + " is not shown");
+                Assert.Equal("[bebeb7]" + bonus.Replace("+", "[2af00f]+"), Text("lbl_next_attribute"));
+            }
 
             Click("cb_cavalry");    // a second tactic shows its next level's bonus
             Assert.True(RunUntil(() => Text("lbl_strategic_info_name") == "骑兵下马威"), "the cavalry tactic is not shown");
