@@ -16,6 +16,17 @@ public class GeneralEquipSuitQualityMediator : BaseMediator
     private CLabel lbl_next_suit_def;
     private CLabel lbl_next_suit_hp;
     private CLabel lbl_explain;
+    private CLabel lbl_d_title;
+    private CLabel lbl_d_curlevel;
+    private CLabel lbl_d_arradd;
+    private CLabel lbl_d_atk;
+    private CLabel lbl_d_def;
+    private CLabel lbl_d_hp;
+    private CLabel lbl_d_nextlevel;
+    private CLabel lbl_d_nextadd;
+    private CLabel lbl_d_nextatk;
+    private CLabel lbl_d_nextdef;
+    private CLabel lbl_d_nexthp;
 
     public override void LoadWin()
     {
@@ -35,13 +46,43 @@ public class GeneralEquipSuitQualityMediator : BaseMediator
         lbl_next_suit_def = panel.GetCom("(Label)lbl_next_suit_def") as CLabel;
         lbl_next_suit_hp = panel.GetCom("(Label)lbl_next_suit_hp") as CLabel;
         lbl_explain = panel.GetCom("(Label)lbl_explain") as CLabel;
+        lbl_d_title = panel.GetCom("(Label)lbl_d_title") as CLabel;
+        lbl_d_curlevel = panel.GetCom("(Label)lbl_d_curlevel") as CLabel;
+        lbl_d_arradd = panel.GetCom("(Label)lbl_d_arradd") as CLabel;
+        lbl_d_atk = panel.GetCom("(Label)lbl_d_atk") as CLabel;
+        lbl_d_def = panel.GetCom("(Label)lbl_d_def") as CLabel;
+        lbl_d_hp = panel.GetCom("(Label)lbl_d_hp") as CLabel;
+        lbl_d_nextlevel = panel.GetCom("(Label)lbl_d_nextlevel") as CLabel;
+        lbl_d_nextadd = panel.GetCom("(Label)lbl_d_nextadd") as CLabel;
+        lbl_d_nextatk = panel.GetCom("(Label)lbl_d_nextatk") as CLabel;
+        lbl_d_nextdef = panel.GetCom("(Label)lbl_d_nextdef") as CLabel;
+        lbl_d_nexthp = panel.GetCom("(Label)lbl_d_nexthp") as CLabel;
     }
 
     protected override void Init()
     {
         GetCom();
         SetFix(134);
+        InitDefault();
         btn_close.SetClickDelegate(Close);
+    }
+
+    /// <summary>
+    /// 默认内容
+    /// </summary>
+    private void InitDefault()
+    {
+        lbl_d_title.Text = Language.GetTextByLanguageId(735);
+        lbl_d_curlevel.Text = Language.GetTextByLanguageId(733);
+        lbl_d_arradd.Text = Language.GetTextByLanguageId(1530);
+        lbl_d_atk.Text = Language.GetTextByLanguageId(671);
+        lbl_d_def.Text = Language.GetTextByLanguageId(672);
+        lbl_d_hp.Text = Language.GetTextByLanguageId(673);
+        lbl_d_nextlevel.Text = Language.GetTextByLanguageId(734);
+        lbl_d_nextadd.Text = Language.GetTextByLanguageId(1530);
+        lbl_d_nextatk.Text = Language.GetTextByLanguageId(671);
+        lbl_d_nextdef.Text = Language.GetTextByLanguageId(672);
+        lbl_d_nexthp.Text = Language.GetTextByLanguageId(673);
     }
 
     /// <summary>
