@@ -211,7 +211,7 @@ public class BundleManager {
             }
         }
         foreach (var loader in arrLoader) {
-            if (loader.vo != null && loader.vo.name == name) {
+            if (loader.vo != null && !loader.isRemove && loader.vo.name == name) {
                 return loader.vo;
             }
         }
