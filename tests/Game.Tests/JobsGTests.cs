@@ -272,7 +272,8 @@ public class JobsGTests
         }
     }
 
-    // grain printing from the menu, the set tab: the weapon disc's empty slot opens the window to set a print, which lists
+    // grain printing from the menu, the set tab: the weapon disc's bonuses read as Unity printed them (WheelDisc 1003's
+    // 0.15 as 15%); its empty slot opens the window to set a print, which lists
     // the player's prints with their counts and sets the one picked; a locked slot past the disc's limit tells what opens
     // it, and "fill all" asks the server to fill the disc
     [Fact]
@@ -285,6 +286,8 @@ public class JobsGTests
         {
             Click("btn_grainPrint");
             Assert.True(RunUntil(() => Open<GrainPrintingMediator>() != null && Find("scrollView_slot") != null), "the grain printing screen did not open");
+            Assert.Equal(new[] { "[bebeb7]属性加成：攻击+5%[-]", "[bebeb7]属性加成：攻击+10%[-]", "[bebeb7]属性加成：攻击+15%[-]" },
+                ItemTexts("scrollView_attribute", "lbl_add_desc"));
             IList<BaseComponentView> slots = Find("scrollView_slot").Items;
             Assert.False(((ComponentSlotItem)slots[2]).set_grainprint_sprite.Go.activeSelf);    // the third slot is empty too
             Assert.True(UICamera.Click(((ComponentSlotItem)slots[1]).sprite_item_bg.Go));

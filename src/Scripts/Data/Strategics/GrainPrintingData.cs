@@ -256,7 +256,7 @@ public class GrainPrintingData : BaseData
             }
             else if (attConfigVo.numtype == 2)
             {
-                sb.Append(attConfigVo.att_txt.Replace("%s", (delta * 100).ToString()));
+                sb.Append(attConfigVo.att_txt.Replace("%s", (delta * 100).ToString("G7")));
             }
             else
             {
