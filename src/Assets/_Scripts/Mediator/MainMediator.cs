@@ -325,7 +325,7 @@ public class MainMediator : BaseMediator {
 
             if (RoleData.Ins.GetCurRole().level >= Singleton<CurConfigManager>.Ins.ArenaExpRateOpenPlayerLevel) {
                 this.btn_arena.SetActive(true);
-                this.lbl_arena_exp_rate.Text = expRate * 100f + "%";
+                this.lbl_arena_exp_rate.Text = (expRate * 100f).ToString("G7") + "%";
                 if (expRate >= 1f) {
                     this.btn_arena.SetSpriteName("icon_zjm_0005_01");
                     this.lbl_arena_exp_rate.tf.GetComponent<UILabel>().gradientTop = Const.GetColor("feffce");

@@ -761,13 +761,13 @@ public class BuildingVo
             if (nextSubVo != null)
             {
                 AddAttribute(attributeList, Language.GetTextByLanguageId(305),
-                    (currentSubVo.reward_crit_rate1 * 100) + "%",
-                    (nextSubVo.reward_crit_rate1 * 100) + "%"); //任务暴击概率
+                    (currentSubVo.reward_crit_rate1 * 100).ToString("G7") + "%",
+                    (nextSubVo.reward_crit_rate1 * 100).ToString("G7") + "%"); //任务暴击概率
             }
             else
             {
                 AddAttribute(attributeList, Language.GetTextByLanguageId(305),
-                    (currentSubVo.reward_crit_rate1 * 100) + "%", null); //任务暴击概率
+                    (currentSubVo.reward_crit_rate1 * 100).ToString("G7") + "%", null); //任务暴击概率
             }
         }
         else if (type == EBuildingType.banquet) //演兵场

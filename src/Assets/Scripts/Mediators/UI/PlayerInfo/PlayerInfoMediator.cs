@@ -662,7 +662,7 @@ public class PlayerInfoMediator : BaseMediator
             }
 
             float _expInfoPer = _role.expRate * 100;
-            lbl_cur_result.Text = _expInfoPer + "%";
+            lbl_cur_result.Text = _expInfoPer.ToString("G7") + "%";
             if (_expInfoPer >= 100)
             {
                 lbl_cur_result.Color = Const.greenTextColor;

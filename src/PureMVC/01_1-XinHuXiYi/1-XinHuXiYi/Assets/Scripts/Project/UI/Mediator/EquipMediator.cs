@@ -1044,7 +1044,7 @@ public class EquipMediator : BaseMediator
 		{
 			rate = 100;
 		}
-		lbl_reinforce_success_rate.Text = rate + "%";
+		lbl_reinforce_success_rate.Text = rate.ToString("G7") + "%";
 	}
 
 	private void ShowStarUpInfo()
