@@ -12,7 +12,8 @@
 // Commands (one a line):
 //     show [WINDOW]         the open windows, bottom to top, and each object in them: kind, name, text / sprite /
 //                           value, and [hidden] when it is not active in the hierarchy; WINDOW: only the windows whose
-//                           name contains it (show Main: MainMediator)
+//                           name contains it (show Main: MainMediator); in a battle, last, the battlefield's creatures
+//                           (show Battlefield): name, uId, camp, cell, hp and max, dead
 //     click NAME [N]        click the widget NAME (a button, a checkbox...) in the topmost open window that has an active
 //                           one: one frame runs with the mouse button down, then the click (NGUI's, on its release);
 //                           N picks the N-th widget of that name as "show" lists them (1 = first)

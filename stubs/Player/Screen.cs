@@ -1,6 +1,6 @@
 // Stand-in for the player's screen and mouse: reads the open windows (BaseMediator.OpenList, bottom to top) and every
-// object in each window (the widgets its code looked up, the items and tips added to it), and clicks (one frame with the
-// mouse button down, then NGUI's click) or types through NGUI's UICamera.
+// object in each window (the widgets its code looked up, the items and tips added to it), in a battle the creatures on
+// the battlefield, and clicks (one frame with the mouse button down, then NGUI's click) or types through NGUI's UICamera.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -36,6 +36,18 @@ namespace Player
                 foreach (Widget w in Widgets(bm))
                 {
                     sb.Append(new string(' ', 2 + 2 * w.depth)).Append(Describe(w)).Append('\n');
+                }
+            }
+            if (MediatorManager.Ins.isBattle && (window == null || "Battlefield".IndexOf(window, System.StringComparison.OrdinalIgnoreCase) >= 0))
+            {
+                // the battle scene under the windows: each creature, its camp, cell and health
+                sb.Append("== Battlefield\n");
+                foreach (Creature c in Battlefield.Ins.GetListCreature())
+                {
+                    BoundAttribute hp = c.attributeGroup.GetBoundAttribute(ECreatureAttributeType.HEALTH);
+                    sb.Append("  ").Append(c.creatureConfigVo.name).Append(" uId:").Append(c.uId).Append("  ").Append(c.eBattleCamp)
+                        .Append("  cell ").Append(c.navInfo.currentPoint.x).Append(',').Append(c.navInfo.currentPoint.y)
+                        .Append("  hp ").Append(hp.Attribute).Append('/').Append(hp.Max).Append(c.IsAlive() ? "\n" : "  dead\n");
                 }
             }
             return sb.ToString();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using GameServer;
@@ -86,10 +87,12 @@ public class StartTests
     }
 
     // sim mode (the start screen's 模拟模式): no server, the packaged tables load, and the sign-in screen's sim branch
-    // enters battlefield 1 and closes itself; the battle opens the general panel (TestMediator), and a general's click
-    // puts it on the field for the camp chosen (魏: the defending player at 14,9). One test: sim mode is entered once a run
+    // enters battlefield 1, with the defenders' city wall, and closes itself; the battle opens the general panel
+    // (TestMediator), and a general's click puts it on the field for the camp chosen (蜀: the attackers at 19,27, 魏: the
+    // defenders at 14,9). Their behaviour trees (Resources/tree) run them: 赵云 alone goes for the wall, which shoots him;
+    // 周泰 comes out and the two fight until one falls. A restart (the SDK's logout) goes straight back to the battle
     [Fact]
-    public void SimModeEntersBattlefieldOneWithTheSignInClosed()
+    public void SimModeGeneralsFightItOutUnderTheWallAndARestartEntersAgain()
     {
         StartGame();
         try
@@ -100,23 +103,55 @@ public class StartTests
             Assert.True(RunUntil(() => Open<BattleMediator>() != null), "the battle did not open");
             Assert.Null(Open<LoginMediator>());
             Assert.Equal(1, Singleton<MapManager>.Ins.CurrentBattlefieldConfigVo.id);
+            Assert.Equal(EGroupCamp.def, Assert.IsType<CityWall>(Assert.Single(Battlefield.Ins.GetListCreature())).eGroupCamp);
 
             Assert.NotNull(Open<TestMediator>());
-            Assert.Equal("周泰", Text("lbl_general_name"));
+            List<ComponentHandbookView> generals = Find("spl_test").Items.OfType<ComponentHandbookView>().ToList();
+            Click("cb_shu");
+            Assert.True(UICamera.Click(generals.Single(v => v.leaderConfigVo.name == "赵云").btn_general.Go));
+            Creature zhao = Battlefield.Ins.GetListCreature().Single(c => c is Leader);
+            Assert.Equal(EBattleCamp.player_atk, zhao.eBattleCamp);
+            Assert.InRange(zhao.bornPoint.y, 27 - 3, 27 + 3);
+            int full = zhao.attributeGroup.GetAttribute(ECreatureAttributeType.HEALTH);
+            Assert.True(RunUntil(() => zhao.attributeGroup.GetAttribute(ECreatureAttributeType.HEALTH) < full), "the wall did not shoot");
+            Assert.InRange(zhao.navInfo.currentPoint.y, 12, 12 + 6);    // under the wall (row 12)
+
             Click("cb_wei");
             Click("btn_general");
-            Creature general = Assert.Single(Battlefield.Ins.GetListCreature());
-            Assert.Equal("周泰", general.creatureConfigVo.name);
-            Assert.Equal(EBattleCamp.player_def, general.eBattleCamp);
-            Assert.Equal(EGroupCamp.def, general.eGroupCamp);
-            Assert.InRange(general.bornPoint.x, 14 - 3, 14 + 3);
-            Assert.InRange(general.bornPoint.y, 9 - 3, 9 + 3);
+            Creature zhou = Battlefield.Ins.GetListCreature().Single(c => c is Leader && c != zhao);
+            Assert.Equal(("周泰", EGroupCamp.def), (zhou.creatureConfigVo.name, zhou.eGroupCamp));
+            Assert.True(RunUntil(() => !zhou.IsAlive() || !zhao.IsAlive(), 30), "nobody fell");
+            Assert.Equal(0, zhou.attributeGroup.GetAttribute(ECreatureAttributeType.HEALTH));
+            Assert.NotEqual(zhou.bornPoint, zhou.navInfo.currentPoint);
+            Assert.True(zhao.IsAlive());
+            Assert.InRange(zhao.attributeGroup.GetAttribute(ECreatureAttributeType.HEALTH), 1, full - 210);    // 周泰 struck back (210 a blow)
+
+            StartGame();
+            Assert.True(RunUntil(() => Open<TestMediator>() != null && Find("btn_general") != null), "sim mode did not enter again");
+            Assert.IsType<CityWall>(Assert.Single(Battlefield.Ins.GetListCreature()));
         }
         finally
         {
             Game.Ins.eServerID = EServerID.EDITOR;
             Game.Ins.SetSim(false);
         }
+    }
+
+    // a file asked for in the frame its loader finished it (the loader unloads a frame later) loads again and calls back,
+    // also after a restart's ReleaseAll: joined to the finished request it never did, and a restart in sim mode, whose
+    // start screen loads the tables at once, hung on the start screen
+    [Fact]
+    public void AFileAskedForAsItsLoaderFinishesItLoadsAgain()
+    {
+        StartGame();
+        string first = null;
+        string again = null;
+        BundleManager.Ins.LoadConfig("config/Achieve", (name, asset) => first = asset.ToString());
+        Assert.True(RunUntil(() => first != null), "the table did not load");
+        BundleManager.Ins.ReleaseAll(true);
+        BundleManager.Ins.LoadConfig("config/Achieve", (name, asset) => again = asset.ToString());
+        Assert.True(RunUntil(() => again != null), "the second load never called back");
+        Assert.Equal(first, again);
     }
 
     [Fact]

@@ -274,7 +274,6 @@ public class MemPoolManager : Singleton<MemPoolManager>
 
     private void InitExternalBehavior()
     {
-        if (Game.Ins.isSim)
         {
             SetAlwasExternalBehavior("PlayerMainSlg");
             SetAlwasExternalBehavior("MonsterMainSlg");
