@@ -172,9 +172,8 @@ namespace BehaviorDesigner.Runtime
                 {
                     continue;
                 }
-                Task link = Array.Find(branch, other => other != task && f.FieldType.IsInstanceOfType(other))
-                    ?? all.Find(other => other != task && f.FieldType.IsInstanceOfType(other));
-                f.SetValue(task, link);
+                Predicate<Task> fits = other => other != task && f.FieldType.IsInstanceOfType(other);
+                f.SetValue(task, Array.Find(branch, fits) ?? all.Find(fits));
             }
         }
 

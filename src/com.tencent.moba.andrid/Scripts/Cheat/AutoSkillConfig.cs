@@ -647,7 +647,7 @@ public class SkillUtil
         List<int> ret = new List<int>();
 
         if (!IsCd(c, c.creatureConfigVo.skillId) && IsReach(ConfigManager.Ins.Get<SkillConfigVo>(c.creatureConfigVo.skillId), dis))
-        ret.Add(c.creatureConfigVo.skillId);
+            ret.Add(c.creatureConfigVo.skillId);
 
         return ret;
     }
