@@ -36,6 +36,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 			}
 			else
 			{
+				time = 0;
 				c.PlayAnimatorFade(EAnimationName.Stun);
 			}
 		}
@@ -56,7 +57,6 @@ namespace BehaviorDesigner.Runtime.Tasks
 			{
 				Vector3 target = speedDir + c.Position;
 				c.Position = Vector3.MoveTowards(c.Position, target, 10 * deltaTime);
-				c.Position = c.Position + speedDir;
 			}
 
 			return TaskStatus.Running;
