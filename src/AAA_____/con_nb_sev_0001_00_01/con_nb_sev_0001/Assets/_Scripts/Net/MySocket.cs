@@ -159,14 +159,16 @@ namespace LANDETOR.Net
 
         private void StartReceive()
         {
-            socket.BeginReceive(buffer, 0, READ_BUFFER_SIZE, 0, ReceiveCallBack, null);
+            socket.BeginReceive(buffer, 0, READ_BUFFER_SIZE, 0, ReceiveCallBack, socket);
         }
 
         private void ReceiveCallBack(IAsyncResult ar)
         {
             try
             {
-                int temsize = socket.EndReceive(ar);
+                if (ar.AsyncState != socket)
+                    return;
+                int temsize = ((Socket)ar.AsyncState).EndReceive(ar);
                 if (temsize < 1)
                     throw new Exception("连接断开");
                 Combine(buffer, temsize);
@@ -174,6 +176,8 @@ namespace LANDETOR.Net
             }
             catch (Exception e)
             {
+                if (ar.AsyncState != socket)
+                    return;
                 OnError(ESocketError.read, " ReceiveCallBack:" + e);
             }
         }
@@ -242,11 +246,13 @@ namespace LANDETOR.Net
 
 
                     isSendException = true;
-                    socketAsyncEventArgs.SetBuffer(bytes, 0, bytes.Length);
+                    SocketAsyncEventArgs sendArgs = new SocketAsyncEventArgs();
+                    sendArgs.Completed += OnSend;
+                    sendArgs.SetBuffer(bytes, 0, bytes.Length);
                     // 不是异步结束，OnSend不会执行
-                    if (!socket.SendAsync(socketAsyncEventArgs))
+                    if (!socket.SendAsync(sendArgs))
                     {
-                        this.OnSend(this, socketAsyncEventArgs);
+                        this.OnSend(this, sendArgs);
                     }
                     SendBytes += bytes.Length;
                 }
