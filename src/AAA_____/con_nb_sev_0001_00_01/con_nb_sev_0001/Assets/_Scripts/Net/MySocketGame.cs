@@ -43,6 +43,11 @@ namespace LANDETOR.Net
                 {
                     MediatorManager.Ins.OpenSysPopUpMediatorOne(Singleton<Language>.Ins.connectGameError, ResInitMgr.Ins.RestartToServer, Singleton<Language>.Ins.sure);
                 }
+                else
+                {
+                    MediatorManager.Ins.OpenSysPopUpMediatorOne(Singleton<Language>.Ins.connectGameError, ResInitMgr.Ins.RestartToServer, Singleton<Language>.Ins.sure);
+                    MediatorManager.Ins.CloseConnectMediator();
+                }
             }
             else if (eSocketState == ESocketState.connected)
             {
