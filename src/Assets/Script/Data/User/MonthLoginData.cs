@@ -56,6 +56,7 @@ public class MonthLoginData : BaseData
     }
     public void InitDate()
     {
+        dicMonthLoginVo.Clear();
         DateTime now = DateTime.Now;
         int year = now.Year;
         int month = now.Month;
