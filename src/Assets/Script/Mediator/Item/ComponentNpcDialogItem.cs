@@ -87,6 +87,7 @@ public class NpcDialogMediator : BaseMediator
     {
         dialogList.Clear();
         dialogList.Add(dialog);
+        currentDialogIndex = 0;
         ShowDialog();
     }
 
@@ -94,6 +95,7 @@ public class NpcDialogMediator : BaseMediator
     {
         dialogList = list;
         dialogQuest = quest;
+        currentDialogIndex = 0;
         ShowDialog();
     }
 
