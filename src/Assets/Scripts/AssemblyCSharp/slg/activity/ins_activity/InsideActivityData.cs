@@ -199,7 +199,6 @@ public class InsideActivityData : BaseData
                 bool isHad = actVo.IsHadTaskIndex(tasks[i].taskId);
                 if (isHad)
                 {
-                    actVo.tasks[tasks[i].taskId] = tasks[i];
                     for (int j = 0; j < actVo.tasks.Count; j++)
                     {
                         if (actVo.tasks[j].taskId == tasks[i].taskId)
