@@ -218,5 +218,11 @@ namespace DG.Tweening
         {
             return t.isComplete;
         }
+
+        // Stops the tween where it stands; its OnComplete never comes.
+        public static void Kill(this Tween t)
+        {
+            t.isKilled = true;
+        }
     }
 }

@@ -183,6 +183,11 @@ public class MapManager : Singleton<MapManager>
     //视野转换类
     public void SetMapFocus(Vector2 focus, bool smooth = false, TweenCallback callback = null)
     {
+        if (focusTweener != null)
+        {
+            focusTweener.Kill();
+            focusTweener = null;
+        }
         if (smooth)
         {
             if ((focus - mapFocus).magnitude > 20)
