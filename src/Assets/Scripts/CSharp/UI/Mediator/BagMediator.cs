@@ -165,10 +165,10 @@ public class BagMediator : BaseMediator
     /// </summary>
     void UpdateUI(BagItemType type)
     {
+        List<BagItemVo> tempBagItemVoList = BagData.Ins.GetBagItemVoList(type);
         //打开的页面一样
         if (curBagItemType == type)
         {
-            List<BagItemVo> tempBagItemVoList = BagData.Ins.GetBagItemVoList(type);
             ShowSelectBatItemDetails(ref tempBagItemVoList);
             return;
         }
@@ -184,16 +184,15 @@ public class BagMediator : BaseMediator
             sp_select_prop.SetActive(false);
             sp_select_material.SetActive(true);
         }
+        //先隐藏所有物品
+        foreach (ComponentBagItem itemCs in dicBagItem.Values)
+        {
+            itemCs.SetActive(false);
+        }
         if (BagData.Ins.dic_bagItems.ContainsKey(type)) //包包里面含有的道具
         {
-            List<BagItemVo> tempBagItemVoList = BagData.Ins.GetBagItemVoList(type);
             if (tempBagItemVoList != null && tempBagItemVoList.Count > 0)
             {
-                //先隐藏所有物品
-                foreach (ComponentBagItem itemCs in dicBagItem.Values)
-                {
-                    itemCs.SetActive(false);
-                }
                 for (int i = 0; i < tempBagItemVoList.Count; i++)
                 {
                     if (dicBagItem.ContainsKey(tempBagItemVoList[i].itemId) && tempBagItemVoList[i].number > 0)
@@ -203,11 +202,11 @@ public class BagMediator : BaseMediator
                     }
                 }
             }
-            //选中的道具详情
-            ShowSelectBatItemDetails(ref tempBagItemVoList);
             //刷新物品列表的位置
             spl_item.Reposition(true);
         }
+        //选中的道具详情
+        ShowSelectBatItemDetails(ref tempBagItemVoList);
     }
 
 
