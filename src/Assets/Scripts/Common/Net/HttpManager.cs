@@ -11,6 +11,7 @@ namespace LANDETOR.Net
 		public int sequence=0;
 		public String sessionId=String.Empty;
         private Http htCur;
+        private Http htFailed;
 		public string Url;
 		public WaitDelegate waitDelegate;
 		public ErrorDelegate hostErrorDelegate;
@@ -59,7 +60,10 @@ namespace LANDETOR.Net
 						int statusCode = GameUtil.IntParse(statusArr[1]);
 						if (statusCode != 200) {
 							MediatorManager.Ins.OpenPopUpMediatorOne("netError"+statusCode,Retry,"retry",string.Empty);
+							htFailed=htCur;
+							htCur=null;
 							this.IsWait=false;
+							this.isWait=true;
 							return;
 						}
 					}
@@ -123,6 +127,10 @@ namespace LANDETOR.Net
         public void Retry()
         {
             IsWait = true;
+			if (htFailed != null) {
+				htCur = htFailed;
+				htFailed = null;
+			}
 			htCur.Retry();
 		}
         public void Get(Http ht)
