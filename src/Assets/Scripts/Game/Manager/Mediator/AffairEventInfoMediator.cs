@@ -194,7 +194,7 @@ public class AffairEventInfoMediator : BaseMediator
             if (type2 == 2 || type2 == 3)
             {
                 System.Random rd = new System.Random();
-                int pos = rd.Next(0, vo.reward_numList.Count - 1);
+                int pos = rd.Next(0, vo.reward_numList.Count);
                     AffairEventItemView item = spl_items.AddItem<AffairEventItemView>();
                     if (isStartEvent)
                     {
