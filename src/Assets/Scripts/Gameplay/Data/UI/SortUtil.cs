@@ -563,9 +563,9 @@ public class SortUtil {
         if (a != null && b != null && a.messageVo != null && b.messageVo != null) {
             RoleMessageVo role = RoleData.Ins.GetCurRole();
             if (role != null) {
-                if (role.camp == b.messageVo.camp) {
+                if (role.camp == b.messageVo.camp && role.camp != a.messageVo.camp) {
                     return 1;
-                } else if (role.camp == a.messageVo.camp) {
+                } else if (role.camp == a.messageVo.camp && role.camp != b.messageVo.camp) {
                     return -1;
                 }
             }
