@@ -65,6 +65,8 @@ public class DisplayManager : Singleton<DisplayManager>
                 path = PathUtil.GetCharRelativePath(data.res);
                 break;
         }
+
+        go = Singleton<MemPoolManager>.Ins.GetInstance(path);
         
         if (go == null)
         {
