@@ -174,7 +174,7 @@ public class ReceiveAwardReceive : BaseReceive
 			{
 				SilverTurntableData.Ins.curRewardItems = receiveMessageVo.items;
 			}
-			else if(activityVo.type != ActivityType.PeachSworn)
+			else if(activityVo.type != ActivityType.PeachSworn && activityVo.type != ActivityType.ThreeVisitGrassHouse)
 			{
 				bool hasGeneral = false;
 				foreach (ShowItemMessageVo item in receiveMessageVo.items)
