@@ -193,9 +193,9 @@ public class InsActivityInfoMessageVo : BaseMessageVo
 					{
 						for (int i = 0; i < acts.Count; i++)
 						{
-							if (i == 0 && int.Parse(acts[i].level) > 0)
+							if (i == 0 && GameUtil.IntParse(acts[i].level.Split(';')[0]) > 0)
 							{
-								openLevel = (int.Parse(acts[i].level) - 1) * 10 + 1;
+								openLevel = (GameUtil.IntParse(acts[i].level.Split(';')[0]) - 1) * 10 + 1;
 							}
 							List<int> lvlist = acts[i].GetLevelList();
 							for (int j = 0; j < lvlist.Count; j++)
@@ -475,6 +475,7 @@ public class Act_insideMessageVo : BaseMessageVo
 		string[] cost1all = cost1.Split(';');
 		foreach (string str in cost1all)
 		{
+			if (str == string.Empty) continue;
 			string[] chilPara = str.Split('|');
 			for (int i = 0; i < chilPara.Length; i++)
 			{
@@ -523,6 +524,7 @@ public class Act_insideMessageVo : BaseMessageVo
 		string[] cost1all = cost2.Split(';');
 		foreach (string str in cost1all)
 		{
+			if (str == string.Empty) continue;
 			string[] chilPara = str.Split('|');
 			for (int i = 0; i < chilPara.Length; i++)
 			{
