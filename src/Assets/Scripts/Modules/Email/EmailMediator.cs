@@ -193,7 +193,7 @@ public class EmailMediator : BaseMediator
         else
         {
             ComponentEmailView view = spl_email_list.AddItem<ComponentEmailView>();
-            view.go.name = "0";
+            view.go.name = "00";
             view.emailVo = EmailData.Ins.GetEmail(emailId);
             view.cb_email.SetGroup(checkboxList);
             view.cb_email.SetStateChange(EmailStateChange);
@@ -205,6 +205,10 @@ public class EmailMediator : BaseMediator
 
         foreach (ComponentEmailView item in dicEmailId_View.Values)
         {
+            if (item == dicEmailId_View[emailId])
+            {
+                continue;
+            }
             int idx = GameUtil.IntParse(item.go.name) + 1;
             string value = idx > 9 ? idx.ToString() : "0" + idx;
             item.go.name = value;
