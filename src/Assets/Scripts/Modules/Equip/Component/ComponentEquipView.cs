@@ -85,6 +85,12 @@ public class ComponentEquipView : BaseComponentView
     {
         curEquipVo = equipVo;
 
+        if (isNewEffect != null)
+        {
+            GameObject.Destroy(isNewEffect);
+            isNewEffect = null;
+        }
+
         if (equipVo == null)
         {
             return;
