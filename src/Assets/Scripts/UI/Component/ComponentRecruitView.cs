@@ -70,7 +70,7 @@ public class ComponentRecruitView : BaseComponentView
 		sp_acquire = panel.GetCom("(Sprite)sp_acquire") as CSprite;
 		sp_acquire_icon = panel.GetCom("(Sprite)sp_acquire_icon") as CSprite;
 		lbl_acquire = panel.GetCom("(Label)lbl_acquire") as CLabel;
-		label_advanced_recruit = panel.GetCom("(Label)lbl_acquire") as CLabel;
+		label_advanced_recruit = panel.GetCom("(Label)label_advanced_recruit") as CLabel;
 
     }
 
