@@ -50,6 +50,7 @@ public class BuildingTechnologyInfoMediator : BaseMediator {
         InitDefault();
 
         maskView.btn_mask.SetClickDelegate(Close);
+        btn_close.SetClickDelegate(Close);
         btn_technology_lvlup.SetClickDelegate(TechnologyLevelUpBtnClick);
     }
 
