@@ -22,8 +22,8 @@ public class BaseMessageVoCodec : BaseCodec {
         try {
             writer.WriteIntAndCompress((int)entity);
         }
-        catch { 
-            LogUtil.LogError_sys(String.Empty,false); 
+        catch (Exception e) { 
+            LogUtil.LogError_sys(e.ToString(),false); 
         }
     }
 
