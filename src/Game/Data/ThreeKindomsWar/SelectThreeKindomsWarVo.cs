@@ -54,15 +54,16 @@ public class SelectThreeKindomsWarVo
             InstanceWarConfigVo instanceConfig = ConfigManager.Ins.Get<InstanceWarConfigVo>(lastUnlockId);
             if (instanceConfig != null)
             {
-                curChapterId = ThreeKindomsWarData.Ins.GetChapterTypeBySceneID(instanceConfig.nextid);
+                int targetId = instanceConfig.nextid != 0 ? instanceConfig.nextid : lastUnlockId;
+                curChapterId = ThreeKindomsWarData.Ins.GetChapterTypeBySceneID(targetId);
                 if (curChapterId == 0)
                 {
                     curChapterId = instanceConfig.chapter_map;
                 }
                 if (ThreeKindomsWarData.Ins.dicThreekindomsWarVo.ContainsKey(curSelectWarId)
-                && ThreeKindomsWarData.Ins.dicThreekindomsWarVo[curSelectWarId].ContainsKey(curChapterId) && ThreeKindomsWarData.Ins.dicThreekindomsWarVo[curSelectWarId][curChapterId].ContainsKey(instanceConfig.nextid))
+                && ThreeKindomsWarData.Ins.dicThreekindomsWarVo[curSelectWarId].ContainsKey(curChapterId) && ThreeKindomsWarData.Ins.dicThreekindomsWarVo[curSelectWarId][curChapterId].ContainsKey(targetId))
                 {
-                    curThreeKindomsWarVo = ThreeKindomsWarData.Ins.dicThreekindomsWarVo[curSelectWarId][curChapterId][instanceConfig.nextid];
+                    curThreeKindomsWarVo = ThreeKindomsWarData.Ins.dicThreekindomsWarVo[curSelectWarId][curChapterId][targetId];
                 }
             }
         }
