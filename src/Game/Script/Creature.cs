@@ -28,6 +28,7 @@ public class Creature : AnimationEntity
 
     private bool isDynimic;
     private float startTime;
+    private Dictionary<SkinnedMeshRenderer, Material[]> forestSharedMaterials = new Dictionary<SkinnedMeshRenderer, Material[]>();
     #region 逻辑关键步骤
     public virtual void Init(CreatureConfigVo cfgVo, GameObject go)
     {
@@ -356,8 +357,9 @@ public class Creature : AnimationEntity
                 SkinnedMeshRenderer[] renderers = tf.GetComponentsInChildren<SkinnedMeshRenderer>();
                 foreach (SkinnedMeshRenderer smr in renderers)
                 {
-                    smr.sharedMaterial.shader = Singleton<ShaderManager>.Ins.alphaShade;
-                    foreach (Material material in smr.sharedMaterials)
+                    if (!forestSharedMaterials.ContainsKey(smr)) forestSharedMaterials[smr] = smr.sharedMaterials;
+                    smr.material.shader = Singleton<ShaderManager>.Ins.alphaShade;
+                    foreach (Material material in smr.materials)
                     {
                         material.SetFloat("_Alpha", 0.5f);
                     }
@@ -368,6 +370,12 @@ public class Creature : AnimationEntity
                 SkinnedMeshRenderer[] renderers = tf.GetComponentsInChildren<SkinnedMeshRenderer>();
                 foreach (SkinnedMeshRenderer smr in renderers)
                 {
+                    Material[] shared;
+                    if (forestSharedMaterials.TryGetValue(smr, out shared))
+                    {
+                        smr.sharedMaterials = shared;
+                        forestSharedMaterials.Remove(smr);
+                    }
                     foreach (Material material in smr.sharedMaterials)
                     {
                         material.SetFloat("_Alpha", 1f);
@@ -483,6 +491,7 @@ public class Creature : AnimationEntity
     public virtual void DoDead()
     {
         if (IsCreatureStateType(CreatureStateType.dead)) { return; }
+        ChangeFSM(CreatureStateType.dead);
         buffGroup.Release();
         effectGroup.Release();
         PlayAnimatorFade(EAnimationName.Death);
