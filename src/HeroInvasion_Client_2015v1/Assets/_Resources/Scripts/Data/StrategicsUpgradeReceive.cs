@@ -17,7 +17,9 @@ public class StrategicsUpgradeReceive : BaseReceive
 		StrategicsData.Ins.UpdateStrategics(strategicsUpgradeMessageVo.strategics);
 		StrategicsMediator strategicsMediator = MediatorManager.Ins.GetBaseMediator<StrategicsMediator>();
 		if (strategicsMediator.strategicsDetailsView != null) {
-			strategicsMediator.strategicsDetailsView.UpgradeResult(strategicsUpgradeMessageVo.strategics.type, strategicsUpgradeMessageVo.eventId, isLevelUp);
+			if (strategicsUpgradeMessageVo.strategics != null) {
+				strategicsMediator.strategicsDetailsView.UpgradeResult(strategicsUpgradeMessageVo.strategics.type, strategicsUpgradeMessageVo.eventId, isLevelUp);
+			}
 		}else {
 			LogUtil.LogError_sys("兵法详情对象strategicsDetailsView为空： " + strategicsMediator.strategicsDetailsView);
 		}
