@@ -61,7 +61,8 @@ public class Effect
             // 雷电残留特效延迟销毁
             if (Path == "shandiancanliu")
             {
-                TimerMgr.Ins.AddTimer((arg) => { GameObject.Destroy(go); },1.5f, TimerMgr.eTaskType.OneTime, 0, 0);
+                GameObject goDel = go;
+                TimerMgr.Ins.AddTimer((arg) => { GameObject.Destroy(goDel); },1.5f, TimerMgr.eTaskType.OneTime, 0, 0);
             }
             else
             {
