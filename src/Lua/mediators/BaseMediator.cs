@@ -27,6 +27,8 @@ public class BaseMediator
     private int mDepthOffset;
     //SetFix设置的层次(eMediatorDepth)
     private int fixDepth = -1;
+    //UnloadBigRes清掉的贴图, 下次打开时还原
+    private readonly Dictionary<UITexture, Texture> mBigRes = new Dictionary<UITexture, Texture>();
 
     public BaseMediator()
     {
@@ -119,6 +121,7 @@ public class BaseMediator
         {
             mIsOpen = true;
             panel.go.SetActive(true);
+            RestoreBigRes();
             listOpen.Add(this);
             MediatorManager.Ins.OpenWin(this);
         }
@@ -161,6 +164,7 @@ public class BaseMediator
         {
             Close();
         }
+        mBigRes.Clear();
         if (maskView != null)
         {
             maskView.panel.Dispose();
@@ -210,8 +214,24 @@ public class BaseMediator
     {
         foreach (UITexture texture in panel.go.GetComponentsInChildren<UITexture>(true))
         {
+            if (texture.mainTexture != null)
+            {
+                mBigRes[texture] = texture.mainTexture;
+            }
             texture.mainTexture = null;
         }
+    }
+
+    private void RestoreBigRes()
+    {
+        foreach (KeyValuePair<UITexture, Texture> kv in mBigRes)
+        {
+            if (kv.Key != null && kv.Key.mainTexture == null)
+            {
+                kv.Key.mainTexture = kv.Value;
+            }
+        }
+        mBigRes.Clear();
     }
 
     //引导用: 按名字取界面上的控件, 界面未加载时为null
