@@ -102,7 +102,11 @@ public class TradeData : BaseData
 				if (isCanTrade)
 				{
                     //FUN_309通商引导结束之后 才显示通商
-                    if (GuideMgr.Ins.IsGuideComplete())
+                    if (GetTradeingStateCityID() != 0)
+                    {
+                        dicTradeVo[townId].tradeState = TradeState.GrayState;
+                    }
+                    else if (GuideMgr.Ins.IsGuideComplete())
                     {
                         dicTradeVo[townId].tradeState = TradeState.CanTradeState;
                     }
@@ -179,6 +183,17 @@ public class TradeData : BaseData
 		if (dicTradeVo.ContainsKey(cityId))
 		{
 			dicTradeVo[cityId].tradeState = state;
+            //通商结束: 通商中置灰的城池恢复可通商
+            if (state != TradeState.IsTradeState && GetTradeingStateCityID() == 0)
+            {
+                foreach (TradeVo vo in dicTradeVo.Values)
+                {
+                    if (vo.tradeState == TradeState.GrayState)
+                    {
+                        vo.tradeState = TradeState.CanTradeState;
+                    }
+                }
+            }
             
             if (state == TradeState.IsTradeState)
             {
