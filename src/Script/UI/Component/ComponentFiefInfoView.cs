@@ -426,7 +426,7 @@ public class ComponentFiefInfoView : BaseComponentView
          if (roleInfor != null)
          {
              bool b = roleInfor.manorCityId != -1;
-             grid_reward_Icon.SetActive(b);
+             if (!b) grid_reward_Icon.SetActive(false);
              go_info_empty.SetActive(!b);
              TipsConfigVo tipsVo = ConfigManager.Ins.Get<TipsConfigVo>(319);
              if (tipsVo.text != null)
