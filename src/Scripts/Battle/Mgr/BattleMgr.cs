@@ -782,7 +782,7 @@ public class BattleMgr
     //删除野战中玩家射击的靶子
     private void DeletePlayerPositionFlag(FightRoleMessageVo fightRoleMessageVo)
     {
-        if (Ins.curSceneType != ESceneType.town)
+        if (Ins.curSceneType != ESceneType.town && Ins.curSceneType != ESceneType.instance && Ins.curSceneType != ESceneType.expedition)
         {
             return;
         }
