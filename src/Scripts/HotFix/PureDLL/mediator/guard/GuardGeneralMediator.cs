@@ -219,6 +219,7 @@ public class GuardGeneralMediator : BaseMediator
 
         selectGeneralVo = null;
         spl_general_list.ClearItem();
+        generalCheckboxList.Clear();
         viewList.Clear();
         foreach (GeneralVo vo in list)
         {
