@@ -124,7 +124,7 @@ public class AliianceMediator : BaseMediator
         dicTownArean_View.Clear();
         int[] townIds = new int[TOWN_NUM];
         List<TownConfigVo> systemList = ConfigManager.Ins.GetList<TownConfigVo>();
-        for (int i = 0; i < systemList.Count; i++)
+        for (int i = 0; i < townIds.Length; i++)
         {
             townIds[i] = systemList[i].id;
         }
