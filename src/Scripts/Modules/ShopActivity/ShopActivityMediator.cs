@@ -111,7 +111,8 @@ public class ShopActivityMediator : BaseMediator {
                 spl_items.Reposition();
 
                 int max = GameUtil.IntParse(curActVo.messageVo.curActInsideMessageVo.limit.Split('|')[1]);
-                if (max - curActVo.tasks[0].receiveProgress < 0f)
+                var progress = activityTaskList != null && activityTaskList.Count > 0 ? activityTaskList[0].receiveProgress : 0;
+                if (max - progress < 0f)
                 {
                     lbl_tip2.Text =
                         InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2",
@@ -121,7 +122,7 @@ public class ShopActivityMediator : BaseMediator {
                 {
                     lbl_tip2.Text =
                         InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2",
-                            (max - curActVo.tasks[0].receiveProgress).ToString());    
+                            (max - progress).ToString());    
                 }
                 
                 spl_items.Reposition();
