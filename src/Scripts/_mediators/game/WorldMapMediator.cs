@@ -88,7 +88,7 @@ public class WorldMapMediator : BaseMediator
         GetCom();
         SetFix(Layer.PopUI2);
         SetMaskActive(false);
-        for (int i = 0; i < TOWN_NUM; i++)
+        for (int i = 0; i < goList.Count; i++)
         {
             TownComponent sc = goList[i].AddItem<TownComponent>();
             dicTownId_View.Add(ModuleUtil.GetTownIdByName(goList[i].tf.name), sc);
@@ -723,7 +723,7 @@ public class WorldMapMediator : BaseMediator
                         if (type2 == 2 || type2 == 3)
                         {
                             System.Random ran = new System.Random();
-                            int n = ran.Next(0, evConfigVo.reward_numList.Count - 1);
+                            int n = ran.Next(0, evConfigVo.reward_numList.Count);
                             vo.rewardNumber = evConfigVo.reward_numList[n];
                         }
                     }
@@ -753,7 +753,7 @@ public class WorldMapMediator : BaseMediator
                         if (type2 == 2 || type2 == 3)
                         {
                             System.Random ran = new System.Random();
-                            int n = ran.Next(0, evConfigVo.reward_numList.Count - 1);
+                            int n = ran.Next(0, evConfigVo.reward_numList.Count);
                             vo.rewardNumber = evConfigVo.reward_numList[n];
                         }
                     }
@@ -1779,7 +1779,10 @@ public class WorldMapMediator : BaseMediator
         foreach (TownComponent vo in dicTownId_View.Values)
         {
             TownVo countryWarVo = WorldData.Ins.GetTown(vo.curCityId);
-            vo.UpdateCountryWar(countryWarVo.messageVo);
+            if (countryWarVo != null)
+            {
+                vo.UpdateCountryWar(countryWarVo.messageVo);
+            }
         }
     }
 
