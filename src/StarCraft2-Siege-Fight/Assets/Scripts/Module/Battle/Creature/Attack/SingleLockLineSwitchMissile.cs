@@ -70,7 +70,10 @@ public class SingleLockLineSwitchMissile : NavMissile
 
     void DoHurtVo(HurtVo vo)
     {
-        at.CalcHurtSim(vo);
+        if (Game.Ins.isSim)
+        {
+            at.CalcHurtSim(vo);
+        }
         HandleHurtVo(vo);
     }
 
