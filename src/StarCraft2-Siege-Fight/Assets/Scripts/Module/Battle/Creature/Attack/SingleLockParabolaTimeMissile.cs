@@ -49,6 +49,12 @@ public class SingleLockParabolaTimeMissile : NavMissile
             speed += 1;
         }
 
+        if (hurtVo.GetCreatureTar == null)
+        {
+            OnTargetDisappear("LockFlyMissileTime update cTar null");
+            return;
+        }
+
         Vector3 tar = GetTarPosition();
 
         float moveDis = Vector3.Distance(Position, tar);
