@@ -117,6 +117,7 @@ public class ArmyFlagActivityData: BaseData
         SortUtil.Sort(nextList);
 
         InsideActVo actVo = InsideActivityData.Ins.GetActivityByActType(ActivityType.ArmyFlag);
+        if (actVo == null) return nextList;
         if (actVo.messageVo != null && actVo.messageVo.dicActs != null)
         {
             int curActTab = 3500 + tab;
@@ -153,6 +154,7 @@ public class ArmyFlagActivityData: BaseData
         }
         SortUtil.Sort(nextList);
         InsideActVo actVo = InsideActivityData.Ins.GetActivityByActType(ActivityType.ArmyFlag);
+        if (actVo == null) return nextList;
         if (actVo.messageVo != null && actVo.messageVo.dicActs != null)
         {
             int curActTab = 3500 + tab;
