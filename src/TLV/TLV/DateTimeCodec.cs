@@ -23,7 +23,7 @@ namespace TLVCodec
         public override void Encode (object entity, TLVCodec.Writer writer) {
 	
             Int64 deltaEpoch = (javaEpoch.ToFileTimeUtc() - cshapeEpoch.ToFileTimeUtc()) / 10000;
-            Int64 jsTime = ((DateTime)entity).ToFileTime() / 10000 - deltaEpoch;
+            Int64 jsTime = (((DateTime)entity).ToUniversalTime().Ticks - cshapeEpoch.Ticks) / 10000 - deltaEpoch;
             writer.WriteLongAndCompress(jsTime);
         }
 
