@@ -97,6 +97,7 @@ public class InteralRefreshItemView : BaseComponentView {
                         }
                         else if (message.state == 0) {
                             btn_approve.SetActive(true);
+                            btn_approve.SetEnable(true);
                             sp_state_icon.SetActive(false);
                         }
                         else if (message.state == 1) {
