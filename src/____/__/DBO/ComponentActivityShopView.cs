@@ -167,7 +167,9 @@ public class ComponentActivityShopView : BaseComponentView
                                  {
                                  }, true, str2, Language.GetTextByLanguageId(63));
                             }
-                            else
+                        }
+                        else
+                        {
                             {
                                 BaseConfigVo configVo = IdSectionUtil.Ins.GetConfigVo(GameUtil.IntParse(array[0]));
                                 if(configVo is GrainPrintingConfigVo)
