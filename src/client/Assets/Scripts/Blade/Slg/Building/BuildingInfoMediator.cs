@@ -137,7 +137,7 @@ public class BuildingInfoMediator: BaseMediator
 
     private void UpgradeBtnClick(CButton source)
     {
-        if (currentBuildingVo != null)
+        if (currentBuildingVo != null && currentBuildingVo.nextSubConfigVo != null)
         {
             int targetConsumeId = currentBuildingVo.nextSubConfigVo.need_silver > 0 ? 1000002 : 1000004;
 
