@@ -152,7 +152,7 @@ public class VipMediator : BaseMediator
         RoleMessageVo tempRoleMessageVo = RoleData.Ins.GetCurRole();
         if (tempRoleMessageVo != null)
         {
-            if (tempRoleMessageVo.vipLevel != curUIVipId)
+            if (tempRoleMessageVo.vipLevel != curUIVipId || curUIVipId == 0)
             {
                 if (tempRoleMessageVo.vipLevel == 0)
                 {
