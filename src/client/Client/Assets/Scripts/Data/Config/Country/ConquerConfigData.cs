@@ -47,7 +47,7 @@ public class ConquerConfigVo : BaseConfigVo
         /*
          * 解析城市坐标
          */
-        citySplit = coordinate.Trim().Substring(1, coordinate.Length - 1).Split('|');
+        citySplit = coordinate.Trim().Substring(1).Split('|');
         positions = new Vector2[citySplit.Length];
         string[] positionSplit;
         for (int i = 0; i < citySplit.Length; i++)
