@@ -128,6 +128,7 @@ public class TransitionMediator : BaseMediator
     public override void Close(CButton source = null)
     {
         base.Close();
+        eTransitionMediatorType = ETransitionMediatorType.none;
         if (voidDelegate != null)
         {
             voidDelegate();
