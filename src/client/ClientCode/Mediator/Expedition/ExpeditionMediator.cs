@@ -189,6 +189,10 @@ public class ExpeditionMediator : BaseMediator
     //更新VS面板敌人
     private void UpdateExpedPlayers()
     {
+        foreach (ComponentExpeditionView item in dicExpeditionItem.Values)
+        {
+            item.SetActive(false);
+        }
         int i = 1;
         foreach (ExpedPlayerMessageVo expedPlayer in ExpeditionData.Ins.dicExpedPlayer_Vo.Values)
         {
