@@ -1489,7 +1489,7 @@ public class TeleportationToPosSkill : RegionSkill
 
         Creature target = this.at.CreatureTarMust;
         // 如果施放者或目标不存在了，则返回
-        if (!at.CreatureFire.IsAlive() || !target.IsAlive())
+        if (!at.CreatureFire.IsAlive() || target == null || !target.IsAlive())
         {
             BreakCast(false);
             return;
