@@ -114,10 +114,11 @@ public class WarBookActivityMediator : BaseMediator {
             spl_items.Reposition(true);
 
             int limit = GameUtil.IntParse(curActVo.messageVo.curActInsideMessageVo.limit.Split('|')[1]);
-            if (limit - curActVo.tasks[0].receiveProgress < 0) {
+            var progress = (taskMessageVoList != null && taskMessageVoList.Count > 0) ? taskMessageVoList[0].receiveProgress : 0;
+            if (limit - progress < 0) {
                 lbl_tip2.Text = InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2", "0");
             } else {
-                lbl_tip2.Text = InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2", (limit - curActVo.tasks[0].receiveProgress).ToString());
+                lbl_tip2.Text = InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2", (limit - progress).ToString());
             }
             spl_items.Reposition(true);
             lbl_title.Text = curActVo.messageVo.name;
