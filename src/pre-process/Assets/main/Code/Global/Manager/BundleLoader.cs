@@ -117,7 +117,7 @@ public class BundleLoader {
                 return (fileLoad == null);
             }
             else if (eLoadType == ELoadType.www) {
-                return HasError(wwwLoad);
+                return HasError(wwwLoad) || eLoadError == ELoadError.err_timeout;
             }
             return true;
         }
