@@ -310,9 +310,11 @@ public class BundleManager {
                 } else {
                     NullLoadDelegate(loader);
                 }
+            } else {
+                DisposeLoader(loader);
             }
         } else {
-            DisposeLoader(loader);    //卸载
+            ProcessError(loader);    //卸载
         }
     }
 
@@ -405,10 +407,10 @@ public class BundleManager {
 
     void NullLoadDelegate(BundleLoader loader) {
         LoadRequestVo vo = loader.vo;
+        DisposeLoader(loader);
         if (vo.loadDelegate != null) {
             vo.loadDelegate(vo.name, null);
         }
-        DisposeLoader(loader);
     }
 
     void Retry() {
