@@ -177,6 +177,23 @@ public class JobsETests
         }
     }
 
+    // the server's push of the offer's task (308015) puts it in place of the task the activity has
+    [Fact]
+    public void WarBookTaskPushReplacesTheOffersTask()
+    {
+        string tasks = "{ \"activityId\": 1101, \"tasks\": [ { \"taskId\": 1, \"progress\": 1, \"receiveProgress\": 0 } ] }";
+        string push = "\"pushes\": { \"bought\": [ { \"protocol\": 308015, \"socket\": \"game\", \"fields\": { \"activityId\": 1101,"
+            + " \"task\": [ { \"taskId\": 1, \"progress\": 0, \"receiveProgress\": 1 } ] } } ] }";
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(ShopAct(1101, 11, "勤修战备"), tasks) + " }, " + push + " }"))
+        {
+            Click("btn_007_HardWorkWarBook");
+            Assert.True(RunUntil(() => Open<WarBookActivityMediator>() != null), "the war-book activity did not open");
+            Assert.Equal("3", Text("lbl_left_time"));
+            server.Push("bought");
+            Assert.True(RunUntil(() => Text("lbl_left_time") == "2"), "the offer is not shown bought");
+        }
+    }
+
     // the army-flag activity whose tab 1 (act 3501) is of that kind (help: 2 unlocked with gold, 3 by a recharge), with
     // that task 350101
     static string ArmyFlag(int help, string task)
