@@ -60,6 +60,7 @@ public class GuardAwardMediator : BaseMediator
         SetFix(60);
 
         maskView.btn_mask.SetClickDelegate(Close);
+        btn_close.SetClickDelegate(Close);
 
         InitDefault();
     }
