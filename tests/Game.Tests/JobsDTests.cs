@@ -265,4 +265,25 @@ public class JobsDTests
             Assert.True(RunUntil(() => Text("lbl_state") == "领取福利"), "the visit did not come back");
         }
     }
+
+    // the same tier listed with the next (level "2;3") and its price list ending with ';' as documented: without an
+    // invitation a visit asks for the price of the first visit
+    [Fact]
+    public void ThreeVisitsWithoutAnInvitationAsksItsPrice()
+    {
+        string act = @"{ ""id"": 1, ""type"": 1, ""level"": ""2;3"", ""details1"": """", ""details2"": """", ""probability"": """", ""reward"": """", ""number"": """",
+            ""extra_probability"": """", ""extra_id"": """", ""extra_number"": """", ""cost1"": ""10|20;"", ""cost2"": """", ""cost3"": """", ""costtips"": """",
+            ""limit"": ""1|3"", ""limit_det"": """", ""nameChinese"": ""三顾茅庐"", ""textChinese"": """" }";
+        string script = "{ \"replies\": { " + EnterWithManor(100) + ", "
+            + PlayerData(@"""insActivityInfos"": [ { ""id"": 9101, ""actType"": 6, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""三顾茅庐"", ""acts"": [ " + act + " ] } ]",
+                @"[ { ""activityId"": 9101, ""otherData"": """", ""tasks"": [ { ""taskId"": 0, ""receiveProgress"": 1 } ] } ]") + " } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Click("btn_008_GrassHouse");
+            Assert.True(RunUntil(() => Open<ThreeVisitGrassHouseMediator>() != null), "the activity did not open");
+            Assert.Equal("0", Text("lbl_card_num"));
+            Click("btn_state");
+            Assert.True(RunUntil(() => ShownTexts().Any(t => t.Contains("是否花费20元宝寻访？"))), "no price asked");
+        }
+    }
 }
