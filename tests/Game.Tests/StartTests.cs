@@ -122,6 +122,7 @@ public class StartTests
             Assert.Equal(("周泰", EGroupCamp.def), (zhou.creatureConfigVo.name, zhou.eGroupCamp));
             Assert.True(RunUntil(() => !zhou.IsAlive() || !zhao.IsAlive(), 30), "nobody fell");
             Assert.Equal(0, zhou.attributeGroup.GetAttribute(ECreatureAttributeType.HEALTH));
+            Assert.True(zhou.IsCreatureStateType(CreatureStateType.dead));    // dead at once: a further blow plays no second death
             Assert.NotEqual(zhou.bornPoint, zhou.navInfo.currentPoint);
             Assert.True(zhao.IsAlive());
             Assert.InRange(zhao.attributeGroup.GetAttribute(ECreatureAttributeType.HEALTH), 1, full - 210);    // 周泰 struck back (210 a blow)
