@@ -215,6 +215,27 @@ public class JobsDTests
         }
     }
 
+    // a caravan out to 许昌 greys out 成都's trade; 成都 offering trade again (308037) leaves it greyed out
+    [Fact]
+    public void TradeOfferedAgainDuringATradeStaysGreyedOut()
+    {
+        string script = "{ \"replies\": { " + EnterWithManor(100, "[ { \"buildingid\": 12, \"level\": 2 } ]") + ", "
+            + PlayerData(TOWNS + ", \"tradecitys\": [ 101010, 201010 ], \"tradeQueue\": { \"size\": 0 }") + @",
+            ""309005"": [ { ""protocol"": 309006, ""fields"": { ""city"": 101010 } } ] },
+            ""pushes"": { ""offer"": [ { ""protocol"": 308037, ""fields"": { ""city"": 201010, ""canTrade"": true } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Assert.True(RunUntil(() => Town(201010) != null && Town(201010).btn_bussiness.Go.activeSelf), "no trade on the town");
+            Assert.True(UICamera.Click(Town(101010).btn_bussiness.Go));
+            Assert.Equal(101010, ((ReceiveTradeReqSendVo)server.WaitFor(309005).Vo).cityid);
+            Assert.False(Town(201010).btn_bussiness.GetEnable());
+            server.Push("offer");
+            Assert.False(RunUntil(() => Town(201010).btn_bussiness.GetEnable(), 1f), "a second trade is offered");
+            Assert.False(UICamera.Click(Town(201010).btn_bussiness.Go));
+            Assert.Equal(1, server.Received.Count(r => r.Protocol == 309005));
+        }
+    }
+
     [Fact]
     public void ActivityTaskRewardIsClaimed()
     {
