@@ -154,6 +154,19 @@ public class JobsETests
         }
     }
 
+    // the shop activity before the first buy (no task yet): all the day's buys are left
+    [Fact]
+    public void ShopActivityBeforeAnyBuyShowsTheBuysLeft()
+    {
+        string act = ShopAct(1201, 12, "百宝商行").Replace("\"limit_det\": \"\"", "\"limit_det\": \"1|3010\"");
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, "") + " } }"))
+        {
+            Click("btn_006_GemTroops");
+            Assert.True(RunUntil(() => Open<ShopActivityMediator>() != null), "the shop activity did not open");
+            Assert.Equal("每1日限购，今日剩余10次", Text("lbl_tip2"));
+        }
+    }
+
     [Fact]
     public void WarBookFreeOfferIsClaimedWithoutConfirmation()
     {
