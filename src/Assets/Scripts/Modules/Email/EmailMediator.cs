@@ -152,6 +152,7 @@ public class EmailMediator : BaseMediator
         curSelectEmailId = 0;
         go_info_read.SetActive(false);
         spl_email_list.ClearItem();
+        checkboxList.Clear();
         dicEmailId_View.Clear();
         List<EmailVo> emailList = EmailData.Ins.GetEmailList();
 
