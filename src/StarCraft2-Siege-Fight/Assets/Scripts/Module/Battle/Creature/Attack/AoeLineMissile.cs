@@ -52,7 +52,10 @@ public class AoeLineMissile : NavMissile
 
     void DoHurtVo(HurtVo vo)
     {
-        at.CalcHurtSim(vo);
+        if (Game.Ins.isSim)
+        {
+            at.CalcHurtSim(vo);
+        }
         HandleHurtVo(vo);
     }
 
