@@ -137,6 +137,29 @@ public class JobsDTests
         }
     }
 
+    // at the gather's working time the leader (天子) approves the applicants: one who joins ahead of an approved one
+    // (a lower order) takes that one's row, and its approve button works
+    [Fact]
+    public void AffairGatherLeaderApprovesAnApplicantWhoJoinsAhead()
+    {
+        string script = "{ \"replies\": { " + Enter(Role(more: ", \"officialPosition\": 1")) + @",
+            ""307043"": [ { ""protocol"": 307044, ""fields"": { ""state"": 2, ""gatherType"": 10, ""stateChangedTime"": ""now"" } } ],
+            ""307045"": [ { ""protocol"": 307046, ""fields"": { ""resourceCount"": 5, ""infos"": [
+                { ""roleId"": 30001, ""order"": 2, ""office"": 6, ""name"": ""张辽"", ""state"": 1 } ] } } ] },
+            ""pushes"": { ""join"": [ { ""protocol"": 308004, ""fields"": { ""resourceCount"": 5, ""gaGatherInfo"":
+                { ""roleId"": 30002, ""order"": 1, ""office"": 6, ""name"": ""许褚"", ""state"": 0 } } } ] } }";
+        using (StandInServer server = SignIn(script))
+        {
+            Assert.True(RunUntil(() => Find("btn_integer_refresh") != null && Text("lbl_refresh_name") == "大丰收"), "no gather on the world map");
+            Click("btn_integer_refresh");
+            Assert.True(RunUntil(() => Open<InteralRefreshMediator>() != null && ItemTexts("spl_build_items", "lbl_item_text").Count == 1), "no applicants");
+            server.Push("join");
+            Assert.True(RunUntil(() => ItemTexts("spl_build_items", "lbl_item_text").SequenceEqual(new[] { "许褚", "张辽" })), "the applicant did not join");
+            Assert.True(UICamera.Click(Item("spl_build_items", 0, "btn_approve").Go), "the approve button can't be clicked");
+            Assert.Equal(30002, ((ApprovalGAGatherApplySendVo)server.WaitFor(307047).Vo).roleId);
+        }
+    }
+
     // entering the game (301001) as a level-16 civilian (the fief opens at 16) whose manor is 宛城, with that much iron ore
     static string EnterWithManor(int ironOre, string builds = "[]", string items = "[]")
     {
