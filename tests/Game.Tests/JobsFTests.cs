@@ -192,6 +192,25 @@ public class JobsFTests : IDisposable
         }
     }
 
+    // a new batch of fewer targets: the target it leaves out is no longer shown
+    [Fact]
+    public void ExpeditionNewBatchHidesTheTargetsItLeavesOut()
+    {
+        string sunquan = @"{ ""name"": ""孙权"", ""level"": 20, ""fp"": 3000, ""roleid"": 30001, ""serverid"": 1, ""camp"": 3, ""challStartTime"": ""now"" }";
+        string liubei = sunquan.Replace("孙权", "刘备").Replace("30001", "30002");
+        string extra = "{ \"pushes\": { \"batch\": [ { \"protocol\": 315002, \"fields\": { \"players\": [ " + sunquan + " ] } } ] }, \"replies\": { "
+            + Enter(Role(22)) + ", " + PlayerData(@"""ei"": { ""canexpedcount"": 1, ""maxProgress"": 100, ""state"": 0, ""refreshTime"": ""now"", ""stateChangeTime"": ""now"" }")
+            + ", \"315001\": [ { \"protocol\": 315002, \"fields\": { \"players\": [ " + sunquan + ", " + liubei + " ] } } ] } }";
+        using (StandInServer server = SignIn(extra))
+        {
+            Click("btn_expedition");
+            Assert.True(RunUntil(() => Open<ExpeditionMediator>() != null && ShownTexts().Any(t => t.Contains("刘备"))), "the targets are not shown");
+            server.Push("batch");
+            Assert.True(RunUntil(() => !ShownTexts().Any(t => t.Contains("刘备"))), "the target left out is still shown");
+            Assert.Contains(ShownTexts(), t => t.Contains("孙权"));
+        }
+    }
+
     // challenged on an expedition with 2 wins, the player refuses: asked first with the progress it costs (Expedition.ab
     // row 2), the retreat goes to the server and the challenge closes
     [Fact]
