@@ -207,6 +207,19 @@ public class JobsETests
         }
     }
 
+    // no task of the activity yet (the server sends none before the first claim): the tip shows the buys left
+    [Fact]
+    public void WarBookWithNoTaskYetShowsTheBuysLeft()
+    {
+        string act = ShopAct(1101, 11, "勤修战备").Replace("\"limit_det\": \"\"", "\"limit_det\": \"1|3010\"");
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, "") + " } }"))
+        {
+            Click("btn_007_HardWorkWarBook");
+            Assert.True(RunUntil(() => Open<WarBookActivityMediator>() != null), "the war-book activity did not open");
+            Assert.Equal("每1日限购，今日剩余10次", Text("lbl_tip2"));
+        }
+    }
+
     // the army-flag activity whose tab 1 (act 3501) is of that kind (help: 2 unlocked with gold, 3 by a recharge), with
     // that task 350101
     static string ArmyFlag(int help, string task)
