@@ -155,6 +155,18 @@ public class StartTests
         Assert.Equal(first, again);
     }
 
+    // a texture the build does not ship (the login screen's) calls back with no asset, as its callers expect
+    [Fact]
+    public void AMissingLocalFileCallsBackWithNoAsset()
+    {
+        StartGame();
+        bool called = false;
+        UnityEngine.Object got = null;
+        BundleManager.Ins.LoadTexture("texture/vest/login", (name, asset) => { called = true; got = asset; });
+        Assert.True(RunUntil(() => called), "the load never called back");
+        Assert.Null(got);
+    }
+
     [Fact]
     public void ServerTimeRunsOnFromTheLastMessageAndMidnightCallsTheDayDelegateOnce()
     {
