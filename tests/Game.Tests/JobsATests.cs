@@ -5,7 +5,7 @@ using GameServer;
 using Xunit;
 using static Play;
 
-// Jobs of helper A: the role, the player's info, the main screen, buildings, building events, technology, gems,
+// The role, the player's info, the main screen, buildings, building events, technology, gems,
 // strategics; each through the screens a player uses, against the stand-in server.
 [Collection("Game")]
 public class JobsATests
@@ -27,7 +27,7 @@ public class JobsATests
         return null;
     }
 
-    // 5: the server pushes the role up one level at a time from 1 to 6: each time the main screen shows the level and
+    // the server pushes the role up one level at a time from 1 to 6: each time the main screen shows the level and
     // the next level's exp, and the level-up window the old and new bonuses and the level's reward (gold, and silver at 5)
     [Fact]
     public void RoleLevelUpPushesShowTheNewLevelAndTheLevelUpWindowEachTime()
@@ -54,7 +54,7 @@ public class JobsATests
         }
     }
 
-    // 6: the portrait opens the player's info: level, exp, the level's bonuses, resources
+    // the portrait opens the player's info: level, exp, the level's bonuses, resources
     [Fact]
     public void PortraitOpensPlayerInfoWithLevelAndResources()
     {
@@ -71,7 +71,7 @@ public class JobsATests
         }
     }
 
-    // 6: the power tab lists each way to raise it, at a level-30 role's step: its level against the next ten, the team's count
+    // the power tab lists each way to raise it, at a level-30 role's step: its level against the next ten, the team's count
     [Fact]
     public void PowerTabListsEachKindAtTheRolesStep()
     {
@@ -86,7 +86,7 @@ public class JobsATests
         }
     }
 
-    // 7: on the main screen a role push shows on the resource bar and the HUD; reaching a system's level shows its
+    // on the main screen a role push shows on the resource bar and the HUD; reaching a system's level shows its
     // opening notice, which a click on the mask dismisses
     [Fact]
     public void RolePushUpdatesResourceBarAndReachedSystemShowsOpenNotice()
@@ -108,7 +108,7 @@ public class JobsATests
         }
     }
 
-    // 8: the menu opens the city; a free lot is built (the server takes the silver), then finished at once for gold
+    // the menu opens the city; a free lot is built (the server takes the silver), then finished at once for gold
     [Fact]
     public void BuildMarketThenSpeedItUpWithGold()
     {
@@ -145,7 +145,7 @@ public class JobsATests
         }
     }
 
-    // 8: without the market's 500 silver the lot is not built: the player is asked to levy silver instead
+    // without the market's 500 silver the lot is not built: the player is asked to levy silver instead
     [Fact]
     public void MarketIsNotBuiltWithoutItsSilver()
     {
@@ -161,7 +161,7 @@ public class JobsATests
         }
     }
 
-    // 8: a market at level 2 unlocks its first slot (the extend button sends 303016); with the silver over the store's
+    // a market at level 2 unlocks its first slot (the extend button sends 303016); with the silver over the store's
     // capacity its harvest is refused with a tip, while the farm's goes to the server
     [Fact]
     public void BuildingSlotIsUnlockedAndAHarvestOverCapacityIsRefused()
@@ -188,7 +188,7 @@ public class JobsATests
         }
     }
 
-    // 9: a built market with a caravan event: the event button on it finishes the event, the reward comes in
+    // a built market with a caravan event: the event button on it finishes the event, the reward comes in
     [Fact]
     public void BuildingEventIsFinishedFromTheCityForItsReward()
     {
@@ -215,7 +215,7 @@ public class JobsATests
         }
     }
 
-    // 9: from level 15 the menu holds the city events: the screen shows its title and the market's event; refreshing
+    // from level 15 the menu holds the city events: the screen shows its title and the market's event; refreshing
     // (the farm has no event yet) asks to spend the gold the refresh costs, then asks the server
     [Fact]
     public void CityEventScreenShowsItsTitleAndRefreshesForGold()
@@ -235,7 +235,7 @@ public class JobsATests
         }
     }
 
-    // 10: the war office's info leads to its technologies; one is researched with the role's technology points, and a reset asks first
+    // the war office's info leads to its technologies; one is researched with the role's technology points, and a reset asks first
     [Fact]
     public void WarOfficeTechnologyIsResearched()
     {
@@ -277,7 +277,7 @@ public class JobsATests
         }
     }
 
-    // 11: at the gem level the general menu holds the gems; three rubies are upgraded into a level 2 one
+    // at the gem level the general menu holds the gems; three rubies are upgraded into a level 2 one
     [Fact]
     public void GemsAreUpgradedFromTheGeneralMenu()
     {
@@ -300,7 +300,7 @@ public class JobsATests
         }
     }
 
-    // 12: at the strategics level the general menu holds the tactics; a war book raises the common attack tactic; the
+    // at the strategics level the general menu holds the tactics; a war book raises the common attack tactic; the
     // common 运筹帷幄, 要地设伏 and 全军助威 each show a bonus of their own, not another tactic's (StrategicsData's names
     // for the kinds), and the cavalry's first shows its next level
     [Fact]

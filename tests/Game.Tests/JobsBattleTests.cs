@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// 27 city battle, as a player clicks it from the main city: the world map's town -> enter -> dispatch, tactic, item -> result.
+// The city battle, as a player clicks it from the main city: the world map's town -> enter -> dispatch, tactic, item -> result.
 [Collection("Game")]
 public class JobsBattleTests
 {

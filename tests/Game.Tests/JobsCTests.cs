@@ -4,7 +4,7 @@ using GameServer;
 using Xunit;
 using static Play;
 
-// Jobs C: the bag, the black market, the garrison, the mail, other players' details, the world map, the alliance,
+// The bag, the black market, the garrison, the mail, other players' details, the world map, the alliance,
 // each along a player's path from the main city.
 [Collection("Game")]
 public class JobsCTests

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs of helper D: attack-city voting and tasks, attack-city rewards, interior affairs, fief, trade, activities.
+// Attack-city voting and tasks, attack-city rewards, interior affairs, fief, trade, activities.
 [Collection("Game")]
 public class JobsDTests
 {

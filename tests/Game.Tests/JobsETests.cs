@@ -4,7 +4,7 @@ using GameServer;
 using Xunit;
 using static Play;
 
-// Jobs of helper E: the activities a player opens from the main city's top menu (MenuUpMediatorView),
+// The activities a player opens from the main city's top menu (MenuUpMediatorView),
 // the sign-ins, the gift code, Facebook and the questionnaire.
 [Collection("Game")]
 public class JobsETests

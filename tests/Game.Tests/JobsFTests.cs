@@ -7,7 +7,7 @@ using Xunit;
 using Xunit.Abstractions;
 using static Play;
 
-// Jobs of helper F: vitality, sacrifice, instances, arena, ranks, expedition, rename, newbie guide, recharge, VIP.
+// Vitality, sacrifice, instances, arena, ranks, expedition, rename, newbie guide, recharge, VIP.
 [Collection("Game")]
 public class JobsFTests : IDisposable
 {
@@ -307,7 +307,7 @@ public class JobsFTests : IDisposable
         }
     }
 
-    // 58: a new role (step 0, signin-newrole.json) plays the guide's opening: the story lines, the first guide battle
+    // a new role (step 0, signin-newrole.json) plays the guide's opening: the story lines, the first guide battle
     // entered once its step (1001020) is saved, with the guide's general in the team, 关羽's line, the reward (1001050,
     // answered with the role at that step) and the clouds that carry the player into the main city, where the guide goes on
     [Fact]
@@ -334,7 +334,7 @@ public class JobsFTests : IDisposable
             Assert.Equal(2, RoleData.Ins.GetCurRole().level);
         }
     }
-    // 58, its end: a role that has opened the merit (1013340) claims it (1013360), and the guide's last save carries 9999999
+    // the guide's end: a role that has opened the merit (1013340) claims it (1013360), and the guide's last save carries 9999999
     [Fact]
     public void NewbieGuideEndsWithTheMeritClaimSavingItsLastStep()
     {

@@ -5,7 +5,7 @@ using GameServer;
 using Xunit;
 using static Play;
 
-// Jobs G: battle flags, army flag, Three Kingdoms war, country war, conquest, prestige shop, month card, fief
+// Battle flags, army flag, Three Kingdoms war, country war, conquest, prestige shop, month card, fief
 // salary, grain printing, assistant, consume-gold confirmation, quests; each through the screens a player uses.
 [Collection("Game")]
 public class JobsGTests

@@ -5,12 +5,12 @@ using GameServer;
 using Xunit;
 using static Play;
 
-// Jobs of helper H: chat, the chat blacklist, military merit, achievements; each through the screens a player
+// Chat, the chat blacklist, military merit, achievements; each through the screens a player
 // uses, against the stand-in server.
 [Collection("Game")]
 public class JobsHTests
 {
-    // 24: the chat button opens the chat; a typed line goes to the chat server; a pushed chat shows in the list
+    // the chat button opens the chat; a typed line goes to the chat server; a pushed chat shows in the list
     [Fact]
     public void ChatButtonOpensChatSendsTheLineAndShowsAPushedChat()
     {
@@ -35,7 +35,7 @@ public class JobsHTests
         }
     }
 
-    // 25: a chat line's portrait opens the player's info; "blacklist" sends the request and his line goes; the blacklist
+    // a chat line's portrait opens the player's info; "blacklist" sends the request and his line goes; the blacklist
     // screen lists him
     [Fact]
     public void ChatLinePortraitAddsThePlayerToTheBlacklistAndTheBlacklistShowsHim()
@@ -67,7 +67,7 @@ public class JobsHTests
         }
     }
 
-    // 35: the merit bar shows the merit of the level; full, its reward is claimed and the bar shows the next level
+    // the merit bar shows the merit of the level; full, its reward is claimed and the bar shows the next level
     [Fact]
     public void FullMeritBarClaimsTheRewardAndShowsTheNextLevel()
     {
@@ -85,7 +85,7 @@ public class JobsHTests
         }
     }
 
-    // 67: the achievement button opens the achievements; a reached one is claimed and the next of its kind shows
+    // the achievement button opens the achievements; a reached one is claimed and the next of its kind shows
     [Fact]
     public void ReachedAchievementIsClaimedAndTheNextOfItsKindShows()
     {

@@ -9,7 +9,7 @@ using GameServer;
 using Xunit;
 using static Play;
 
-// Jobs I: app launch and hot-update, common UI, debug tools; each through the screens a player uses.
+// App launch and hot-update, common UI, debug tools; each through the screens a player uses.
 [Collection("Game")]
 public class JobsITests
 {
