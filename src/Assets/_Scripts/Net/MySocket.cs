@@ -168,7 +168,7 @@ namespace LANDETOR.Net
             {
                 if (ar.AsyncState != socket)
                     return;
-                int temsize = ((Socket)ar.AsyncState).EndReceive(ar);
+                int temsize = socket.EndReceive(ar);
                 if (temsize < 1)
                     throw new Exception("连接断开");
                 Combine(buffer, temsize);
