@@ -6,13 +6,6 @@ using LANDETOR.Net;
 /// </summary>
 public class RoleData : BaseData
 {
-    //资源在物品表中的id (ConstLogic.ITEM_GOLD/ITEM_COIN, MediatorManager.CheckConsumeItemIsEnough)
-    public const int ITEM_ID_GOLD = 1000001;
-    public const int ITEM_ID_COIN = 1000002;
-    public const int ITEM_ID_FOOD = 1000003;
-    public const int ITEM_ID_MARBLE = 1000004;
-    public const int ITEM_ID_IRON_ORE = 1000005;
-
     /// <summary>
     /// 角色数据变化
     /// </summary>
@@ -120,11 +113,11 @@ public class RoleData : BaseData
         }
         else
         {
-            CheckResource(oldRole.coin, curRole.coin, ITEM_ID_COIN);
-            CheckResource(oldRole.gold, curRole.gold, ITEM_ID_GOLD);
-            CheckResource(oldRole.food, curRole.food, ITEM_ID_FOOD);
-            CheckResource(oldRole.marble, curRole.marble, ITEM_ID_MARBLE);
-            CheckResource(oldRole.ironOre, curRole.ironOre, ITEM_ID_IRON_ORE);
+            CheckResource(oldRole.coin, curRole.coin, Const.ITEM_COIN);
+            CheckResource(oldRole.gold, curRole.gold, Const.ITEM_GOLD);
+            CheckResource(oldRole.food, curRole.food, Const.ITEM_FOOD);
+            CheckResource(oldRole.marble, curRole.marble, Const.ITEM_MARBLE);
+            CheckResource(oldRole.ironOre, curRole.ironOre, Const.ITEM_IRON);
 
             if (oldRole.worldLevel != curRole.worldLevel && OnWorldLevelChange != null)
             {
