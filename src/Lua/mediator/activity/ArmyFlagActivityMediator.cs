@@ -220,7 +220,7 @@ public class ArmyFlagActivityMediator : BaseMediator
                                             MediatorManager.Ins.CheckConsumeItemIsEnough(() => {
                                                 //解扣(检查材料是否足够)
                                                 ActivityData.Ins.SendReceiveAward(taskVo.activityId, taskVo.taskId);
-                                            }, 1000001, GameUtil.IntParse(taskVo.messageVo.otherData.Split(';')[1]), tipStr, Language.GetTextByLanguageId(1116), true, 1, true);
+                                            }, Const.ITEM_GOLD, GameUtil.IntParse(taskVo.messageVo.otherData.Split(';')[1]), tipStr, Language.GetTextByLanguageId(1116), true, 1, true);
                                         }
                                     }
                                 }
