@@ -201,7 +201,7 @@ public class ComponentSevenDayLimitView : BaseComponentView {
                 BaseConfigVo vo = IdSectionUtil.Ins.GetConfigVo(rewardList[index]);
                 if (vo is ItemConfigVo)
                 {
-                    ItemConfigVo iconfigVo = (ItemConfigVo)vo as ItemConfigVo;
+                    ItemConfigVo iconfigVo = (ItemConfigVo)vo;
                     if (iconfigVo != null)
                     {
                         lbl_name.Text = iconfigVo.name;
@@ -209,7 +209,7 @@ public class ComponentSevenDayLimitView : BaseComponentView {
                 }
                 else if (vo is GemConfigVo)
                 {
-                    GemConfigVo gConfigVo = (GemConfigVo)vo as GemConfigVo;
+                    GemConfigVo gConfigVo = (GemConfigVo)vo;
                     if (gConfigVo != null)
                     {
                         lbl_name.Text = gConfigVo.gemname;
@@ -217,7 +217,7 @@ public class ComponentSevenDayLimitView : BaseComponentView {
                 }
                 else if (vo is EquipConfigVo)
                 {
-                    EquipConfigVo eConfigVo = (EquipConfigVo)vo as EquipConfigVo;
+                    EquipConfigVo eConfigVo = (EquipConfigVo)vo;
                     if (eConfigVo != null)
                     {
                         lbl_name.Text = eConfigVo.name;
@@ -225,7 +225,7 @@ public class ComponentSevenDayLimitView : BaseComponentView {
                 }
                 else if (vo is LeaderConfigVo)
                 {
-                    LeaderConfigVo lConfigVo = (LeaderConfigVo)vo as LeaderConfigVo;
+                    LeaderConfigVo lConfigVo = (LeaderConfigVo)vo;
                     if (lConfigVo != null)
                     {
                         lbl_name.Text = lConfigVo.name;
@@ -233,7 +233,7 @@ public class ComponentSevenDayLimitView : BaseComponentView {
                 }
                 else if (vo is FlagConfigVo)
                 {
-                    FlagConfigVo fConfigVo = (FlagConfigVo)vo as FlagConfigVo;
+                    FlagConfigVo fConfigVo = (FlagConfigVo)vo;
                     if (fConfigVo != null)
                     {
                         lbl_name.Text = fConfigVo.name;

@@ -67,13 +67,13 @@ public class ThreeVisitOtherRewardMediator : BaseMediator
             BaseConfigVo vo = IdSectionUtil.Ins.GetConfigVo(showItemMessageVo.itemId);
             if (vo is GemConfigVo)
             {
-                GemConfigVo configVo = (GemConfigVo)vo as GemConfigVo;
+                GemConfigVo configVo = (GemConfigVo)vo;
                 sp_item_icon.SetSpriteName(configVo.gemicon);
                 lbl_item_num.Text = "X" + showItemMessageVo.itemNum;
             }
             else if (vo is ItemConfigVo)
             {
-                ItemConfigVo configVo = (ItemConfigVo)vo as ItemConfigVo;
+                ItemConfigVo configVo = (ItemConfigVo)vo;
                 sp_item_icon.SetSpriteName(configVo.icon);
                 lbl_item_num.Text = "X" + showItemMessageVo.itemNum;
             }
