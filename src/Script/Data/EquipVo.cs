@@ -121,7 +121,7 @@ public class EquipVo
                 ItemVo itemVo = ItemData.Ins.GetItem(itemConfigVo.id);
                 if (itemVo != null)
                 {
-                    num = (int)itemVo.messageVo.itemNum;
+                    num = itemVo.messageVo.itemNum;
                 }
 
                 if (num < costItemNum)

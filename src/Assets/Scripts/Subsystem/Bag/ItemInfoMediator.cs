@@ -100,7 +100,7 @@ public class ItemInfoMediator : BaseMediator
                     }
                     else if (itemId == 1000008)
                     {
-                        num=(int)roleMessageVo.vipExp;
+                        num=roleMessageVo.vipExp;
                     }
                     ShowItem(itemId, num);
                 }

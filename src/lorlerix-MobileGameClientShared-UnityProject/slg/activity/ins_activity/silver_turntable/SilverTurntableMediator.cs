@@ -235,7 +235,7 @@ public class SilverTurntableMediator : BaseMediator {
     /// <param name="nextIndex"></param>
     private void ArrivateTargetIndex(int nextIndex) {
         if (SilverTurntableData.Ins.dicInsTaskItem_Vo.Count > 0 && SilverTurntableData.Ins.dicInsTaskItem_Vo.ContainsKey(1)) {
-            int targetIndex = (int)SilverTurntableData.Ins.dicInsTaskItem_Vo[1].messageVo.achieve;
+            int targetIndex = SilverTurntableData.Ins.dicInsTaskItem_Vo[1].messageVo.achieve;
             if (nextIndex >= 0 && nextIndex <= 7 && SilverTurntableData.Ins.cur_index >= 0 && SilverTurntableData.Ins.cur_index <= 7) {
                 if (SilverTurntableData.Ins.isFirstGetTarget) {
                     if (Time.frameCount % 8 == 0) {
@@ -279,7 +279,7 @@ public class SilverTurntableMediator : BaseMediator {
         if (SilverTurntableData.Ins.curRewardItems != null) {
             foreach (ShowItemMessageVo vo in SilverTurntableData.Ins.curRewardItems) {
                 if (vo.itemId / 1000000 == 2) {
-                    MediatorManager.Ins.GetBaseMediator<RecruitSuccessMediator>().EnqueueNewGeneral((int)vo.itemId / 100);
+                    MediatorManager.Ins.GetBaseMediator<RecruitSuccessMediator>().EnqueueNewGeneral(vo.itemId / 100);
                     isShowGeneral = true;
                 } else if(SilverTurntableData.Ins.cur_index == 7) {
                     if (curActVo != null && curActVo.messageVo != null && curActVo.messageVo.curActInsideMessageVo != null) {

@@ -465,7 +465,7 @@ public class ThreeKindomsLevelMediator : BaseMediator
     {
         if (ThreeKindomsWarData.Ins.curSelectThreeKindomsWarVo != null)
         {
-            string bgSpriteName = "Ins_" + (int)ThreeKindomsWarData.Ins.curSelectThreeKindomsWarVo.curChapterId;
+            string bgSpriteName = "Ins_" + ThreeKindomsWarData.Ins.curSelectThreeKindomsWarVo.curChapterId;
             btn_chapter_bg.SetSpriteName(bgSpriteName);
             int chapterID = ThreeKindomsWarData.Ins.curSelectThreeKindomsWarVo.curChapterId;
             int warID = ThreeKindomsWarData.Ins.curSelectThreeKindomsWarVo.curSelectWarId;

@@ -297,7 +297,7 @@ public class FlagData : BaseData
                         ItemConfigVo configItem = ConfigManager.Ins.Get<ItemConfigVo>(itemId);
                         if (configItem != null)
                         {
-                            int itemNum = (int)ItemManager.Ins.GetItemNum((int)itemId);
+                            int itemNum = (int)ItemManager.Ins.GetItemNum(itemId);
                             if (itemCount > itemNum)
                             {
                                 return false;
