@@ -83,7 +83,7 @@ public class ComponentGeneralSupplyView : BaseComponentView
 				MediatorManager.Ins.CheckConsumeItemIsEnough(delegate
 				{
 					GeneralData.Ins.SendGeneralGoldSupplement();
-				}, 1000001, num2, text, string.Empty, true, 1, true, null);
+				}, Const.ITEM_GOLD, num2, text, string.Empty, true, 1, true, null);
 			}
 			else
 			{

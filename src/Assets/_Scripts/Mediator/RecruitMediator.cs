@@ -392,7 +392,7 @@ public class RecruitMediator : BaseMediator
             MediatorManager.Ins.CheckConsumeItemIsEnough(() =>
             {
                 RecruitData.Ins.SendGeneralRecruit(2);
-            }, 1000001, Singleton<CurConfigManager>.Ins.RecruitBanquetBaseCost, () =>
+            }, Const.ITEM_GOLD, Singleton<CurConfigManager>.Ins.RecruitBanquetBaseCost, () =>
             {
                 Close();
             }, true, spareStr, Language.GetTextByLanguageId(1116), CloseSacOpenMediatorType.None, null);

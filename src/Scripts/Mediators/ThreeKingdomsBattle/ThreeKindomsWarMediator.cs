@@ -156,7 +156,7 @@ public class ThreeKindomsWarMediator : BaseMediator
                     MediatorManager.Ins.CheckConsumeItemIsEnough(() =>
                     {
                         ItemData.Ins.SendBuyReq(TigerTokenItemId, 1);
-                    }, 1000001, vo_diamondConsume,
+                    }, Const.ITEM_GOLD, vo_diamondConsume,
                     Language.GetTextByLanguageId(116, buyNumber, remainNum, vo_diamondConsume), 
                     Language.GetTextByLanguageId(117), true, default(int), default(bool), CanelOder);
                 }

@@ -109,7 +109,7 @@ public class ComponentShopActivityView : BaseComponentView
                 {
                     ActivityData.Ins.SendReceiveAward(curInsActTaskVo.activityId,curInsActTaskVo.taskId);
                 },
-                    1000001,
+                    Const.ITEM_GOLD,
                     cost,
                     textInfo,
                     Language.GetTextByLanguageId(1116));

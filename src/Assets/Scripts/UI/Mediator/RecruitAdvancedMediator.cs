@@ -54,7 +54,7 @@ public class RecruitAdvancedMediator : BaseMediator
 					RecruitData.Ins.SendGeneralSeniorRecruit(generalType, curViewIndex);
 					Close();
 				},
-				1000001,
+				Const.ITEM_GOLD,
 				Singleton<CurConfigManager>.Ins.RecruitAdvancedCost,
 				Language.GetTextByLanguageId(617, Singleton<CurConfigManager>.Ins.RecruitAdvancedCost, generalView.leaderConfigVo.name),
 				Language.GetTextByLanguageId(618));

@@ -131,7 +131,7 @@ public class AffairEventInfoMediator : BaseMediator
 
                             Close();
                             RefreshRedPointShow(cityID);
-                        }, 1000001, goldCount, label, Language.GetTextByLanguageId(1116));
+                        }, Const.ITEM_GOLD, goldCount, label, Language.GetTextByLanguageId(1116));
                     }
                 }, needID, needCount);
             }

@@ -108,7 +108,7 @@ public class ComponetSacrificeView:BaseComponentView
 
                 MediatorManager.Ins.CheckConsumeItemIsEnough(delegate{
                     SacrificeData.Ins.SendStartSacrifice(sacrificeVo.typeId);
-                },1000001,sacrificeVo.messageVo.consume,des,Language.GetTextByLanguageId(1116),true);
+                },Const.ITEM_GOLD,sacrificeVo.messageVo.consume,des,Language.GetTextByLanguageId(1116),true);
             }
         }
     }

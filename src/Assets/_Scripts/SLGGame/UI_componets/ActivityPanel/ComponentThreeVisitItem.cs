@@ -56,7 +56,7 @@ public class ComponentThreeVisitItem : BaseComponentView
                 {
                     ThreeVisitGrassHouseActivityData.Ins.SendSgmlQFReq(curInsActTaskVo.activityId, curInsActTaskVo.taskId);
                     Singleton<EffectManager>.Ins.PlayUiEffect("xunfang_02", sp_welfare_icon.tf, sp_welfare_icon.GetWidget(), 2f);
-                }, 1000001, GetCostNum(), str, Language.GetTextByLanguageId(1116));
+                }, Const.ITEM_GOLD, GetCostNum(), str, Language.GetTextByLanguageId(1116));
             }
             else
             {

@@ -38,7 +38,7 @@ public class ChallengeRespReceive : BaseReceive
                                 MediatorManager.Ins.CheckConsumeItemIsEnough(delegate
                                 {
                                     ItemData.Ins.SendBuyReq(1010101, 1);
-                                }, 1000001, GameUtil.IntParse(gold), content, Language.GetTextByLanguageId(1116), true, 1, true, null);
+                                }, Const.ITEM_GOLD, GameUtil.IntParse(gold), content, Language.GetTextByLanguageId(1116), true, 1, true, null);
                             }, "icon_ty_0004_01", gold);
                         }
                     }

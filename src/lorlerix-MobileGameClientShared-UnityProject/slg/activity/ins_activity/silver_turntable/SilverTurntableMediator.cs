@@ -137,7 +137,7 @@ public class SilverTurntableMediator : BaseMediator {
                             btn_state.SetEnable(false);
                             btn_close.SetEnable(false);
                             SilverTurntableData.Ins.isStartTurnTable = true;
-                        }, 1000001, consumeGoldNum, ex_chinese, Language.GetTextByLanguageId(1116));
+                        }, Const.ITEM_GOLD, consumeGoldNum, ex_chinese, Language.GetTextByLanguageId(1116));
                 }
             }
         }

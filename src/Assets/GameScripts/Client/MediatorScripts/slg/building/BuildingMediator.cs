@@ -336,7 +336,7 @@ public class BuildingMediator : BaseMediator
                     MediatorManager.Ins.CheckConsumeItemIsEnough(() =>
                     {
                         BuildingData.Ins.SendBuildingConstructSpeedUp(buildingVo.id, 1);
-                    }, 1000001, goldNum, Language.GetTextByLanguageId(458, Const.GetColorString(goldNum + Language.GetTextByLanguageId(5), "fdc500")), Language.GetTextByLanguageId(459));
+                    }, Const.ITEM_GOLD, goldNum, Language.GetTextByLanguageId(458, Const.GetColorString(goldNum + Language.GetTextByLanguageId(5), "fdc500")), Language.GetTextByLanguageId(459));
                 }
                 break;
             }

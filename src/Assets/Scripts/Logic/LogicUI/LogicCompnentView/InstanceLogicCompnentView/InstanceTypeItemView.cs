@@ -142,7 +142,7 @@ public class ComponentInsTypeItemView : BaseComponentView
                                         () =>
                                         {
                                             InstanceData.Ins.SendPurchaseDupReq(insType);
-                                        }, 1000001, price, Language.GetTextByLanguageId(115, tempInstanceVo.messageVo.purchaseCount, buyMaxCountTemp - tempInstanceVo.messageVo.purchaseCount, price)
+                                        }, Const.ITEM_GOLD, price, Language.GetTextByLanguageId(115, tempInstanceVo.messageVo.purchaseCount, buyMaxCountTemp - tempInstanceVo.messageVo.purchaseCount, price)
                                         , Language.GetTextByLanguageId(114), true, 1, true, null);
                                 }
                             }
@@ -173,7 +173,7 @@ public class ComponentInsTypeItemView : BaseComponentView
                             () =>
                             {
                                 ItemData.Ins.SendBuyReq(1080101, 1);
-                            }, 1000001, consumeItemNum, Language.GetTextByLanguageId(116, itemHasBuyNum, remaindTigerNums, consumeItemNum)
+                            }, Const.ITEM_GOLD, consumeItemNum, Language.GetTextByLanguageId(116, itemHasBuyNum, remaindTigerNums, consumeItemNum)
                             , Language.GetTextByLanguageId(117), true, 1, false, CanelOder);
                     }
                     else

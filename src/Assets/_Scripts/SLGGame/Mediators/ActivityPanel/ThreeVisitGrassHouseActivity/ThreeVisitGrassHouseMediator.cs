@@ -204,7 +204,7 @@ public class ThreeVisitGrassHouseMediator : BaseMediator
                     MediatorManager.Ins.CheckConsumeItemIsEnough(() =>
                     {
                         ThreeVisitGrassHouseActivityData.Ins.SendSgmlXFReq(curActVo.actId);
-                    }, 1000001, count, Language.GetTextByLanguageId(46, count.ToString()), Language.GetTextByLanguageId(47));
+                    }, Const.ITEM_GOLD, count, Language.GetTextByLanguageId(46, count.ToString()), Language.GetTextByLanguageId(47));
                 }
             }
             else
@@ -224,7 +224,7 @@ public class ThreeVisitGrassHouseMediator : BaseMediator
             MediatorManager.Ins.CheckConsumeItemIsEnough(() =>
             {
                 ThreeVisitGrassHouseActivityData.Ins.SendSgmlBuyQJReq(curActVo.actId);
-            }, 1000001, count, text, Language.GetTextByLanguageId(47));
+            }, Const.ITEM_GOLD, count, text, Language.GetTextByLanguageId(47));
         }
     }
 

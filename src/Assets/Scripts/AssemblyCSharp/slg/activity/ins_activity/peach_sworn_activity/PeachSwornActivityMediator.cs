@@ -270,7 +270,7 @@ public class PeachSwornActivityMediator : BaseMediator
                 MediatorManager.Ins.CheckConsumeItemIsEnough(delegate
                 {
                     PeachSwornActivityData.Ins.SendTYJYBuyReq(curActVo.actId, itemType);
-                }, 1000001, needGold, tip1, tip2);
+                }, Const.ITEM_GOLD, needGold, tip1, tip2);
             }
         }
     }
@@ -309,7 +309,7 @@ public class PeachSwornActivityMediator : BaseMediator
                 MediatorManager.Ins.CheckConsumeItemIsEnough(delegate
                 {
                     ActivityData.Ins.SendReceiveAward(curActVo.actId, itemType);
-                }, 1000001, needGold, tip1, tip2);
+                }, Const.ITEM_GOLD, needGold, tip1, tip2);
             }
         }
     }

@@ -243,7 +243,7 @@ public class MainCityBuildEventMediator : BaseMediator
         MediatorManager.Ins.CheckConsumeItemIsEnough(() =>
         {
             BuildingData.Ins.SendRefreshNow();
-        }, 1000001/*元宝*/, costNum, tipsStr, Language.GetTextByLanguageId(1116));
+        }, Const.ITEM_GOLD, costNum, tipsStr, Language.GetTextByLanguageId(1116));
 
     }
 
