@@ -206,22 +206,19 @@ public class ArmyFlagActivityData: BaseData
     //查找对应的商店前端配置ID值
     public int GetConfigIDByTaskID(int taskId) 
     {
-        int nextInt = taskId / 100;
-        return nextInt;
+        return taskId / 100;
     }
 
     //查找前端对应的task索引 1 为A 2 为 B
     public int GetTaskIndexByTaskID(int taskId) 
     {
-        int nextInt = taskId % 100;
-        return nextInt;
+        return taskId % 100;
     }
 
     //查找前端对应的标签值 
     public int GetTabIDByTaskID(int taskId) 
     {
-        int nextInt = (taskId % 10000) / 100;
-        return nextInt;
+        return (taskId % 10000) / 100;
     }
 
     //活动配置配置表数据
@@ -267,8 +264,7 @@ public class ArmyFlagActivityData: BaseData
     {
         if (dicInsTaskItem_Vo.ContainsKey(tabId) && dicInsTaskItem_Vo[tabId].ContainsKey(taskVoId))
         {
-            InsActTaskVo item = dicInsTaskItem_Vo[tabId][taskVoId];
-            return item;
+            return dicInsTaskItem_Vo[tabId][taskVoId];
         }
         return null;
     }

@@ -19,8 +19,7 @@ namespace TLVCodec {
     /// </summary>
     public class ByteCodec : BaseCodec {
         public override object Decode(Reader reader, Type t) {
-            byte value = reader.ReadByte();
-            return value;
+            return reader.ReadByte();
         }
 
         public override void Encode(object entity, Writer writer) {
@@ -37,8 +36,7 @@ namespace TLVCodec {
     /// </summary>
     public class BoolCodec : BaseCodec {
         public override object Decode(Reader reader, Type t) {
-            bool value = reader.ReadBool();
-            return value;
+            return reader.ReadBool();
         }
 
         public override void Encode(object entity, Writer writer) {

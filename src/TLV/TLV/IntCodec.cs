@@ -9,8 +9,7 @@ namespace TLVCodec
         }
 
         public override object Decode (TLVCodec.Reader reader,Type t) {
-            Int32 n = reader.ReadIntAndDecompression();
-            return n;
+            return reader.ReadIntAndDecompression();
         }
 
         public override void Encode (object entity, TLVCodec.Writer writer) {

@@ -9,8 +9,7 @@ namespace TLVCodec
         }
 
         public override object Decode (TLVCodec.Reader reader,Type t) {
-            string str = reader.ReadString();
-            return str;
+            return reader.ReadString();
         }
 
         public override void Encode (object entity, TLVCodec.Writer writer) {

@@ -89,8 +89,7 @@ public class RefreshManager : Singleton<RefreshManager>
 
     private Creature CreateWall(int spriteId, EBattleCamp eBattleCamp, long uid)
     {
-        Creature c = GameFactory.Ins.CreateCityWall(spriteId, EBattleCamp.player_def, uid);
-        return c;
+        return GameFactory.Ins.CreateCityWall(spriteId, EBattleCamp.player_def, uid);
     }
 
     public void Update(float deltaTime)

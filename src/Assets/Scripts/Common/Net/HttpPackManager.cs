@@ -17,8 +17,7 @@ public sealed class JsonNetPack:BaseNetPack
     public override byte[] Serialize()
     {
         string str = jsonData.ToJson();
-        byte[] buff = Encoding.UTF8.GetBytes(str);
-        return buff;
+        return Encoding.UTF8.GetBytes(str);
     }
     public override void UnSerialize(byte[] buff)
     {

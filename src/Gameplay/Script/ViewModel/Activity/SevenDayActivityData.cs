@@ -222,8 +222,7 @@ public class SevenDayActivityData : BaseData
     //	任务ID的构造：前两位活动id、第三位天数、第四位页签、后两位对应数组中的索引
     public int GetConfigIDByTaskID(int taskId)
     {
-        int id = taskId / 100;
-        return id;
+        return taskId / 100;
     }
 
     public int GetDayIDByTaskID(int taskId)
@@ -240,8 +239,7 @@ public class SevenDayActivityData : BaseData
 
     public int GetTaskIndexByTaskID(int taskId)
     {
-        int id = taskId % 100;
-        return id;
+        return taskId % 100;
     }
 
     // 根据进度和detail1，匹配跳过整数的param1参数

@@ -766,8 +766,7 @@ public class UITool {
     /// 找所有该插件
     /// </summary>
     public static T[] GetAll<T>(GameObject go) where T : MonoBehaviour {
-        var component = go.GetComponentsInChildren<T>(true);
-        return component;
+        return go.GetComponentsInChildren<T>(true);
     }
 
     /// <summary>

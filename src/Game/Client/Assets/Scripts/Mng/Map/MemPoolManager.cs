@@ -250,8 +250,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
         {
             dicInstance[name] = new MemPoolVo();
         }
-        MemPoolVo vo = dicInstance[name];
-        return vo;
+        return dicInstance[name];
     }
 
     public void ClearCurMap()

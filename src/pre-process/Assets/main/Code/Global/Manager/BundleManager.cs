@@ -380,13 +380,11 @@ public class BundleManager {
     }
 
     internal T LoadFromFile<T>(string name) where T : UnityEngine.Object {
-        T obj = LoadFromFileObject(name) as T;
-        return obj;
+        return LoadFromFileObject(name) as T;
     }
 
     public GameObject LoadFromFileGameObject(string name) {
-        GameObject obj = LoadFromFileObject(name) as GameObject;
-        return obj;
+        return LoadFromFileObject(name) as GameObject;
     }
 
     string GetStreamPath(string name) {
