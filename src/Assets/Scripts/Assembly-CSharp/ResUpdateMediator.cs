@@ -21,7 +21,7 @@ public class ResUpdateMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(153);
+        SetFix((int)eMediatorDepth.ResUpdateMediator);
     }
 
     //表格下载进度: done/total 全部下载完关闭

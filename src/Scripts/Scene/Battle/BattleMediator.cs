@@ -174,7 +174,7 @@ public class BattleMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(8);
+        SetFix((int)eMediatorDepth.BattleMediator);
         SetMaskActive(false);
 
         hitCityWallRank.Init(panel);

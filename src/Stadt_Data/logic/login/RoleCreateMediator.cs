@@ -33,7 +33,7 @@ public class RoleCreateMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(5);
+        SetFix((int)eMediatorDepth.RoleCreateMediator);
         btn_random_name.SetClickDelegate(RandomName);
         btn_create.SetClickDelegate(CreateBtnClick);
         input_name.SetChange(OnInputChange);

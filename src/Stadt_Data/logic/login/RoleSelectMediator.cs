@@ -22,7 +22,7 @@ public class RoleSelectMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(6);
+        SetFix((int)eMediatorDepth.RoleSelectMediator);
         btn_close.SetClickDelegate(Close);
     }
 

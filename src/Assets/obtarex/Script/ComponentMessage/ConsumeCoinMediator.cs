@@ -22,7 +22,7 @@ public class ConsumeCoinMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(45);
+        SetFix((int)eMediatorDepth.ConsumeCoinMediator);
         SetMaskActive(true);
 
         cb_other_consume.canEmpty = true;

@@ -26,7 +26,7 @@ public class ChatBlacklistMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(110);
+        SetFix((int)eMediatorDepth.ChatBlacklistMediator);
         SetMaskActive(true);
 
         btn_close.SetClickDelegate(Close);

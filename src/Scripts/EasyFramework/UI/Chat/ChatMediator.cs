@@ -47,7 +47,7 @@ public class ChatMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(108);
+        SetFix((int)eMediatorDepth.ChatMediator);
 
         checkboxList.Clear();
         checkboxList.Add(cb_system);

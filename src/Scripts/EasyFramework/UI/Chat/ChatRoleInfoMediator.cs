@@ -37,7 +37,7 @@ public class ChatRoleInfoMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(111);
+        SetFix((int)eMediatorDepth.ChatRoleInfoMediator);
         SetMaskActive(true);
 
         maskView.btn_mask.SetClickDelegate(Close);

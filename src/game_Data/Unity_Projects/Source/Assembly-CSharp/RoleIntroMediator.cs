@@ -39,7 +39,7 @@ public class RoleIntroMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(113);
+        SetFix((int)eMediatorDepth.RoleIntroMediator);
         SetMaskActive(true);
 
         btn_close.SetClickDelegate(Close);

@@ -29,7 +29,7 @@ public class GeneralEquipInMediator : BaseMediator
     protected override void Init()
     {
         GetCom();
-        SetFix(129);
+        SetFix((int)eMediatorDepth.GeneralEquipInMediator);
         lbl_d_title.Text = Language.GetTextByLanguageId(737);
         btn_close.SetClickDelegate(Close);
     }
