@@ -64,7 +64,7 @@ public class WorldData : BaseData
     #region 模型
 
     private List<TownVo> countryWarList = new List<TownVo>();
-    private static readonly DateTime cshapeEpoch = new DateTime(1601, 1, 1, 0, 0, 0, 0);
+    private static readonly DateTime csharpEpoch = new DateTime(1601, 1, 1, 0, 0, 0, 0);
     private static readonly DateTime javaEpoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
     private static readonly System.DateTime UTCBaseTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
     //随机数生成器
@@ -401,7 +401,7 @@ public class WorldData : BaseData
     /// </summary>
     /// <param name="javaTime"></param>
     /// <returns></returns>
-    public DateTime JavaTimeToCshapeTime(long javaTime)
+    public DateTime JavaTimeToCSharpTime(long javaTime)
     {
         return UTCBaseTime.Add(new TimeSpan(javaTime * TimeSpan.TicksPerMillisecond)).ToLocalTime();
     }
@@ -409,13 +409,13 @@ public class WorldData : BaseData
     /// <summary>
     /// 本地时间转成Java的差值毫秒
     /// </summary>
-    /// <param name="cshapeTime"></param>
+    /// <param name="csharpTime"></param>
     /// <returns></returns>
-    public long CsahpeTimeToJavaTime(DateTime cshapeTime)
+    public long CSharpTimeToJavaTime(DateTime csharpTime)
     {
-        long javaTime = (javaEpoch.ToFileTimeUtc() - cshapeEpoch.ToFileTimeUtc()) / 10000L;
+        long javaTime = (javaEpoch.ToFileTimeUtc() - csharpEpoch.ToFileTimeUtc()) / 10000L;
 
-        return cshapeTime.ToFileTime() / 10000L - javaTime;
+        return csharpTime.ToFileTime() / 10000L - javaTime;
     }
     /// <summary>
     /// 取得开始时间

@@ -6,7 +6,7 @@ namespace TLVCodec
     public class DateTimeCodec: BaseCodec
     {
 		
-        private static DateTime cshapeEpoch = new DateTime(1601, 1, 1, 0, 0,0, 0);//100毫微妙的正常时间
+        private static DateTime csharpEpoch = new DateTime(1601, 1, 1, 0, 0,0, 0);//100毫微妙的正常时间
         private static DateTime javaEpoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
         private static DateTime UTCBaseTime=new DateTime(1970, 1, 1, 0, 0, 0,DateTimeKind.Utc);
 
@@ -22,8 +22,8 @@ namespace TLVCodec
 
         public override void Encode (object entity, TLVCodec.Writer writer) {
 	
-            Int64 deltaEpoch = (javaEpoch.ToFileTimeUtc() - cshapeEpoch.ToFileTimeUtc()) / 10000;
-            Int64 jsTime = (((DateTime)entity).ToUniversalTime().Ticks - cshapeEpoch.Ticks) / 10000 - deltaEpoch;
+            Int64 deltaEpoch = (javaEpoch.ToFileTimeUtc() - csharpEpoch.ToFileTimeUtc()) / 10000;
+            Int64 jsTime = (((DateTime)entity).ToUniversalTime().Ticks - csharpEpoch.Ticks) / 10000 - deltaEpoch;
             writer.WriteLongAndCompress(jsTime);
         }
 

@@ -305,7 +305,7 @@ public class ThreeKindomsWarData : BaseData
         if (itemVo != null && itemVo.messageVo != null && !string.IsNullOrEmpty(itemVo.messageVo.param))
         {
             long buyDateTime = long.Parse(itemVo.messageVo.param.Split(';')[0]);
-            TimeSpan time = Game.Ins.serverTime - WorldData.Ins.JavaTimeToCshapeTime(buyDateTime);
+            TimeSpan time = Game.Ins.serverTime - WorldData.Ins.JavaTimeToCSharpTime(buyDateTime);
             if (time.Days < 1 && itemVo.messageVo.param.Split(';').Length >= 2)
             {
                 buyNum = GameUtil.IntParse(itemVo.messageVo.param.Split(';')[1]);
@@ -320,7 +320,7 @@ public class ThreeKindomsWarData : BaseData
         if (itemVo != null && itemVo.messageVo != null && !string.IsNullOrEmpty(itemVo.messageVo.param) && itemVo.messageVo.param.Split(';').Length >= 3)
         {
             long buyDateTime = GameUtil.LongParse(itemVo.messageVo.param.Split(';')[2]);
-            tigerDateTime = WorldData.Ins.JavaTimeToCshapeTime(buyDateTime);
+            tigerDateTime = WorldData.Ins.JavaTimeToCSharpTime(buyDateTime);
         }
     }
 

@@ -416,7 +416,7 @@ public class FiefBuildingVo
     {
         if(messageVo!=null)
         {
-            System.DateTime time = WorldData.Ins.JavaTimeToCshapeTime(messageVo.startproductime);
+            System.DateTime time = WorldData.Ins.JavaTimeToCSharpTime(messageVo.startproductime);
             int deltaTime = WorldData.Ins.GetDeltaTimeStart(time);       
             int totalTime = configVo.time;
             curCountDownTime =  totalTime - deltaTime;  

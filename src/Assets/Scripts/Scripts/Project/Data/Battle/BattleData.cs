@@ -403,7 +403,7 @@ public class BattleData : BaseData
             if (!string.IsNullOrEmpty(item.messageVo.param))
             {
                 long time = long.Parse(item.messageVo.param.Split(';')[0]);
-                TimeSpan span = Game.Ins.serverTime - WorldData.Ins.JavaTimeToCshapeTime(time);
+                TimeSpan span = Game.Ins.serverTime - WorldData.Ins.JavaTimeToCSharpTime(time);
                 if (span.Days < 1)
                 {
                     if (item.messageVo.param.Split(';').Length >= 2)
