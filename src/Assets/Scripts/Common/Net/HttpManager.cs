@@ -116,12 +116,12 @@ namespace LANDETOR.Net
 				{
 					pack = queReceice.Dequeue();
 				}
-                JosnNetPackManager.Ins.ReceiveNetPack(pack);
+                JsonNetPackManager.Ins.ReceiveNetPack(pack);
             }
         }
         public void Read(byte[] data)
         {
-            JsonNetPack pack = JosnNetPackManager.Ins.CreateNetPack(data);
+            JsonNetPack pack = JsonNetPackManager.Ins.CreateNetPack(data);
 			queReceice.Enqueue(pack);
         }
         public void Retry()

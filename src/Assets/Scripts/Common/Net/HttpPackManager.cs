@@ -38,7 +38,7 @@ public sealed class JsonNetPack:BaseNetPack
 
 namespace LANDETOR.Net
 {
-    public class JosnNetPackManager
+    public class JsonNetPackManager
     {
 
 		const String RECEIVE_ADD="add";
@@ -46,8 +46,8 @@ namespace LANDETOR.Net
 		const String RECEIVE_DELETE="delete";
         const String RECEIVE_OTHER = "other";
 
-		public static readonly JosnNetPackManager Ins=new JosnNetPackManager();
-		public JosnNetPackManager()
+		public static readonly JsonNetPackManager Ins=new JsonNetPackManager();
+		public JsonNetPackManager()
         {
         }
         public void ReceiveNetPack(JsonNetPack pack)
