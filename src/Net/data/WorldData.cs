@@ -7,10 +7,10 @@ public class TownVo
     public TownMessageVo messageVo;
     public TownConfigVo configVo;
     public GoveAffProgressInfoMessageVo affairVo;
-    public TownVo(int id, TownMessageVo generalMessageVo)
+    public TownVo(int id, TownMessageVo townMessageVo)
     {
         townId = id;
-        messageVo = generalMessageVo;
+        messageVo = townMessageVo;
         configVo = ConfigManager.Ins.Get<TownConfigVo>(id);
         affairVo = null;
     }

@@ -53,14 +53,14 @@ public class ReceiveHandBookTaskRewardReceive : BaseReceive
 
     protected override void ProcessDataSuccess(BaseMessageVo baseMessageVo)
     {
-        ReceiveHandBookTaskRewardMessageVo getHandBookTasksMessageVo = baseMessageVo as ReceiveHandBookTaskRewardMessageVo;
+        ReceiveHandBookTaskRewardMessageVo receiveHandBookTaskRewardMessageVo = baseMessageVo as ReceiveHandBookTaskRewardMessageVo;
 
-        foreach (ShowItemMessageVo item in getHandBookTasksMessageVo.rewards)
+        foreach (ShowItemMessageVo item in receiveHandBookTaskRewardMessageVo.rewards)
         {
             MediatorManager.Ins.OpenTipItemMediator(item.itemId, item.itemNum, 3f, 0.5f, 0f, -200f);
         }
 
-        ResourceData.Ins.UpdateResource(getHandBookTasksMessageVo.resource);
-        HandbookData.Ins.UpdateTaskMessageVo(getHandBookTasksMessageVo.task);
+        ResourceData.Ins.UpdateResource(receiveHandBookTaskRewardMessageVo.resource);
+        HandbookData.Ins.UpdateTaskMessageVo(receiveHandBookTaskRewardMessageVo.task);
     }
 }

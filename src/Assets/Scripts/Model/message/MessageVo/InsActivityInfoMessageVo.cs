@@ -521,8 +521,8 @@ public class Act_insideMessageVo : BaseMessageVo
 		List<string> all = new List<string>();
 		List<int> cost1List = new List<int>();
 		List<int> cost2List = new List<int>();
-		string[] cost1all = cost2.Split(';');
-		foreach (string str in cost1all)
+		string[] cost2all = cost2.Split(';');
+		foreach (string str in cost2all)
 		{
 			if (str == string.Empty) continue;
 			string[] chilPara = str.Split('|');

@@ -60,7 +60,7 @@ public class PushGlobalPropertyReceive : BaseReceive
 	
 	protected override void ProcessDataSuccess(BaseMessageVo baseMessageVo)
 	{
-		PushGlobalPropertyMessageVo strategicsUpgradeMessageVo = baseMessageVo as PushGlobalPropertyMessageVo;
-		StrategicsData.Ins.UpdateGlobalProperty(strategicsUpgradeMessageVo.props);
+		PushGlobalPropertyMessageVo pushGlobalPropertyMessageVo = baseMessageVo as PushGlobalPropertyMessageVo;
+		StrategicsData.Ins.UpdateGlobalProperty(pushGlobalPropertyMessageVo.props);
 	}
 }

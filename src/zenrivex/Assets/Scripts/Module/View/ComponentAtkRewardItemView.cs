@@ -62,9 +62,9 @@ public class ComponentAtkRewardItemView : BaseComponentView
             }            
             else if (baseConfigVo is GrainPrintingConfigVo)
             {
-                GrainPrintingConfigVo flagConfigVo = baseConfigVo as GrainPrintingConfigVo;
+                GrainPrintingConfigVo grainPrintingConfigVo = baseConfigVo as GrainPrintingConfigVo;
                 LogUtil.Log_lj("需要一个详情界面");
-                MediatorManager.Ins.GetBaseMediator<GrainPrintInfoMediator>().OpenUI(flagConfigVo.id);
+                MediatorManager.Ins.GetBaseMediator<GrainPrintInfoMediator>().OpenUI(grainPrintingConfigVo.id);
             }
         }
     }
