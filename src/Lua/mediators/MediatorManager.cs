@@ -562,53 +562,53 @@ public class MediatorManager
         }
 
         #region 通用变量
-        BaseMediator m_baseMediaotr = null;// 界面
+        BaseMediator m_baseMediator = null;// 界面
         int m_curPlayerLevel_open = 0;  //页签显示等级
         int m_curWorldLevel_open = 0;  //世界等级
         string m_strMsg = string.Empty; // 提示
         #endregion
 
-        if (dicBaseMediator.TryGetValue(typeof(T), out m_baseMediaotr))
+        if (dicBaseMediator.TryGetValue(typeof(T), out m_baseMediator))
         {
-            if (m_baseMediaotr is EquipMediator)
+            if (m_baseMediator is EquipMediator)
             {
                 m_curPlayerLevel_open = Singleton<CurConfigManager>.Ins.EquipOpenPlayerLevel;
                 m_strMsg = Language.GetTextByLanguageId(723);
             }
-            else if (m_baseMediaotr is GemMediator)
+            else if (m_baseMediator is GemMediator)
             {
                 m_curPlayerLevel_open = Singleton<CurConfigManager>.Ins.GemOpenPlayerLevel;
                 m_strMsg = Language.GetTextByLanguageId(724);
             }
-            else if (m_baseMediaotr is StrategicsMediator)
+            else if (m_baseMediator is StrategicsMediator)
             {
                 m_curPlayerLevel_open = Singleton<CurConfigManager>.Ins.StrategicsOpenPlayerLevel;
                 m_strMsg = Language.GetTextByLanguageId(725);
             }
-            else if (m_baseMediaotr is GuardMediator)
+            else if (m_baseMediator is GuardMediator)
             {
                 // 按照世界等级开放
                 m_curPlayerLevel_open = Singleton<CurConfigManager>.Ins.GuardOpenPlayerLevel;
                 m_curWorldLevel_open = Singleton<CurConfigManager>.Ins.GuardOpenWorldLevel;
                 m_strMsg = Language.GetTextByLanguageId(727);
             }
-            else if (m_baseMediaotr is FiefBuildingMediator)
+            else if (m_baseMediator is FiefBuildingMediator)
             {
                 m_curPlayerLevel_open = Singleton<CurConfigManager>.Ins.FiefOpenPlayerLevel;
                 m_strMsg = Language.GetTextByLanguageId(728);
             }
-            else if (m_baseMediaotr is CountryWarMediator)
+            else if (m_baseMediator is CountryWarMediator)
             {
                 m_curPlayerLevel_open = CountryWarData.Ins.countryWarOpenPlayerLevel;
                 m_strMsg = Language.GetTextByLanguageId(729);
             }
-            else if (m_baseMediaotr is ConquerMediator)
+            else if (m_baseMediator is ConquerMediator)
             {
                 // 按照世界等级开放
                 m_curWorldLevel_open = (int)Singleton<CurConfigManager>.Ins.GetCurConfigValue(CurConfig.QiYeQuQiShiJie);
                 m_strMsg = Language.GetTextByLanguageId(730);
             }
-            else if (m_baseMediaotr is GrainPrintingMediator)
+            else if (m_baseMediator is GrainPrintingMediator)
             {
                 m_curPlayerLevel_open = Singleton<CurConfigManager>.Ins.WenYinOpenPlayerLevel;
             }

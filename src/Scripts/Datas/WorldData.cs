@@ -377,12 +377,12 @@ public class WorldData : BaseData
     {
         DateTime curTime = Game.Ins.serverTime;
         DateTime dtSrv = System.Convert.ToDateTime(endTime);
-        TimeSpan orignTspan = new TimeSpan(curTime.Ticks);
+        TimeSpan originTspan = new TimeSpan(curTime.Ticks);
         TimeSpan destTspan = new TimeSpan(dtSrv.Ticks);
 
-        if (destTspan.TotalSeconds > orignTspan.TotalSeconds)
+        if (destTspan.TotalSeconds > originTspan.TotalSeconds)
         {
-            TimeSpan deltaTime = orignTspan.Subtract(destTspan).Duration();
+            TimeSpan deltaTime = originTspan.Subtract(destTspan).Duration();
             int iRemind = (int)deltaTime.TotalSeconds;
             if (iRemind < 0)
             {
@@ -426,12 +426,12 @@ public class WorldData : BaseData
     {
         DateTime dtSrv = startTime;
         DateTime curTime = Game.Ins.serverTime;
-        TimeSpan orignTspan = new TimeSpan(dtSrv.Ticks);
+        TimeSpan originTspan = new TimeSpan(dtSrv.Ticks);
         TimeSpan destTspan = new TimeSpan(curTime.Ticks);
 
-        if (destTspan.TotalSeconds > orignTspan.TotalSeconds)
+        if (destTspan.TotalSeconds > originTspan.TotalSeconds)
         {
-            TimeSpan deltaTime = orignTspan.Subtract(destTspan).Duration();
+            TimeSpan deltaTime = originTspan.Subtract(destTspan).Duration();
             int iRemind = (int)deltaTime.TotalSeconds;
             if (iRemind < 0)
             {

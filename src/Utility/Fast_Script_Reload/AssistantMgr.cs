@@ -130,9 +130,9 @@ public class AssistantMgr
         LogUtil.Log_sl("DoStep 执行步骤：" + stepType);
         Vector2 guildPosition = GetGuidePosition(stepType);
 
-        string[] strArry = content.Split('&');
-        string content_one = GetIndexValue(strArry, 0);
-        string content_two = GetIndexValue(strArry, 1);
+        string[] strArray = content.Split('&');
+        string content_one = GetIndexValue(strArray, 0);
+        string content_two = GetIndexValue(strArray, 1);
 
         switch (stepType)
         {

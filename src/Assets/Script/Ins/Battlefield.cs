@@ -316,10 +316,10 @@ public class Battlefield : OneInstanceID
     public List<Creature> GetPlayerLeaderListByRoleId(long roleId)
     {
         List<Creature> list = new List<Creature>();
-        var ceatureList = GetListCreature();
-        for (int i = 0; i < ceatureList.Count; i++)
+        var creatureList = GetListCreature();
+        for (int i = 0; i < creatureList.Count; i++)
         {
-            var c = ceatureList[i];
+            var c = creatureList[i];
             if (c.roleId != 0 && c.roleId == roleId)
             {
                 if (c.eBattleCamp == EBattleCamp.player_atk || c.eBattleCamp == EBattleCamp.player_def)
@@ -352,10 +352,10 @@ public class Battlefield : OneInstanceID
     public List<Creature> GetPlayerGuarderListByRoleId(long roleId)
     {
         List<Creature> list = new List<Creature>();
-        var ceatureList = GetListCreature();
-        for (int i = 0; i < ceatureList.Count; i++)
+        var creatureList = GetListCreature();
+        for (int i = 0; i < creatureList.Count; i++)
         {
-            var c = ceatureList[i];
+            var c = creatureList[i];
             if (c.roleId != 0 && c.roleId == roleId)
             {
                 if (c.eBattleCamp == EBattleCamp.player_guard)
@@ -370,10 +370,10 @@ public class Battlefield : OneInstanceID
     public List<Creature> GetFriendCreatureList()
     {
         List<Creature> list = new List<Creature>();
-        var ceatureList = GetListCreature();
-        for (int i = 0; i < ceatureList.Count; i++)
+        var creatureList = GetListCreature();
+        for (int i = 0; i < creatureList.Count; i++)
         {
-            var c = ceatureList[i];
+            var c = creatureList[i];
             if (!(c is CityWall) && BattleMgr.Ins.IsSameBattleCamp(BattleData.Ins.GetPlayerBattleCamp(), c.eGroupCamp))
             {
                 list.Add(c);
@@ -385,10 +385,10 @@ public class Battlefield : OneInstanceID
     public List<Creature> GetEnemyCreatureList()
     {
         List<Creature> list = new List<Creature>();
-        var ceatureList = GetListCreature();
-        for (int i = 0; i < ceatureList.Count; i++)
+        var creatureList = GetListCreature();
+        for (int i = 0; i < creatureList.Count; i++)
         {
-            var c = ceatureList[i];
+            var c = creatureList[i];
             if (!(c is CityWall) && !BattleMgr.Ins.IsSameBattleCamp(BattleData.Ins.GetPlayerBattleCamp(), c.eGroupCamp))
             {
                 list.Add(c);

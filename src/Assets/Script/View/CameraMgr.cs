@@ -79,8 +79,8 @@ public class CameraMgr
     public Vector3 GetPositionGuiToWorld(Vector3 pos)
     {
         //从UICamera的Viewport坐标系转换到世界坐标系  
-        Vector3 scrennPos = cameraUI.WorldToScreenPoint(pos);
-        return camera3d.ScreenToWorldPoint(scrennPos);
+        Vector3 screenPos = cameraUI.WorldToScreenPoint(pos);
+        return camera3d.ScreenToWorldPoint(screenPos);
     }
     #endregion
 }

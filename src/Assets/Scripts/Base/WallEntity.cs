@@ -149,7 +149,7 @@ public class WallEntity
         lastResIndex = curWallResIndex;
     }
 
-    void PlayEffect(Vector3[] effect, string effcet_name)
+    void PlayEffect(Vector3[] effect, string effect_name)
     {
         if (effect == null)
         {
@@ -157,7 +157,7 @@ public class WallEntity
         }
         for (int i = 0; i < effect.Length; i++)
         {
-            GameObject go = Singleton<EffectManager>.Ins.LoadResourcesEffect(effcet_name);
+            GameObject go = Singleton<EffectManager>.Ins.LoadResourcesEffect(effect_name);
             Singleton<MapManager>.Ins.AddWallEffect(go, isCountryWarAtkWall);
             go.SetActive(true);
             go.transform.position = effect[i];

@@ -29,9 +29,9 @@ public class EffectManager : Singleton<EffectManager>
     private void PreLoadPlayer(int id)
     {
         LeaderConfigVo configVo = ConfigManager.Ins.Get<LeaderConfigVo>(id);
-        foreach (int skiilId in configVo.listSkill)
+        foreach (int skillId in configVo.listSkill)
         {
-            SkillConfigVo skillConfigVo = ConfigManager.Ins.Get<SkillConfigVo>(skiilId);
+            SkillConfigVo skillConfigVo = ConfigManager.Ins.Get<SkillConfigVo>(skillId);
             MissileConfigVo missileConfigVo = ConfigManager.Ins.Get<MissileConfigVo>(skillConfigVo.missileId);
             LoadResourcesEffect(missileConfigVo.effectFly, true);
             LoadResourcesEffect(missileConfigVo.effectBlast, true);

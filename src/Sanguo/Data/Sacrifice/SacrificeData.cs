@@ -133,7 +133,7 @@ public class SacrificeData : BaseData
     }
     private bool GetTipSpriteName(CritMultiple critType, out string spriteName)
     {
-        bool exisit = true;
+        bool exist = true;
         switch (critType)
         {
             case CritMultiple.Two:
@@ -147,9 +147,9 @@ public class SacrificeData : BaseData
                 break;
             default:
                 spriteName = "";
-                exisit = false;
+                exist = false;
                 break;
         }
-        return exisit;
+        return exist;
     }
 }

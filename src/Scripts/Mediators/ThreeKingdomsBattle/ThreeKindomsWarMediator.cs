@@ -87,10 +87,10 @@ public class ThreeKindomsWarMediator : BaseMediator
         btn_enter.SetClickDelegate(BtnClickEnter);
         InitCreateTitleItem();
         ThreeKindomsWarData.Ins.MaxChapterNum.Clear();
-        List<InstanceWarTypeConfigVo> warTpyeConfigList = ConfigManager.Ins.GetList<InstanceWarTypeConfigVo>();
-        for (int i = 0; i < warTpyeConfigList.Count; i++)
+        List<InstanceWarTypeConfigVo> warTypeConfigList = ConfigManager.Ins.GetList<InstanceWarTypeConfigVo>();
+        for (int i = 0; i < warTypeConfigList.Count; i++)
         {
-            ThreeKindomsWarData.Ins.MaxChapterNum.Add(warTpyeConfigList[i].number);
+            ThreeKindomsWarData.Ins.MaxChapterNum.Add(warTypeConfigList[i].number);
         }
         ThreeKindomsWarData.Ins.UpdateThreeKindomsWarProgressDelegate += UpdateThreeKindomsWarProgress;
         btn_gold_add.SetClickDelegate(BtnClickGoldAdd);
@@ -181,12 +181,12 @@ public class ThreeKindomsWarMediator : BaseMediator
     {
         spl_items.ClearItem();
         dicThreeKindomsWarItem.Clear();
-        List<InstanceWarTypeConfigVo> warTpyeConfigList = ConfigManager.Ins.GetList<InstanceWarTypeConfigVo>();
-        for (int i = 0; i < warTpyeConfigList.Count; i++)
+        List<InstanceWarTypeConfigVo> warTypeConfigList = ConfigManager.Ins.GetList<InstanceWarTypeConfigVo>();
+        for (int i = 0; i < warTypeConfigList.Count; i++)
         {
             ComponentThreeKindomsWarItem commonItem = spl_items.AddItem<ComponentThreeKindomsWarItem>() as ComponentThreeKindomsWarItem;
-            dicThreeKindomsWarItem.Add(warTpyeConfigList[i].id, commonItem);
-            commonItem.RefreshItem(warTpyeConfigList[i].id, false);
+            dicThreeKindomsWarItem.Add(warTypeConfigList[i].id, commonItem);
+            commonItem.RefreshItem(warTypeConfigList[i].id, false);
         }
         spl_items.Reposition(true);
     }

@@ -55,8 +55,8 @@ public class PrestigeShopMgr
 		}
 		else if (baseConfigVo is EquipConfigVo)
 		{
-			EquipConfigVo euipCVo = baseConfigVo as EquipConfigVo;
-			itemNameStr = euipCVo.name;
+			EquipConfigVo equipCVo = baseConfigVo as EquipConfigVo;
+			itemNameStr = equipCVo.name;
 		}
 		else if (baseConfigVo is LeaderConfigVo)
 		{

@@ -295,12 +295,12 @@ public class EmailMediator : BaseMediator
 
                 foreach (string item in itemArr)
                 {
-                    string[] iteInfompArr = item.Split('|');
+                    string[] itemInfoArr = item.Split('|');
 
-                    if (iteInfompArr.Length == 2)
+                    if (itemInfoArr.Length == 2)
                     {
-                        int itemId = GameUtil.IntParse(iteInfompArr[0]);
-                        int itemNum = GameUtil.IntParse(iteInfompArr[1]);
+                        int itemId = GameUtil.IntParse(itemInfoArr[0]);
+                        int itemNum = GameUtil.IntParse(itemInfoArr[1]);
 
                         ComponentItemView view = spl_info_read_item.AddItem<ComponentItemView>();
                         view.ShowItem(itemId, itemNum);

@@ -516,10 +516,10 @@ public class ComponentSevenDayUnLimitView : BaseComponentView
                                 {
                                     progressItemValue = progressItemValue % 10;
                                 }
-                                int crurentNum = messageVo.achieve;
-                                if (crurentNum < progressItemValue)
+                                int currentNum = messageVo.achieve;
+                                if (currentNum < progressItemValue)
                                 {
-                                    lbl_progress.Text = crurentNum.ToString() + "/" + progressItemValue;
+                                    lbl_progress.Text = currentNum.ToString() + "/" + progressItemValue;
                                 }
                                 else
                                 {

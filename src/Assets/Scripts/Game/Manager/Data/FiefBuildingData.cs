@@ -154,38 +154,38 @@ public class FiefBuildingData : BaseData
     /// <summary>
     /// 更新建筑状态
     /// </summary>
-    /// <param name="bulidItemMessageVo">Bulid item message vo.</param>
-    public FiefBuildingVo UpdateFiefBuilding(NDItemMessageVo bulidItemMessageVo)
+    /// <param name="buildItemMessageVo">Build item message vo.</param>
+    public FiefBuildingVo UpdateFiefBuilding(NDItemMessageVo buildItemMessageVo)
     {
-        if (bulidItemMessageVo == null)
+        if (buildItemMessageVo == null)
         {
             return null;
         }
 
-        int itmeID = bulidItemMessageVo.productionId;
-        if (this.dicNDItem_Vo.ContainsKey(itmeID))
+        int itemID = buildItemMessageVo.productionId;
+        if (this.dicNDItem_Vo.ContainsKey(itemID))
         {
-            if (this.dicNDItem_Vo[itmeID].messageVo != null)
+            if (this.dicNDItem_Vo[itemID].messageVo != null)
             {
-                this.dicNDItem_Vo[itmeID].messageVo.UpdateData(bulidItemMessageVo);
+                this.dicNDItem_Vo[itemID].messageVo.UpdateData(buildItemMessageVo);
             }
             else
             {
-                this.dicNDItem_Vo[itmeID].messageVo = bulidItemMessageVo;
+                this.dicNDItem_Vo[itemID].messageVo = buildItemMessageVo;
             }
         }
         else
         {
-            FiefBuildingVo buildVo = new FiefBuildingVo(itmeID, bulidItemMessageVo);
-            this.dicNDItem_Vo.Add(itmeID, buildVo);
+            FiefBuildingVo buildVo = new FiefBuildingVo(itemID, buildItemMessageVo);
+            this.dicNDItem_Vo.Add(itemID, buildVo);
         }
 
         if (UpdateFiefBuildingDelegate != null)
-            UpdateFiefBuildingDelegate(itmeID);
+            UpdateFiefBuildingDelegate(itemID);
 
-        this.dicNDItem_Vo[itmeID].UpdateInfo();
+        this.dicNDItem_Vo[itemID].UpdateInfo();
         MediatorManager.Ins.GetBaseMediator<FiefBuildingMediator>().RefreshSelectItemID();
-        return this.dicNDItem_Vo[itmeID];
+        return this.dicNDItem_Vo[itemID];
     }
 
     /// <summary>

@@ -476,16 +476,16 @@ public class Act_insideMessageVo : BaseMessageVo
 		foreach (string str in cost1all)
 		{
 			if (str == string.Empty) continue;
-			string[] chilPara = str.Split('|');
-			for (int i = 0; i < chilPara.Length; i++)
+			string[] childPara = str.Split('|');
+			for (int i = 0; i < childPara.Length; i++)
 			{
 				if (i == 0)
 				{
-					cost1List.Add(GameUtil.IntParse(chilPara[0]));
+					cost1List.Add(GameUtil.IntParse(childPara[0]));
 				}
 				else
 				{
-					cost2List.Add(GameUtil.IntParse(chilPara[1]));
+					cost2List.Add(GameUtil.IntParse(childPara[1]));
 				}
 			}
 			if (str != string.Empty)
@@ -525,16 +525,16 @@ public class Act_insideMessageVo : BaseMessageVo
 		foreach (string str in cost2all)
 		{
 			if (str == string.Empty) continue;
-			string[] chilPara = str.Split('|');
-			for (int i = 0; i < chilPara.Length; i++)
+			string[] childPara = str.Split('|');
+			for (int i = 0; i < childPara.Length; i++)
 			{
 				if (i == 0)
 				{
-					cost1List.Add(GameUtil.IntParse(chilPara[0]));
+					cost1List.Add(GameUtil.IntParse(childPara[0]));
 				}
 				else
 				{
-					cost2List.Add(GameUtil.IntParse(chilPara[1]));
+					cost2List.Add(GameUtil.IntParse(childPara[1]));
 				}
 			}
 			if (str != string.Empty)

@@ -297,35 +297,35 @@ public class AliianceMediator : BaseMediator
 
     public void RefreshTownUI(ComponentCityRemarkView cityItem, CSprite townArean)
     {
-        TownVo curMessgeVo = WorldData.Ins.GetTown(cityItem.curCityId);
-        if (curMessgeVo == null)
+        TownVo curTownVo = WorldData.Ins.GetTown(cityItem.curCityId);
+        if (curTownVo == null)
             return;
 
-        if(curMessgeVo.messageVo.camp == (int)CampType.BlueFlag)
+        if(curTownVo.messageVo.camp == (int)CampType.BlueFlag)
         {
             townArean.SetSpriteColor(Const.blueAreanColor);
         }
-        else if(curMessgeVo.messageVo.camp == (int)CampType.OrangeFlag)
+        else if(curTownVo.messageVo.camp == (int)CampType.OrangeFlag)
         {
             townArean.SetSpriteColor(Const.redAreanColor);
         }
-        else if(curMessgeVo.messageVo.camp == (int)CampType.GreenFlag)
+        else if(curTownVo.messageVo.camp == (int)CampType.GreenFlag)
         {
             townArean.SetSpriteColor(Const.greenAreanColor);
         }
 
-        if (curMessgeVo.messageVo.towntap == 1)
+        if (curTownVo.messageVo.towntap == 1)
         {
-            cityItem.sp_item_icon.SetSpriteName("icon_lm_0002_0" + curMessgeVo.messageVo.camp);
+            cityItem.sp_item_icon.SetSpriteName("icon_lm_0002_0" + curTownVo.messageVo.camp);
         }
         else
         {
-            cityItem.sp_item_icon.SetSpriteName("icon_lm_0001_0" + curMessgeVo.messageVo.camp);
+            cityItem.sp_item_icon.SetSpriteName("icon_lm_0001_0" + curTownVo.messageVo.camp);
         }
 
         int curRoleCamp = RoleData.Ins.GetCurRole().camp;
         //以前陷落的当前阵营城池修改状态
-        RealState _curCityState = WorldData.Ins.getCityRealState(curRoleCamp, curMessgeVo.messageVo);
+        RealState _curCityState = WorldData.Ins.getCityRealState(curRoleCamp, curTownVo.messageVo);
         cityItem.curCityState = _curCityState;
         if (RealState.nationAttackState == _curCityState)
         {
@@ -333,7 +333,7 @@ public class AliianceMediator : BaseMediator
             {
                 cityItem.obj_attack_effect = Singleton<EffectManager>.Ins.AddUiEffect("gongjichengchileida", cityItem.sp_item_icon.tf, cityItem.sp_item_icon.GetWidget(), false);
             }
-            cityItem.sp_item_icon.SetSpriteName("icon_lm_0003_0" + curMessgeVo.messageVo.camp);
+            cityItem.sp_item_icon.SetSpriteName("icon_lm_0003_0" + curTownVo.messageVo.camp);
 
         }
         else
@@ -348,11 +348,11 @@ public class AliianceMediator : BaseMediator
             }
             else if (RealState.attackState == _curCityState)
             {
-                cityItem.sp_item_icon.SetSpriteName("icon_lm_0003_0" + curMessgeVo.messageVo.camp);
+                cityItem.sp_item_icon.SetSpriteName("icon_lm_0003_0" + curTownVo.messageVo.camp);
             }
             else if (RealState.nationDefineState == _curCityState)
             {
-                cityItem.sp_item_icon.SetSpriteName("icon_lm_0004_0" + curMessgeVo.messageVo.camp);
+                cityItem.sp_item_icon.SetSpriteName("icon_lm_0004_0" + curTownVo.messageVo.camp);
             }
             else if (RealState.rebelState == _curCityState)
             {

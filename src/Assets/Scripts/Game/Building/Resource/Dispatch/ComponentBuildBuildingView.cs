@@ -38,8 +38,8 @@ public class ComponentBuildBuildingView : BaseComponentView
                 {
                     if (buildingVo.nextSubConfigVo.time > 0)
                     {
-                       float vlaue =  1- (buildingVo.messageVo.finishConstructRemainTime / buildingVo.nextSubConfigVo.time);
-                        pb_time.SetValue(vlaue);
+                       float value =  1- (buildingVo.messageVo.finishConstructRemainTime / buildingVo.nextSubConfigVo.time);
+                        pb_time.SetValue(value);
                     }
                
                 }

@@ -60,13 +60,13 @@ public class ComponentInsTypeItemView : BaseComponentView
                 RoleMessageVo curVo = RoleData.Ins.GetCurRole();
                 if (curVo != null)
                 {
-                    int tempVipLevle = curVo.vipLevel;
+                    int tempVipLevel = curVo.vipLevel;
                     if (curVo.vipLevel > ConfigManager.Ins.GetList<VipConfigVo>().Count - 1)
                     {
-                        tempVipLevle = ConfigManager.Ins.GetList<VipConfigVo>().Count - 1;
+                        tempVipLevel = ConfigManager.Ins.GetList<VipConfigVo>().Count - 1;
                     }
 
-                    VipConfigVo tempVipConfigVo = ConfigManager.Ins.Get<VipConfigVo>(tempVipLevle);
+                    VipConfigVo tempVipConfigVo = ConfigManager.Ins.Get<VipConfigVo>(tempVipLevel);
                     if (tempVipConfigVo != null)
                     {
                         CurConfigConfigVo curConfigVo = ConfigManager.Ins.Get<CurConfigConfigVo>(3223);

@@ -441,12 +441,12 @@ public class ThreeVisitGrassHouseMediator : BaseMediator
                 {
                     TimerMgr.Ins.AddTimer((args) =>
                     {
-                        string weclome = Language.GetTextByLanguageId(52);
+                        string welcome = Language.GetTextByLanguageId(52);
                         if (curActVo != null && curActVo.messageVo != null && curActVo.messageVo.curActInsideMessageVo != null)
                         {
-                            weclome = Language.GetTextByLanguageId(1132);
+                            welcome = Language.GetTextByLanguageId(1132);
                         }
-                        MediatorManager.Ins.GetBaseMediator<ThreeVisitOtherRewardMediator>().OpenWithShowItemMessageVo(showItemMessageVoList[3], weclome, ActivityType.ThreeVisitGrassHouse);
+                        MediatorManager.Ins.GetBaseMediator<ThreeVisitOtherRewardMediator>().OpenWithShowItemMessageVo(showItemMessageVoList[3], welcome, ActivityType.ThreeVisitGrassHouse);
 
                         SetBtnStateEnable(true);
                     }, 1f, TimerMgr.eTaskType.OneTime, 0f, 0f);
