@@ -32,10 +32,10 @@ public class BuildItemComponent : BaseComponentView
 
     public override void InitFontSettingKorea()
     {
-        var qqq = lbl_build_state.Go.GetComponent<UILabel>();
+        var label = lbl_build_state.Go.GetComponent<UILabel>();
 
-        qqq.overflowMethod = UILabel.Overflow.ResizeHeight;
-        qqq.width = 88;
+        label.overflowMethod = UILabel.Overflow.ResizeHeight;
+        label.width = 88;
         lbl_build_state.FontSize = 14;
     }
 
