@@ -26,7 +26,7 @@ public class Creature : AnimationEntity
     public GameObject flag;
     private Vector3 vecDestPos = Vector3.zero;
 
-    private bool isDynimic;
+    private bool isDynamic;
     private float startTime;
     private Dictionary<SkinnedMeshRenderer, Material[]> forestSharedMaterials = new Dictionary<SkinnedMeshRenderer, Material[]>();
     #region 逻辑关键步骤
@@ -669,9 +669,9 @@ public class Creature : AnimationEntity
         }
     }
 
-    private void UpdateShaderDynimic(float deltaTime)
+    private void UpdateShaderDynamic(float deltaTime)
     {
-        if (isDynimic)
+        if (isDynamic)
         {
             float shader_p = 0f;
             if (startTime < 0.1f)
@@ -688,7 +688,7 @@ public class Creature : AnimationEntity
             }
             else
             {
-                isDynimic = false;
+                isDynamic = false;
                 startTime = 0;
                 shader_p = 0;
             }
@@ -710,7 +710,7 @@ public class Creature : AnimationEntity
 
     public void StartShaderDynimic()
     {
-        isDynimic = true;
+        isDynamic = true;
         startTime = 0f;
     }
     #endregion

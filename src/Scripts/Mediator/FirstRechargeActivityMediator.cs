@@ -173,8 +173,8 @@ public class FirstRechargeActivityMediator : BaseMediator
         {
             RefreshActivityTagUI(tag);
             RefreshActivityPanelUI(tag);
-            RrefreshBtnState(tag);
-            RrefreshDesUI(section);
+            RefreshBtnState(tag);
+            RefreshDesUI(section);
             curSection = section;
             curTag = tag;
         }
@@ -184,7 +184,7 @@ public class FirstRechargeActivityMediator : BaseMediator
             {
                 RefreshActivityTagUI(tag);
                 RefreshActivityPanelUI(tag);
-                RrefreshBtnState(tag);
+                RefreshBtnState(tag);
                 curTag = tag;
             }
         }
@@ -250,7 +250,7 @@ public class FirstRechargeActivityMediator : BaseMediator
     /// 刷新描述信息
     /// </summary>
     /// <param name="section"></param>
-    private void RrefreshDesUI(int section)
+    private void RefreshDesUI(int section)
     {
         DBOActVo _activityVo = DBOActivityData.Ins.GetActivityByActType(ActivityType.FirstChargeReward);
         if (_activityVo != null && _activityVo.messageVo != null)
@@ -268,7 +268,7 @@ public class FirstRechargeActivityMediator : BaseMediator
         }
     }
 
-    private void RrefreshBtnState(int tag)
+    private void RefreshBtnState(int tag)
     {
         DBOActVo _activityVo = DBOActivityData.Ins.GetActivityByActType(ActivityType.FirstChargeReward);
         if (_activityVo != null)
@@ -315,7 +315,7 @@ public class FirstRechargeActivityMediator : BaseMediator
                 {
                     ActTaskVo taskVo = new ActTaskVo(messageVo.taskId, messageVo, activityId);
                     dicActivityTagItem[messageVo.taskId].UpdateUI(taskVo);
-                    RrefreshBtnState(curTag);
+                    RefreshBtnState(curTag);
                 }
             }
         }

@@ -642,7 +642,7 @@ public class MenuMediator : BaseMediator
         ItemData.Ins.updateItemDelegate += UpdateItem;
 
         //监听宝石刷新
-        GemData.Ins.updateGemDelegate += UpdateGme;
+        GemData.Ins.updateGemDelegate += UpdateGem;
 
         //监听队伍改变
         GeneralData.Ins.updateTeamDelegate += UpdateTeam;
@@ -1066,7 +1066,7 @@ public class MenuMediator : BaseMediator
         menuUpMediatorView.RefreshGrassHouseRedPointShow(itemId);
     }
 
-    void UpdateGme(int gemId)
+    void UpdateGem(int gemId)
     {
         //根据宝石更新宝石红点
         RefreshRedPointGem();

@@ -74,13 +74,13 @@ public class RankMediator :BaseMediator
     {
         GetCom();
         SetFix((int)MediatorLayerType.GAME_SHOW);
-        InitCreatItemListUI();
+        InitCreateItemListUI();
         btn_close.SetClickDelegate(Close);
         btn_myLevel.SetClickDelegate(BtnClickMyLevel);
         btn_myMilitaryStrength.SetClickDelegate(BtnClickMyMilitaryStrength);
         btn_generalMilitaryStrength.SetClickDelegate(BtnClickGeneralMilitaryStrength);
         btn_unifyState.SetClickDelegate(BtnClickUnifyState);
-        btn_left.SetClickDelegate(BtnClickLelfPage);
+        btn_left.SetClickDelegate(BtnClickLeftPage);
         btn_right.SetClickDelegate(BtnClickRightPage);
         btn_look.SetClickDelegate(BtnClickLook);
 
@@ -168,7 +168,7 @@ public class RankMediator :BaseMediator
         }
     }
 
-    private void BtnClickLelfPage(CButton resource)
+    private void BtnClickLeftPage(CButton resource)
     {
         RankVo curRankVo = RankData.Ins.curRankVo;
         if(curRankVo != null)
@@ -215,7 +215,7 @@ public class RankMediator :BaseMediator
         }
     }
 
-    private void InitCreatItemListUI()
+    private void InitCreateItemListUI()
     {
         dicRankView.Clear();    //a window loaded again (after a re-login's DestoryWin): the old window's items go
         for(int i=0;i<RankData.Ins.ItemNum;i++)

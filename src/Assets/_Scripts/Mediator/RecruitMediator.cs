@@ -280,7 +280,7 @@ public class RecruitMediator : BaseMediator
                 AssistantMgr.Ins.CheckAssistantStep(AssistantStepTypes.IngotRecruit, 0f);
             }
 
-            ResetRecriuitItemView();
+            ResetRecruitItemView();
             RefreshRecruitView();
             ShowGeneralInfo();
             Singleton<RecruitManager>.Ins.SetComplete();
@@ -344,7 +344,7 @@ public class RecruitMediator : BaseMediator
         }
     }
 
-    private void ResetRecriuitItemView()
+    private void ResetRecruitItemView()
     {
         Singleton<RecruitManager>.Ins.SetComplete();
         Singleton<RecruitManager>.Ins.UnLoadViewTexture();

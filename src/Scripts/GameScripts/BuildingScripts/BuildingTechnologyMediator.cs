@@ -640,7 +640,7 @@ public class BuildingVo
             type == EBuildingType.market_04) //市场
         {
             //科技资源加成属性
-            var technologyCapacityAdd = GetFramAndMarketExtAddCapacity(buildingVo.id, buildingVo.extLevel);
+            var technologyCapacityAdd = GetFarmAndMarketExtAddCapacity(buildingVo.id, buildingVo.extLevel);
             var currentSubVo = currentSubConfigVo as BuildingMarketFarmConfigVo;
             var nextSubVo = nextSubConfigVo as BuildingMarketFarmConfigVo;
             //当前容量
@@ -669,7 +669,7 @@ public class BuildingVo
                  type == EBuildingType.farm_04) //农田
         {
             //科技资源加成属性
-            var technologyCapacityAdd = GetFramAndMarketExtAddCapacity(buildingVo.id, buildingVo.extLevel);
+            var technologyCapacityAdd = GetFarmAndMarketExtAddCapacity(buildingVo.id, buildingVo.extLevel);
             var currentSubVo = currentSubConfigVo as BuildingMarketFarmConfigVo;
             var nextSubVo = nextSubConfigVo as BuildingMarketFarmConfigVo;
             //当前容量
@@ -906,7 +906,7 @@ public class BuildingVo
     /// <param name="id"></param>
     /// <param name="extLevel"></param>
     /// <returns></returns>
-    private int GetFramAndMarketExtAddCapacity(int id, int extLevel)
+    private int GetFarmAndMarketExtAddCapacity(int id, int extLevel)
     {
         if (id < 1 || extLevel < 1)
         {

@@ -51,9 +51,9 @@ public class RankActivityMediator:BaseMediator
     {
         GetCom();
         SetFix(103);
-        InitCreatItemListUI();
+        InitCreateItemListUI();
         btn_close.SetClickDelegate(Close);
-        btn_left.SetClickDelegate(BtnClickLelfPage);
+        btn_left.SetClickDelegate(BtnClickLeftPage);
         btn_right.SetClickDelegate(BtnClickRightPage);
         btn_look.SetClickDelegate(BtnClickLook);
         lbl_my_rank_tip.Text = Language.GetTextByLanguageId(259) + ":";
@@ -84,7 +84,7 @@ public class RankActivityMediator:BaseMediator
         RankData.Ins.SendGetRankMetaReq((int)state, RankData.Ins.rankActivityId);
     }
 
-    private void BtnClickLelfPage(CButton resource)
+    private void BtnClickLeftPage(CButton resource)
     {
         RankVo rankVo = RankData.Ins.curRankVo;
         if (rankVo != null)
@@ -143,7 +143,7 @@ public class RankActivityMediator:BaseMediator
     /// <summary>
     ///初始化创建UI列表 
     /// </summary>
-    private void InitCreatItemListUI()
+    private void InitCreateItemListUI()
     {
         for (int i = 0; i < RankData.Ins.ItemNum; i++)
         {

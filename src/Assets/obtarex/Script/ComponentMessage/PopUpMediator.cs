@@ -205,11 +205,11 @@ public class PopUpMediator : BaseMediator {
 		this.ShowButton();
 		this.RePosition();
 
-		if(this.fisrt) {
+		if(this.first) {
 			//第一次打开时延迟居中
 			TimerMgr.Ins.AddTimer(delegate(object [] args) {
 				this.MiddleGoContent();
-				this.fisrt = false;
+				this.first = false;
 			}, 0.01f, TimerMgr.eTaskType.OneTime);
 		}else{
             //go_content 居中
@@ -314,10 +314,10 @@ public class PopUpMediator : BaseMediator {
 	}
 
 	protected override void FirstOpen() {
-		this.fisrt = true;
+		this.first = true;
 	}
 
-	private bool fisrt;
+	private bool first;
 
 	//go_content 垂直方向居中
 	private void MiddleGoContent() {

@@ -17,13 +17,13 @@ public class LocalTxtData {
             if (!hadGetData)
             {
                 hadGetData = true;
-                _data = GetLoalTxtData();
+                _data = GetLocalTxtData();
             }
             return _data;
         }
     }
 
-    LocalTxtDataInfo GetLoalTxtData() {
+    LocalTxtDataInfo GetLocalTxtData() {
 
         LocalTxtDataInfo data = new LocalTxtDataInfo();
         if (!System.IO.File.Exists(txtPath))

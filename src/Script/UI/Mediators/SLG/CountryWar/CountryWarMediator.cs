@@ -77,7 +77,7 @@ public class CountryWarMediator : BaseMediator
     private ComponentWarRankItem[] warRankItems = new ComponentWarRankItem[3]; //攻城战历史排行列表
     private ComponentPointRankItem[] pointRankItems = new ComponentPointRankItem[5];            //荣誉度排行列表
     private UIWrapContent pointRankWrap;
-    private List<CCheckbox> pointRankGrop = new List<CCheckbox>();
+    private List<CCheckbox> pointRankGroup = new List<CCheckbox>();
 
     private ComponentWarReportItem[] reportItems = new ComponentWarReportItem[5];               //战报列表
     private UIWrapContent reportRankWrap;
@@ -167,7 +167,7 @@ public class CountryWarMediator : BaseMediator
         InitDefault();
         //a window loaded again (after a re-login's DestoryWin): the old window's items and checkboxes go
         checkboxGroup.Clear();
-        pointRankGrop.Clear();
+        pointRankGroup.Clear();
         warOrderList.Clear();
         cb_order.SetGroup(checkboxGroup);
         cb_order.SetStateChange(CheckboxStateChange);
@@ -178,9 +178,9 @@ public class CountryWarMediator : BaseMediator
         cb_war_report.SetGroup(checkboxGroup);
         cb_war_report.SetStateChange(CheckboxStateChange);
 
-        cb_rank_today.SetGroup(pointRankGrop);
+        cb_rank_today.SetGroup(pointRankGroup);
         cb_rank_today.SetStateChange(PointRankCheckBoxStateChage);
-        cb_rank_total.SetGroup(pointRankGrop);
+        cb_rank_total.SetGroup(pointRankGroup);
         cb_rank_total.SetStateChange(PointRankCheckBoxStateChage);
 
         pages[0] = go_order;

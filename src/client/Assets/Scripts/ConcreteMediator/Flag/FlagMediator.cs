@@ -90,7 +90,7 @@ public class FlagMediator : BaseMediator
         btn_close.SetClickDelegate(Close);
         btn_left.SetClickDelegate(BtnClickLeftOrRight);
         btn_right.SetClickDelegate(BtnClickLeftOrRight);
-        btn_applyFlag.SetClickDelegate(BtnClickAppley);
+        btn_applyFlag.SetClickDelegate(BtnClickApply);
         
         DisplayManager.Ins.renderTextureChangeDelegate += UpdateRenderTexture;
         
@@ -248,7 +248,7 @@ public class FlagMediator : BaseMediator
     /// 设置当前祭祀等级
     /// </summary>
     /// <param name="resource"></param>
-    private void BtnClickAppley(CButton resource)
+    private void BtnClickApply(CButton resource)
     {
         int flagConfigId = 0;//如果等于0 表示选择的这个战旗祭祀等级没有开启
         bool isStateType = FlagData.Ins.curStateId / 100 == (int) FlagType.StateType;

@@ -14,7 +14,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
     private Transform transformGo;
     private Transform transformRoot;
 
-    private Texture textureDefalut;
+    private Texture textureDefault;
     public Texture textureBg;
 
     private Material materialPlanarShadow;
@@ -37,7 +37,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
     {
         materialPlanarShadow = LoadManager.Ins.LoadResources<Material>(PathUtil.GetPrefabDefaultPath("planarShadow"));
 
-        textureDefalut = LoadManager.Ins.LoadResources<Texture>(DEFAULT_TEXTURE);
+        textureDefault = LoadManager.Ins.LoadResources<Texture>(DEFAULT_TEXTURE);
 
         SetAlwasPrefabResource(DEFAULT_CREATURE);
         SetAlwasPrefabResource(DEFAULT_COLLECT);
@@ -101,7 +101,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
 
     public Texture GetBlackTex()
     {
-        return textureDefalut;
+        return textureDefault;
     }
 
     public Material GetPlanarShadowIns()

@@ -137,7 +137,7 @@ public class ConquerMediator : BaseMediator
 
     protected override void FirstOpen()
     {
-        ConquerData.Ins.OnGetRewards += GetRewrdsRspBack;
+        ConquerData.Ins.OnGetRewards += GetRewardsRspBack;
         ConquerData.Ins.OnANewSheave += RefreshAll;
         ConquerData.Ins.OnConquered += OnConquered;
         ConquerData.Ins.OnUpdateCitys += OnUpdateCitys;
@@ -392,7 +392,7 @@ public class ConquerMediator : BaseMediator
     /// <summary>
     /// 领取奖励成功回调
     /// </summary>
-    private void GetRewrdsRspBack()
+    private void GetRewardsRspBack()
     {
         lbl_getrewards.Text = Language.GetTextByLanguageId(15);
         btn_getrewards.SetEnable(false);
