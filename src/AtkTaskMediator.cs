@@ -387,7 +387,7 @@ public class ComponentTaskText : BaseComponentView
 
             //征服状态
             sp_conquer_state.SetActive(false);
-            if (ConquerData.Ins.IsToBeConquerd(this.TownID))
+            if (ConquerData.Ins.IsToBeConquered(this.TownID))
             {
                 sp_conquer_state.SetActive(true);
                 if (townVo.messageVo.status == 7)

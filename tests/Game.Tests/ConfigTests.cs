@@ -80,7 +80,7 @@ public class ConfigTests
     [Fact]
     public void NumbersInChinese()
     {
-        Assert.Equal("十二", Language.NumChangeToChniese("12"));
+        Assert.Equal("十二", Language.NumChangeToChinese("12"));
         Assert.Equal("一百零五", Language.NumToChinese(105));
         Assert.Equal("一万零一十五", Language.NumToChinese(10015));
     }

@@ -708,7 +708,7 @@ public class Creature : AnimationEntity
         }
     }
 
-    public void StartShaderDynimic()
+    public void StartShaderDynamic()
     {
         isDynamic = true;
         startTime = 0f;

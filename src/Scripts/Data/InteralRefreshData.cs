@@ -258,7 +258,7 @@ public class InteralRefreshData : BaseData {
         }
     }
 
-    public List<GAGatherApplyInfoMessageVo> GetGAatherApplyInfoListBySort() {
+    public List<GAGatherApplyInfoMessageVo> GetGAGatherApplyInfoListBySort() {
         List<GAGatherApplyInfoMessageVo> gAGatherApplyInfoList = new List<GAGatherApplyInfoMessageVo>();
         foreach (GAGatherApplyInfoMessageVo value in dicGAGatherApplyInfo.Values) {
             gAGatherApplyInfoList.Add(value);

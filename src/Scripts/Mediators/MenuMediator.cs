@@ -1636,9 +1636,9 @@ public class MenuMediator : BaseMediator
                 var serverTime = Game.Ins.serverTime;
                 int hour = serverTime.Hour;
                 int minutes = hour * 60 + serverTime.Minute;
-                for (int i = 0; i < CountryWarData.Ins.countryWarSrartHours.Length; i++)
+                for (int i = 0; i < CountryWarData.Ins.countryWarStartHours.Length; i++)
                 {
-                    int startHours = CountryWarData.Ins.countryWarSrartHours[i];
+                    int startHours = CountryWarData.Ins.countryWarStartHours[i];
                     int durationMin = CountryWarData.Ins.countryWarDurationMin[i];
 
                     //时间段之前(还未开始)
@@ -1680,13 +1680,13 @@ public class MenuMediator : BaseMediator
     void SetCountryWarTip(int index)
     {
         string text = string.Empty;
-        if (index < CountryWarData.Ins.countryWarSrartHours.Length)
+        if (index < CountryWarData.Ins.countryWarStartHours.Length)
         {
-            text = CountryWarData.Ins.countryWarSrartHours[index] + Language.GetTextByLanguageId(594);
+            text = CountryWarData.Ins.countryWarStartHours[index] + Language.GetTextByLanguageId(594);
         }
         else
         {
-            text = Language.GetTextByLanguageId(595) + CountryWarData.Ins.countryWarSrartHours[0] + Language.GetTextByLanguageId(594);
+            text = Language.GetTextByLanguageId(595) + CountryWarData.Ins.countryWarStartHours[0] + Language.GetTextByLanguageId(594);
         }
         ShowGZEff(false);
         lbl_countrywar_tip.SetActive(true);
@@ -2000,7 +2000,7 @@ public class MenuMediator : BaseMediator
     /// <summary>
     /// 远征的文本刷新显示
     /// </summary>
-    public void RefreshExpProgerssShow(string progress)
+    public void RefreshExpProgressShow(string progress)
     {
         lbl_exp_progerss.Text = progress;
 
@@ -2052,13 +2052,13 @@ public class MenuMediator : BaseMediator
             if (curExpedInfo.progress < curExpedInfo.maxProgress)
             {
                 string progressVal = (int)((float)curExpedInfo.progress / (float)curExpedInfo.maxProgress * 100) + "%";
-                RefreshExpProgerssShow(progressVal);
+                RefreshExpProgressShow(progressVal);
             }
             else if (curExpedInfo.progress == curExpedInfo.maxProgress && isPush == false)
             {
                 curExpedInfo.canexpedcount += BuildingTechnologyData.Ins.ExpeditionCount;
                 RefreshExpeditionState();
-                RefreshExpProgerssShow(Language.GetTextByLanguageId(596));  //点击领取
+                RefreshExpProgressShow(Language.GetTextByLanguageId(596));  //点击领取
             }
         }
     }

@@ -345,7 +345,7 @@ public class AssistantMgr
                 }
                 break;
             case 34: 
-                if (!MediatorManager.Ins.GetBaseMediator<RecruitMediator>().IsBanqueActivited())
+                if (!MediatorManager.Ins.GetBaseMediator<RecruitMediator>().IsBanquetActivated())
                 {
                     ShowGuideUI(3, Vector2.zero, guideDirection, content_two);
                     EndAssistant();
@@ -740,7 +740,7 @@ public class AssistantMgr
                 pos = MediatorManager.Ins.GetBaseMediator<GeneralInfoMediator>().CbEquip;
                 break;
             case 43:
-                pos = MediatorManager.Ins.GetBaseMediator<EquipMediator>().CbCreatPos;
+                pos = MediatorManager.Ins.GetBaseMediator<EquipMediator>().CbCreatePos;
                 break;
             case 44:
                 pos = MediatorManager.Ins.GetBaseMediator<EquipMediator>().CbReinForce;

@@ -24,12 +24,12 @@ public class CountryWarData : BaseData
 	{
 		string[] array = Singleton<CurConfigManager>.Ins.GetCurCurConfigValue(8001).Trim().Split(new char[]{';'});
 		int num = array.Length;
-		this.countryWarSrartHours = new int[num];
+		this.countryWarStartHours = new int[num];
 		this.countryWarDurationMin = new int[num];
 		for (int i = 0; i < array.Length; i++)
 		{
 			string[] array2 = array[i].Trim().Split(new char[]{'|'});
-			this.countryWarSrartHours[i] = int.Parse(array2[0]);
+			this.countryWarStartHours[i] = int.Parse(array2[0]);
 			this.countryWarDurationMin[i] = int.Parse(array2[1]);
 		}
 		this.warRankRewardsID = Singleton<CurConfigManager>.Ins.GetCurCurConfigValue(8004).Trim().Split(new char[]{';'});
@@ -190,7 +190,7 @@ public class CountryWarData : BaseData
 	public int countryWarTotalMaxNum;
 
 	// Token: 0x0400331F RID: 13087
-	public int[] countryWarSrartHours;
+	public int[] countryWarStartHours;
 
 	// Token: 0x04003320 RID: 13088
 	public int[] countryWarDurationMin;

@@ -629,7 +629,7 @@ public class RecruitMediator : BaseMediator
         return cb_banquet.IsChecked;
     }
 
-    public bool IsBanqueActivited()
+    public bool IsBanquetActivated()
     {
         return cb_banquet.GetActive();
     }

@@ -65,7 +65,7 @@ public class BattleMgr
         {
             isInit = true;
             Singleton<MemPoolManager>.Ins.Init();
-            Singleton<MemPoolManager>.Ins.SetAlwas();
+            Singleton<MemPoolManager>.Ins.SetAlways();
             ComponentManager.Ins.Init();
             ConfigManager.Ins.InitBp();
             LocalDataMgr.Ins.InitSave();

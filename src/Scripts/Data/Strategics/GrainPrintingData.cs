@@ -9,7 +9,7 @@ public class GrainPrintingData : BaseData
     public Action<int> updateWheelDiscDelegate;
     public Action<int> UpdateGrainPrintingsDelegate;
     public Action<int> UpdateGrainPrintingsInfoDelegate;
-    public Action<int, int[]> UnLockSlotSucessDelegate;
+    public Action<int, int[]> UnLockSlotSuccessDelegate;
     public Action<bool> LevelUpGrainPrintDelegate;
 
     public int curSelectWheelDiscType;
@@ -51,7 +51,7 @@ public class GrainPrintingData : BaseData
         dicGrainPrintType_Vo.Clear(); 
         UpdateGrainPrintingsDelegate = null;
         updateWheelDiscDelegate = null;
-        UnLockSlotSucessDelegate = null;
+        UnLockSlotSuccessDelegate = null;
         LevelUpGrainPrintDelegate = null;
         curSelectWheelDiscType = 0;
     }

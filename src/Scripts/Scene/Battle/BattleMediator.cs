@@ -919,7 +919,7 @@ public class BattleMediator : BaseMediator
         {
             return;
         }
-        lbl_game_level.Text = Language.GetTextByLanguageId(129, Language.NumChangeToChniese(level.ToString()));
+        lbl_game_level.Text = Language.GetTextByLanguageId(129, Language.NumChangeToChinese(level.ToString()));
     }
 
     public void RefreshRemainMonsterNum(int remainNum, int totalNum)

@@ -192,7 +192,7 @@ public class GrainPrintingMediator : BaseMediator
     {
         GrainPrintingData.Ins.updateWheelDiscDelegate += UpdatWheelDiscInfo;
         GrainPrintingData.Ins.UpdateGrainPrintingsDelegate += UpdateGrainPrintInfo;
-        GrainPrintingData.Ins.UnLockSlotSucessDelegate += UnLockSlotSucess;
+        GrainPrintingData.Ins.UnLockSlotSuccessDelegate += UnLockSlotSuccess;
         GrainPrintingData.Ins.LevelUpGrainPrintDelegate += LevelUpGrainPrintSuccess;
     }
 
@@ -1086,7 +1086,7 @@ public class GrainPrintingMediator : BaseMediator
         }
     }
 
-    public void UnLockSlotSucess(int wheelDiscType, int[] slotId)
+    public void UnLockSlotSuccess(int wheelDiscType, int[] slotId)
     {
         foreach (var item in GrainPrintingData.Ins.GetGrainPrintList())
         {

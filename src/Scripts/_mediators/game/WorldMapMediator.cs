@@ -663,7 +663,7 @@ public class WorldMapMediator : BaseMediator
             vo.affairVo = null;
             dicTownId_View[cityId].btn_affair_event.SetActive(false);
             dicTownId_View[cityId].pb_affairCountDown_time.SetActive(false);
-            RefreshAffiarGrayState();
+            RefreshAffairGrayState();
             dicTownId_View[cityId].grid_btn.Reposition();
         }
     }
@@ -765,15 +765,15 @@ public class WorldMapMediator : BaseMediator
             }
         }
         StairAutoAffair();
-        RefreshAffiarGrayState();
+        RefreshAffairGrayState();
     }
 
     private void UpdateExecGA(ExecGAMessageVo messageVo)
     {
-        RefreshAffiarGrayState();
+        RefreshAffairGrayState();
     }
 
-    public void RefreshAffiarGrayState()
+    public void RefreshAffairGrayState()
     {
         CurConfigConfigVo tempConVo = ConfigManager.Ins.Get<CurConfigConfigVo>(2605);
         if (tempConVo != null)
@@ -1196,7 +1196,7 @@ public class WorldMapMediator : BaseMediator
                     RefreshInteralAffairUI((LittleType)InteralRefreshData.Ins.getGAGatherEventMessageVo.gatherType);
                     RefreshRedPointShow(true);
                 }
-                List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+                List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (list[i].office != 1 && list[i].office != 2 && list[i].state == 0)
@@ -1209,7 +1209,7 @@ public class WorldMapMediator : BaseMediator
             else
             {
                 HideInteralAffair();
-                List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+                List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
                 if (list.Count != 0)
                 {
                     for (int i = 0; i < list.Count; i++)
@@ -1383,7 +1383,7 @@ public class WorldMapMediator : BaseMediator
             if (gaVo.state == 1)
             {
                 lbl_refresh_state.Text = Language.GetTextByLanguageId(217);
-                List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+                List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (list[i].roleId == RoleData.Ins.GetCurRole().roleid)
@@ -1402,7 +1402,7 @@ public class WorldMapMediator : BaseMediator
                 else
                 {
                     lbl_refresh_state.Text = Language.GetTextByLanguageId(219);
-                    List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+                    List<GAGatherApplyInfoMessageVo> list = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
                     for (int i = 0; i < list.Count; i++)
                     {
                         if (list[i].roleId == RoleData.Ins.GetCurRole().roleid)

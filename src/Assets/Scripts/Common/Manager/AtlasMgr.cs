@@ -39,7 +39,7 @@ public class AtlasMgr : Singleton<AtlasMgr>
     /// <summary>
     /// 图集从Resources读取 然后加载表格
     /// </summary>
-    public void InitDynimic()
+    public void InitDynamic()
     {
         isBundle = false;
         dicAtlas.Clear();

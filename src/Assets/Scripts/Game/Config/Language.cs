@@ -125,7 +125,7 @@ public class Language : Singleton<Language>
     /// <summary>
     /// "12" -> "十二"; 不是整数时原样返回
     /// </summary>
-    public static string NumChangeToChniese(string number)
+    public static string NumChangeToChinese(string number)
     {
         int value;
         if (int.TryParse(number, out value))

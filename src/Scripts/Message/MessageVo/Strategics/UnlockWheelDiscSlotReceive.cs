@@ -7,9 +7,9 @@ public class UnlockWheelDiscSlotReceive : BaseReceive
         UnlockWheelDiscSlotMessageVo messageVo = baseMessageVo as UnlockWheelDiscSlotMessageVo;
 
         GrainPrintingData.Ins.UpdateWheelDisc(messageVo.wheelDisc);
-        if (GrainPrintingData.Ins.UnLockSlotSucessDelegate != null)
+        if (GrainPrintingData.Ins.UnLockSlotSuccessDelegate != null)
         {
-            GrainPrintingData.Ins.UnLockSlotSucessDelegate(messageVo.wheelDisc.wheelDiscType, messageVo.unlockslotIds);
+            GrainPrintingData.Ins.UnLockSlotSuccessDelegate(messageVo.wheelDisc.wheelDiscType, messageVo.unlockslotIds);
         }
         else
         {

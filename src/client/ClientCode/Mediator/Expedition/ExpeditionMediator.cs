@@ -230,7 +230,7 @@ public class ExpeditionMediator : BaseMediator
                 lbl_challenge_txt.Text = progressStr;
                 float value = (float)curExpedInfo.progress / curExpedInfo.maxProgress;
                 pb_challenge_hp.SetValue(value);
-                MediatorManager.Ins.GetBaseMediator<MenuMediator>().RefreshExpProgerssShow(progressStr);
+                MediatorManager.Ins.GetBaseMediator<MenuMediator>().RefreshExpProgressShow(progressStr);
             }
             else if (curExpedInfo.progress == curExpedInfo.maxProgress)
             {
@@ -244,7 +244,7 @@ public class ExpeditionMediator : BaseMediator
                 }
                 curExpedInfo.canexpedcount = curExpedInfo.canexpedcount + BuildingTechnologyData.Ins.ExpeditionCount;
                 MediatorManager.Ins.GetBaseMediator<MenuMediator>().RefreshExpeditionState();
-                MediatorManager.Ins.GetBaseMediator<MenuMediator>().RefreshExpProgerssShow(Language.GetTextByLanguageId(93));
+                MediatorManager.Ins.GetBaseMediator<MenuMediator>().RefreshExpProgressShow(Language.GetTextByLanguageId(93));
             }
 
         }

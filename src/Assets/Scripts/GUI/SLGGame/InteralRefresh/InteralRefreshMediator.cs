@@ -178,7 +178,7 @@ public class InteralRefreshMediator : BaseMediator
 
     void InitGAGatherApplyInfoList()
     {
-        List<GAGatherApplyInfoMessageVo> apListMessageSort = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+        List<GAGatherApplyInfoMessageVo> apListMessageSort = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
         if (apListMessageSort.Count > 0)
         {
             ApplyItemList.Clear();
@@ -210,7 +210,7 @@ public class InteralRefreshMediator : BaseMediator
         my_apply_num.Text = Language.GetTextByLanguageId(234);
         my_apply_num.Color = new Color(202 / 255f,22/255f,22/255f);
         lbl_role_name.Text = Language.GetTextByLanguageId(154);
-        List<GAGatherApplyInfoMessageVo> apListMessageSort = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+        List<GAGatherApplyInfoMessageVo> apListMessageSort = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
         for (int i = 0; i < apListMessageSort.Count; i++)
         {
             if (apListMessageSort[i].office == 1)
@@ -471,7 +471,7 @@ public class InteralRefreshMediator : BaseMediator
     /// </summary>
     void UpdateAllApplyItemListUI()
     {
-        List<GAGatherApplyInfoMessageVo> apListMessageSort = InteralRefreshData.Ins.GetGAatherApplyInfoListBySort();
+        List<GAGatherApplyInfoMessageVo> apListMessageSort = InteralRefreshData.Ins.GetGAGatherApplyInfoListBySort();
         if (apListMessageSort.Count == ApplyItemList.Count)
         {
             for (int i = 0; i < ApplyItemList.Count; i++)

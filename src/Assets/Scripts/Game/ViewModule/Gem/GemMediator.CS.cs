@@ -250,7 +250,7 @@ public class GemMediator : BaseMediator
 				    lbl_lvlup.Text = Language.GetTextByLanguageId(502);
 		            break;
 	            default:
-				    lbl_lvlup.Text = Language.NumChangeToChniese(selectGemConfigVo.expend.ToString()) + Language.GetTextByLanguageId(503);
+				    lbl_lvlup.Text = Language.NumChangeToChinese(selectGemConfigVo.expend.ToString()) + Language.GetTextByLanguageId(503);
 		            break;
 	        }
             if (selectGemConfigVo.nextid == 0)

@@ -521,8 +521,8 @@ public class SortUtil {
             if (a.messageVo.atkPlayers > b.messageVo.atkPlayers) {
                 return 1;
             }
-            bool aConquerable = ConquerData.Ins.IsToBeConquerd(a.townId);
-            bool bConquerable = ConquerData.Ins.IsToBeConquerd(b.townId);
+            bool aConquerable = ConquerData.Ins.IsToBeConquered(a.townId);
+            bool bConquerable = ConquerData.Ins.IsToBeConquered(b.townId);
             if (aConquerable == true && bConquerable == false) {
                 return -1;
             } else if (aConquerable == false && bConquerable == true) {

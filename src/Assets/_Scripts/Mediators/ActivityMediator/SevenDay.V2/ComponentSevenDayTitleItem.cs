@@ -51,7 +51,7 @@ public class ComponentSevenDayTitleItem : BaseComponentView
     {
         //更新显示字符
         curDayId = day;
-        lbl_name.Text = Language.GetTextByLanguageId(19, Language.NumChangeToChniese(day.ToString()));
+        lbl_name.Text = Language.GetTextByLanguageId(19, Language.NumChangeToChinese(day.ToString()));
         //初始红点显示
         RefreshRedPointShow(day);
     }

@@ -24,7 +24,7 @@ public class ComponentAttributeItem : BaseComponentView
     public void RefreshUI(AttributeInfo attrInfo)
     {
         this.bg_sprite.SetActive(attrInfo.showNumInfo);
-        this.lbl_num.Text = Language.NumChangeToChniese(attrInfo.level.ToString());
+        this.lbl_num.Text = Language.NumChangeToChinese(attrInfo.level.ToString());
         this.lbl_add_desc.Text = Const.GetColorString(attrInfo.attrDesc, attrInfo.color);
 
         this.lbl_level.Text = Language.GetTextByLanguageId(166) + attrInfo.unLockLevel.ToString();

@@ -64,7 +64,7 @@ public class InstanceLevelMediator : BaseMediator
             }
 
         }
-        lbl_level_name.Text = Language.GetTextByLanguageId(129, Language.NumChangeToChniese(InstanceData.Ins.CurLevel.ToString()));
+        lbl_level_name.Text = Language.GetTextByLanguageId(129, Language.NumChangeToChinese(InstanceData.Ins.CurLevel.ToString()));
         if (MediatorManager.Ins.GetBaseMediator<BattleMediator>().IsOpen)
             MediatorManager.Ins.GetBaseMediator<BattleMediator>().RefreshGameLevel(InstanceData.Ins.CurLevel);
     }

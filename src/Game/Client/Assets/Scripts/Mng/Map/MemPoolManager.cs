@@ -39,9 +39,9 @@ public class MemPoolManager : Singleton<MemPoolManager>
 
         textureDefault = LoadManager.Ins.LoadResources<Texture>(DEFAULT_TEXTURE);
 
-        SetAlwasPrefabResource(DEFAULT_CREATURE);
-        SetAlwasPrefabResource(DEFAULT_COLLECT);
-        SetAlwasPrefabResource(DEFAULT_MASK);
+        SetAlwaysPrefabResource(DEFAULT_CREATURE);
+        SetAlwaysPrefabResource(DEFAULT_COLLECT);
+        SetAlwaysPrefabResource(DEFAULT_MASK);
 
         Singleton<AtlasMgr>.Ins.LoadDefaultFont();
     }
@@ -52,7 +52,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
             Singleton<AtlasMgr>.Ins.InitAll();
         }
         else {
-            Singleton<AtlasMgr>.Ins.InitDynimic();
+            Singleton<AtlasMgr>.Ins.InitDynamic();
         }
     }
     public void Init()
@@ -69,7 +69,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
         transformGo.parent = transformRoot;
     }
 
-    internal void SetAlwas()
+    internal void SetAlways()
     {
         InitExternalBehavior();
 
@@ -77,7 +77,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
         {
             if (name != EFlagType.none.ToString())
             {
-                SetAlwasPrefabBundle(PathUtil.GetFlagRelativePath(name));
+                SetAlwaysPrefabBundle(PathUtil.GetFlagRelativePath(name));
             }
         }
 
@@ -136,17 +136,17 @@ public class MemPoolManager : Singleton<MemPoolManager>
         }
     }
 
-    public void SetAlwasPrefabResource(string name)
+    public void SetAlwaysPrefabResource(string name)
     {
         LoadPrefab(name, LoadManager.Ins.LoadResourcesGo);
     }
 
-    public void SetAlwasPrefabBundle(string name)
+    public void SetAlwaysPrefabBundle(string name)
     {
-        BundleManager.Ins.LoadTexture(name, LoadDelegateSetAlwasPrefabBundle);
+        BundleManager.Ins.LoadTexture(name, LoadDelegateSetAlwaysPrefabBundle);
     }
 
-    private void LoadDelegateSetAlwasPrefabBundle(string interim, Object asset)
+    private void LoadDelegateSetAlwaysPrefabBundle(string interim, Object asset)
     {
         if (!dicAlwaysPrefab.ContainsKey(interim))
         {
@@ -158,7 +158,7 @@ public class MemPoolManager : Singleton<MemPoolManager>
         }
     }
 
-    public void SetAlwasPrefabMediator(string name)
+    public void SetAlwaysPrefabMediator(string name)
     {
         LoadPrefab(name, LoadManager.Ins.LoadGoMediator);
     }
@@ -274,13 +274,13 @@ public class MemPoolManager : Singleton<MemPoolManager>
     private void InitExternalBehavior()
     {
         {
-            SetAlwasExternalBehavior("PlayerMainSlg");
-            SetAlwasExternalBehavior("MonsterMainSlg");
-            SetAlwasExternalBehavior("WallMainSlg");
+            SetAlwaysExternalBehavior("PlayerMainSlg");
+            SetAlwaysExternalBehavior("MonsterMainSlg");
+            SetAlwaysExternalBehavior("WallMainSlg");
         }
     }
 
-    private void SetAlwasExternalBehavior(string name)
+    private void SetAlwaysExternalBehavior(string name)
     {
         ExternalBehavior go = Resources.Load<ExternalBehavior>(PathUtil.GetTreePath(name));
         dicExternalBehavior.Add(name, go);

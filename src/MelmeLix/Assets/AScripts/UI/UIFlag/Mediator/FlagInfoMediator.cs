@@ -80,7 +80,7 @@ public class FlagInfoMediator : BaseMediator
             int curLevel = FlagData.Ins.GetLevelByFlagConfigId(flagConfigId);
             if (configVo.ui_type == 1)
             {
-                lbl_item_state.Text = Language.GetTextByLanguageId(96, Language.NumChangeToChniese(stateId.ToString()), curLevel);
+                lbl_item_state.Text = Language.GetTextByLanguageId(96, Language.NumChangeToChinese(stateId.ToString()), curLevel);
             }
             else
             {

@@ -852,7 +852,7 @@ public class TownComponent : BaseComponentView
             }
 
             this.sp_conquer_state.SetActive(false);
-            if (ConquerData.Ins.IsToBeConquerd(this.curCityId))
+            if (ConquerData.Ins.IsToBeConquered(this.curCityId))
             {
                 TownVo town = WorldData.Ins.GetTownVo(this.curCityId);
                 if (town != null && town.messageVo != null)

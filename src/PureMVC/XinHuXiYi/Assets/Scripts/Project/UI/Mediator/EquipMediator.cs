@@ -1387,7 +1387,7 @@ public class EquipMediator : BaseMediator
 		}
 	}
 
-	public Vector2 CbCreatPos
+	public Vector2 CbCreatePos
 	{
 		get { return AssistantMgr.Ins.GetGoPos(cb_create.tf); }
 	}

@@ -123,7 +123,7 @@ public class ConquerData : BaseData
     /// 我是否可以被征服
     /// </summary>
     /// <returns></returns>
-    public bool IsToBeConquerd(int cityID)
+    public bool IsToBeConquered(int cityID)
     {
         if (curConquerMessageVo == null)
         {

@@ -171,7 +171,7 @@ public class ComponentSelectedFlagDetailsView : BaseComponentView
 			this.ControlBtnStrengthShow();
 			this.lbl_state.Text = Language.GetTextByLanguageId(0x60, new object[]
 			{
-				Language.NumChangeToChniese(FlagData.Ins.GetStateByFlagConfigId(flagVo.flagConfigId).ToString()),
+				Language.NumChangeToChinese(FlagData.Ins.GetStateByFlagConfigId(flagVo.flagConfigId).ToString()),
 				FlagData.Ins.GetLevelByFlagConfigId(flagVo.flagConfigId)
 			});
 			this.sp_flagSkill_icon.SetSpriteName(flagVo.configVo.Streng_icon);
@@ -191,7 +191,7 @@ public class ComponentSelectedFlagDetailsView : BaseComponentView
 					TipsConfigVo configVo2 = ConfigManager.Ins.Get<TipsConfigVo>(0x81);
 					if (configVo2 != null)
 					{
-						string value = Language.NumChangeToChniese(num.ToString());
+						string value = Language.NumChangeToChinese(num.ToString());
 						string value2 = flagVo.configVo.Str_skill_level.ToString();
 						this.lbl_flagSkill_tip.Text = configVo2.text.Replace("%s1", value).Replace("%s2", value2);
 					}
@@ -412,7 +412,7 @@ public class ComponentSelectedFlagDetailsView : BaseComponentView
 					if (configVo2 != null)
 					{
 						int num3 = FlagData.Ins.curStateId % 100 - 1;
-						string value = Language.NumChangeToChniese(num3.ToString());
+						string value = Language.NumChangeToChinese(num3.ToString());
 						lbl_flag_tip1.Text = configVo2.text.Replace("%s", value);
 					}
 				}
@@ -447,7 +447,7 @@ public class ComponentSelectedFlagDetailsView : BaseComponentView
 		TipsConfigVo configVo = ConfigManager.Ins.Get<TipsConfigVo>(0x7E);
 		if (configVo != null)
 		{
-			string value = Language.NumChangeToChniese((FlagData.Ins.curStateId % 100).ToString());
+			string value = Language.NumChangeToChinese((FlagData.Ins.curStateId % 100).ToString());
 			if (curFlagConfigVo != null)
 			{
 				int num = (FlagData.Ins.curStateId + 1) * 100;
