@@ -11,7 +11,7 @@ using static Play;
 
 // App launch and hot-update, common UI, debug tools; each through the screens a player uses.
 [Collection("Game")]
-public class JobsITests
+public class LaunchAndDebugToolsTests
 {
     // the server names a newer table version (cfg2, where the flag table's 朱雀旗 is renamed): HashManager sees the
     // table's md5 differ, downloads it under the update screen (0 of 1 tables) before the tables are loaded, and the

@@ -7,7 +7,7 @@ using static Play;
 // The bag, the black market, the garrison, the mail, other players' details, the world map, the alliance,
 // each along a player's path from the main city.
 [Collection("Game")]
-public class JobsCTests
+public class BagGarrisonMailAndWorldMapTests
 {
     // a level 30 role in a world of level 20 (the garrison opens at 25 and 20)
     static readonly string ROLE = Role(30, worldLevel: 20);

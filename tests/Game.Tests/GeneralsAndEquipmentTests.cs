@@ -8,7 +8,7 @@ using static Play;
 
 // Generals (info, upgrade, team, supply, fetter slots), handbook, recruitment, equipment.
 [Collection("Game")]
-public class JobsBTests
+public class GeneralsAndEquipmentTests
 {
     // 关羽 (type 21101) as the server sends him (or another general of that type): leader id (Leader.ab row), owned (isExist)
     static string GuanYu(int leaderId = 2110100, string more = "", int type = 21101)

@@ -8,7 +8,7 @@ using static Play;
 // The role, the player's info, the main screen, buildings, building events, technology, gems,
 // strategics; each through the screens a player uses, against the stand-in server.
 [Collection("Game")]
-public class JobsATests
+public class RoleCityAndStrategicsTests
 {
     // a widget on one building of the city (go_building_N is the N-th row of the building table)
     static CGameObject OnBuilding(int buildingId, string name)

@@ -8,7 +8,7 @@ using static Play;
 // Battle flags, army flag, Three Kingdoms war, country war, conquest, prestige shop, month card, fief
 // salary, grain printing, assistant, consume-gold confirmation, quests; each through the screens a player uses.
 [Collection("Game")]
-public class JobsGTests
+public class WarsFlagsAndAssistantTests
 {
     // the signed-in role (signin-again.json's) at level 30 in a world of level 20
     static readonly string ROLE = Role(30, worldLevel: 20);

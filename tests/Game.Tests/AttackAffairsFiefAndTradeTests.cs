@@ -8,7 +8,7 @@ using static Play;
 
 // Attack-city voting and tasks, attack-city rewards, interior affairs, fief, trade, activities.
 [Collection("Game")]
-public class JobsDTests
+public class AttackAffairsFiefAndTradeTests
 {
     const string TOWNS = "\"citys\": [ { \"cityid\": 101010, \"status\": 1, \"camp\": 1, \"towntap\": 1 }, { \"cityid\": 201010, \"status\": 1, \"camp\": 2, \"towntap\": 1 } ]";
 

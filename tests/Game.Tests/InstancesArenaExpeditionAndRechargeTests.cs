@@ -9,12 +9,12 @@ using static Play;
 
 // Vitality, sacrifice, instances, arena, ranks, expedition, rename, newbie guide, recharge, VIP.
 [Collection("Game")]
-public class JobsFTests : IDisposable
+public class InstancesArenaExpeditionAndRechargeTests : IDisposable
 {
     readonly ITestOutputHelper output;
     readonly System.IO.StringWriter log = new System.IO.StringWriter();
     readonly System.IO.TextWriter stdout = Console.Out, stderr = Console.Error;
-    public JobsFTests(ITestOutputHelper output) { this.output = output; Console.SetOut(log); Console.SetError(log); }
+    public InstancesArenaExpeditionAndRechargeTests(ITestOutputHelper output) { this.output = output; Console.SetOut(log); Console.SetError(log); }
 
     // the game's errors, in the test's output
     public void Dispose()

@@ -8,7 +8,7 @@ using static Play;
 // Chat, the chat blacklist, military merit, achievements; each through the screens a player
 // uses, against the stand-in server.
 [Collection("Game")]
-public class JobsHTests
+public class ChatMeritAndAchievementTests
 {
     // the chat button opens the chat; a typed line goes to the chat server; a pushed chat shows in the list
     [Fact]

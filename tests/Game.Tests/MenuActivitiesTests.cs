@@ -7,7 +7,7 @@ using static Play;
 // The activities a player opens from the main city's top menu (MenuUpMediatorView),
 // the sign-ins, the gift code, Facebook and the questionnaire.
 [Collection("Game")]
-public class JobsETests
+public class MenuActivitiesTests
 {
     // the player's data (301004) with these inside (server) activities and their tasks
     static string InsData(string insActivityInfos, string activityTasks)

@@ -6,7 +6,7 @@ using static Play;
 
 // The city battle, as a player clicks it from the main city: the world map's town -> enter -> dispatch, tactic, item -> result.
 [Collection("Game")]
-public class JobsBattleTests
+public class TownBattleTests
 {
     // an owned general of that type at his first level (Leader.ab type * 100)
     static string General(int type)
