@@ -95,6 +95,21 @@ public class MenuActivitiesTests
         }
     }
 
+    // no spin yet (the server sends no task before the first): the tip shows the spins left
+    [Fact]
+    public void SilverTurntableBeforeAnySpinShowsTheSpinsLeft()
+    {
+        string act = "{ \"id\": 9001, \"actType\": 9, \"startTime\": \"now\", \"stopTime\": \"now+86400\", \"nameChinese\": \"银库转盘\","
+            + " \"acts\": [ { \"id\": 1, \"level\": \"1\", \"cost1\": \"0|0\", \"limit\": \"1|5|10\", \"limit_det\": \"1|3010\", \"reward\": \"\", \"number\": \"\","
+            + " \"extra_id\": \"\", \"extra_number\": \"\", \"details1\": \"\", \"details2\": \"\" } ] }";
+        using (StandInServer server = SignIn("{ \"replies\": { " + InsData(act, "") + " } }"))
+        {
+            Click("btn_011_SilverTurntable");
+            Assert.True(RunUntil(() => Open<SilverTurntableMediator>() != null), "the turntable did not open");
+            Assert.Contains("今日剩余5次", Text("lbl_tip"));
+        }
+    }
+
     // the player's data (301004) with these global (DBO) activities and their tasks
     static string DboData(string activityInfos, string activityTasks)
     {

@@ -204,10 +204,11 @@ public class SilverTurntableMediator : BaseMediator {
 
 
                 int limit = GameUtil.IntParse(curActVo.messageVo.curActInsideMessageVo.limit.Split('|')[1]);
-                if (limit - curActVo.tasks[0].receiveProgress < 0) {
+                float progress = (curActVo.tasks != null && curActVo.tasks.Count > 0) ? curActVo.tasks[0].receiveProgress : 0;
+                if (limit - progress < 0) {
                     lbl_tip.Text = InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2", "0");
                 } else {
-                    lbl_tip.Text = InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2", (limit - curActVo.tasks[0].receiveProgress).ToString());
+                    lbl_tip.Text = InsideActivityData.Ins.GetDesString(curActVo.messageVo.id).Replace("%s2", (limit - progress).ToString());
                 }
 
                 int consume_gold_num = curActVo.messageVo.curActInsideMessageVo.GetCost1ByBuyNum(0);
