@@ -71,18 +71,24 @@ public class RoleCityAndStrategicsTests
         }
     }
 
-    // the power tab lists each way to raise it, at a level-30 role's step: its level against the next ten, the team's count
+    // the power tab lists each way to raise it, at a level-30 role's step: its level against the next ten, the team's
+    // count (关羽 and 张飞 of quality 4 and 5, 关羽 loyal to 60), the tier-2 tactics' levels counted once for the role
     [Fact]
     public void PowerTabListsEachKindAtTheRolesStep()
     {
-        using (StandInServer server = SignIn("{ \"replies\": { " + Enter(Role(30)) + " } }"))
+        string general = "{ \"roleid\": 20001, \"grantState\": 0, \"strongRate\": 0.5, \"hp\": 1000, \"attack\": 200, \"defense\": 100,"
+            + " \"commander\": 50, \"courage\": 10, \"maxLoyal\": 100, \"equipArr\": [0, 0, 0, 0], \"state\": 0, \"isExist\": true, ";
+        string team = ", \"generals\": [ " + general + "\"type\": 21101, \"leaderId\": 2110100, \"loyal\": 60 }, " + general
+            + "\"type\": 21102, \"leaderId\": 2110200, \"loyal\": 0 } ], \"team\": { \"generalTypes\": [21101, 21102, 0, 0, 0, 0, 0, 0, 0] },"
+            + " \"stras\": [ { \"type\": 121, \"strategicsId\": 12101, \"progress\": 0 } ]";
+        using (StandInServer server = SignIn("{ \"replies\": { " + Enter(Role(30), team) + " } }"))
         {
             Click("btn_player_portrait");
             Assert.True(RunUntil(() => Open<PlayerInfoMediator>() != null), "the player's info did not open");
             Click("btn_battleAdd");
             Assert.Equal(new[] { "主公升级", "武将招募", "武将上阵", "宝石镶嵌", "装备打造", "装备强化", "武将忠诚", "战法提升" },
                 ItemTexts("spl_battleInfo_items", "lbl_player_name"));
-            Assert.Equal(new[] { "30/40", "0/3", "0/3", "0/3", "0/3", "0/3", "0/3", "0/4" }, ItemTexts("spl_battleInfo_items", "lbl_pb_num"));
+            Assert.Equal(new[] { "30/40", "2/3", "0/3", "0/3", "0/3", "0/3", "1/3", "1/4" }, ItemTexts("spl_battleInfo_items", "lbl_pb_num"));
         }
     }
 

@@ -790,7 +790,6 @@ public class PlayerInfoMediator : BaseMediator
                                 case BattleAddItemType.GeneralFaith:
                                     if (_general.configVo.advancedLevel < Singleton<CurConfigManager>.Ins.GeneralLoyalOpenGeneralLevel)
                                     {
-                                        votes = 0;
                                         break;
                                     }
                                     if (_general.messageVo.loyal >= _lastStepVo.parameter1)
@@ -799,6 +798,7 @@ public class PlayerInfoMediator : BaseMediator
                                     }
                                     break;
                                 case BattleAddItemType.WarCraft:
+                                    votes = 0;    //战法等级属于主公，不随上阵武将重复计数
                                     List<StrategicsVo> _strategicsVoList = StrategicsData.Ins.GetStrategicsList();
                                     for (int j = 0; j < _strategicsVoList.Count; j++)
                                     {
