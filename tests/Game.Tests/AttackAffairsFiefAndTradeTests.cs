@@ -294,7 +294,9 @@ public class AttackAffairsFiefAndTradeTests
             + PlayerData(@"""insActivityInfos"": [ { ""id"": 9101, ""actType"": 6, ""startTime"": ""now"", ""stopTime"": ""now+86400"", ""nameChinese"": ""三顾茅庐"", ""acts"": [ " + act + " ] } ]",
                 @"[ { ""activityId"": 9101, ""otherData"": """", ""tasks"": [ { ""taskId"": 0, ""receiveProgress"": 1 } ] } ]") + @",
             ""322000"": [ { ""protocol"": 322001, ""fields"": { ""activityid"": 9101, ""tasks"": [ { ""taskId"": 0, ""receiveProgress"": 1 },
-                { ""taskId"": 1 }, { ""taskId"": 2 }, { ""taskId"": 3 } ] } } ] } }";
+                { ""taskId"": 1 }, { ""taskId"": 2 }, { ""taskId"": 3 } ] } } ],
+            ""311005"": [ { ""protocol"": 311006, ""fields"": { ""activityId"": 9101, ""task"": { ""taskId"": 0, ""receiveProgress"": 1 },
+                ""items"": [ { ""itemId"": 1, ""itemNum"": 500 }, { ""itemId"": 1070101, ""itemNum"": 2 }, { ""itemId"": 1030101, ""itemNum"": 1 } ] } } ] } }";
         using (StandInServer server = SignIn(script))
         {
             Click("btn_008_GrassHouse");
@@ -307,6 +309,14 @@ public class AttackAffairsFiefAndTradeTests
             Click("btn_state");
             Assert.Equal(9101, ((SgmlXFReqSendVo)server.WaitFor(322000).Vo).activityid);
             Assert.True(RunUntil(() => Text("lbl_state") == "领取福利"), "the visit did not come back");
+            // the gifts taken: silver shows its own sign, each item its icon and number
+            Click("btn_state");
+            Assert.True(RunUntil(() => Text("lbl_state") == "拜访"), "the gifts were not taken");
+            Assert.Equal("icon_invite", ((CSprite)Find("sp_reward_item2")).GetUISprite().spriteName);
+            Assert.Equal("X2", Text("lbl_item2_num"));
+            Assert.True(Find("lbl_item2_num").Go.activeSelf);
+            Assert.Equal("icon_bingshu", ((CSprite)Find("sp_reward_item3")).GetUISprite().spriteName);
+            Assert.Equal("X1", Text("lbl_item3_num"));
         }
     }
 

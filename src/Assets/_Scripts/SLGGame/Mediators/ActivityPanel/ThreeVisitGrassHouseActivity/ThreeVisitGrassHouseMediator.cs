@@ -398,8 +398,9 @@ public class ThreeVisitGrassHouseMediator : BaseMediator
                     if (itemConfigVo != null)
                     {
                         sp_reward_other1.SetActive(false);
-                        sp_reward_item1.SetSpriteName("icon_nz_0001_05");
-                        lbl_item1_num.SetActive(false);
+                        sp_reward_item1.SetSpriteName(itemConfigVo.icon);
+                        lbl_item1_num.SetActive(true);
+                        lbl_item1_num.Text = "X" + showItemMessageVoList[0].itemNum;
                     }
                 }
 
@@ -415,8 +416,9 @@ public class ThreeVisitGrassHouseMediator : BaseMediator
                     if (itemConfigVo != null)
                     {
                         sp_reward_other2.SetActive(false);
-                        sp_reward_item2.SetSpriteName("icon_nz_0001_05");
-                        lbl_item2_num.SetActive(false);
+                        sp_reward_item2.SetSpriteName(itemConfigVo.icon);
+                        lbl_item2_num.SetActive(true);
+                        lbl_item2_num.Text = "X" + showItemMessageVoList[1].itemNum;
                     }
                 }
 
@@ -432,8 +434,9 @@ public class ThreeVisitGrassHouseMediator : BaseMediator
                     if (itemConfigVo != null)
                     {
                         sp_reward_other3.SetActive(false);
-                        sp_reward_item3.SetSpriteName("icon_nz_0001_05");
-                        lbl_item3_num.SetActive(false);
+                        sp_reward_item3.SetSpriteName(itemConfigVo.icon);
+                        lbl_item3_num.SetActive(true);
+                        lbl_item3_num.Text = "X" + showItemMessageVoList[2].itemNum;
                     }
                 }
 
