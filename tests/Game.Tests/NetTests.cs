@@ -28,6 +28,7 @@ public class NetGameSendVo : BaseSendVo
     [MessageMember(5)] public List<int> list;
     [MessageMember(6)] public int[] arr;
     [MessageMember(7)] public string unset;
+    [MessageMember(8)] public NetItemMessageVo item;
 }
 
 public class NetChatSendVo : BaseSendVo
@@ -136,7 +137,8 @@ public class NetTests
         byte[] frame = new SocketNetPack { Vo = new NetLoginSendVo { camp = -65 } }.Serialize();
         Assert.Equal("00-00-00-0C-01-D1-87-17-41-42-BF-7E-E6-01-41-40", BitConverter.ToString(frame));
 
-        var vo = new NetGameSendVo { i = -1, l = 1L << 40, s = "曹操 cao", b = true, list = new List<int> { 8192, -8193 }, arr = new[] { 0, 63, 64 } };
+        var vo = new NetGameSendVo { i = -1, l = 1L << 40, s = "曹操 cao", b = true, list = new List<int> { 8192, -8193 }, arr = new[] { 0, 63, 64 },
+            item = new NetItemMessageVo { id = 7, name = "z" } };
         byte module;
         int protocol;
         string text;
@@ -150,6 +152,8 @@ public class NetTests
         Assert.True(back.b);
         Assert.Equal(vo.list, back.list);
         Assert.Equal(vo.arr, back.arr);
+        Assert.Equal(7, back.item.id);                 // a message field is sent as its own fields
+        Assert.Equal("z", back.item.name);
         Assert.Null(back.unset);                       // a null field is not sent
         Assert.DoesNotContain("unset", text);
         Assert.StartsWith("388881 NetGameSendVo { i: -1, l: 1099511627776, s: \"曹操 cao\", b: true, list: [8192, -8193]", text);

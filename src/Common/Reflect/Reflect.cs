@@ -20,7 +20,7 @@ public class BaseMessageVoCodec : BaseCodec {
 
     public override void Encode(object entity,Writer writer) {
         try {
-            writer.WriteIntAndCompress((int)entity);
+            ReceiveManager.Ins.Encode(entity, writer);
         }
         catch (Exception e) { 
             LogUtil.LogError_sys(e.ToString(),false); 

@@ -145,16 +145,16 @@ public class ReceiveManager
 		return 0;
 	}
 
-	public void Encode(BaseSendVo vo,Writer writerVo) {
+	public void Encode(object vo,Writer writerVo) {    // BaseSendVo，或其中作为成员的 MessageVo（不写协议号）
         Type type = vo.GetType();
 	    int p = GetSendVoProtocol(type);
-	    if(p == 0) {
+	    if(p == 0 && vo is BaseSendVo) {
 	    	LogUtil.LogError_sys ("vo protocol 0 " + vo, false);
 	    	return ;
 	    }
 	    
 	    //写入协议号
-	    writerVo.WriteIntAndCompress(p);
+	    if(p != 0) writerVo.WriteIntAndCompress(p);
         Dictionary<int, MyFieldInfo> dicFieldInfo = GetDicFieldInfo(type);
         foreach (MyFieldInfo mi in dicFieldInfo.Values) {
             object o = mi.fieldInfo.GetValue(vo);
