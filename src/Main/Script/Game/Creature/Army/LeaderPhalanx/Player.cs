@@ -22,7 +22,7 @@ public class Player : Creature
     protected override void InitAttributeSim()
     {
         base.InitAttributeSim();
-        SetAttribute(ECreatureAttributeType.ATK, ECreatureAttributeBound.Value, 1);
+        SetAttribute(ECreatureAttributeType.ATK, ECreatureAttributeBound.Value, playerConfigVo.atk);
         SetHp(ECreatureAttributeBound.Max, playerConfigVo.hp);
         ModifyHPSim(playerConfigVo.hp);
     }
