@@ -11,7 +11,7 @@ using static Play;
 public class GeneralsAndEquipmentTests
 {
     // 关羽 (type 21101) as the server sends him (or another general of that type): leader id (Leader.ab row), owned (isExist)
-    static string GuanYu(int leaderId = 2110100, string more = "", int type = 21101)
+    internal static string GuanYu(int leaderId = 2110100, string more = "", int type = 21101)
     {
         return "{ \"type\": " + type + ", \"leaderId\": " + leaderId + ", \"roleid\": 20001, \"loyal\": 0, \"grantState\": 0, \"strongRate\": 0.5,"
             + " \"hp\": 1000, \"attack\": 200, \"defense\": 100, \"commander\": 50, \"courage\": 10, \"maxLoyal\": 100,"

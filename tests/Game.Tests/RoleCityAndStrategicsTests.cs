@@ -76,10 +76,8 @@ public class RoleCityAndStrategicsTests
     [Fact]
     public void PowerTabListsEachKindAtTheRolesStep()
     {
-        string general = "{ \"roleid\": 20001, \"grantState\": 0, \"strongRate\": 0.5, \"hp\": 1000, \"attack\": 200, \"defense\": 100,"
-            + " \"commander\": 50, \"courage\": 10, \"maxLoyal\": 100, \"equipArr\": [0, 0, 0, 0], \"state\": 0, \"isExist\": true, ";
-        string team = ", \"generals\": [ " + general + "\"type\": 21101, \"leaderId\": 2110100, \"loyal\": 60 }, " + general
-            + "\"type\": 21102, \"leaderId\": 2110200, \"loyal\": 0 } ], \"team\": { \"generalTypes\": [21101, 21102, 0, 0, 0, 0, 0, 0, 0] },"
+        string team = ", \"generals\": [ " + GeneralsAndEquipmentTests.GuanYu(more: ", \"loyal\": 60") + ", " + GeneralsAndEquipmentTests.GuanYu(2110200, type: 21102)
+            + " ], \"team\": { \"generalTypes\": [21101, 21102, 0, 0, 0, 0, 0, 0, 0] },"
             + " \"stras\": [ { \"type\": 121, \"strategicsId\": 12101, \"progress\": 0 } ]";
         using (StandInServer server = SignIn("{ \"replies\": { " + Enter(Role(30), team) + " } }"))
         {
